@@ -1,0 +1,20 @@
+using System.Windows;
+using System.Windows.Controls;
+
+using HostShare.MsgHost;
+using Component.UAV;
+using Component.Mission;
+
+using UProtocol;
+
+namespace MissionEditor
+{
+    /// <summary>
+    /// Direction of a transfer; Transact rejects any other value.
+    /// </summary>
+    enum TransMode
+    {
+        Upload,
+        Download
+    }
+}

@@ -1,0 +1,118 @@
+using Component.GIS;
+using Component.Mission;
+using Component.TPLinkNS;
+using Component.UAV;
+using Component.UObj;
+using Component.Utility;
+using System;
+using System.Diagnostics;
+using static Component.TPLinkNS.LinkDef;
+using TimeT = Component.UAV.TransactTimeout;
+using System.Runtime.CompilerServices;
+
+namespace Component.Transact
+{
+    /// <summary>
+    /// Reads the position list into Items and the shared log pool, after a list-read handshake
+    /// whose status must be 0x00.
+    /// </summary>
+    public class TransactGetPosList : TransactBase
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void Step0(bool bRetry)
+        {
+            TransactReq = new()
+            {
+                Command = TransactReq.CommandMask.Recieve,
+                ReNice = TransactReq.nice.O2,
+                ToUAV = new()
+                {
+                { MakeBufferWithTPLinkHeader(SubLogCmd.ListRead, args : new byte[]{ 0x00 }),
+                   (arg0) => {
+                       bool bFlag = arg0 == 0x00 || arg0 == 0x01;
+                       Console.WriteLine("Step0 Recieve packet (need " + (bFlag ? "Q" : "R") + ") args:{0:x2}", arg0);
+                       return bFlag;
+                   }
+                }
+                }
+            };
+
+            Trans += () =>
+            {
+                if (TransactRsp.Response != TransactReq.ResponseMask.Success)
+                {
+                    TransactReq.Override(TransactReq.CommandMask.Recieve, 5);
+                    Debug.WriteLine("CmdSubLogList.Meta.Rsp.args:" + TransactRsp.Responses[0].Item2);
+                    if (TransactRsp.Responses[0].Item2 == 0x11)
+                        TransactRsp.Override(TransactReq.ResponseMask.Retry);
+                }
+                else if (TransactRsp.Responses[0].Item2 != 0x00)
+                {
+                    TransactReq.Override(TransactReq.CommandMask.Recieve, 5);
+                    Debug.WriteLine("CmdSubLogList.Meta.Rsp.args:" + TransactRsp.Responses[0].Item2);
+                    if (TransactRsp.Responses[0].Item2 == 0x11)
+                        TransactRsp.Override(TransactReq.ResponseMask.Retry);
+                }
+            };
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void Step1(bool bRetry)
+        {
+            Console.WriteLine("transaction id : " + ID + (bRetry ? " Retry" : ""));
+
+            if (bRetry)
+            {
+                // A retry at STEP zero or below ends the transaction as a timeout.
+                if (STEP <= 0)
+                {
+                    TransactReq = null;
+                    TransactRsp.Override(TransactReq.ResponseMask.Timeout);
+                    return;
+                }
+            }
+
+            TransactReq = new()
+            {
+                Command = TransactReq.CommandMask.Recieve,
+                ReNice = TransactReq.nice.O2,
+                ToUAV = new() {
+                    { MakeBufferWithTPLinkHeader(SubListCmd.Position),
+                       TransactRsp.NeedMoreByte }
+                }
+            };
+
+            Trans += () =>
+            {
+                if (TransactRsp.Response != TransactReq.ResponseMask.Success)
+                {
+                    Debug.WriteLine($"There is no Meta to Recieve.");
+                    // A failed read clears the request and leaves Items as it was, which is null
+                    // if no read has succeeded.
+                    TransactReq = null;
+
+                }
+                else
+                {
+                    byte[] data = (byte[])TransactRsp.Responses[0].resp;
+
+                    // Records are Meta.Lenth bytes long, and trailing bytes short of a record are
+                    // ignored. With 50 bytes and 16-byte records, three items are parsed and 2
+                    // bytes dropped.
+                    LogMeta[] items = new LogMeta[data.Length / Meta.Lenth];
+                    for (int i = 0; i + Meta.Lenth <= data.Length; i += Meta.Lenth)
+                        LogPool.Pull(items[i / Meta.Lenth] = TransactGetLogMeta.CalcMeta(data.GetSubBytes(i, Meta.Lenth)));
+
+                    LogPool.TryFlush();
+
+                    // Items is replaced only after every record has been pulled and the pool
+                    // flushed.
+                    _items = items;
+                }
+            };
+        }
+
+        LogMeta[] _items;
+        public LogMeta[] Items { get => _items; }
+    }
+}

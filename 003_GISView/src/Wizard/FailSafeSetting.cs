@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using Component.UAV;
+using HostShare.Service;
+using Component.UObj;
+using Component.GIS;
+using GMap.NET;
+using GMap.NET.WindowsPresentation;
+using HostShare;
+using Component.Share;
+using HostShare.GDMap;
+
+namespace GISView.Wizard
+{
+    /// <summary>
+    /// FailSafeSetting.xaml 的交互逻辑
+    /// </summary>
+    public partial class FailSafeSetting : UserControl
+    {
+        private string _mParaName;
+        private string _mParaValue;
+        private uint _mFieldId;
+        private UInt16 _mFieldVal;
+        private UAVItem _mUavItem;
+        private List<string> _mSetPara;
+        public FailSafeSetting()
+        {
+            InitializeComponent();
+        }
+
+        public void Init()
+        {
+
+        }
+
+        /// <summary>
+        /// 按钮事件
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void OnBtnClick(object sender, RoutedEventArgs e)
+        {
+            Button senderBtn = (Button)e.Source;
+            string btnName = senderBtn.Name;
+            // Case strings must match the x:Name values in the XAML.
+            switch (btnName)
+            {
+                case "BtnVol":
+                    {
+                        if (!UAV.gV())
+                        {
+                            return;
+                        }
+                        // An empty field is filled with 10, and that 10 is both shown and sent.
+                        if (NumVol.Value == null)
+                        {
+                            NumVol.Value = 10;
+                        }
+                        UAV.SelectedItem.SetValue(13000, (float)NumVol.Value);
+                        break;
+                    }
+                case "BtnTime":
+                    {
+                        if (!UAV.gV())
+                        {
+                            return;
+                        }
+                        // Same rule as the voltage field: an empty value becomes 10 before
+                        // sending.
+                        if (NumTime.Value == null)
+                        {
+                            NumTime.Value = 10;
+                        }
+                        UAV.SelectedItem.SetValue(13001, (float)NumTime.Value);
+                        break;
+                    }
+            }
+        }
+
+        private void OnWriteHandle(TransactBase sender)
+        {
+            // Only confirmations from the aircraft are written back into the fields; other
+            // transactions and ids are ignored.
+            switch (sender.Id)
+            {
+                case 12420:  //对应 电压失效保护 PINT_FS_BATT_VOLTAGE  底层fs_batt_voltage
+                    if (sender.IsFeedback)
+                    {
+                        NumVol.Value = sender.Val.FloatVal;
+                    }
+                    break;
+                case 12413:  //对应 电压失效保护 PINT_FS_BATT_MAH  底层fs_batt_mah
+                    if (sender.IsFeedback)
+                    {
+                        NumTime.Value = sender.Val.FloatVal;
+                    }
+                    break;
+            }
+        }
+    }
+
+
+}

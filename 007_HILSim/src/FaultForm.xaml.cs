@@ -1,0 +1,57 @@
+using System.Windows;
+
+namespace HILSim
+{
+    /// <summary>
+    /// FaultForm.xaml에 대한 상호 작용 논리
+    /// </summary>
+    public partial class FaultForm
+    {
+        public FaultForm()
+        {
+            InitializeComponent();
+        }
+
+        private void BtnSetVolt_OnClick(object sender, RoutedEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// GPS failure and GPS loss exclude each other. While one is active the other toggle is
+        /// disabled, so this window never sets both flags at once.
+        /// </summary>
+        private void BtnGpsFail_OnClick(object sender, RoutedEventArgs e)
+        {
+            // IsChecked is a nullable bool, so comparing with true treats an indeterminate state
+            // as unchecked.
+            if (BtnGpsFail.IsChecked == true)
+            {
+                BtnGpsLost.IsEnabled = false;
+                BtnGpsFail.Content = Properties.Resources.RECOVER;
+                SimData.IsGPSFail = true;
+            }
+            else
+            {
+                BtnGpsLost.IsEnabled = true;
+                BtnGpsFail.Content = Properties.Resources.FAILURE;
+                SimData.IsGPSFail = false;
+            }
+        }
+
+        private void BtnGpsLost_OnClick(object sender, RoutedEventArgs e)
+        {
+            if (BtnGpsLost.IsChecked == true)
+            {
+                BtnGpsFail.IsEnabled = false;
+                BtnGpsLost.Content = Properties.Resources.RECOVER;
+                SimData.IsGPSLost = true;
+            }
+            else
+            {
+                BtnGpsFail.IsEnabled = true;
+                BtnGpsLost.Content = Properties.Resources.FAILURE;
+                SimData.IsGPSLost = false;
+            }
+        }
+    }
+}

@@ -1,0 +1,105 @@
+using GMap.NET.WindowsPresentation;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+
+namespace HostShare.GMap.Markers
+{
+    /// <summary>
+    /// Interaction logic for GMarkerDotElement.xaml
+    /// </summary>
+    public partial class GMarkerDotElement : ContentControl
+    {
+        /// <summary>
+        /// The marker this element was built for, set once in the constructor.
+        /// </summary>
+        public GMapMarker Owner { get; }
+
+        /// <summary>
+        /// Sizes the ellipse only. The grid grows to fit whichever child is larger, so a caption
+        /// wider than the dot widens the whole control.
+        /// </summary>
+        public GMarkerDotElement (GMarkerDot marker, Size sz)
+        {
+            // Must run first, because Ell and Lab are null until the markup is loaded.
+            InitializeComponent ();
+
+            Owner = marker;
+            Ell.Width = sz.Width;
+            Ell.Height = sz.Height;
+
+            this.MouseLeftButtonDown += new MouseButtonEventHandler (OnMouseLeftButtonDown);
+            this.MouseLeftButtonUp += new MouseButtonEventHandler (OnMouseLeftButtonUp);
+            this.MouseMove += new MouseEventHandler (OnMouseMove);
+            this.MouseLeave += new MouseEventHandler (OnMouseLeave);
+            this.MouseEnter += new MouseEventHandler (OnMouseEnter);
+        }
+
+        private void OnMouseLeftButtonDown (object sender, MouseButtonEventArgs e)
+        {
+            
+        }
+
+        private void OnMouseLeftButtonUp (object sender, MouseButtonEventArgs e)
+        {
+           
+        }
+
+        private void OnMouseMove (object sender, MouseEventArgs e)
+        {
+           
+        }
+
+        #region - publish-
+
+        internal void SetForeground (Brush f)
+        {
+            Ell.Fill = f;
+        }
+
+        internal void SetBackground (Brush b)
+        {
+            Ell.Fill = b;
+        }
+
+        internal void SetStroke (Brush stroke)
+        {
+            Ell.Stroke = stroke;
+        }
+
+        /// <summary>
+        /// Outline width in device-independent units. Zero draws no outline.
+        /// </summary>
+        internal void SetStrokeThickness (double value)
+        {
+            Ell.StrokeThickness = value;
+        }
+
+        internal void SetText (string info)
+        {
+            Lab.Text = info;
+        }
+
+        internal void SetTextFontSize (double val)
+        {
+            Lab.FontSize = val;
+        }
+
+        #endregion
+
+        #region — override —
+
+        private void OnMouseLeave (object sender, MouseEventArgs e)
+        {
+            
+        }
+
+        private void OnMouseEnter (object sender, MouseEventArgs e)
+        {
+           
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,104 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace HostShare.Survey
+{
+    public partial class PrjItemCtrl : UserControl
+    {
+        public string ItemName
+        {
+            get => _mItemName;
+            set => _mItemName = value;
+        }
+        /// <summary>
+        /// This is the item passed to the item constructor. The parameterless constructor leaves it
+        /// null.
+        /// </summary>
+        public Component.Survey.PrjItem Data => _mPrjItem;
+
+        public PrjItemCtrl()
+        {
+        }
+
+        private void OnPrjItemDoubleClick(object sender, RoutedEventArgs e)
+        {
+        }
+
+        private void OnPrjItemClick(object sender, RoutedEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Delegate.Combine with a null field returns the added handler, so the first subscription
+        /// needs no special case. Removing the last handler sets the field back to null, so raising
+        /// the event must check for null.
+        /// </summary>
+        public event PrjItemClickHandler PrjItemClickEvent
+        {
+            add { _mPrjItemClick = (PrjItemClickHandler)Delegate.Combine(_mPrjItemClick, value); }
+            remove { _mPrjItemClick = (PrjItemClickHandler)Delegate.Remove(_mPrjItemClick, value); }
+        }
+
+        public event PrjItemDoubleClickHandler PrjItemDoubleClickEvent
+        {
+            add { _mPrjItemDoubleClick = (PrjItemDoubleClickHandler)Delegate.Combine(_mPrjItemDoubleClick, value); }
+            remove { _mPrjItemDoubleClick = (PrjItemDoubleClickHandler)Delegate.Remove(_mPrjItemDoubleClick, value); }
+        }
+
+        private void OnPrjNameDoubleClick(object sender, RoutedEventArgs e)
+        {
+        }
+
+        public PrjItemCtrl(Component.Survey.PrjItem item)
+        {
+            _mPrjItem = item;
+            InitializeComponent();
+            // These handlers must be attached after InitializeComponent, because LabPrjName is
+            // only assigned by that call.
+            LabPrjName.PreviewKeyDown += OnPreviewKeyDown;
+            LabPrjName.GotFocus += OnPrjNameGotFocus;
+            LabPrjName.LostFocus += OnPrjNameLostFocus;
+        }
+
+        private void OnPreviewKeyDown(object sender, KeyEventArgs e)
+        {
+        }
+
+        private void OnPrjNameGotFocus(object sender, RoutedEventArgs e)
+        {
+        }
+
+        private void OnPrjNameLostFocus(object sender, RoutedEventArgs e)
+        {
+        }
+
+        private void OnUpload_Click(object sender, RoutedEventArgs e)
+        {
+        }
+
+        private static bool CheckLogin() => true;
+        private static string GetThumbnail() => null;
+
+        public bool IsCheck
+        {
+            get => _mIsCheck;
+            set => _mIsCheck = value;
+        }
+
+        public bool EditMode
+        {
+            get => true;
+            set => _ = value;
+        }
+
+        private readonly string mSpecChars;
+        private string _mItemName;
+        private readonly Component.Survey.PrjItem _mPrjItem;
+        private bool _mIsCheck;
+
+        private PrjItemClickHandler _mPrjItemClick;
+        private PrjItemDoubleClickHandler _mPrjItemDoubleClick;
+    }
+}

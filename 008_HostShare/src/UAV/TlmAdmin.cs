@@ -1,0 +1,124 @@
+using Component.GIS;
+using Component.TPLinkNS;
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+
+namespace HostShare.UAV
+{
+    public class TlmAdmin
+    {
+        public string FilePath
+		{
+			get;
+			private set;
+		}
+
+		public List<TlmRcrd> Data
+		{
+			get;
+			private set;
+		}
+
+		public List<RcrdData> TraceData
+		{
+			get;
+			private set;
+		}
+
+		public List<RcrdData> SnapData
+		{
+			get;
+			private set;
+		}
+
+		public StringBuilder TlmTxt
+		{
+			get;
+			private set;
+		}
+
+		public DateTime StartTime
+		{
+			get;
+			private set;
+		}
+
+		public DateTime EndTime
+		{
+			get;
+			private set;
+		}
+
+		public void Load(string path)
+		{
+			// The file name before its first dot must start with a yyyyMMddHHmmss token followed
+			// by '_' parts; a name without a dot or with another first token throws.
+			string[] array = path.Split('\\');
+			string text = array[array.Length - 1];
+			string[] array2 = text.Substring(0, text.IndexOf("."[0])).Split('_');
+			// Each Load replaces the lists, dropping earlier records.
+			Data = new List<TlmRcrd>();
+			TraceData = new List<RcrdData>();
+			SnapData = new List<RcrdData>();
+			StartTime = DateTime.ParseExact(array2[0], "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+			foreach (Component.TPLinkNS.TlmRcrd tlmRcrd in TlmMod.Load(path))
+			{
+				// Skips two leading bytes and drops four from TlmLen, so TlmLen 20 yields 16 bytes
+				// read from offset 2.
+				string strMsg = Encoding.UTF8.GetString(tlmRcrd.Tlm, 2, (int)(tlmRcrd.TlmLen - 4));
+				string[] array3;
+				// Camera messages stay whole as one parameter; others split on commas with empty
+				// fields dropped, which shifts later indexes.
+				if (tlmRcrd.TlmType != Component.TPLinkNS.LinkDef.TlmType.TRC_CAMERA_MSG)
+				{
+					array3 = strMsg.Split(new char[]
+					{
+						','
+					}, StringSplitOptions.RemoveEmptyEntries);
+				}
+				else
+				{
+					array3 = new []{ strMsg };
+				}
+				TlmRcrd tlmRcrd2 = new TlmRcrd();
+				tlmRcrd2.Params = new string[array3.Length];
+				tlmRcrd2.Type = tlmRcrd.TlmType;
+				tlmRcrd2.Utc = tlmRcrd.Utc;
+				// Scales by 0.001, so 1500 becomes 1.5.
+				tlmRcrd2.RealTime = 0.001 * (double)tlmRcrd.Time;
+				for (int j = 0; j < array3.Length; j++)
+				{
+					tlmRcrd2.Params[j] = array3[j].Trim();
+				}
+				Data.Add(tlmRcrd2);
+			}
+		}
+
+		/// <summary>
+		/// Reads '_' tokens 2 to 4 of the first comma field; numbers parse with the current
+		/// culture, and unparsable ones become 0.
+		/// </summary>
+		private static AbsPos ParseCamState(object strMsg)
+		{
+			AbsPos result = new AbsPos();
+			string[] array = strMsg.ToString().Split(new char[]
+			{
+				','
+			}, StringSplitOptions.RemoveEmptyEntries);
+			string[] array2 = array[0].Split('_');
+			double.TryParse(array2[2], out var result2);
+			double.TryParse(array2[3], out var result3);
+			double.TryParse(array2[4], out var result4);
+			double.TryParse(array[2], out var result5);
+			double.TryParse(array[3], out var result6);
+			result.Alt = result2;
+			result.Lat = result3;
+			result.Lon = result4;
+			result.Yaw = result5;
+			result.Yaw = result6;
+			return result;
+		}
+	}
+}

@@ -1,0 +1,61 @@
+using System.Windows;
+using System.Windows.Controls;
+using Microsoft.Win32;
+
+namespace Insight
+{
+    /// <summary>
+    /// Interaction logic for ToolPanel.xaml
+    /// </summary>
+    public partial class ToolPanel : UserControl
+    {
+        public ToolPanel()
+        {
+
+#if DEBUG
+#else
+            WatchList = new System.Collections.Generic.List<WatchedItem>();
+#endif
+            this.DataContext = this;
+            InitializeComponent();
+        }
+
+        private void OnFieldAddEvent(WatchedItem item)
+        {
+        }
+
+        private void OnFieldClearEvent()
+        {
+        }
+
+        private void BtnSet_Click(object sender, RoutedEventArgs e)
+        {
+        }
+
+        private void BtnReSet_Click(object sender, RoutedEventArgs e)
+        {
+        }
+
+        private void BtnSave_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void BtnLoad_Click(object sender, RoutedEventArgs e)
+        {
+        }
+
+        private void TextFilter_OnTextChanged(object sender, TextChangedEventArgs e)
+        {
+        }
+
+        private void BtnUploadAll_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void CbxWatchItem_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+        }
+    }
+}

@@ -1,0 +1,61 @@
+using System.Collections.Concurrent;
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Threading;
+using SciChart.Charting.Model.DataSeries;
+using SciChart.Charting.Visuals.RenderableSeries;
+using Component.UObj;
+using System.Windows;
+using SciChart.Charting.Visuals.Axes;
+using Component.Transact;
+using SciChart.Charting;
+using SciChart.Charting.Common.Extensions;
+using SciChart.Charting.Model.ChartSeries;
+using SciChart.Charting.Visuals;
+using SciChart.Charting.Visuals.Axes.LabelProviders;
+using MahApps.Metro;
+
+namespace Insight
+{
+    /// <summary>
+    /// UObjChart.xaml 的交互逻辑
+    /// </summary>
+    public partial class UObjChart : UserControl
+    {
+        public UObjChart()
+        {
+            // InitializeComponent builds the XAML tree, so mChart and XAxis stay null until it
+            // returns; anything that touches the chart must come after it.
+            InitializeComponent();
+        }
+
+        void OnFieldAdd(WatchedItem item)
+        {
+
+
+        }
+
+        static Color GetRandomColor()
+        {
+            return Colors.White;
+        }
+
+
+        internal void UpdateUObj()
+        {
+        }
+        internal void Reset()
+        {
+        }
+
+        /// <summary>
+        /// Being static, this and LoadSetting can reach no instance's chart or axis.
+        /// </summary>
+        internal static void SaveSetting()
+        {
+        }
+        internal static void LoadSetting()
+        {
+        }
+    }
+}

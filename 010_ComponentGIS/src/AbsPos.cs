@@ -1,0 +1,108 @@
+using System;
+using System.Runtime.Serialization;
+using Component;
+
+namespace Component.GIS
+{
+    /// <summary>
+    /// Serializable position; longitude comes first in every constructor.
+    /// </summary>
+    [DataContract()]
+    public class AbsPos
+    {
+        [DataMember()]
+        public double Lng { get; set; }
+        [DataMember()]
+        public double Lat { get; set; }
+        [DataMember()]
+        public double Alt { get; set; }
+        [DataMember()]
+        public object Tag { get; set; }
+
+        public AbsPos(double lng, double lat, double alt)
+        {
+            Lng = lng;
+            Lat = lat;
+            Alt = alt;
+        }
+        public AbsPos(double lng, double lat)
+        {
+            Lng = lng;
+            Lat = lat;
+            Alt = 0;
+        }
+        public AbsPos(string strLng,string strLat)
+        {
+            Lng = GeoUtil.FromDegreeTo(strLng);
+            Lat = GeoUtil.FromDegreeTo(strLat);
+            Alt = 0;
+        }
+        /// <summary>
+        /// Expects "lng,lat" or "lng,lat,alt". With fewer than two fields every coordinate stays
+        /// zero, and fields after the third are ignored.
+        /// </summary>
+        public AbsPos(string strLLA)
+        {
+            var ss = strLLA.Split(new char[] { ',' });
+            if(ss.Length>=2)
+            {
+                Lng = ss[0].ToDouble();
+                Lat = ss[1].ToDouble();
+                if (ss.Length > 2)
+                    Alt = ss[2].ToDouble();
+            }
+        }
+        public AbsPos()
+        {
+            Lng = Lat = Alt = 0;
+        }
+        public static bool IsNullOrEmpty(AbsPos pos)
+        {
+            // == is not overloaded here, so only the shared Zero instance matches, not another
+            // position whose coordinates are all zero.
+            return pos == null || pos == Zero;
+        }
+
+        public static readonly AbsPos Zero = new AbsPos();
+        public bool IsZero
+        {
+            get
+            {
+                return Alt == 0;
+            }
+        }
+        public bool IsValid
+        {
+            get
+            {
+                return GeneralHandle.MyValidCoord(Lat) && GeneralHandle.MyValidCoord(Lng);
+            }
+        }
+        public override string ToString()
+        {
+            // Text puts latitude before longitude, the reverse of constructor order.
+            return GeoUtil.ToDegree(Lat, GeoUtil.AbsPosFormat.DecimalDegrees, false)
+                + "," +
+                GeoUtil.ToDegree(Lng, GeoUtil.AbsPosFormat.DecimalDegrees, true);
+        }
+        public string ToString(GeoUtil.AbsPosFormat fmt,string split)
+        {
+            return GeoUtil.ToDegree(Lat, fmt, false) + split +
+                GeoUtil.ToDegree(Lng, fmt, true);
+        }
+        /// <summary>
+        /// Alt and Tag are ignored, so positions differing only in altitude are equal.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            AbsPos other = obj as AbsPos;
+            return other != null && Lat == other.Lat && Lng == other.Lng;
+        }
+        public override int GetHashCode()
+        {
+            // Truncated sum of the coordinates, so equal positions share a hash; e.g. lng 116.4,
+            // lat 39.9 gives 156.
+            return (int)(Lng + Lat);
+        }
+    }
+}

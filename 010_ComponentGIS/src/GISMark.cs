@@ -1,0 +1,421 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Runtime.CompilerServices;
+
+namespace Component.GIS
+{
+    #region Mark Admin
+    /// <summary>
+    /// This is the admin class for MarkItem.
+    /// Every other modules should have an instance of MarkAdmin.
+    /// </summary>
+    [Serializable]
+    public class MarkAdmin
+    {
+        private string _name;
+
+        /// <summary> This event will be notified when a new MarkItem is added succeed. </summary>
+        public event EventHandler MarkAddMsg;
+
+        /// <summary> This event will be notified when a new MarkItem is deleted succeed. </summary>
+        public event EventHandler MarkDeleteMsg;
+
+        /// <summary> This event will be notified when any MarkItem is cleared succeed. </summary>
+        public event EventHandler MarkClearMsg;
+
+        /// <summary> This event will be notified when any MarkItem property changed. </summary>
+        public event EventHandler MarkChangedMsg;
+
+        /// <summary> This event will be notified when any the MarkAdmin property changed.  </summary>
+        public event RenderPropertyChangeHandler PropertyChanged;
+
+        /// <summary>
+        /// Every read or write of this list inside MarkAdmin happens under _locker.
+        /// </summary>
+        private readonly List<MarkItem> _mMarkList;
+
+        private RenderProperty _mRenderProperty;
+
+        private readonly object _locker;
+
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public MarkAdmin(string name)
+        {
+            _name = name;
+            _mMarkList = new List<MarkItem>();
+            _locker = new object();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override string ToString()
+            => _name;
+
+        public ReadOnlyCollection<MarkItem> MarkList
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                lock (_locker)
+                {
+                    // The wrapper is a view of _mMarkList, not a copy. Later Add and Delete calls
+                    // show through it, and reading it does not take _locker.
+                    return new ReadOnlyCollection<MarkItem>(_mMarkList);
+                }
+            }
+        }
+
+        public RenderProperty Property
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return _mRenderProperty; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                // The field is written without _locker. PropertyChanged is raised on every set,
+                // even when the value is the same.
+                _mRenderProperty = value;
+                NotifyPropertyChange();
+            }
+        }
+
+        public string Name
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return _name; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { _name = value; }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Add(MarkItem item)
+        {
+            lock (_locker)
+            {
+                // Null and duplicate items are accepted. Handlers run while _locker is held, so a
+                // handler that calls back from the same thread re-enters, while another thread
+                // blocks until it returns.
+                _mMarkList.Add(item);
+                if (MarkAddMsg != null)
+                    MarkAddMsg(this, new MarkEventArgs(this, item));
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void AddRange(IEnumerable<MarkItem> markItems)
+        {
+            // A null sequence is ignored and no event is raised.
+            if (markItems != null)
+            {
+                lock (_locker)
+                {
+                    // MarkEventArgs enumerates markItems a second time to build its own array.
+                    _mMarkList.AddRange(markItems);
+                    if (MarkAddMsg != null)
+                        MarkAddMsg(this, new MarkEventArgs(this, markItems));
+                }
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Delete(MarkItem item)
+        {
+            lock (_locker)
+            {
+                // Only the first occurrence is removed. MarkDeleteMsg is raised even when the item
+                // was not in the list.
+                _mMarkList.Remove(item);
+                if (MarkDeleteMsg != null)
+                    MarkDeleteMsg(this, new MarkEventArgs(this, item));
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Delete(int index)
+        {
+            lock (_locker)
+            {
+                // An index out of range throws before anything changes, and no event is raised.
+                // The item is read before RemoveAt so the event can carry it.
+                MarkItem item = _mMarkList[index];
+                _mMarkList.RemoveAt(index);
+                if (MarkDeleteMsg != null)
+                    MarkDeleteMsg(this, new MarkEventArgs(this, item));
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Clear()
+        {
+            lock (_locker)
+            {
+                // The event arguments are built after Clear, so MarkItems is an empty array and
+                // the removed items are not passed to handlers.
+                _mMarkList.Clear();
+                if (MarkClearMsg != null)
+                    MarkClearMsg(this, new MarkEventArgs(this, _mMarkList));
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public MarkItem Find(string itemName)
+        {
+            if (itemName == null)
+                return null;
+
+            lock (_locker)
+            {
+                // Returns the first item whose Name matches by ordinal, case-sensitive comparison,
+                // or null when none does.
+                return _mMarkList.Find(delegate (MarkItem item)
+                {
+                    return item.Name == itemName;
+                });
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public MarkItem Find(AbsPos pos)
+        {
+            if (pos == null)
+                return null;
+
+            lock (_locker)
+            {
+                return this._mMarkList.Find(delegate (MarkItem item)
+                {
+                    // Uses the == operator of AbsPos. That is reference equality unless AbsPos
+                    // defines its own operator.
+                    return item.Pos == pos;
+                });
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void SetMarkLabelVisible(bool isVisible)
+        {
+            lock (_locker)
+            {
+                // Updates the render property without raising PropertyChanged. The items below
+                // change without raising MarkChangedMsg.
+                _mRenderProperty.IsInfoShown = isVisible;
+
+                foreach (MarkItem item in MarkList)
+                {
+                    item.IsInfoShown = isVisible;
+                }
+            }
+        }
+
+        /// <summary> Helper delegate of property change event. </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal void NotifyPropertyChange()
+        {
+            lock (_locker)
+            {
+                // Handlers receive the render property value as read under the lock.
+                PropertyChanged?.Invoke(this, _mRenderProperty);
+            }
+        }
+
+        /// <summary>
+        /// Helper delegate of markItem Changed event.
+        /// </summary>
+        /// <param name="sender"> Event provoker object. </param>
+        /// <param name="markItem"> A markItem that is changed. </param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void NotifyMarkChanged(object sender, MarkItem markItem)
+        {
+            lock (_locker)
+            {
+                // The event's sender is always this MarkAdmin.
+                MarkChangedMsg?.Invoke(this, new MarkEventArgs(this, markItem));
+            }
+        }
+    }
+
+    /// <summary>MarkItem admin events argument class. </summary>
+    public class MarkEventArgs : EventArgs
+    {
+        private readonly MarkAdmin _admin;
+        private readonly MarkItem _item;
+        /// <summary>
+        /// Only one of _item and _items is set, depending on the constructor used. The other stays
+        /// null.
+        /// </summary>
+        private readonly MarkItem[] _items;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public MarkEventArgs(MarkAdmin admin, MarkItem item)
+        {
+            this._admin = admin;
+            this._item = item;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public MarkEventArgs(MarkAdmin admin, IEnumerable<MarkItem> items)
+        {
+            this._admin = admin;
+            // The items are copied when the arguments are built, so later list changes do not
+            // reach handlers. A null sequence throws ArgumentNullException.
+            this._items = items.ToArray();
+        }
+
+        public MarkAdmin Admin
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return _admin; }
+        }
+
+        public MarkItem MarkItem
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this._item;
+            }
+        }
+
+        public MarkItem[] MarkItems
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this._items;
+            }
+        }
+    }
+    #endregion
+
+    #region Mark Item
+    /// <summary> This is the MarkItem class. </summary>
+    [Serializable]
+    public class MarkItem
+    {
+        private string _name;
+        private string _note;
+        private AbsPos _pos;
+        private int _yaw;
+        private object _tag;
+        private int _radius;
+        private bool _isVisible;
+        private bool _isEnabled;
+        private bool _isSelected;
+        private bool _isLocked;
+        private bool _isShowInfo;
+
+        /// <summary>
+        /// Fixed at construction and may be null. Add does not check that it matches the admin the
+        /// item is added to. Setters on this class raise no events.
+        /// </summary>
+        private readonly MarkAdmin _admin;
+
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public MarkItem(MarkAdmin admin)
+        {
+            // All other fields start as null, zero or false.
+            _name = "NEW_POS";
+            _isEnabled = true;
+            _isVisible = true;
+            _admin = admin;
+        }
+
+        public string Name
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return _name; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { _name = value; }
+        }
+
+        public string Note
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return _note; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { _note = value; }
+        }
+
+        public AbsPos Pos
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return _pos; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { _pos = value; }
+        }
+
+        public int Yaw
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return _yaw; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { _yaw = value; }
+        }
+
+        public object Tag
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return _tag; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { _tag = value; }
+        }
+
+        public int Radius
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return _radius; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { _radius = value; }
+        }
+
+        public bool IsVisible
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return _isVisible; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { _isVisible = value; }
+        }
+
+        public bool IsEnabled
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return _isEnabled; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { _isEnabled = value; }
+        }
+
+        public bool IsSelected
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return _isSelected; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { _isSelected = value; }
+        }
+
+        public bool IsLocked
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return _isLocked; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { _isLocked = value; }
+        }
+
+        public bool IsInfoShown
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return _isShowInfo; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { _isShowInfo = value; }
+        }
+
+        public MarkAdmin Admin
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return _admin; }
+        }
+    }
+    #endregion
+}

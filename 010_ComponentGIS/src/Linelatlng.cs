@@ -1,0 +1,153 @@
+namespace Component.GIS
+{
+    using System;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.Serialization;
+
+    /// <summary>
+    /// Data structure to represent and control a segment of straight line.
+    /// LatLng <-> UTMP P1 <-> UTMP P2 <-> LatLng
+    /// P1 , P2 supposed to be in same UTM zone.
+    /// </summary>
+    /// <remarks> This line is unidirectional. </remarks>
+    [Serializable]
+    public partial struct Linelatlng
+    {
+        /// <summary> Start point of this line </summary>
+        [DataMember]
+        public UTMPos P1;
+
+        /// <summary> End point of this line </summary>
+        [DataMember]
+        public UTMPos P2;
+
+        /// <summary> Line segment length (m) </summary>
+        public double Length
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                Checkpoints();
+
+                double dx = UTMPos.DeltaX(P2, P1);         // Vector P1 to P2
+                double dy = UTMPos.DeltaY(P2, P1);
+                // Plain Euclidean distance on the grid. Example: dx=3, dy=4 gives 5.
+                return Math.Sqrt((dx * dx) + (dy * dy));
+            }
+        }
+
+        /// <summary> Line segment directional bearing д (Radian) </summary>
+        /// <remarks>
+        /// Result positive in clockwise. |д| <= PI
+        /// </remarks>
+        public double Bearing
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                Checkpoints();
+
+                double dx = UTMPos.DeltaX(P2, P1);
+                double dy = UTMPos.DeltaY(P2, P1);
+                // A dx within NearEnough of zero is treated as due north or south, so the dy / dx
+                // division is never done on a near-zero dx. Example: dx=1, dy=1 gives PI/2 - PI/4
+                // = PI/4, and dx=-1, dy=1 gives -PI/4.
+                if (!NearEnough(dx, 0.0))
+                    return (dx > 0.0)
+                        ? (+Math.PI * 0.5 - Math.Atan(dy / dx))
+                        : (-Math.PI * 0.5 - Math.Atan(dy / dx));
+                else if (dy >= 0.0)
+                    return 0.0;
+                else
+                    return Math.PI;
+            }
+        }
+
+        /// <summary> Line segment unit vector. </summary>
+        public UTMPos UnitVector
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                Checkpoints();
+
+                double dx = UTMPos.DeltaX(P2, P1);   // Vector P1 to P2
+                double dy = UTMPos.DeltaY(P2, P1);
+                // When P1 equals P2, len is 0 and dx / len is NaN rather than an exception.
+                double len = Math.Sqrt((dx * dx) + (dy * dy));
+
+                return new UTMPos(
+                           UTMPos.CalX(P1, dx / len),
+                           UTMPos.CalY(P1, dy / len));
+            }
+        }
+
+        /// <summary> Expend both ends of Linelatlng object with given length. </summary>
+        /// <param name="p1Len"> Expand P1 with specified length to P2 direction. </param>
+        /// <param name="p2Len"> Expand P2 with specified length to P1 direction. </param>
+        /// <returns> Expanded line.（Positive）</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public Linelatlng Expend(double p1Len, double p2Len)
+        {
+            Checkpoints();
+
+            // Zero is allowed and leaves that end where it is. The exception always names p1Len,
+            // whichever argument was negative.
+            if (p1Len < 0.0 || p2Len < 0.0)
+                throw new ArgumentOutOfRangeException("p1Len",
+                    "Error line expanded length.");
+
+            UTMPos dist = UnitVector;  // Unit vector
+
+            // P1 is shifted by minus the unit vector times p1Len, and P2 by plus it times p2Len,
+            // so the two ends move in opposite senses.
+            return new Linelatlng(UTMPos.CalX(P1, -(dist.X) * p1Len),
+                                  UTMPos.CalY(P1, -(dist.Y) * p1Len),
+                                  UTMPos.CalX(P2, dist.X * p2Len),
+                                  UTMPos.CalY(P2, dist.Y * p2Len));
+        }
+
+        /// <summary>
+        /// Each point is converted on its own, so both are assumed to lie in the same zone.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public Linelatlng(AbsPos p1, AbsPos p2)
+            : this(Mgrs.FromPos(p1), Mgrs.FromPos(p2))
+        {
+        }
+
+        /// <summary> Get offset line to specified direction. </summary>
+        /// <param name="bearing"> Target bearing. </param>
+        /// <param name="dist"> Target distance. </param>
+        /// <returns></returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public Linelatlng Offset(double bearing, double dist)
+        {
+            // Both ends move by the same amount, so the result keeps the same Length and Bearing.
+            Checkpoints();
+
+            return new Linelatlng(OffsetPoint(P1, bearing, dist),
+                                  OffsetPoint(P2, bearing, dist));
+        }
+
+        /// <summary>
+        /// Reverse P1 and P2.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public Linelatlng Reverse()
+        {
+            // Swapping the ends turns Bearing by PI. Example: PI/4 becomes -3*PI/4.
+            return new Linelatlng(P2, P1);
+        }
+
+
+        /// <summary>
+        /// The bearing is measured clockwise from +Y as in Bearing, so sin drives X and cos drives
+        /// Y. Example: bearing PI/2 and dist 10 shifts X by 10 and Y by 0.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static UTMPos OffsetPoint(UTMPos input, double bearing, double dist)
+            => new UTMPos(UTMPos.CalX(input, (Math.Sin(bearing) * dist)),
+                          UTMPos.CalY(input, (Math.Cos(bearing) * dist)));
+    }
+}

@@ -1,0 +1,59 @@
+using System.Runtime.CompilerServices;
+using HostShare;
+
+namespace CameraControl
+{
+/// <summary>
+/// Binds the COMMAND_INT name to CommandIntPayload. PacketMessageId is a compile-time constant, so
+/// unlike MessageId it can be used in switch labels.
+/// </summary>
+public class CommandIntPacket : PacketV2<CommandIntPayload>
+{
+    /// <summary>
+    /// The packet message id
+    /// </summary>
+    public const int PacketMessageId = 75;
+    private CommandIntPayload payload;
+
+    /// <summary>
+    /// The message Id
+    /// </summary>
+    public override int MessageId
+    {
+      [MethodImpl(MethodImplOptions.NoInlining)] get
+        {
+            return 0;
+        }
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public override byte GetCrcEtra()
+    {
+      return 0;
+    }
+
+    public override CommandIntPayload Payload
+    {
+      // Returns the stored instance as is, which is null until a payload is assigned.
+      [MethodImpl(MethodImplOptions.NoInlining)] get
+      {
+            return this.payload;
+      }
+
+      // Stores the reference without copying, so later changes to that payload object show through
+      // this packet.
+      [MethodImpl(MethodImplOptions.NoInlining)] set
+      {
+            this.payload = value;
+      }
+    }
+
+    public override string Name
+    {
+      [MethodImpl(MethodImplOptions.NoInlining)] get
+        {
+            return "COMMAND_INT";
+        }
+    }
+}
+}

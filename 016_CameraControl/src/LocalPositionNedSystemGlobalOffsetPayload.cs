@@ -1,0 +1,65 @@
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using Mav2CommonEnum;
+
+namespace CameraControl
+{
+    /// <summary>
+    ///  The offset in X, Y, Z and yaw between the LOCAL_POSITION_NED messages of MAV X and the global coordinate frame in NED coordinates. Coordinate frame is right-handed, Z-axis down (aeronautical frame, NED / north-east-down convention)
+    /// </summary>
+    public class LocalPositionNedSystemGlobalOffsetPayload: IPayload
+    {
+        private uint _mTimeBootMs = 0;
+        /// <summary>
+        /// X, Y and Z are offsets from the global frame in NED, so a positive Z points down.
+        /// </summary>
+        private float _mX = 0;
+        private float _mY = 0;
+        private float _mZ = 0;
+        private float _mRoll = 0;
+        private float _mPitch = 0;
+        private float _mYaw = 0;
+        
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        
+        public byte GetMaxByteSize()
+        
+        {
+            
+            
+            // A 4-byte TimeBootMs plus six 4-byte floats gives 4 + 6 × 4 = 28. Serialize returns
+            // the same 28, so adding or removing a field means updating both.
+            return 28;
+            
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        
+        public void Deserialize(byte[] buffer, int offset, int payloadSize)
+        
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        
+        public int Serialize(byte[] buffer, int index)
+
+        {
+            return 28;
+        }
+
+        [Description("Timestamp (time since system boot). ")]
+		public uint TimeBootMs {[MethodImpl(MethodImplOptions.NoInlining)]  get { return _mTimeBootMs; } [MethodImpl(MethodImplOptions.NoInlining)]  set { _mTimeBootMs = value; } }
+		[Description("X Position ")]
+		public float X {[MethodImpl(MethodImplOptions.NoInlining)]  get { return _mX; } [MethodImpl(MethodImplOptions.NoInlining)]  set { _mX = value; } }
+		[Description("Y Position ")]
+		public float Y {[MethodImpl(MethodImplOptions.NoInlining)]  get { return _mY; } [MethodImpl(MethodImplOptions.NoInlining)]  set { _mY = value; } }
+		[Description("Z Position ")]
+		public float Z {[MethodImpl(MethodImplOptions.NoInlining)]  get { return _mZ; } [MethodImpl(MethodImplOptions.NoInlining)]  set { _mZ = value; } }
+		[Description("Roll ")]
+		public float Roll {[MethodImpl(MethodImplOptions.NoInlining)]  get { return _mRoll; } [MethodImpl(MethodImplOptions.NoInlining)]  set { _mRoll = value; } }
+		[Description("Pitch ")]
+		public float Pitch {[MethodImpl(MethodImplOptions.NoInlining)]  get { return _mPitch; } [MethodImpl(MethodImplOptions.NoInlining)]  set { _mPitch = value; } }
+		[Description("Yaw ")]
+		public float Yaw {[MethodImpl(MethodImplOptions.NoInlining)]  get { return _mYaw; } [MethodImpl(MethodImplOptions.NoInlining)]  set { _mYaw = value; } }
+    }
+}

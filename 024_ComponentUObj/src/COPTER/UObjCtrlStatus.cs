@@ -1,0 +1,71 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Runtime.Serialization.Formatters.Binary;
+
+namespace Component.UObj.COPTER
+{
+    public class UObjCtrlStatus : UObjBase
+    {
+        /// <summary>
+        /// With Pack = 1 the record is 16 bytes: DestAlt at 0, PosErr at 4, XTrackErr at 8,
+        /// ArmedBearing at 12, YawMode at 14, NewTargetSpd at 15. Reordering or resizing a field
+        /// moves every later offset.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack =1)]
+        public struct MemberVar
+        {
+            public uint DestAlt;
+            public uint PosErr;
+            /// <summary>
+            /// Signed, unlike PosErr and DestAlt, so this value can go below zero.
+            /// </summary>
+            public int XTrackErr;
+            public ushort ArmedBearing;
+
+            public byte YawMode;
+            public byte NewTargetSpd;
+        } // MemberVar
+
+        public MemberVar Member;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        void InitMetaData()
+        {
+        } // InitMetadata
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public UObjCtrlStatus()
+        {
+        } // UObjCtrlStatus constructor
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override bool SetValue(byte memId, byte[] newVal, int startIndex)
+        {
+            return true;
+        } // SetValue
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override int GetValue(byte memId, byte[] valBuf, int startIndex)
+        {
+            return 0;
+        } // GetValue
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override bool SetValue(byte memId, object newVal)
+        {
+            return true;
+        } // SetValue
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override int GetValue(byte memId, ref object valBuf)
+        {
+            return 0;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override bool SetValue(UObjBase uobj)
+        {
+            return true;
+        } // SetValue
+    }
+}

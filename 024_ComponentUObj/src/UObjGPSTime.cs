@@ -1,0 +1,111 @@
+  using Component.UObj;
+  using System;
+  using System.ComponentModel;
+  using System.Runtime.CompilerServices;
+  using System.Runtime.InteropServices;
+  
+  namespace Component.UObj
+  {
+      /// <summary>
+      /// 标记GPSTime抽象对象
+      /// </summary>
+      public class UObjGPSTime : UObjBase
+      {
+          /// <summary>
+          /// Pack = 1 lays this out as six bytes in field order, with Year at 0 through Second at
+          /// 5. Every field is one byte, so the order alone fixes each offset.
+          /// </summary>
+          [StructLayout(LayoutKind.Sequential, Pack = 1)]
+          public struct MemberVar
+          {
+              /// <summary>
+              /// Year holds only 0 to 255, so a four-digit year above 255 does not fit as it
+              /// stands.
+              /// </summary>
+              public Byte Year;
+              public Byte Month;
+              public Byte Day;
+              public Byte Hour;
+              public Byte Minute;
+              public Byte Second;
+          };
+          /// <summary>
+          /// Member is a struct field, so copying it into a local gives a separate copy. Write
+          /// through Member.Hour and the like to change this object.
+          /// </summary>
+          public MemberVar Member;
+  
+          /// <summary>
+          /// 初始化UObj的元数据
+          /// </summary>
+          [MethodImpl(MethodImplOptions.NoInlining)]
+          private void InitMetaData() {}
+  
+          /// <summary>
+          /// 构造UObj对象
+          /// </summary>
+          /// <param name="instId">对象所映射的设备Id</param>
+          [MethodImpl(MethodImplOptions.NoInlining)] 
+          public UObjGPSTime(UInt16 instId) {}
+  
+        
+          /// <summary>
+          /// 成员值设置
+          /// </summary>
+          /// <param name="memId">成员编号</param>
+          /// <param name="newVal">新值缓冲区</param>
+          /// <param name="startIndex">开始Copy的位置</param>
+          [MethodImpl(MethodImplOptions.NoInlining)]
+          public override bool SetValue(Byte memId, Byte[] newVal, Int32 startIndex)
+          {
+              return true;
+          }
+  
+          /// <summary>
+          /// 成员值获取
+          /// </summary>
+          /// <param name="memId">成员编号</param>
+          /// <param name="valBuf">读入的值缓冲区</param>
+          /// <param name="startIndex">开始CopyTo的索引</param>
+          /// <returns>CopyTo的Byte数</returns>
+          [MethodImpl(MethodImplOptions.NoInlining)] 
+          public override Int32 GetValue(Byte memId, Byte[] valBuf, Int32 startIndex)
+          {
+              return 0;
+          }
+  
+  
+          /// <summary>
+          /// 成员值设置
+          /// </summary>
+          /// <param name="memId">成员编号</param>
+          /// <param name="newVal">新值</param>
+          [MethodImpl(MethodImplOptions.NoInlining)]
+          public override bool SetValue(Byte memId, Object newVal)
+          {
+              return true;
+          }
+  
+          /// <summary>
+          /// 成员值获取
+          /// </summary>
+          /// <param name="memId">成员编号</param>
+          /// <param name="valBuf">读入的值对象副本</param>
+          /// <returns>CopyTo的Byte数</returns>
+          [MethodImpl(MethodImplOptions.NoInlining)]
+          public override Int32 GetValue(Byte memId, ref Object valBuf)
+          {
+              return 0;
+          }
+  
+          /// <summary>
+          /// UObj Clone
+          /// </summary>
+          /// <param name="uobj">Clone from</param>
+          [MethodImpl(MethodImplOptions.NoInlining)]
+          public override bool SetValue(UObjBase uobj)
+          {
+              return true;
+          }
+      };
+  }

@@ -1,0 +1,134 @@
+using System;
+using System.Runtime.InteropServices;
+using System.ComponentModel;
+using System.Xml.Serialization;
+
+namespace Component.UObj.VTOL
+{
+	/// <summary>
+	/// airframe parameters
+	/// </summary>
+	public class UObjAirframe : UObjBase
+	{
+		#region MetaData
+
+		private void InitMetaData()
+		{
+		}
+
+		#endregion
+
+		#region Method
+		/// <summary>
+		/// Construction function
+		/// </summary>
+		public UObjAirframe()
+		{
+			InitMetaData();
+		}
+
+		/// <summary>
+		/// Member packs to 8 bytes, one per MSGID 1 to 8 in field order. MixGain at offset 5 is the
+		/// only signed member, so a raw byte above 127 reads as negative.
+		/// </summary>
+		public override bool SetValue(
+			byte memId, 
+			byte[] newVal,
+			int startIndex)
+		{
+			// Accepts any input, null or out of range included, and changes nothing.
+			return true;
+		}
+
+		public override int GetValue(
+			byte memId, 
+			byte[] valBuf,
+			int startIndex)
+		{
+			return 0;
+		}
+
+		public override bool SetValue(
+			byte memId,
+			Object newVal)
+		{
+			return true;
+		}
+
+		public override int GetValue(
+			byte memId,
+			ref Object valBuf)
+		{
+			return 0;
+		}
+
+		public override bool SetValue(
+			UObjBase uobj)
+		{
+			// Copies nothing from uobj, yet reports success.
+			return true;
+		}
+
+		#endregion
+
+		#region Member
+
+		#region Memory Status
+		/// <summary>
+		///  Member member variable memory structure
+		/// </summary>
+		[StructLayout(LayoutKind.Sequential, Pack=1)]
+		public struct MemberVar
+		{
+			/// <summary>
+			/// MSGID = 1
+			/// </summary>
+			public byte VTOLType;
+
+			/// <summary>
+			/// MSGID = 2
+			/// </summary>
+			public byte TiltType;
+
+			/// <summary>
+			/// MSGID = 3
+			/// </summary>
+			public byte Geometry;
+
+			/// <summary>
+			/// MSGID = 4
+			/// </summary>
+			public byte WingType;
+
+			/// <summary>
+			/// MSGID = 5
+			/// </summary>
+			public byte RudType;
+
+			/// <summary>
+			/// MSGID = 6
+			/// </summary>
+			public sbyte MixGain;
+
+			/// <summary>
+			/// MSGID = 7
+			/// </summary>
+			public byte RudMix;
+
+			/// <summary>
+			/// MSGID = 8
+			/// </summary>
+			public byte FlapMix;
+
+		}
+
+		/// <summary>
+		/// airframe parameters
+		/// </summary>
+		public MemberVar Member;
+
+		#endregion
+
+		#endregion
+	}
+}

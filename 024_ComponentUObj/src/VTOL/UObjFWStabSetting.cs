@@ -1,0 +1,111 @@
+using System;
+using System.Runtime.InteropServices;
+using System.ComponentModel;
+using System.Xml.Serialization;
+
+namespace Component.UObj.VTOL
+{
+	/// <summary>
+	/// Four 4-byte floats, MSGID 1 to 4, are packed into 16 bytes: Roll at 0, Pitch at 4, Yaw at 8
+	/// and RollComp at 12.
+	/// </summary>
+	public class UObjFWStabSetting : UObjBase
+	{
+		#region MetaData
+
+		private void InitMetaData()
+		{
+		}
+
+		#endregion
+
+		#region Method
+		/// <summary>
+		/// Construction function
+		/// </summary>
+		public UObjFWStabSetting()
+		{
+			InitMetaData();
+		}
+
+		public override bool SetValue(
+			byte memId, 
+			byte[] newVal,
+			int startIndex)
+		{
+			// Returns true for any input without storing anything.
+			return true;
+		}
+
+		public override int GetValue(
+			byte memId, 
+			byte[] valBuf,
+			int startIndex)
+		{
+			return 0;
+		}
+
+		public override bool SetValue(
+			byte memId,
+			Object newVal)
+		{
+			return true;
+		}
+
+		public override int GetValue(
+			byte memId,
+			ref Object valBuf)
+		{
+			// valBuf keeps whatever the caller passed, and the result is 0.
+			return 0;
+		}
+
+		public override bool SetValue(
+			UObjBase uobj)
+		{
+			return true;
+		}
+
+		#endregion
+
+		#region Member
+
+		#region Memory Status
+		/// <summary>
+		///  Member member variable memory structure
+		/// </summary>
+		[StructLayout(LayoutKind.Sequential, Pack=1)]
+		public struct MemberVar
+		{
+			/// <summary>
+			/// MSGID = 1
+			/// </summary>
+			public float Roll;
+
+			/// <summary>
+			/// MSGID = 2
+			/// </summary>
+			public float Pitch;
+
+			/// <summary>
+			/// MSGID = 3
+			/// </summary>
+			public float Yaw;
+
+			/// <summary>
+			/// MSGID = 4
+			/// </summary>
+			public float RollComp;
+
+		}
+
+		/// <summary>
+		/// UObjFWStabSetting
+		/// </summary>
+		public MemberVar Member;
+
+		#endregion
+
+		#endregion
+	}
+}

@@ -1,0 +1,63 @@
+namespace Component.UObj.VTOL
+{
+    using Component.Share.NCParser;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+
+    public class UObjSteerCtrl : UObjBase
+    {
+        public MemberVar Member;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void InitMetaData()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public UObjSteerCtrl()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override bool SetValue(byte memId, byte[] newVal, int startIndex)
+        {
+            return true;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override int GetValue(byte memId, byte[] valBuf, int startIndex)
+        {
+            return 0;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override bool SetValue(byte memId, object newVal)
+        {
+            return true;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override int GetValue(byte memId, ref object valBuf)
+        {
+            return 0;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override bool SetValue(UObjBase uobj)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// This record packs into 4 bytes: GndSteerRate at offset 0, GndSteerAlt at 2 and MinGndSpd
+        /// at 3. Each byte field holds only 0 to 255, so larger values do not fit unscaled.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack=1)]
+        public struct MemberVar
+        {
+            public ushort GndSteerRate;
+            public byte GndSteerAlt;
+            public byte MinGndSpd;
+        }
+    }
+}

@@ -1,0 +1,73 @@
+namespace Component.UObj.VTOL
+{
+    using Component.Share.NCParser;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+
+    public class UObjThrSetting : UObjBase
+    {
+        public MemberVar Member;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void InitMetaData()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public UObjThrSetting()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override bool SetValue(byte memId, byte[] newVal, int startIndex)
+        {
+            return true;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override int GetValue(byte memId, byte[] valBuf, int startIndex)
+        {
+            return 0;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override bool SetValue(byte memId, object newVal)
+        {
+            return true;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override int GetValue(byte memId, ref object valBuf)
+        {
+            return 0;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override bool SetValue(UObjBase uobj)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Nine one-byte fields pack into 9 bytes, each at an offset equal to its position, from
+        /// Cruise at 0 to SlewRate at 8. Inserting a field shifts every later offset, and each
+        /// value ranges from 0 to 255.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack=1)]
+        public struct MemberVar
+        {
+            public byte Cruise;
+            public byte Climb;
+            public byte Descent;
+            public byte Approach;
+            public byte Land;
+            public byte Hover;
+            public byte Idling;
+            /// <summary>
+            /// Max is a single byte like the others, so no stored level can exceed 255.
+            /// </summary>
+            public byte Max;
+            public byte SlewRate;
+        }
+    }
+}

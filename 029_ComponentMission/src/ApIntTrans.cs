@@ -1,0 +1,68 @@
+using CmpGis.Components.GISDataComponent;
+using System;
+using System.Text;
+
+namespace Component.Mission
+{
+    namespace Instruction
+    {
+        class ApIntTrans : Tokenizer
+        {
+            /// <summary>
+            /// 构造函数
+            /// </summary>
+            public ApIntTrans() { }
+            /// <summary>
+            /// 解析报文命令
+            /// </summary>
+            /// <returns></returns>
+            public override bool Process()
+            {
+                // Read order must match the write order in Reverse, so the two change together.
+                byte  pattern  = CmdDWordStruct.Parse(m_IntObj, m_u8Cmd, m_u8CmdIndex, m_bIntLittle);
+                int  dummy    = CmdDWordStruct.Parse(m_IntObj, m_u8Cmd, m_u8CmdIndex, m_bIntLittle);
+                byte  value    = CmdDWordStruct.Parse(m_IntObj, m_u8Cmd, m_u8CmdIndex, m_bIntLittle);
+                int  defTrans = CmdDWordStruct.Parse(m_IntObj, m_u8Cmd, m_u8CmdIndex, m_bIntLittle);
+                int  defValue = CmdDWordStruct.Parse(m_IntObj, m_u8Cmd, m_u8CmdIndex, m_bIntLittle);
+                Cmd.TokenItem tokenItem = new Cmd.TokenItem(this, new object[] {
+                                                            pattern, dummy, value, defTrans, defValue }, 
+                                                            Token.TokenType.Terminal_Ap_Int_Trans);
+                // This lookup uses AD_UINT16, where start pattern uses AD_UINT8 and takeoff and
+                // delay use AD_NIL8.
+                tokenItem.InstInfo = Instruction.Helper.GetInstrustionInfo(Configure.Ap.DataRuleStruct.APID_COMMON, Configure.Ap.AD_UINT16,
+                                                            (UInt16)pattern, Token.TokenType.Terminal_Ap_Int_Trans);
+                // Unlike the other commands here, RawValue is the second field (dummy), not the
+                // third, and it is tagged MsgType.Dummy.
+                tokenItem.RawValue = dummy;
+                tokenItem.RawMsg = CmpEventArgs.MsgType.Dummy;
+                // The parent is the last token in CmdTokenBuf, which must not be empty.
+                CmdTokenBuf[CmdTokenBuf.Count - 1].AddChild(tokenItem);
+                // dummy is shown without FormatNumber through the CmdInst_ApIntSeqControlCounter
+                // resource format.
+                tokenItem.InstInfo += string.Format(ResString.GetResString("CmdInst_ApIntSeqControlCounter"), dummy);
+                return true;
+            }
+            /// <summary>
+            /// 反写报文命令
+            /// </summary>
+            /// <param name="cmd">命令BUF</param>
+            /// <param name="sb">反写报文</param>
+            public override void Reverse(FlyCmdItem cmd, StringBuilder sb)
+            {
+                // toParams must hold a boxed byte, int, byte, int, int as Process stored them. Any
+                // other type gives null, and .Value throws InvalidOperationException.
+                byte?  komNo    = cmd.toParams[0] as byte ? ;
+                int?  dummy    = cmd.toParams[1] as int ? ;
+                byte?  value    = cmd.toParams[2] as byte ? ;
+                int?  defTrans = cmd.toParams[3] as int ? ;
+                int?  defValue = cmd.toParams[4] as int ? ;
+                Instruction.Helper.UpdateHex(cmd, sb);
+                Instruction.CmdDWordStruct.Reverse(cmd, sb, komNo.Value);
+                Instruction.CmdDWordStruct.Reverse(cmd, sb, dummy.Value);
+                Instruction.CmdDWordStruct.Reverse(cmd, sb, value.Value);
+                Instruction.CmdDWordStruct.Reverse(cmd, sb, defTrans.Value);
+                Instruction.CmdDWordStruct.Reverse(cmd, sb, defValue.Value);
+            }
+        }
+    }
+}
