@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.SQLite;
 using System.IO;
 using System.Runtime.CompilerServices;
+using NLog;
 
 namespace Component.Share
 {
@@ -11,7 +12,7 @@ namespace Component.Share
     /// </summary>
     public static class DBHelper
     {
-        private static readonly SQLiteConnection DbCont = new SQLiteConnection();
+        private static readonly SQLiteConnection DbCont = new SQLiteConnection(string.Empty);
 
         private static bool _hasInited = false;
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -47,10 +48,33 @@ namespace Component.Share
 
         public static void EarthFrame2BodyFrame(IReadOnlyList<float> rpyRad, IReadOnlyList<float> ef, IList<float> bf)
         {
+            // The body-to-earth matrix is a rotation, so its transpose takes earth to body.
+            var m = BodyToEarth(rpyRad);
+            for (int i = 0; i < 3; i++)
+                bf[i] = (float)(m[0, i] * ef[0] + m[1, i] * ef[1] + m[2, i] * ef[2]);
         }
 
         public static void BodyFrame2EarthFrame(IReadOnlyList<float> rpyRad, IReadOnlyList<float> bf, IList<float> ef)
         {
+            var m = BodyToEarth(rpyRad);
+            for (int i = 0; i < 3; i++)
+                ef[i] = (float)(m[i, 0] * bf[0] + m[i, 1] * bf[1] + m[i, 2] * bf[2]);
+        }
+
+        /// <summary>
+        /// Z-Y-X (yaw, pitch, roll) rotation matrix from body to earth frame.
+        /// </summary>
+        private static double[,] BodyToEarth(IReadOnlyList<float> rpyRad)
+        {
+            double cr = Math.Cos(rpyRad[0]), sr = Math.Sin(rpyRad[0]);
+            double cp = Math.Cos(rpyRad[1]), sp = Math.Sin(rpyRad[1]);
+            double cy = Math.Cos(rpyRad[2]), sy = Math.Sin(rpyRad[2]);
+            return new[,]
+            {
+                { cp * cy, sr * sp * cy - cr * sy, cr * sp * cy + sr * sy },
+                { cp * sy, sr * sp * sy + cr * cy, cr * sp * sy - sr * cy },
+                { -sp, sr * cp, cr * cp }
+            };
         }
     }
 }

@@ -1,4 +1,4 @@
-namespace QUADATIA.CoordLib
+namespace Component.Share
 {
     public struct Point3D
     {
