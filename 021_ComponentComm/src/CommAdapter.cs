@@ -1,13 +1,60 @@
 using System;
+using System.IO.Ports;
 using Component.Share;
+using Component.Sharemem;
 
 namespace Component.Comm
 {
+    /// <summary>
+    /// Received Data Handler
+    /// </summary>
+    public delegate void ReceivedHandler(CommAdapter sender, byte[] data, int count);
+
+    /// <summary>
+    /// Comm Error Handler
+    /// </summary>
+    public delegate void CommErrorHandler(CommAdapter sender, string errInfo);
+
     /// <summary>
     /// Communication Adapter
     /// </summary>
     public abstract partial class CommAdapter
     {
+        /// <summary>
+        /// Received Data: each block offered is handed to the ReceivedEvent subscribers
+        /// </summary>
+        protected readonly RxData _rxData;
+
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        protected CommAdapter()
+        {
+            _rxData = new RxData(this);
+        }
+
+        /// <summary>
+        /// Received Data of an Adapter
+        /// </summary>
+        protected class RxData
+        {
+            private readonly CommAdapter _mAdapter;
+
+            internal RxData(CommAdapter adapter)
+            {
+                _mAdapter = adapter;
+            }
+
+            /// <summary>
+            /// Offer a received block
+            /// </summary>
+            /// <param name="data">Buffer</param>
+            public void Offer(byte[] data)
+            {
+                _mAdapter.NotifyDataRcv(data, data.Length);
+            }
+        }
+
         /// <summary>
         /// Open Comm
         /// </summary>
@@ -93,6 +140,38 @@ namespace Component.Comm
             // no handler is attached.
             _mErrorText = errInfo;
             ErrorEvent?.Invoke(this, errInfo);
+        }
+
+        /// <summary>
+        /// Notify a Data Receive Error
+        /// </summary>
+        protected void HandleDataReceivedError(Exception ex)
+        {
+            NotifyCommErr(ex.Message);
+        }
+
+        /// <summary>
+        /// Notify a Serial Port Error
+        /// </summary>
+        protected void HandleSerialError(SerialError error)
+        {
+            NotifyCommErr(error.ToString());
+        }
+
+        /// <summary>
+        /// Log a Serial Pin Change
+        /// </summary>
+        protected void HandleSerialPinChanged(SerialPinChange pinChange)
+        {
+            LogKit.Log($"<{this}> pin changed {pinChange}");
+        }
+
+        /// <summary>
+        /// Log that the Adapter is Closed
+        /// </summary>
+        protected void HandleAdapterClosed()
+        {
+            LogKit.Log($"<{this}> closed");
         }
 
         #endregion

@@ -119,8 +119,7 @@ namespace Component.Comm
             // Both cases are caught and yield null.
             try
             {
-                // The enum cast does not check that the number is a defined member, so any integer
-                // prefix passes, for example 18 or -1.
+                // Verification has already checked that the number is a defined member.
                 commType = (CommType)int.Parse(strDesc.Substring(0, strDesc.IndexOf(";", StringComparison.Ordinal)));
             }
             catch
@@ -129,9 +128,40 @@ namespace Component.Comm
                 return null;
             }
 
-            // Every descriptor that passes the checks above gets a StubAdapter holding the full
-            // descriptor text.
-            return new StubAdapter(strDesc);
+            // The type code picks the adapter, which reads its fields from the full descriptor text.
+            // A type with no adapter of its own gets a StubAdapter.
+            switch (commType)
+            {
+                case CommType.RS232:
+                case CommType.RS422:
+                case CommType.RS485:
+                case CommType.USB_CDC:
+                case CommType.USB_F35:
+                case CommType.ADT_RS232:
+                case CommType.ADT_RS422:
+                case CommType.ADT_RS485:
+                    return new UartAdapter(strDesc);
+                case CommType.TCP_IP_CLIENT:
+                case CommType.ETHERNET_TCP:
+                    return new TcpAdapter(strDesc);
+                case CommType.ETHERNET_UDP:
+                    return new UdpAdapter(strDesc);
+                default:
+                    return new StubAdapter(strDesc);
+            }
+        }
+
+        /// <summary>
+        /// Verification
+        /// </summary>
+        /// <param name="strDesc">Description</param>
+        /// <returns>True when the text before the first ';' is the number of a defined type</returns>
+        private static bool Verification(string strDesc)
+        {
+            int index = strDesc.IndexOf(";", StringComparison.Ordinal);
+            return index > 0
+                   && int.TryParse(strDesc.Substring(0, index), out var type)
+                   && Enum.IsDefined(typeof(CommType), type);
         }
     }
 }

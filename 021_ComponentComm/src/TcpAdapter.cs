@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Net.NetworkInformation;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using Component.Share;
 
 namespace Component.Comm
@@ -42,6 +43,11 @@ namespace Component.Comm
         /// Socket Client
         /// </summary>
         private readonly Socket _mSocket;
+
+        /// <summary>
+        /// Set once Dispose has closed the socket
+        /// </summary>
+        private bool _mIsClosed;
 
         /// <summary>
         /// Constructor
@@ -96,7 +102,8 @@ namespace Component.Comm
             try
             {
                 // Stop receiving events
-                _mSocket.EndConnect(null);
+                _mIsClosed = true;
+                _mSocket.Close();
             }
             catch (Exception ex)
             {
@@ -133,7 +140,30 @@ namespace Component.Comm
             }
 
             // Reached only after Connect returned without an exception.
+            new Thread(ReceiveHandle) { IsBackground = true }.Start();
             return true;
+        }
+
+        /// <summary>
+        /// Receive until the socket is closed, raising ReceivedEvent for each block
+        /// </summary>
+        private void ReceiveHandle()
+        {
+            var buffer = new byte[4096];
+            try
+            {
+                int count;
+                while ((count = _mSocket.Receive(buffer)) > 0)
+                {
+                    NotifyDataRcv(buffer, count);
+                }
+            }
+            catch (Exception ex)
+            {
+                // Closing the socket ends a blocked Receive with an exception too; that one is not an error.
+                if (!_mIsClosed)
+                    NotifyCommErr(ex.Message);
+            }
         }
 
         /// <summary>
@@ -141,12 +171,13 @@ namespace Component.Comm
         /// </summary>
         public override void Close()
         {
+            Dispose();
         }
 
         /// <summary>
         /// Comm Is Opened
         /// </summary>
-        public override bool IsOpened => true;
+        public override bool IsOpened => !_mIsClosed && _mSocket.Connected;
 
         #endregion
 

@@ -106,8 +106,6 @@ public class UartAdapter : CommAdapter
         {
             if (_mWorkerIsAlive || myToken.IsCancellationRequested)
                 continue;
-            // 该线程天然互斥，不需要使用Interlocked进行原子操作更改_mWorkerIsAlive。
-            _mWorkerIsAlive = true;
             try
             {
                 if (!myToken.IsCancellationRequested)
@@ -128,6 +126,8 @@ public class UartAdapter : CommAdapter
                 _mWorkerIsAlive = false;
                 break;
             }
+            // 该线程天然互斥，不需要使用Interlocked进行原子操作更改_mWorkerIsAlive。
+            _mWorkerIsAlive = true;
 
             #region 数据接收完成时执行的代码
             {
@@ -241,7 +241,7 @@ public class UartAdapter : CommAdapter
 
     public override string ToString()
     {
-        return $"COM{_mSerialPort.PortName}-{_mSerialPort.BaudRate}-{_mSerialPort.Parity.ToString()}-{_mSerialPort.DataBits}-{StopBit2Str(_mSerialPort.StopBits)}-{this._mSerialPort.Handshake}";
+        return $"{_mSerialPort.PortName}-{_mSerialPort.BaudRate}-{_mSerialPort.Parity.ToString()}-{_mSerialPort.DataBits}-{StopBit2Str(_mSerialPort.StopBits)}-{this._mSerialPort.Handshake}";
     }
 
     public override bool Open()
@@ -275,6 +275,12 @@ public class UartAdapter : CommAdapter
 
         // Waits until no read is in progress so the worker does not read from a port being closed.
         SpinWait.SpinUntil(() => !_mWorkerIsAlive);
+
+        // The next Open subscribes again and starts its own worker.
+        _mSerialPort.ErrorReceived -= OnErrorReceived;
+        _mSerialPort.PinChanged -= OnPinChanged;
+        _mSerialPort.DataReceived -= OnDataReceived;
+        Dispose();
 
         _mSerialPort.Close();
 
@@ -346,7 +352,7 @@ public class UartAdapter : CommAdapter
         }
         else
         {
-            LogKit.Log($"Uart [COM{_mSerialPort.PortName}]设置错误，请检查设置或者设备是否被占用");
+            LogKit.Log($"Uart [{_mSerialPort.PortName}]设置错误，请检查设置或者设备是否被占用");
             // A false result makes the constructor throw.
             return false;
         }

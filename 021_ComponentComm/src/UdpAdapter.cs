@@ -1,3 +1,4 @@
+using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -63,14 +64,23 @@ namespace Component.Comm
         /// </summary>      
         public UdpAdapter(string strDesc)
         {
+            Description = strDesc;
 
+            // 描述: "类型;远程IP;远程端口;本地IP;本地端口;"
+            var fields = strDesc.Split(';');
+            _mRemoteIp = IPAddress.Parse(fields[1]);
+            _mRemotePort = int.Parse(fields[2]);
+            _mLocalIp = IPAddress.Parse(fields[3]);
+            _mLocalPort = int.Parse(fields[4]);
+            _mRemoteEndPoint = new IPEndPoint(_mRemoteIp, _mRemotePort);
         }
         /// <summary>
         /// 释放资源
         /// </summary>    
         public virtual void Dispose()
         {
-           
+            _mIsRunning = false;
+            _mLocalSocket?.Close();
         }
 
         /// <summary>
@@ -89,6 +99,21 @@ namespace Component.Comm
         /// <returns>返回true表示成功 返回false表示失败</returns>
         public override bool Open()
         {
+            try
+            {
+                _mLocalSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+                _mLocalSocket.Bind(new IPEndPoint(_mLocalIp, _mLocalPort));
+            }
+            catch (Exception e)
+            {
+                NotifyCommErr(e.Message);
+                Dispose();
+                return false;
+            }
+
+            _mIsRunning = true;
+            _mSocketRcvThread = new Thread(SocketReceiveHandle) { IsBackground = true };
+            _mSocketRcvThread.Start();
             return true;
         }
 
@@ -97,7 +122,7 @@ namespace Component.Comm
         /// </summary>
         public override void Close()
         {
-            
+            Dispose();
         }
 
         /// <summary>
@@ -105,7 +130,7 @@ namespace Component.Comm
         /// </summary>
         public override bool IsOpened 
         { 
-            get { return true; }
+            get { return _mIsRunning; }
         }
 
         /// <summary>
@@ -113,6 +138,27 @@ namespace Component.Comm
         /// </summary>
         private void SocketReceiveHandle()
         {
+            var socket = _mLocalSocket;
+            while (_mIsRunning)
+            {
+                try
+                {
+                    EndPoint remote = new IPEndPoint(IPAddress.Any, 0);
+                    int count = socket.ReceiveFrom(_mRcvData, ref remote);
+                    NotifyDataRcv(_mRcvData, count);
+                }
+                catch (ObjectDisposedException)
+                {
+                    break;
+                }
+                catch (Exception ex)
+                {
+                    // 关闭时阻塞的接收以异常结束, 不是错误
+                    if (!_mIsRunning)
+                        break;
+                    NotifyCommErr(ex.Message);
+                }
+            }
         }
 
         /// <summary>
@@ -121,7 +167,7 @@ namespace Component.Comm
         /// <param name="text">字符串</param>
         public override void WriteData(string text)
         {
-           
+            WriteData(text.ToByteArray());
         }
 
         /// <summary>
@@ -130,7 +176,7 @@ namespace Component.Comm
         /// <param name="text">字符串</param>
         public override void WriteLine(string text)
         {
-
+            WriteData((text + "\n").ToByteArray());
         }
 
         /// <summary>
@@ -141,7 +187,14 @@ namespace Component.Comm
         /// <param name="count">数据数目</param>
         public override void WriteData(byte[] buffer, int offset, int count)
         {
-            
+            try
+            {
+                _mLocalSocket?.SendTo(buffer, offset, count, SocketFlags.None, _mRemoteEndPoint);
+            }
+            catch (Exception ex)
+            {
+                NotifyCommErr(ex.Message);
+            }
         }
     }
 }
