@@ -6,7 +6,7 @@ cd "$(dirname "$0")"
 dotnet build TurboGCS.sln -clp:ErrorsOnly -v:q || { echo "0 passed, 1 failed"; exit 1; }
 runner="$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 passed=0; failed=0
-for proj in tests/*/*.Tests.csproj; do
+for proj in $(dotnet sln TurboGCS.sln list | tr '\\' / | grep -E '^tests/.*\.Tests\.csproj$'); do
   name=$(basename "$proj" .csproj)
   dll="$(dirname "$proj")/bin/Debug/$name.dll"
   out=$(mono "$runner" "$dll" -noshadow 2>&1); rc=$?
