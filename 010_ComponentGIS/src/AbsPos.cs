@@ -68,7 +68,7 @@ namespace Component.GIS
         {
             get
             {
-                return Alt == 0;
+                return Lng == 0 && Lat == 0;
             }
         }
         public bool IsValid

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using Component;
+using GMap.NET;
 
 namespace Component.GIS
 {
@@ -42,32 +43,36 @@ namespace Component.GIS
             public void LoadFile(string filename)
             {
                 FileName = filename;
-                // Width must be assigned before calling; a new instance has Width 0 and throws
-                // here.
+                ReadHeader(filename);
+                // The header sets Width; a file without a user header label keeps Width 0 and
+                // throws here.
                 if (this.Width != 3 && this.Width != 601 && this.Width != 1201 && this.Width != 3601)
                     throw new Exception("Only accept 3601(Contains Void cell),1201(double) or 601(single) cells");
 
-                // Spacing shrinks as the grid grows: 601 gives 3, 1201 gives 1, 3601 gives one
-                // third. A Width of 3 passes the check but leaves both scales at zero.
+                // Post spacing in degrees shrinks as the grid grows over the one-degree tile:
+                // 601 gives 6", 1201 gives 3", 3601 gives 1". A Width of 3 passes the check but
+                // leaves both scales at zero.
                 if (this.Width == 601)
                 {
-                    this.Xscale = 3;
-                    this.Yscale = 3;
+                    this.Xscale = 1.0 / 600;
+                    this.Yscale = 1.0 / 600;
                 }
                 if (this.Width == 1201)
                 {
-                    this.Xscale = 1;
-                    this.Yscale = 1;
+                    this.Xscale = 1.0 / 1200;
+                    this.Yscale = 1.0 / 1200;
                 }
                 if (this.Width == 3601)
                 {
-                    this.Xscale = 1.0 / 3;
-                    this.Yscale = 1.0 / 3;
+                    this.Xscale = 1.0 / 3600;
+                    this.Yscale = 1.0 / 3600;
                 }
+                Area = new RectLatLng(Y + (Height - 1) * Yscale, X, (Width - 1) * Xscale, (Height - 1) * Yscale);
 
 
-                // Offset of the next row, advanced inside the closure below.
-                int start = 0;
+                // Offset of the next row, advanced inside the closure below. The first row's
+                // samples follow the UHL, DSI and ACC records and the row's own 8-byte header.
+                int start = HeaderLength + 8;
                 //create an array with the raw data
                 //OK, this array will contain ALL h values, including the right border,
                 //since it belongs to the first of the border series, and it won't
@@ -86,12 +91,12 @@ namespace Component.GIS
 
                         for (int i = 0; i < count; i++)
                         {
-                            buffer[i] = new byte[Width * 2];
+                            buffer[i] = new byte[Height * 2];
                             int rl = fs.Read(buffer[i], 0, buffer[i].Length);
 
-                            // Each step skips Height samples of two bytes plus an 8-byte header;
-                            // e.g. Height 1201 advances 2410 bytes per row.
-                            start += Height * 2 + 8;//pack blocks with 4+4=8 bytes headers
+                            // Each step skips Height samples of two bytes, the 4-byte checksum
+                            // and the next 8-byte header; e.g. Height 1201 advances 2414 bytes.
+                            start += Height * 2 + 4 + 8;//pack blocks with 4+4=8 bytes headers
                                                     //Advance 4+4 bytes to skip the headers for this block of height-points
                             fs.Seek(start, SeekOrigin.Begin);
                         }
@@ -109,7 +114,37 @@ namespace Component.GIS
                 //create the altitude matrix
                 //Remember, the array will grow on height downwards, and on width to the right.
                 //So, the origin of the matrix is the bottom-left corner.
-                Cache[FileName] = new short[Width, Height];
+                // Row i is the i-th longitude line (west to east), sample j the j-th latitude
+                // point (south to north), two bytes each: big-endian, top bit the sign.
+                var grid = new short[Width, Height];
+                for (int i = 0; i < Width; i++)
+                    for (int j = 0; j < Height; j++)
+                    {
+                        int v = ((buffer[i][2 * j] & 0x7F) << 8) | buffer[i][2 * j + 1];
+                        grid[i, j] = (short)((buffer[i][2 * j] & 0x80) != 0 ? -v : v);
+                    }
+                Cache[FileName] = grid;
+            }
+
+            /// <summary>User header, data set identification and accuracy records.</summary>
+            const int HeaderLength = 80 + 648 + 2700;
+
+            /// <summary>
+            /// Reads the user header label: origin (south-west corner) into X, Y and the counts
+            /// of longitude lines and latitude points into Width, Height.
+            /// </summary>
+            void ReadHeader(string filename)
+            {
+                var uhl = new byte[80];
+                using (var fs = new FileStream(filename, FileMode.Open, FileAccess.Read))
+                    fs.Read(uhl, 0, uhl.Length);
+                var text = System.Text.Encoding.ASCII.GetString(uhl);
+                if (!UserHeaderLabel.IsMatch(text.Substring(0, 3)))
+                    return;
+                X = Dddmmssh2Dd(text.Substring(4, 8));
+                Y = Dddmmssh2Dd(text.Substring(12, 8));
+                Width = int.Parse(text.Substring(47, 4));
+                Height = int.Parse(text.Substring(51, 4));
             }
             /// <summary>
             /// DDDMMSSH => DD
@@ -143,6 +178,7 @@ namespace Component.GIS
                 // Input shorter than 9 characters throws here.
                 if (input[8] == '-')
                 {
+                    reverse = true;
                     input = input.Replace("-", "");
                 }
                 double llon = double.Parse(input);
@@ -169,8 +205,7 @@ namespace Component.GIS
             public int CompareTo(object obj)
             {
                 var o = obj as DTEDData;
-                Area.CompareTo(o.Area);
-                return 0;
+                return Area.CompareTo(o.Area);
             }
         }
 
@@ -250,11 +285,11 @@ namespace Component.GIS
             var st = System.AppDomain.CurrentDomain.BaseDirectory + "DTED";
             {
                 // E.g. lat 39.6, lng 116.4 gives "40N116E", because the format strings round.
-                string strHgtFilename = string.Format(@"{0}/{1}{2}{3}{4}",
+                string strHgtFilename = string.Format(@"{0}{5}{1}{2}{3}{4}",
                 st, Math.Abs(lat) >= 1 ? Math.Abs(lat).ToString("#0") : "0",
                 (lat < 0) ? "S" : "N",
                  Math.Abs(lng) >= 1 ? Math.Abs(lng).ToString("#00") : "0",
-                 (lng < 0) ? "W" : "E");
+                 (lng < 0) ? "W" : "E", Path.DirectorySeparatorChar);
 
                 var fis = Directory.GetFiles(st, "*.dt*", SearchOption.AllDirectories);
                 // For each suffix the first matching file ends the scan. A newly loaded file is
@@ -268,6 +303,9 @@ namespace Component.GIS
                         if (Datas.Any(m => m.FileName == f))
                         {
                             ddata = Datas.First(m => m.FileName == f);
+                            // A tile only indexed by name gets its area from its file here.
+                            if (!Cache.ContainsKey(f))
+                                ddata.LoadFile(f);
                             break;
                         }
 

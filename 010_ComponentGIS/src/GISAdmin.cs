@@ -4,7 +4,6 @@ namespace Component.GIS
     using System.Collections.Generic;
     using System.Linq;
     using System.Runtime.CompilerServices;
-    using Component.Event;
     using Component.Share;
 
     #region GISAdmin
@@ -46,7 +45,10 @@ namespace Component.GIS
                 // Null and already registered adapters are ignored, so each adapter is in the list
                 // at most once. Contains compares with Equals.
                 if (adapter != null && !Adapters.Contains(adapter))
+                {
                     Adapters.Add(adapter);
+                    GISReadyEvent?.Invoke(adapter);
+                }
             }
         }
 
@@ -58,9 +60,9 @@ namespace Component.GIS
             lock (LockObj)
             {
                 // Null is ignored. Removing an adapter that was never registered changes nothing
-                // and raises no error.
-                if (adapter != null)
-                    Adapters.Remove(adapter);
+                // and raises no error or event.
+                if (adapter != null && Adapters.Remove(adapter))
+                    GISRemoveEvent?.Invoke(adapter);
             }
         }
     }

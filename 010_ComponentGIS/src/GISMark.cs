@@ -36,7 +36,7 @@ namespace Component.GIS
         /// </summary>
         private readonly List<MarkItem> _mMarkList;
 
-        private RenderProperty _mRenderProperty;
+        private RenderProperty.RenderProperty _mRenderProperty;
 
         private readonly object _locker;
 
@@ -47,6 +47,7 @@ namespace Component.GIS
             _name = name;
             _mMarkList = new List<MarkItem>();
             _locker = new object();
+            _mRenderProperty = new RenderProperty.RenderProperty(this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -67,7 +68,7 @@ namespace Component.GIS
             }
         }
 
-        public RenderProperty Property
+        public RenderProperty.RenderProperty Property
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _mRenderProperty; }
@@ -186,9 +187,8 @@ namespace Component.GIS
             {
                 return this._mMarkList.Find(delegate (MarkItem item)
                 {
-                    // Uses the == operator of AbsPos. That is reference equality unless AbsPos
-                    // defines its own operator.
-                    return item.Pos == pos;
+                    // Compares by AbsPos.Equals (latitude and longitude).
+                    return pos.Equals(item.Pos);
                 });
             }
         }

@@ -76,9 +76,7 @@ namespace Component.GIS
                 // When P1 equals P2, len is 0 and dx / len is NaN rather than an exception.
                 double len = Math.Sqrt((dx * dx) + (dy * dy));
 
-                return new UTMPos(
-                           UTMPos.CalX(P1, dx / len),
-                           UTMPos.CalY(P1, dy / len));
+                return new UTMPos(dx / len, dy / len);
             }
         }
 
@@ -105,6 +103,20 @@ namespace Component.GIS
                                   UTMPos.CalY(P1, -(dist.Y) * p1Len),
                                   UTMPos.CalX(P2, dist.X * p2Len),
                                   UTMPos.CalY(P2, dist.Y * p2Len));
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public Linelatlng(UTMPos p1, UTMPos p2)
+        {
+            P1 = p1;
+            P2 = p2;
+        }
+
+        /// <summary> Line from (x1, y1) to (x2, y2) on the grid. </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public Linelatlng(double x1, double y1, double x2, double y2)
+            : this(new UTMPos(x1, y1), new UTMPos(x2, y2))
+        {
         }
 
         /// <summary>
@@ -149,5 +161,16 @@ namespace Component.GIS
         internal static UTMPos OffsetPoint(UTMPos input, double bearing, double dist)
             => new UTMPos(UTMPos.CalX(input, (Math.Sin(bearing) * dist)),
                           UTMPos.CalY(input, (Math.Cos(bearing) * dist)));
+
+        /// <summary> Both ends must lie in the same UTM zone. </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void Checkpoints()
+        {
+            if (P1.Zone != P2.Zone)
+                throw new InvalidOperationException("P1 and P2 are not in the same UTM zone.");
+        }
+
+        /// <summary> Equal within a micrometre. </summary>
+        private static bool NearEnough(double a, double b) => Math.Abs(a - b) < 1e-6;
     }
 }

@@ -1,4 +1,5 @@
-namespace Component.GIS
+// Callers import Component.GIS.RenderProperty as a namespace, so the class stands inside it.
+namespace Component.GIS.RenderProperty
 {
     public class RenderProperty
     {
@@ -7,6 +8,7 @@ namespace Component.GIS
         private readonly MarkAdmin _mMarkAdmin;
         private bool _mIsLocked;
         private bool _mIsVisible;
+        private bool _mIsInfoShown;
         private Style _mStyle;
 
 
@@ -60,6 +62,12 @@ namespace Component.GIS
         {
             get => _mIsVisible;
             set => _mIsVisible = value;
+        }
+
+        public bool IsInfoShown
+        {
+            get => _mIsInfoShown;
+            set => _mIsInfoShown = value;
         }
     }
 }

@@ -3,6 +3,8 @@ using ProjNet.CoordinateSystems;
 using ProjNet.CoordinateSystems.Transformations;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
@@ -42,27 +44,35 @@ namespace Component.GIS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public UTMPos(double x, double y, int zone) : this()
         {
-
+            Easting = x;
+            Northing = y;
+            Zone = zone;
+        }
+        /// <summary>
+        /// A grid point or vector without a zone (Zone 0), as the line geometry builds them.
+        /// </summary>
+        public UTMPos(double x, double y) : this(x, y, 0)
+        {
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public UTMPos(UTMPos pos) : this()
+        public UTMPos(UTMPos pos) : this(pos.Easting, pos.Northing, pos.Zone)
         {
-
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public UTMPos(UTMPos pos, double offsetX, double offsetY) : this()
+        public UTMPos(UTMPos pos, double offsetX, double offsetY) : this(pos.Easting + offsetX, pos.Northing + offsetY, pos.Zone)
         {
-
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static implicit operator AbsPos(UTMPos a)
         {
-            return null;
+            return a.ToLLA();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static int GetZone(AbsPos pos)
         {
-            return 0;
+            // 6-degree zones 1..60 from 180°W; negative south of the equator.
+            int zone = (int)Math.Floor((pos.Lng + 180) / 6) % 60 + 1;
+            return pos.Lat < 0 ? -zone : zone;
         }
         /// <summary>
         /// The zone is a parameter, not derived from pos, so the caller chooses which zone's grid
@@ -71,38 +81,54 @@ namespace Component.GIS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static UTMPos ToUTM(AbsPos pos, int zone)
         {
-            return default(UTMPos);
-
+            var xy = ToUtmTransform(zone).Transform(new[] { pos.Lng, pos.Lat });
+            return new UTMPos(xy[0], xy[1], zone);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<UTMPos> ToUTM(List<AbsPos> list, int zone)
         {
-            return null;
+            return ToList(ToUtmTransform(zone).TransformList(list.Select(p => new[] { p.Lng, p.Lat }).ToList()).ToList(), zone);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public AbsPos ToLLA()
         {
-            return null;
+            var ll = ToUtmTransform(Zone).Inverse().Transform(new[] { Easting, Northing });
+            return new AbsPos(ll[0], ll[1]);
+        }
+        /// <summary>
+        /// WGS84 longitude/latitude to the UTM grid of zone (|zone|, northern when positive).
+        /// </summary>
+        private static MathTransform ToUtmTransform(int zone)
+        {
+            var utm = ProjectedCoordinateSystem.WGS84_UTM(Math.Abs(zone), zone > 0);
+            return Factory.CreateFromCoordinateSystems(Wgs84, utm).MathTransform;
+        }
+        private static GeographicCoordinateSystem CreateWgs84System()
+        {
+            return GeographicCoordinateSystem.WGS84;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static List<UTMPos> ToList(List<double[]> input, int zone)
         {
-            return null;
+            return input.Select(xy => new UTMPos(xy[0], xy[1], zone)).ToList();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public double Distance(UTMPos b)
         {
-            return 0;
+            return Math.Sqrt(DeltaX(b, this) * DeltaX(b, this) + DeltaY(b, this) * DeltaY(b, this));
         }
+        /// <summary>
+        /// Grid bearing from this point to b in degrees, clockwise from grid north, 0..360.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public double Bearing(UTMPos b)
         {
-            return 0;
+            return (Math.Atan2(DeltaX(b, this), DeltaY(b, this)) * 180 / Math.PI + 360) % 360;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool Equals(object obj)
         {
-            return true;
+            return obj is UTMPos other && Equals(other);
         }
         /// <summary>
         /// Positions that compare equal must return the same hash.
@@ -110,12 +136,12 @@ namespace Component.GIS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override int GetHashCode()
         {
-            return 0;
+            return Easting.GetHashCode() ^ Northing.GetHashCode() ^ Zone;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Equals(UTMPos other)
         {
-            return true;
+            return Easting == other.Easting && Northing == other.Northing && Zone == other.Zone;
         }
         /// <summary>
         /// Keep these operators consistent with Equals(UTMPos).
@@ -123,22 +149,34 @@ namespace Component.GIS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool operator ==(UTMPos left, UTMPos right)
         {
-            return true;
+            return left.Equals(right);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool operator !=(UTMPos left, UTMPos right)
         {
-            return true;
+            return !left.Equals(right);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString()
         {
-            return null;
+            return string.Format(CultureInfo.InvariantCulture, "{0} {1:0.###} {2:0.###}", Zone, Easting, Northing);
         }
         public bool IsZero
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return true; }
+            get { return Easting == 0 && Northing == 0; }
         }
+        /// <summary> Easting (m). </summary>
+        public double X => Easting;
+        /// <summary> Northing (m). </summary>
+        public double Y => Northing;
+        /// <summary> a.X - b.X </summary>
+        public static double DeltaX(UTMPos a, UTMPos b) => a.X - b.X;
+        /// <summary> a.Y - b.Y </summary>
+        public static double DeltaY(UTMPos a, UTMPos b) => a.Y - b.Y;
+        /// <summary> X of pos moved by dx. </summary>
+        public static double CalX(UTMPos pos, double dx) => pos.X + dx;
+        /// <summary> Y of pos moved by dy. </summary>
+        public static double CalY(UTMPos pos, double dy) => pos.Y + dy;
     }
 }

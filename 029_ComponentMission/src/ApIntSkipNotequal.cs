@@ -1,4 +1,3 @@
-using CmpGis.Components.GISDataComponent;
 using System.Text;
 
 namespace Component.Mission
@@ -6,8 +5,8 @@ namespace Component.Mission
     namespace Instruction
     {
         /// <summary>
-        /// Process reads no fields and adds no token to CmdTokenBuf, and Reverse writes nothing to
-        /// sb, so this command leaves no entry.
+        /// Skips commands when the compared field is not equal to the value: Process reads the
+        /// fields through Tokenizer.ProcessCompare and Reverse writes them back.
         /// </summary>
         class ApIntSkipNotequal : Tokenizer
         {
@@ -19,13 +18,13 @@ namespace Component.Mission
             /// 解析报文命令
             /// </summary>
             /// <returns></returns>
-            public override bool Process() { return true; }
+            public override bool Process() { return ProcessCompare(Token.TokenType.Terminal_Ap_Int_SkipNotEqual, "!="); }
             /// <summary>
             /// 反写报文命令
             /// </summary>
             /// <param name="cmd">命令BUF</param>
             /// <param name="sb">反写报文</param>
-            public override void Reverse(FlyCmdItem cmd, StringBuilder sb) { }
+            public override void Reverse(FlyCmdItem cmd, StringBuilder sb) { ReverseCompare(cmd, sb); }
         }
     }
 }

@@ -1,4 +1,3 @@
-using CmpGis.Components.GISDataComponent;
 using System;
 using System.Text;
 
@@ -36,9 +35,9 @@ namespace Component.Mission
                 // parent token must exist first.
                 CmdTokenBuf[CmdTokenBuf.Count - 1].AddChild(tokenItem);
                 // Pulse width is defTrans × 200 ns, so 3 gives 600 ns. The 8 ns sampling period is
-                // fixed. The product exceeds int range above defTrans 10,737,418.
+                // fixed. The product is taken in long, as it exceeds int range above defTrans 10,737,418.
                 tokenItem.InstInfo += string.Format(" 脉冲宽:{0}ns, 采样周期: {1}ns, 阀值: {2}", 
-                    Cmd.Helper.FormatNumber(defTrans * 200), Cmd.Helper.FormatNumber(8), Cmd.Helper.FormatNumber(defValue));
+                    Cmd.Helper.FormatNumber(defTrans * 200L), Cmd.Helper.FormatNumber(8), Cmd.Helper.FormatNumber(defValue));
                 return true;
             }
             /// <summary>

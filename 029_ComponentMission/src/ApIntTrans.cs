@@ -1,4 +1,3 @@
-using CmpGis.Components.GISDataComponent;
 using System;
 using System.Text;
 

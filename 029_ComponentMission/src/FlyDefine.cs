@@ -1,4 +1,9 @@
 using Component.GIS;
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
 
 namespace Component.Mission
 {
@@ -43,24 +48,60 @@ namespace Component.Mission
       #region 静态代码
       internal static uint ParseFieldId(object strName, object admin)
       {
-         return default(uint);
+         // A name that admin (name to id) lists gives its id; otherwise the text is the id
+         // itself, decimal or 0x hex. 0 means no field.
+         string name = Convert.ToString(strName, CultureInfo.InvariantCulture).Trim();
+         uint id;
+         if (admin is IDictionary<string, uint> ids && ids.TryGetValue(name, out id))
+            return id;
+         if (name.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
+            return uint.TryParse(name.Substring(2), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out id) ? id : 0;
+         return uint.TryParse(name, NumberStyles.None, CultureInfo.InvariantCulture, out id) ? id : 0;
       }
 
      internal static double[] ParseAbsPos(object strData)
      {
-          return default(double[]);}
+          // "x,y": x the latitude (north positive), y the longitude (east positive); null when the
+          // text is not two numbers.
+          string[] ss = Convert.ToString(strData, CultureInfo.InvariantCulture).Split(',');
+          double x, y;
+          if (ss.Length != 2 || !double.TryParse(ss[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+              || !double.TryParse(ss[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+               return null;
+          return new double[] { x, y };
+     }
 
      internal static double[] ParseResPos(object strData)
      {
-          return default(double[]);}
+          // "@dx,dy": metres east and north of the reference point.
+          string s = Convert.ToString(strData, CultureInfo.InvariantCulture);
+          return s.StartsWith("@") ? ParseAbsPos(s.Substring(1)) : null;
+     }
 
      internal static string ParseWpFromCmdItem(object p3, object p4)
      {
-          return default(string);}
+          // P3 and P4 hold latitude and longitude in 1e-7 degrees.
+          return string.Format(CultureInfo.InvariantCulture, "{0:0.#######},{1:0.#######}", Convert.ToInt32(p3) / 1e7, Convert.ToInt32(p4) / 1e7);
+     }
 
      internal static string ParseWpFromCmdItem(object cmd)
      {
-          return default(string);}
+          // With P2 == 1 the point is the offset in P4 (east metres in the low half, north in the
+          // high half), otherwise the absolute point in P3 and P4.
+          FlyCmdItem item = (FlyCmdItem)cmd;
+          if (Param(item, 1) != 1)
+               return ParseWpFromCmdItem(Param(item, 2), Param(item, 3));
+          int offset = Param(item, 3);
+          return string.Format(CultureInfo.InvariantCulture, "@{0},{1}", (short)offset, offset >> 16);
+     }
+
+     /// <summary>
+     /// The DWORD field n (0 for P1) of a frame: P1 to P4 lie in Value, P5 at the start of Extra.
+     /// </summary>
+     internal static int Param(FlyCmdItem item, int n)
+     {
+          return BitConverter.ToInt32(n < 4 ? item.Value.Bytes : item.Extra.Bytes, n % 4 * 4);
+     }
 
      internal static bool WpToken2CmdItemP1(object token, object flyCmdItem)
      {
@@ -87,7 +128,35 @@ namespace Component.Mission
       /// <returns></returns>
       internal static bool SetFieldValue(uint fieldId, object strVal, object admin, ref AnyValue outVal)
      {
-          return true;}
+          // admin maps field ids to their types. An unknown field, another type or text that does
+          // not parse as the type gives false and leaves outVal as it was.
+          Type type;
+          if (!(admin is IDictionary<uint, Type> types) || !types.TryGetValue(fieldId, out type))
+               return false;
+          string s = Convert.ToString(strVal, CultureInfo.InvariantCulture).Trim();
+          CultureInfo c = CultureInfo.InvariantCulture;
+          AnyValue val = new AnyValue();
+          try
+          {
+               if (type == typeof(int)) val.S32Val = int.Parse(s, c);
+               else if (type == typeof(uint)) val.U32Val = uint.Parse(s, c);
+               else if (type == typeof(float)) val.FloatVal = float.Parse(s, c);
+               else if (type == typeof(double)) val.Bytes = BitConverter.GetBytes(double.Parse(s, c));
+               else if (type == typeof(string)) val.Bytes = Encoding.UTF8.GetBytes(s);
+               else if (type == typeof(short)) val.S16Val = short.Parse(s, c);
+               else if (type == typeof(ushort)) val.U16Val = ushort.Parse(s, c);
+               else if (type == typeof(byte)) val.U8Val = byte.Parse(s, c);
+               else if (type == typeof(sbyte)) val.S8Val = sbyte.Parse(s, c);
+               else if (type == typeof(double[]) && ParseAbsPos(s) != null) val.Bytes = ParseAbsPos(s).SelectMany(BitConverter.GetBytes).ToArray();
+               else return false;
+          }
+          catch (Exception e) when (e is FormatException || e is OverflowException || e is ArgumentException)
+          {
+               return false;
+          }
+          outVal = val;
+          return true;
+     }
       #endregion
       #region public static bool Process4Compare(int keyValue)
 
@@ -98,7 +167,8 @@ namespace Component.Mission
       /// <returns>如果当前进入定制流程返回true</returns>
       public static bool Process4Compare(int keyValue)
      {
-          return true;}
+          return keyValue != 0;
+     }
       #endregion
       #region public static string Reverse4Compare(FlyCmdItem flyCmdItem, string keyName)
 
@@ -110,14 +180,27 @@ namespace Component.Mission
       /// <returns>需要附加行</returns>
       public static string Reverse4Compare(FlyCmdItem flyCmdItem, string keyName)
      {
-          return default(string);}
+          return string.Format(CultureInfo.InvariantCulture, " {0} {1} {2} {3}", keyName, Param(flyCmdItem, 1), Param(flyCmdItem, 2), Param(flyCmdItem, 3));
+     }
 
      public static string[] IntNames
      {
           get
           {
-               return default(string[]);}
+               return s_IntNames.Values.ToArray();
+          }
      }
+
+     /// <summary>
+     /// The script name of each command that has an instruction.
+     /// </summary>
+     static readonly Dictionary<FlyCmdId, string> s_IntNames = new Dictionary<FlyCmdId, string>
+     {
+          { FlyCmdId.CMD_TAKEOFF, "Takeoff" }, { FlyCmdId.CMD_FLYTO, "Flyto" }, { FlyCmdId.CMD_TRANS, "Trans" },
+          { FlyCmdId.CMD_CLIMB, "Climb" }, { FlyCmdId.CMD_CIRCLE, "Circle" }, { FlyCmdId.CMD_STARTPTN, "StartPattern" },
+          { FlyCmdId.CMD_DELAY, "Delay" }, { FlyCmdId.CMD_SKIPGT, "SkipGreaterThan" }, { FlyCmdId.CMD_SKIPLT, "SkipLessThan" },
+          { FlyCmdId.CMD_SKIPEQ, "SkipEqual" }, { FlyCmdId.CMD_SKIPNE, "SkipNotEqual" }, { FlyCmdId.CMD_GPIOCTRL, "GPIOCtrl" },
+     };
       #endregion
       #region public static bool Process4NoPara(int keyValue)
 
@@ -128,7 +211,8 @@ namespace Component.Mission
       /// <returns>得到需要执行后续的为真</returns>
       public static bool Process4NoPara(int keyValue)
      {
-          return true;}
+          return keyValue != 0;
+     }
       #endregion
       #region public static string Reverse4NoPara(FlyCmdItem flyCmdItem, string keyName)
 
@@ -140,7 +224,8 @@ namespace Component.Mission
       /// <returns>需要附加行</returns>
       public static string Reverse4NoPara(FlyCmdItem flyCmdItem, string keyName)
      {
-          return default(string);}
+          return " " + keyName;
+     }
      #endregion
      #region public static string IntName(int id)
 
@@ -151,7 +236,9 @@ namespace Component.Mission
      /// <returns>标识的名称。</returns>
      public static string IntName(int id)
      {
-          return default(string);}
+          string name;
+          return s_IntNames.TryGetValue((FlyCmdId)id, out name) ? name : null;
+     }
      #endregion
      #region public static bool IsNavCmd(FlyCmdItem item)
 
@@ -162,7 +249,8 @@ namespace Component.Mission
      /// <returns></returns>
      public static bool IsNavCmd(FlyCmdItem item)
      {
-          return true;}
+          return item.Id == (byte)FlyCmdId.CMD_FLYTO;
+     }
      #endregion
      #region public static AbsPos GetAbsPos(FlyCmdItem item, AbsPos refPos)
 
@@ -175,7 +263,14 @@ namespace Component.Mission
      /// <returns></returns>
      public static AbsPos GetAbsPos(FlyCmdItem item, AbsPos refPos)
      {
-          return default(AbsPos);}
+          if (refPos == null || Param(item, 1) != 1)
+               return refPos;
+          // P4: east metres in the low half, north metres in the high half.
+          int offset = Param(item, 3);
+          double metresPerDeg = Math.PI * 6378137 / 180;
+          return new AbsPos(refPos.Lng + (short)offset / (metresPerDeg * Math.Cos(refPos.Lat * Math.PI / 180)),
+                            refPos.Lat + (offset >> 16) / metresPerDeg, refPos.Alt);
+     }
      #endregion
    }
 
@@ -201,6 +296,18 @@ namespace Component.Mission
          AbsPos,
          ApInt,
          Pseudo,
+         Terminal_Ap_Int_Delay,
+         Terminal_Ap_Int_StartPattern,
+         Terminal_Ap_Int_Takeoff,
+         Terminal_Ap_Int_Trans,
+         Terminal_Ap_Int_SkipEqual,
+         Terminal_Ap_Int_SkipNotEqual,
+         Terminal_Ap_Int_SkipGreaterThan,
+         Terminal_Ap_Int_SkipLessThan,
+         Terminal_Ap_Int_Circle,
+         Terminal_Ap_Int_Climb,
+         Terminal_Ap_Int_Flyto,
+         Terminal_Ap_Int_GPIOCtrl,
       }
       /// <summary>
       /// Name and starting row are fixed once the token is built, while Tag and Type stay writable
@@ -220,13 +327,46 @@ namespace Component.Mission
       /// </summary>
       /// <param name="strName">内容</param>
       /// <param name="row">行号</param>
-      public Token(string strName, int row) { }
+      public Token(string strName, int row)
+      {
+         _name = strName;
+         _beginRow = row;
+         long number;
+         bool isNumber = strName.StartsWith("0x", StringComparison.OrdinalIgnoreCase)
+            ? long.TryParse(strName.Substring(2), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out number)
+            : long.TryParse(strName, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out number);
+         // A Number is one DWORD, int.MinValue to uint.MaxValue, kept in Tag as uint; a position
+         // keeps its two numbers and an instruction name its FlyCmdId.
+         if (isNumber)
+         {
+            if (number >= int.MinValue && number <= uint.MaxValue)
+            {
+               _type = TokenType.Number;
+               _tag = unchecked((uint)number);
+            }
+         }
+         else if ((_tag = FlyUtil.ParseResPos(strName)) != null)
+            _type = TokenType.RelPos;
+         else if ((_tag = FlyUtil.ParseAbsPos(strName)) != null)
+            _type = TokenType.AbsPos;
+         else
+         {
+            foreach (FlyCmdId id in Enum.GetValues(typeof(FlyCmdId)))
+            {
+               if (string.Equals(FlyUtil.IntName((int)id), strName, StringComparison.OrdinalIgnoreCase))
+               {
+                  _type = TokenType.ApInt;
+                  _tag = id;
+               }
+            }
+         }
+      }
       #endregion
 
-      public string Name { get { return default(string); } }
-      public int Row { get { return default(int); } }
-      public object Tag { get { return default(object); } set { } }
-      public TokenType Type { get { return default(TokenType); } set { } }
+      public string Name { get { return _name; } }
+      public int Row { get { return _beginRow; } }
+      public object Tag { get { return _tag; } set { _tag = value; } }
+      public TokenType Type { get { return _type; } set { _type = value; } }
    }
    #endregion
 }

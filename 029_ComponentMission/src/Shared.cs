@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Component.Mission
 {
@@ -46,6 +47,24 @@ namespace Component.Mission
             get { return m_type; }
         }
 
+        public string MsgText
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            get { return m_msg; }
+        }
+
+        public MsgType Level
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            get { return m_type; }
+        }
+
+        public int Index
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            get { return m_errorRow; }
+        }
+
         /// <summary>
         /// Values follow declaration order (Info 0, Warn 1, Error 2); reordering the members
         /// changes the numbers behind any stored or compared severity.
@@ -55,6 +74,12 @@ namespace Component.Mission
             Info,
             Warn,
             Error,
+            EchoStatus,
+            Pattern,
+            Dummy,
+            json_validate_start,
+            json_validate_end,
+            json_validate_peroid,
         }
     }
 
@@ -213,13 +238,52 @@ namespace Component.Mission
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public FlyCmdItem() { }
 
+        /// <summary>
+        /// The fields Process decoded from the frame, boxed with their own types; Reverse writes
+        /// them back into the frame.
+        /// </summary>
+        public object[] toParams { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] set; }
+
+        public int Number { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] set; }
+
+        public string Comment { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] set; }
+
+        public string Phase { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] set; }
+
+        public List<string> Actions { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] set; } = new List<string>();
+
+        /// <summary>
+        /// The frame: Id, Category, Sequence (2 bytes), then Value and Extra, 16 bytes each, so 36
+        /// bytes; the five DWORD fields of a command start at byte 4. A null Value or Extra is
+        /// written as zeros.
+        /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public byte[] GetBytes() { return null; }
+        public byte[] GetBytes()
+        {
+            byte[] bytes = new byte[FrameSize];
+            bytes[0] = Id;
+            bytes[1] = Category;
+            BitConverter.GetBytes(Sequence).CopyTo(bytes, 2);
+            Value?.Bytes.CopyTo(bytes, 4);
+            Extra?.Bytes.CopyTo(bytes, 20);
+            return bytes;
+        }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void SetBytes(byte[] bytes) { }
+        public void SetBytes(byte[] bytes) { SetBytes(bytes, 0); }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void SetBytes(byte[] bytes, int offset) { }
+        public void SetBytes(byte[] bytes, int offset)
+        {
+            Id = bytes[offset];
+            Category = bytes[offset + 1];
+            Sequence = BitConverter.ToInt16(bytes, offset + 2);
+            Value = new AnyValue();
+            Extra = new AnyValue();
+            Array.Copy(bytes, offset + 4, Value.Bytes, 0, 16);
+            Array.Copy(bytes, offset + 20, Extra.Bytes, 0, 16);
+        }
+
+        internal const int FrameSize = 36;
     }
 }

@@ -1,0 +1,8 @@
+namespace Component.GIS
+{
+    public enum ResultState
+    {
+        Success,
+        NotFound
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the SilkMapCore library (not served here): the zone point type of NoFlyZone.
+namespace SilkMapCore
+{
+    /// <summary>A zone corner or centre: X is the longitude, Y the latitude, in degrees.</summary>
+    public class ZonePoint
+    {
+        public double X { get; set; }
+        public double Y { get; set; }
+    }
+}
