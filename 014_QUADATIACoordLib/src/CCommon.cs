@@ -34,33 +34,33 @@ namespace QUADATIA.CoordLib
             }
             else           // 这是从文件读取结构信息
             {
-                string szLines = rw.ReadLine();       // Skip One Lines
-                szLines = rw.ReadLine();
-                Global.GetWord(szLines, 0, ",", ref szLines);
+                string szLine, szLines = rw.ReadLine();       // Skip One Lines
+                szLine = szLines = rw.ReadLine();
+                Global.GetWord(szLine, 0, ",", ref szLines);
                 m_dX0 = Global.ToDouble(szLines);
-                Global.GetWord(szLines, 1, ",", ref szLines);
+                Global.GetWord(szLine, 1, ",", ref szLines);
                 m_dY0 = Global.ToDouble(szLines);
-                Global.GetWord(szLines, 2, ",", ref szLines);
+                Global.GetWord(szLine, 2, ",", ref szLines);
                 m_dDx = Global.ToDouble(szLines);
-                Global.GetWord(szLines, 3, ",", ref szLines);
+                Global.GetWord(szLine, 3, ",", ref szLines);
                 m_dDy = Global.ToDouble(szLines);
                 if (nVersion >= 7)
                 {
                     szLines = rw.ReadLine();       // Skip One Lines
                     szLines = rw.ReadLine();
 
-                    szLines = rw.ReadLine();
-                    Global.GetWord(szLines, 0, ",", ref szLines);
+                    szLine = szLines = rw.ReadLine();
+                    Global.GetWord(szLine, 0, ",", ref szLines);
                     m_dT = Global.ToDouble(szLines);
-                    Global.GetWord(szLines, 1, ",", ref szLines);
+                    Global.GetWord(szLine, 1, ",", ref szLines);
                     m_dK = Global.ToDouble(szLines);
-                    Global.GetWord(szLines, 2, ",", ref szLines);
+                    Global.GetWord(szLine, 2, ",", ref szLines);
                     m_dLat0 = Global.ToDouble(szLines);
-                    Global.GetWord(szLines, 3, ",", ref szLines);
+                    Global.GetWord(szLine, 3, ",", ref szLines);
                     m_dLon0 = Global.ToDouble(szLines);
-                    Global.GetWord(szLines, 4, ",", ref szLines);
+                    Global.GetWord(szLine, 4, ",", ref szLines);
                     IsEncrypted = Global.ToInt(szLines);
-                    Global.GetWord(szLines, 5, ",", ref szLines);
+                    Global.GetWord(szLine, 5, ",", ref szLines);
                     EncryptionPWD = Global.ToDouble(szLines);
                 }
             }
@@ -194,6 +194,8 @@ namespace QUADATIA.CoordLib
             projPars.m_dLat0 = this.m_dLat0;
             projPars.m_dLon0 = this.m_dLon0;
             projPars.m_dLat0 = this.m_dLat0;
+            projPars.IsEncrypted = this.IsEncrypted;
+            projPars.EncryptionPWD = this.EncryptionPWD;
             return projPars;
         }
 
@@ -282,6 +284,59 @@ namespace QUADATIA.CoordLib
 
         public int IsEncrypted;                 // 若为1则表示椭球已加密  save is 2010.8.26
         public double EncryptionPWD;            // 加密口令，若为空或为0表示没有加密  save is 2010.8.26
+
+        // 参数文件中的投影设置（角度为度）
+        public int MeridianType;                // 中央子午线类型: 0 - 3度带, 1 - 6度带, 其他 - 自定义
+        public int CleargenModel;
+        public int realaverageradiusofcurvature;
+        public int ScaleEliminationFlag;
+        public double StandardAverageRadiusOfCurvature;
+        public double MeridianArcLength;
+        public double LongitudeDifference;
+        public double StandardFactor;           // 中央子午线尺度比
+        public int ZoneNumber;                  // 带号
+        public int ShiftDistance;               // 东偏移(m)
+        public double FirstParallel;            // 第一标准纬线
+        public double SecondParallel;           // 第二标准纬线
+
+        /// <summary>
+        /// 按带号更新中央子午线（3度带、6度带）
+        /// </summary>
+        public void UpdateProjectionType()
+        {
+            if (ZoneNumber <= 0) return;
+            if (MeridianType == 0) m_dLo = Saint.PI / 180.0 * 3.0 * ZoneNumber;
+            else if (MeridianType == 1) m_dLo = Saint.PI / 180.0 * (6.0 * ZoneNumber - 3.0);
+        }
+
+        /// <summary>
+        /// 更新 Lambert 标准纬线
+        /// </summary>
+        public void UpdateLBPs()
+        {
+            m_dB1 = Saint.PI / 180.0 * FirstParallel;
+            m_dB2 = Saint.PI / 180.0 * SecondParallel;
+        }
+
+        /// <summary>
+        /// 由文件中的尺度比与东偏移初始化投影参数
+        /// </summary>
+        public void InitPara()
+        {
+            m_dKo = StandardFactor;
+            m_dFE = ShiftDistance;
+        }
+
+        /// <summary>
+        /// 投影信息：0 中文, 其他 英文
+        /// </summary>
+        public string GetInfoByLanguageType(int nLanguage)
+        {
+            string[] names = nLanguage == 0 ? new string[] { "中央子午线", "尺度比", "假东", "假北", "投影面高" }
+                                            : new string[] { "Central meridian", "Scale factor", "False east", "False north", "Projection height" };
+            return names[0] + ": " + (m_dLo * 180.0 / Saint.PI).ToString() + "\n" + names[1] + ": " + m_dKo.ToString() + "\n"
+                + names[2] + ": " + m_dFE.ToString() + "\n" + names[3] + ": " + m_dFN.ToString() + "\n" + names[4] + ": " + m_dPH.ToString() + "\n";
+        }
 #region inner function for ver 1.0.xxxx
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public QUADATIAProjPars(bool init)
@@ -397,69 +452,69 @@ namespace QUADATIA.CoordLib
             }
             else
             {
-                string szLines = rw.ReadLine();       // Skip One Lines
-                szLines = rw.ReadLine();
-                Global.GetWord(szLines, 0, ",", ref szLines);
+                string szLine, szLines = rw.ReadLine();       // Skip One Lines
+                szLine = szLines = rw.ReadLine();
+                Global.GetWord(szLine, 0, ",", ref szLines);
                 m_dRc = Global.ToDouble(szLines);
-                Global.GetWord(szLines, 1, ",", ref szLines);
+                Global.GetWord(szLine, 1, ",", ref szLines);
                 m_dAc = Global.ToDouble(szLines);
-                Global.GetWord(szLines, 2, ",", ref szLines);
+                Global.GetWord(szLine, 2, ",", ref szLines);
                 Add = Global.ToInt(szLines);
-                Global.GetWord(szLines, 3, ",", ref szLines);
+                Global.GetWord(szLine, 3, ",", ref szLines);
                 m_dLo = Global.ToDouble(szLines);
-                Global.GetWord(szLines, 4, ",", ref szLines);
+                Global.GetWord(szLine, 4, ",", ref szLines);
                 m_dBo = Global.ToDouble(szLines);
-                Global.GetWord(szLines, 5, ",", ref szLines);
+                Global.GetWord(szLine, 5, ",", ref szLines);
                 m_dNF = Global.ToDouble(szLines);
-                Global.GetWord(szLines, 6, ",", ref szLines);
+                Global.GetWord(szLine, 6, ",", ref szLines);
                 m_dEF = Global.ToDouble(szLines);
-                Global.GetWord(szLines, 7, ",", ref szLines);
+                Global.GetWord(szLine, 7, ",", ref szLines);
                 m_dEC = Global.ToDouble(szLines);
-                Global.GetWord(szLines, 8, ",", ref szLines);
+                Global.GetWord(szLine, 8, ",", ref szLines);
                 m_dNC  = Global.ToDouble(szLines);
-                Global.GetWord(szLines, 9, ",", ref szLines);
+                Global.GetWord(szLine, 9, ",", ref szLines);
                 m_dFN = Global.ToDouble(szLines);
-                Global.GetWord(szLines, 10, ",", ref szLines);
+                Global.GetWord(szLine, 10, ",", ref szLines);
                 m_dFE = Global.ToDouble(szLines);
                 if (nVersion >= 7)
                 {
                     szLines = rw.ReadLine();       // Skip One Lines
                     szLines = rw.ReadLine();
 
-                    szLines = rw.ReadLine();
-                    Global.GetWord(szLines, 0, ",", ref szLines);
+                    szLine = szLines = rw.ReadLine();
+                    Global.GetWord(szLine, 0, ",", ref szLines);
                     m_dBf = Global.ToDouble(szLines);
-                    Global.GetWord(szLines, 1, ",", ref szLines);
+                    Global.GetWord(szLine, 1, ",", ref szLines);
                     m_dLf = Global.ToDouble(szLines);
-                    Global.GetWord(szLines, 2, ",", ref szLines);
+                    Global.GetWord(szLine, 2, ",", ref szLines);
                     m_dBc = Global.ToDouble(szLines);
-                    Global.GetWord(szLines, 3, ",", ref szLines);
+                    Global.GetWord(szLine, 3, ",", ref szLines);
                     m_dLc = Global.ToDouble(szLines);
-                    Global.GetWord(szLines, 4, ",", ref szLines);
+                    Global.GetWord(szLine, 4, ",", ref szLines);
                     m_dBp = Global.ToDouble(szLines);
-                    Global.GetWord(szLines, 5, ",", ref szLines);
+                    Global.GetWord(szLine, 5, ",", ref szLines);
                     m_dLi = Global.ToDouble(szLines);
-                    Global.GetWord(szLines, 6, ",", ref szLines);
+                    Global.GetWord(szLine, 6, ",", ref szLines);
                     m_dKo = Global.ToDouble(szLines);
-                    Global.GetWord(szLines, 7, ",", ref szLines);
+                    Global.GetWord(szLine, 7, ",", ref szLines);
                     m_dKc = Global.ToDouble(szLines);
-                    Global.GetWord(szLines, 8, ",", ref szLines);
+                    Global.GetWord(szLine, 8, ",", ref szLines);
                     m_dKp = Global.ToDouble(szLines);
-                    Global.GetWord(szLines, 9, ",", ref szLines);
+                    Global.GetWord(szLine, 9, ",", ref szLines);
                     m_nW = Global.ToInt(szLines);
-                    Global.GetWord(szLines, 10, ",", ref szLines);
+                    Global.GetWord(szLine, 10, ",", ref szLines);
                     m_dPH = Global.ToDouble(szLines);
 
                     szLines = rw.ReadLine();
                     szLines = rw.ReadLine();
-                    szLines = rw.ReadLine();
-                    Global.GetWord(szLines, 0, ",", ref szLines);
+                    szLine = szLines = rw.ReadLine();
+                    Global.GetWord(szLine, 0, ",", ref szLines);
                     m_dB1 = Global.ToDouble(szLines);
-                    Global.GetWord(szLines, 1, ",", ref szLines);
+                    Global.GetWord(szLine, 1, ",", ref szLines);
                     m_dB2 = Global.ToDouble(szLines);
-                    Global.GetWord(szLines, 2, ",", ref szLines);
+                    Global.GetWord(szLine, 2, ",", ref szLines);
                     IsEncrypted = Global.ToInt(szLines);
-                    Global.GetWord(szLines, 3, ",", ref szLines);
+                    Global.GetWord(szLine, 3, ",", ref szLines);
                     EncryptionPWD = Global.ToDouble(szLines);
                 }
                 else
@@ -832,6 +887,8 @@ namespace QUADATIA.CoordLib
             projPars.m_dB1 = this.m_dB1;
             projPars.m_dB2 = this.m_dB2;
             projPars.m_nAdd = this.m_nAdd;
+            projPars.IsEncrypted = this.IsEncrypted;
+            projPars.EncryptionPWD = this.EncryptionPWD;
             return projPars;
         }
 

@@ -741,6 +741,14 @@ namespace QUADATIA.CoordLib
             set { originY = value; }
         }
         /// <summary>
+        /// 旋转角以文本给出时，按文本更新旋转角（与 GetString 相同）
+        /// </summary>
+        public void UpdateUVW(QUADATIADatumPar par)
+        {
+            if (transformName != null && transformName.Length > 1)
+                QUADATIABasic.TypeConvertor.DMSStringPraseToAngle(transformName, out rotation);
+        }
+        /// <summary>
         /// T3C旧数据兼容 复制一个新的数据
         /// </summary>
         /// <returns></returns>

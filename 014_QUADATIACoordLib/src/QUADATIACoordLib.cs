@@ -45,6 +45,18 @@ namespace QUADATIA.CoordLib
         public double A10;       
 
         public double A11;       
+
+        public int nPolyOrder;
+
+        public static bool operator ==(ParaPolyRegressionOne par1, ParaPolyRegressionOne par2)
+        {
+            return par1.Equals(par2);
+        }
+
+        public static bool operator !=(ParaPolyRegressionOne par1, ParaPolyRegressionOne par2)
+        {
+            return !par1.Equals(par2);
+        }
     }
 
     /// <summary>
@@ -212,6 +224,20 @@ namespace QUADATIA.CoordLib
         public double A4;
 
         public double A5;
+
+        public int P_res;
+
+        public int P_n;
+
+        public static bool operator ==(ParaPolyFitOne par1, ParaPolyFitOne par2)
+        {
+            return par1.Equals(par2);
+        }
+
+        public static bool operator !=(ParaPolyFitOne par1, ParaPolyFitOne par2)
+        {
+            return !par1.Equals(par2);
+        }
     }
 
     /// <summary>

@@ -24,7 +24,7 @@ namespace QUADATIA.CoordLib
 
         public double EncryptionPWD;//加密密码
 
-        public ExpandMethod expandmethod;
+        public ExpandMethodPars expandmethod;
 
         public int expirDateYear;//启用有效期-年份
 

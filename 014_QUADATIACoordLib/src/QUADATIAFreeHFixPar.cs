@@ -79,6 +79,9 @@ namespace QUADATIA.CoordLib
         }
         private double b0;
         private double l0;
+        public QUADATIA.Wuhan.ZHDXYCP26 pXYCP26LOCALFix;
+        public QUADATIA.Wuhan.ZHDXYCP26 pXYCP26NORMALFix;
+        public QUADATIA.Wuhan.ZHDBINHead pHFixGrid;
 
         #region 存取
         public void DataTextOut(System.IO.StreamWriter sw,StreamReader rw,int nVersion, bool bStore)

@@ -21,6 +21,32 @@ namespace QUADATIA.CoordLib
         public int IsEncrypted;
         public double EncryptionPWD;
 
+        // 外扩改正量
+        public double RowDeltaSpec;
+        public double RowDeltaConst;
+        public double RowDeltaCorss;
+        public double RowDeltaExpand;
+        public double RowDeltaExpand2;
+        public double RowDeltaLeaveRow;
+        public double RowDeltaArea;
+        public double RowDeltaGrid;
+        public double RowDeltaStationCalc;
+        public double RowDeltaBalance;
+
+        public int nSourceEllip;
+        public int nDestEllip;
+        // 源、目标椭球长半轴与扁率（Molodensky 模型用）
+        internal double sa, sf, da, df;
+
+        /// <summary>
+        /// 取参数文件的源椭球与地方椭球
+        /// </summary>
+        public void UpdateUVW(QUADATIADatumPar par)
+        {
+            sa = par.SEAxis; sf = par.SEOblate;
+            da = par.LEAxis; df = par.LEOblate;
+        }
+
         public double OriginX
         {
             set
@@ -214,7 +240,7 @@ namespace QUADATIA.CoordLib
                 if (bStore == true)
                 {
                     sw.WriteLine();
-                    sw.WriteLine("WGHJS"); sw.WriteLine();
+                    sw.WriteLine("WGHJS");
                     string str;
                     str = "X0=" + x0.ToString();
                     sw.WriteLine(str);
@@ -251,7 +277,7 @@ namespace QUADATIA.CoordLib
                         fileCode = rw.ReadLine();
                         if (fileCode == null) return;
                     }
-                    if (fileCode != "WGHJS") throw new QUADATIAException("七参数锟侥硷拷头锟斤拷", 0);
+                    if (fileCode != "WGHJS") throw new QUADATIAException("七参数文件头错", 0);
 
                     szTemp = rw.ReadLine().Substring(3);
                     this.OriginX = Convert.ToDouble(szTemp);
@@ -285,7 +311,7 @@ namespace QUADATIA.CoordLib
 
                     szTemp = rw.ReadLine().Substring(14);
 
-                    EncryptionPWD = Convert.ToDouble(szTemp);
+                    EncryptionPWD = szTemp == "" ? 0 : Convert.ToDouble(szTemp);
 
                     szTemp = rw.ReadLine().Substring(2);
                     this.Scale = Convert.ToDouble(szTemp);
@@ -296,7 +322,7 @@ namespace QUADATIA.CoordLib
                 if (bStore == true)
                 {
                     sw.WriteLine();
-                    sw.WriteLine("WGHJS"); sw.WriteLine();
+                    sw.WriteLine("WGHJS");
                     string str;
                     str = "X0=" + x0.ToString();
                     sw.WriteLine(str);
@@ -362,7 +388,7 @@ namespace QUADATIA.CoordLib
 
                     szTemp = rw.ReadLine().Substring(14);
 
-                    EncryptionPWD = Convert.ToDouble(szTemp);
+                    EncryptionPWD = szTemp == "" ? 0 : Convert.ToDouble(szTemp);
 
                     szTemp = rw.ReadLine().Substring(2);
                     this.Scale = Convert.ToDouble(szTemp);
@@ -374,7 +400,7 @@ namespace QUADATIA.CoordLib
                 if (bStore == true)
                 {
                     sw.WriteLine();
-                    sw.WriteLine("WGHJS"); sw.WriteLine();
+                    sw.WriteLine("WGHJS");
                     string str;
                     str = "X0=" + x0.ToString();
                     sw.WriteLine(str);
@@ -456,8 +482,7 @@ namespace QUADATIA.CoordLib
             IsEncrypted = 1;
 
 
-            Random rd = new Random();
-            int value = rd.Next(100, 1000);
+            int value = (int)(Math.Abs(pwd) % 1000);
             if (0 == value % 4)
             {
                 this.OriginX = this.OriginX * pwd;
@@ -515,8 +540,7 @@ namespace QUADATIA.CoordLib
         {
             if (pwd == EncryptionPWD)
             {
-                Random rd = new Random();
-                int value = rd.Next(100, 1000);
+                int value = (int)(Math.Abs(pwd) % 1000);
                 if (0 == value % 4)
                 {
                     this.OriginX = this.OriginX / pwd;

@@ -13,6 +13,8 @@ namespace QUADATIA.CoordLib
         private double kb;
         private double kl;
         private double n0;
+        public TgoHeightFixModel BL_MODEL;
+        public TgoHeightFixModel BH_MODEL;
         /// <summary>
         /// 参考椭球高
         /// </summary>
@@ -61,8 +63,6 @@ namespace QUADATIA.CoordLib
                 sw.WriteLine();
 
                 sw.WriteLine("DJGCHS");
-
-                sw.WriteLine();
 
                 String str;
                 str = "H0=" + this.H0Tgo.ToString();
@@ -137,5 +137,14 @@ namespace QUADATIA.CoordLib
             return false;
         }
         #endregion
+    }
+
+    /// <summary>
+    /// 三角高程拟合所用的地方参考面
+    /// </summary>
+    public struct TgoHeightFixModel
+    {
+        public QUADATIA.Wuhan.ZHDXYCP26 pXYCP26LOCALFix;
+        public QUADATIA.Wuhan.ZHDXYCP26 pXYCP26NORMALFix;
     }
 }

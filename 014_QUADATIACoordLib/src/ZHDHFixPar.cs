@@ -16,6 +16,8 @@ namespace QUADATIA.CoordLib
         public double EncryptionPWD;
         private double x0;
         private double y0;
+        public QUADATIA.Wuhan.ZHDXYCP26 pXYCP26LOCALFix;
+        public QUADATIA.Wuhan.ZHDXYCP26 pXYCP26NORMALFix;
 
         /// <summary>
         /// X1
@@ -86,8 +88,6 @@ namespace QUADATIA.CoordLib
                 sw.WriteLine();
 
                 sw.WriteLine("HMFCS");
-
-                sw.WriteLine();
 
                 string str;
                 str = "A1=" + this.Alpha.ToString();

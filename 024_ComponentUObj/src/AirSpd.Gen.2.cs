@@ -34,14 +34,14 @@ public class UObjAirSpdSetting : UObjBase
 
     #region UObj
 
-    public override bool SetValue(byte memId, byte[] newVal, int startIndex) => true;    
-    public override int  GetValue(byte memId, byte[] valBuf, int startIndex) => 0;
+    public override bool SetValue(byte memId, byte[] newVal, int startIndex) => base.SetValue(memId, newVal, startIndex);    
+    public override int  GetValue(byte memId, byte[] valBuf, int startIndex) => base.GetValue(memId, valBuf, startIndex);
 
-    public override bool SetValue(byte memId, object newVal) => true;
+    public override bool SetValue(byte memId, object newVal) => base.SetValue(memId, newVal);
 
-    public override int GetValue(byte memId, ref object valBuf) => 0;
+    public override int GetValue(byte memId, ref object valBuf) => base.GetValue(memId, ref valBuf);
     
-    public override bool SetValue(UObjBase uobj) => true;
+    public override bool SetValue(UObjBase uobj) => base.SetValue(uobj);
     #endregion
 }
 }

@@ -128,7 +128,7 @@ namespace Component.UObj
             {
                 var b = new byte[Marshal.SizeOf(typeof(BinLogEntry))];
                 fs.Read(b, 0, b.Length);
-                var log = RawSerializeHelper.BytesToStruct<BinLogEntry>(b);
+                var log = DataUtil.BytesToStruct<BinLogEntry>(b);
 
                 var dr = dt.NewRow();
                 // Set explicitly so Index always equals the record's position in the stream.

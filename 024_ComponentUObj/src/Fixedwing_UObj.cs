@@ -55,23 +55,23 @@ namespace Component.UObj
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override bool SetValue(byte memId, byte[] newVal, int startIndex)
-			{ return true; }
+			{ return base.SetValue(memId, newVal, startIndex); }
 
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override int GetValue(byte memId, byte[] valBuf, int startIndex)
-			{ return 0; }
+			{ return base.GetValue(memId, valBuf, startIndex); }
 
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override bool SetValue(byte memId, object newVal)
-			{ return true; }
+			{ return base.SetValue(memId, newVal); }
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override int GetValue(byte memId, ref object valBuf)
-			{ return 0; }
+			{ return base.GetValue(memId, ref valBuf); }
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override bool SetValue(UObjBase uobj)
-			{ return true; }
+			{ return base.SetValue(uobj); }
 		}
 		
 		public class UObjStabSetting : UObjBase
@@ -101,23 +101,23 @@ namespace Component.UObj
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override bool SetValue(byte memId, byte[] newVal, int startIndex)
-			{ return true; }
+			{ return base.SetValue(memId, newVal, startIndex); }
 
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override int GetValue(byte memId, byte[] valBuf, int startIndex)
-			{ return 0; }
+			{ return base.GetValue(memId, valBuf, startIndex); }
 
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override bool SetValue(byte memId, object newVal)
-			{ return true; }
+			{ return base.SetValue(memId, newVal); }
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override int GetValue(byte memId, ref object valBuf)
-			{ return 0; }
+			{ return base.GetValue(memId, ref valBuf); }
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override bool SetValue(UObjBase uobj)
-			{ return true; }
+			{ return base.SetValue(uobj); }
 		}
 		
 		public class UObjSteerCtrl : UObjBase
@@ -145,23 +145,23 @@ namespace Component.UObj
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override bool SetValue(byte memId, byte[] newVal, int startIndex)
-			{ return true; }
+			{ return base.SetValue(memId, newVal, startIndex); }
 
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override int GetValue(byte memId, byte[] valBuf, int startIndex)
-			{ return 0; }
+			{ return base.GetValue(memId, valBuf, startIndex); }
 
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override bool SetValue(byte memId, object newVal)
-			{ return true; }
+			{ return base.SetValue(memId, newVal); }
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override int GetValue(byte memId, ref object valBuf)
-			{ return 0; }
+			{ return base.GetValue(memId, ref valBuf); }
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override bool SetValue(UObjBase uobj)
-			{ return true; }
+			{ return base.SetValue(uobj); }
 		}
 		
 		public class UObjSteerState : UObjBase
@@ -193,23 +193,23 @@ namespace Component.UObj
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override bool SetValue(byte memId, byte[] newVal, int startIndex)
-			{ return true; }
+			{ return base.SetValue(memId, newVal, startIndex); }
 
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override int GetValue(byte memId, byte[] valBuf, int startIndex)
-			{ return 0; }
+			{ return base.GetValue(memId, valBuf, startIndex); }
 
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override bool SetValue(byte memId, object newVal)
-			{ return true; }
+			{ return base.SetValue(memId, newVal); }
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override int GetValue(byte memId, ref object valBuf)
-			{ return 0; }
+			{ return base.GetValue(memId, ref valBuf); }
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override bool SetValue(UObjBase uobj)
-			{ return true; }
+			{ return base.SetValue(uobj); }
 		}
 
 		public class UObjThrSetting : UObjBase
@@ -242,23 +242,23 @@ namespace Component.UObj
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override bool SetValue(byte memId, byte[] newVal, int startIndex)
-			{ return true; }
+			{ return base.SetValue(memId, newVal, startIndex); }
 
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override int GetValue(byte memId, byte[] valBuf, int startIndex)
-			{ return 0; }
+			{ return base.GetValue(memId, valBuf, startIndex); }
 
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override bool SetValue(byte memId, object newVal)
-			{ return true; }
+			{ return base.SetValue(memId, newVal); }
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override int GetValue(byte memId, ref object valBuf)
-			{ return 0; }
+			{ return base.GetValue(memId, ref valBuf); }
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override bool SetValue(UObjBase uobj)
-			{ return true; }
+			{ return base.SetValue(uobj); }
 		}
 		
 		public class UObjFlightSetting : UObjBase
@@ -293,23 +293,23 @@ namespace Component.UObj
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override bool SetValue(byte memId, byte[] newVal, int startIndex)
-			{ return true; }
+			{ return base.SetValue(memId, newVal, startIndex); }
 
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override int GetValue(byte memId, byte[] valBuf, int startIndex)
-			{ return 0; }
+			{ return base.GetValue(memId, valBuf, startIndex); }
 
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override bool SetValue(byte memId, object newVal)
-			{ return true; }
+			{ return base.SetValue(memId, newVal); }
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override int GetValue(byte memId, ref object valBuf)
-			{ return 0; }
+			{ return base.GetValue(memId, ref valBuf); }
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
 			public override bool SetValue(UObjBase uobj)
-			{ return true; }
+			{ return base.SetValue(uobj); }
 		}
 	}
 }

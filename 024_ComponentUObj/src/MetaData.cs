@@ -21,5 +21,44 @@ namespace Component.UObj
         public string[] MemType;
         public string[] MemUnit;
         public string[] MemNote;
+
+        /////////////////////////////////////////////////////////////////////
+        // One member of a UObj: what UObjBase.Member(id) returns
+        /////////////////////////////////////////////////////////////////////
+        public byte     Id;
+        public int      Offset;
+        public Type     ElemType;
+        public string   Name;
+        public int      Length;
+        public int      NoteId;
+        public int      Flags;
+        public object   Default;
+
+        /// <summary>
+        /// Two entries of a message header; each is read either as its byte v or as dwValue.
+        /// </summary>
+        public Item[]   bById = new Item[2];
+
+        public struct Item
+        {
+            public byte v;
+            public uint dwValue;
+        }
+
+        public MetaData()
+        {
+        }
+
+        public MetaData(byte id, int offset, Type elemType, string name, int length, int noteId, int flags, object defVal)
+        {
+            Id = id;
+            Offset = offset;
+            ElemType = elemType;
+            Name = name;
+            Length = length;
+            NoteId = noteId;
+            Flags = flags;
+            Default = defVal;
+        }
     }
 }

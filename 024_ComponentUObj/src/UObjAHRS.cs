@@ -86,13 +86,13 @@ namespace Component.UObj
 			// returns true.
 			switch (memId)
 			{
-				case 0: Member.Roll = BitConverter.ToInt16(newVal, startIndex + (Int32)DataMgmt.Sizeof(Member.Roll.GetType())); break;
-				case 1: Member.Pitch = BitConverter.ToInt16(newVal, startIndex + (Int32)DataMgmt.Sizeof(Member.Pitch.GetType())); break;
-				case 2: Member.Yaw = BitConverter.ToUInt16(newVal, startIndex + (Int32)DataMgmt.Sizeof(Member.Yaw.GetType())); break;
-				case 3: Member.GBiasX = BitConverter.ToInt16(newVal, startIndex + (Int32)DataMgmt.Sizeof(Member.GBiasX.GetType())); break;
-				case 4: Member.GBiasY = BitConverter.ToInt16(newVal, startIndex + (Int32)DataMgmt.Sizeof(Member.GBiasY.GetType())); break;
-				case 5: Member.GBiasZ = BitConverter.ToInt16(newVal, startIndex + (Int32)DataMgmt.Sizeof(Member.GBiasZ.GetType())); break;
-				case 6: Member.TS = BitConverter.ToUInt32(newVal, startIndex + (Int32)DataMgmt.Sizeof(Member.TS.GetType())); break;
+				case 0: Member.Roll = BitConverter.ToInt16(newVal, startIndex); break;
+				case 1: Member.Pitch = BitConverter.ToInt16(newVal, startIndex); break;
+				case 2: Member.Yaw = BitConverter.ToUInt16(newVal, startIndex); break;
+				case 3: Member.GBiasX = BitConverter.ToInt16(newVal, startIndex); break;
+				case 4: Member.GBiasY = BitConverter.ToInt16(newVal, startIndex); break;
+				case 5: Member.GBiasZ = BitConverter.ToInt16(newVal, startIndex); break;
+				case 6: Member.TS = BitConverter.ToUInt32(newVal, startIndex); break;
 			}
 			return true;
 		}

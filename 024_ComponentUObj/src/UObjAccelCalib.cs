@@ -1,8 +1,6 @@
 namespace Component.UObj
 {
-    using Device;
     using Msg;
-    using Std;
     using System.Runtime.InteropServices;
 
     /// <summary>
@@ -47,31 +45,31 @@ public UObjAccelCalib(ushort instId) :
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override bool SetValue(byte memId, byte[] newVal, int startIndex)
         {
-            return true;                        
+            return base.SetValue(memId, newVal, startIndex);                        
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override int GetValue(byte memId, byte[] valBuf, int startIndex)
         {
-            return 0;
+            return base.GetValue(memId, valBuf, startIndex);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override bool SetValue(byte memId, object newVal)
         {
-            return true;
+            return base.SetValue(memId, newVal);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override int GetValue(byte memId, ref object valBuf)
         {
-            return 0;
+            return base.GetValue(memId, ref valBuf);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override bool SetValue(UObjBase uobj)
         {
-            return true;
+            return base.SetValue(uobj);
         }
 
         /// <summary>

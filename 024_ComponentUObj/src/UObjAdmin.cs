@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -26,6 +27,68 @@ namespace Component.UObj
             TypeDict = new Dictionary<string, byte>();
             ObjList = new List<UObjBase>();
         }
+
+        /// <summary>
+        /// Creates one object of every UObj class in this namespace and in the namespace of the
+        /// admin class (COPTER, FIXEDWING or VTOL), in name order; with onlySetting, only the
+        /// settings. Instance 0 of a root class registers its type name.
+        /// </summary>
+        public UObjAdmin(bool onlySetting) : this()
+        {
+            var spaces = new[] {typeof(UObjAdmin).Namespace, GetType().Namespace};
+            foreach (var type in typeof(UObjAdmin).Assembly.GetTypes()
+                         .Where(t => t.IsSubclassOf(typeof(UObjBase)) && spaces.Contains(t.Namespace))
+                         .OrderBy(t => t.FullName))
+            {
+                var uobj = (UObjBase) (type.GetConstructor(Type.EmptyTypes) != null
+                    ? Activator.CreateInstance(type)
+                    : Activator.CreateInstance(type, (ushort) 0));
+                if (onlySetting && uobj.Attri.Cfg != UAttri.CfgType.READ_WRITE) continue;
+
+                ObjList.Add(uobj);
+                if (uobj.InstId == 0 && uobj.IsRoot)
+                    TypeDict.Add(type.ToString(), uobj.TypeId);
+            }
+        }
+
+        /// <summary>
+        /// The admin for the vehicle type: MULTIROTOR, FIXEDWING and VTOL get their own objects,
+        /// any other type the common ones.
+        /// </summary>
+        public static UObjAdmin Create(UAVTYPE uavType = UAVTYPE.RESERVE, bool onlySetting = true)
+        {
+            UObjAdmin uadm;
+            switch (uavType)
+            {
+                case UAVTYPE.MULTIROTOR:
+                    uadm = new COPTER.UObjAdminEx(onlySetting);
+                    break;
+                case UAVTYPE.FIXEDWING:
+                    uadm = new FIXEDWING.UObjAdminEx(onlySetting);
+                    break;
+                case UAVTYPE.VTOL:
+                    uadm = new VTOL.UObjAdminEx(onlySetting);
+                    break;
+                default:
+                    uadm = new UObjAdmin(onlySetting);
+                    break;
+            }
+
+            uadm.UavType = uavType;
+            return uadm;
+        }
+
+        /// <summary>
+        /// Typed references to objects of the admin that the vehicle admins keep at hand.
+        /// </summary>
+        public struct AdminMember
+        {
+            public UObjSysProbe ProbeInst;
+            public UObjExpSetting ExpSetting;
+            public UObjCamState CamState;
+        }
+
+        public AdminMember MemberVar;
 
         public UAVTYPE UavType { get; protected set; }
 
@@ -190,7 +253,7 @@ namespace Component.UObj
                     if (uobj.InstId == 0 && uobj.IsRoot)
                     {
                         ObjList.Add(uobj);
-                        TypeDict.Add(uobj.ToString(), uobj.TypeId);
+                        TypeDict.Add(uobj.GetType().ToString(), uobj.TypeId);
                         bb = true;
                     }
                     else
@@ -201,8 +264,8 @@ namespace Component.UObj
                             ObjList[i] = uobj;
                             if (uobj.InstId == 0 && uobj.IsRoot)
                             {
-                                TypeDict.Remove(ObjList[i].ToString());
-                                TypeDict.Add(uobj.ToString(), uobj.TypeId);
+                                TypeDict.Remove(ObjList[i].GetType().ToString());
+                                TypeDict.Add(uobj.GetType().ToString(), uobj.TypeId);
                             }
 
                             bb = true;
@@ -239,6 +302,70 @@ namespace Component.UObj
             return node;
         }
 
+        private static XmlElement GetNode(XmlDocument cfgDoc)
+        {
+            return Xssc.GetXmlAttr(cfgDoc, "System_UObjAdmin");
+        }
+
+        /// <summary>
+        /// The node of an object: its full type name, and ".instId" after it for instances above 0.
+        /// </summary>
+        private static string CfgName(UObjBase uobj)
+        {
+            return uobj.GetType() + (uobj.InstId == 0 ? "" : "." + uobj.InstId);
+        }
+
+        /// <summary>
+        /// Sets every setting member that has an attribute in the object's node; members without
+        /// one keep their value.
+        /// </summary>
+        public void Load(XmlDocument cfgDoc)
+        {
+            foreach (var uobj in GetSettings())
+            {
+                var node = GetNode(cfgDoc, CfgName(uobj), false);
+                if (node == null) continue;
+
+                for (var memId = 0; memId < uobj.Meta.MemCnt; memId++)
+                {
+                    var member = uobj.Member((byte) memId);
+                    var attr = member == null ? null : node.Attributes[member.Name];
+                    if (attr != null)
+                        uobj.SetValue((byte) memId,
+                            Convert.ChangeType(attr.Value, member.ElemType, CultureInfo.InvariantCulture));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Writes UavType on System_UObjAdmin (created in an empty document) and every setting
+        /// member as an attribute of its object's node.
+        /// </summary>
+        public void SaveSetting(XmlDocument cfgDoc)
+        {
+            var root = GetNode(cfgDoc);
+            if (root == null)
+            {
+                root = cfgDoc.CreateElement("System_UObjAdmin");
+                cfgDoc.AppendChild(root);
+            }
+
+            root.SetAttribute("UavType", ((int) UavType).ToString(CultureInfo.InvariantCulture));
+            foreach (var uobj in GetSettings())
+            {
+                var node = GetNode(cfgDoc, CfgName(uobj), true);
+                for (var memId = 0; memId < uobj.Meta.MemCnt; memId++)
+                {
+                    string name;
+                    var value = uobj.Value((byte) memId, out name);
+                    if (name != null)
+                        node.SetAttribute(name, value is float || value is double
+                            ? ((IFormattable) value).ToString("R", CultureInfo.InvariantCulture)
+                            : Convert.ToString(value, CultureInfo.InvariantCulture));
+                }
+            }
+        }
+
         public UObjBase GetUObj(int typeId, int instId)
         {
             lock (this)
@@ -259,7 +386,7 @@ namespace Component.UObj
         {
             lock (this)
             {
-                ObjList.RemoveAll(uobj => uobj.ToString() == strType);
+                ObjList.RemoveAll(uobj => uobj.GetType().ToString() == strType);
                 _changedHandler?.Invoke(this);
             }
         }
@@ -281,7 +408,7 @@ namespace Component.UObj
                 // A name that is not registered in TypeDict gives null here, even if objects with
                 // that name are in the list.
                 return Str2TypeId(strType, out typeId)
-                    ? ObjList.Find(uobj => uobj.ToString() == strType && uobj.InstId == instId)
+                    ? ObjList.Find(uobj => uobj.GetType().ToString() == strType && uobj.InstId == instId)
                     : null;
             }
         }
@@ -293,14 +420,14 @@ namespace Component.UObj
                 byte typeId;
                 // An unregistered name gives null, not an empty list.
                 return Str2TypeId(strType, out typeId)
-                    ? ObjList.FindAll(uobj => uobj.ToString() == strType)
+                    ? ObjList.FindAll(uobj => uobj.GetType().ToString() == strType)
                     : null;
             }
         }
 
         public T GetUObj<T>(int instId = 0) where T : UObjBase
         {
-            // The lookup key is the full type name, so it must equal the object's ToString text.
+            // The lookup key is the full type name, the text of the object's GetType().
             return (T) GetUObj(typeof(T).ToString(), instId);
         }
 
@@ -334,7 +461,7 @@ namespace Component.UObj
                 cfgDoc.Load(Xssc.GetCfgPath(fileName));
                 var node = GetNode(cfgDoc);
                 uadm = Create((UAVTYPE) Convert.ToInt32(node.Attributes["UavType"]._G_Value()), true);
-                uadm.Save(cfgDoc);
+                uadm.Load(cfgDoc);
             }
             catch (FileNotFoundException ex)
             {
@@ -410,13 +537,12 @@ namespace Component.UObj
             switch (Type.GetTypeCode(member.ElemType))
             {
                 case TypeCode.Byte:
-                    // Byte and SByte come out as two bytes: BitConverter has no single-byte
-                    // overload, so the value widens to short.
-                    pData = BitConverter.GetBytes(Convert.ToByte(val));
+                    // Byte and SByte are one byte each; BitConverter has no single-byte overload.
+                    pData = new[] {Convert.ToByte(val)};
                     break;
 
                 case TypeCode.SByte:
-                    pData = BitConverter.GetBytes(Convert.ToSByte(val));
+                    pData = new[] {(byte) Convert.ToSByte(val)};
                     break;
 
                 case TypeCode.UInt16:

@@ -1,7 +1,6 @@
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 
-using Component.RawMeta;
 
 namespace Component.UObj
 {
@@ -40,31 +39,31 @@ namespace Component.UObj
     [MethodImplAttribute(MethodImplOptions.NoInlining)]
     public override bool SetValue(byte memId, byte[] newVal, int startIndex)
     {
-      return true;
+      return base.SetValue(memId, newVal, startIndex);
     }
     //
     [MethodImplAttribute(MethodImplOptions.NoInlining)]
     public override int GetValue(byte memId, byte[] valBuf, int startIndex)
     {
-      return 0;
+      return base.GetValue(memId, valBuf, startIndex);
     }
     //
     [MethodImplAttribute(MethodImplOptions.NoInlining)]
     public override bool SetValue(byte memId, object newVal)
     {
-      return true;
+      return base.SetValue(memId, newVal);
     }
     //
     [MethodImplAttribute(MethodImplOptions.NoInlining)]
     public override int GetValue(byte memId, ref object valBuf)
     {
-      return 0;
+      return base.GetValue(memId, ref valBuf);
     }
     //
     [MethodImplAttribute(MethodImplOptions.NoInlining)]
     public override bool SetValue(UObjBase uobj)
     {
-      return true;
+      return base.SetValue(uobj);
     }
 
     //可以通过调用SetName及SetDesc存储和提取对象的名称及描述信息

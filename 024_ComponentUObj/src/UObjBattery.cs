@@ -46,7 +46,7 @@
           /// </summary>
           /// <param name="instId">对象所映射的设备Id</param>
           [MethodImpl(MethodImplOptions.NoInlining)] 
-          public UObjBattery(UInt16 instId) {}
+          public UObjBattery(UInt16 instId) : base(instId) {}
   
         
           /// <summary>
@@ -58,7 +58,7 @@
           [MethodImpl(MethodImplOptions.NoInlining)]
           public override bool SetValue(Byte memId, Byte[] newVal, Int32 startIndex)
           {
-              return true;
+              return base.SetValue(memId, newVal, startIndex);
           }
   
           /// <summary>
@@ -71,7 +71,7 @@
           [MethodImpl(MethodImplOptions.NoInlining)] 
           public override Int32 GetValue(Byte memId, Byte[] valBuf, Int32 startIndex)
           {
-              return 0;
+              return base.GetValue(memId, valBuf, startIndex);
           }
   
   
@@ -83,7 +83,7 @@
           [MethodImpl(MethodImplOptions.NoInlining)]
           public override bool SetValue(Byte memId, Object newVal)
           {
-              return true;
+              return base.SetValue(memId, newVal);
           }
   
           /// <summary>
@@ -95,7 +95,7 @@
           [MethodImpl(MethodImplOptions.NoInlining)]
           public override Int32 GetValue(Byte memId, ref Object valBuf)
           {
-              return 0;
+              return base.GetValue(memId, ref valBuf);
           }
   
           /// <summary>
@@ -105,7 +105,7 @@
           [MethodImpl(MethodImplOptions.NoInlining)]
           public override bool SetValue(UObjBase uobj)
           {
-              return true;
+              return base.SetValue(uobj);
           }
       };
   }

@@ -4,7 +4,6 @@ using System.Text;
 namespace Component.UObj
 {
     using enumMsgId = global::Share.UavEnum.enumMsgId;
-    using emumCircleMode = global::Share.UavEnum.emumCircleMode;
 
     /// <summary>
     /// Circling orbit settings with eight members: 0 Lat, 1 Lng, 2 TargetAlt, 3 TargetHdg, 4

@@ -27,7 +27,7 @@ namespace Component.UObj
 
         /// <summary>
         /// Member is reset explicitly, so a new fence starts with Enabled and Inverted at 0 and a
-        /// zero radius at 0,0 until data arrives. instId is kept in InstID to tell fence objects
+        /// zero radius at 0,0 until data arrives. instId is kept in InstId to tell fence objects
         /// apart, and two objects given the same id cannot be separated by that field.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -40,7 +40,7 @@ namespace Component.UObj
             Member = new MemberVar();
 
             //实例ID
-            InstID = instId;
+            InstId = instId;
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace Component.UObj
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool SetValue(byte memId, byte[] newVal, int startIndex)
         {
-            return true;
+            return base.SetValue(memId, newVal, startIndex);
         }
 
         /// <summary>
@@ -66,7 +66,7 @@ namespace Component.UObj
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override int GetValue(byte memId, byte[] valBuf, int startIndex)
         {
-            return 0;
+            return base.GetValue(memId, valBuf, startIndex);
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace Component.UObj
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool SetValue(byte memId, object newVal)
         {
-            return true;
+            return base.SetValue(memId, newVal);
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace Component.UObj
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override int GetValue(byte memId, ref object valBuf)
         {
-            return 0;
+            return base.GetValue(memId, ref valBuf);
         }
 
         /// <summary>
@@ -101,7 +101,7 @@ namespace Component.UObj
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool SetValue(UObjBase uobj)
         {
-            return true;
+            return base.SetValue(uobj);
         }
 
         /// <summary>

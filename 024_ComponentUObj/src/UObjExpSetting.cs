@@ -44,11 +44,11 @@ namespace Component.UObj
             Meta.MemCnt = 16  ;
             // Sizes sum to 8 + 8 + 16 = 32, which Size reports. The grouping of 1-, 2- and 4-byte
             // members must match both the struct and the switch cases.
-            Meta.MemSize = new byte[Meta.MemCnt] {1,1,1,1,1,1,1,1,2,2,2,2,4,4,4,4};
-            Meta.MemName = new string[Meta.MemCnt] {"P1","P2","P3","P4","P5","P6","P7","P8","P9","P10","P11","P12","P13","P14","P15","P16"};
-            Meta.MemType = new string[Meta.MemCnt] {"UINT8","UINT8","UINT8","UINT8","UINT8","UINT8","UINT8","UINT8","INT16","INT16","INT16","INT16","INT32","INT32","INT32","INT32"};
-            Meta.MemUnit = new string[Meta.MemCnt] {"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"};
-            Meta.MemNote = new string[Meta.MemCnt] {"6DOF" ,"6DOF" ,"6DOF" ,"6DOF" ,"6DOF" ,"6DOF" ,"6DOF" ,"6DOF" ,"6DOF" ,"6DOF" ,"6DOF" ,"6DOF" ,"6DOF" ,"6DOF" ,"6DOF" ,"6DOF"};
+            Meta.MemSize = new byte[] {1,1,1,1,1,1,1,1,2,2,2,2,4,4,4,4};
+            Meta.MemName = new string[] {"P1","P2","P3","P4","P5","P6","P7","P8","P9","P10","P11","P12","P13","P14","P15","P16"};
+            Meta.MemType = new string[] {"UINT8","UINT8","UINT8","UINT8","UINT8","UINT8","UINT8","UINT8","INT16","INT16","INT16","INT16","INT32","INT32","INT32","INT32"};
+            Meta.MemUnit = new string[] {"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"};
+            Meta.MemNote = new string[] {"6DOF" ,"6DOF" ,"6DOF" ,"6DOF" ,"6DOF" ,"6DOF" ,"6DOF" ,"6DOF" ,"6DOF" ,"6DOF" ,"6DOF" ,"6DOF" ,"6DOF" ,"6DOF" ,"6DOF" ,"6DOF"};
         }
 
         /////////////////////////////////////////////////////////////////////

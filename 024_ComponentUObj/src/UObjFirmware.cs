@@ -47,7 +47,7 @@ namespace Component.UObj
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool SetValue(byte memId, byte[] newVal, int startIndex)
         {
-            return true;
+            return base.SetValue(memId, newVal, startIndex);
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace Component.UObj
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override int GetValue(byte memId, byte[] valBuf, int startIndex)
         {
-            return 0;
+            return base.GetValue(memId, valBuf, startIndex);
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace Component.UObj
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool SetValue(byte memId, object newVal)
         {
-            return true;
+            return base.SetValue(memId, newVal);
         }
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace Component.UObj
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override int GetValue(byte memId, ref object valBuf)
         {
-            return 0;
+            return base.GetValue(memId, ref valBuf);
         }
 
         /// <summary>
@@ -95,7 +95,7 @@ namespace Component.UObj
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool SetValue(UObjBase uobj)
         {
-            return true;
+            return base.SetValue(uobj);
         }
 
         /// <summary>

@@ -50,7 +50,7 @@
           /// </summary>
           /// <param name="instId">对象所映射的设备Id</param>
           [MethodImpl(MethodImplOptions.NoInlining)] 
-          public UObjGPSPos(UInt16 instId) {}
+          public UObjGPSPos(UInt16 instId) : base(instId) {}
   
         
           /// <summary>
@@ -62,7 +62,7 @@
           [MethodImpl(MethodImplOptions.NoInlining)]
           public override bool SetValue(Byte memId, Byte[] newVal, Int32 startIndex)
           {
-              return true;
+              return base.SetValue(memId, newVal, startIndex);
           }
   
           /// <summary>
@@ -75,7 +75,7 @@
           [MethodImpl(MethodImplOptions.NoInlining)] 
           public override Int32 GetValue(Byte memId, Byte[] valBuf, Int32 startIndex)
           {
-              return 0;
+              return base.GetValue(memId, valBuf, startIndex);
           }
   
   
@@ -87,7 +87,7 @@
           [MethodImpl(MethodImplOptions.NoInlining)]
           public override bool SetValue(Byte memId, Object newVal)
           {
-              return true;
+              return base.SetValue(memId, newVal);
           }
   
           /// <summary>
@@ -99,7 +99,7 @@
           [MethodImpl(MethodImplOptions.NoInlining)]
           public override Int32 GetValue(Byte memId, ref Object valBuf)
           {
-              return 0;
+              return base.GetValue(memId, ref valBuf);
           }
   
           /// <summary>
@@ -109,7 +109,7 @@
           [MethodImpl(MethodImplOptions.NoInlining)]
           public override bool SetValue(UObjBase uobj)
           {
-              return true;
+              return base.SetValue(uobj);
           }
       };
   }

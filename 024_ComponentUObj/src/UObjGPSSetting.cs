@@ -53,7 +53,7 @@
           /// </summary>
           /// <param name="instId">对象所映射的设备Id</param>
           [MethodImpl(MethodImplOptions.NoInlining)] 
-          public UObjGPSSetting(UInt16 instId) {}
+          public UObjGPSSetting(UInt16 instId) : base(instId) {}
   
         
           /// <summary>
@@ -65,7 +65,7 @@
           [MethodImpl(MethodImplOptions.NoInlining)]
           public override bool SetValue(Byte memId, Byte[] newVal, Int32 startIndex)
           {
-              return true;
+              return base.SetValue(memId, newVal, startIndex);
           }
   
           /// <summary>
@@ -78,7 +78,7 @@
           [MethodImpl(MethodImplOptions.NoInlining)] 
           public override Int32 GetValue(Byte memId, Byte[] valBuf, Int32 startIndex)
           {
-              return 0;
+              return base.GetValue(memId, valBuf, startIndex);
           }
   
   
@@ -90,7 +90,7 @@
           [MethodImpl(MethodImplOptions.NoInlining)]
           public override bool SetValue(Byte memId, Object newVal)
           {
-              return true;
+              return base.SetValue(memId, newVal);
           }
   
           /// <summary>
@@ -102,7 +102,7 @@
           [MethodImpl(MethodImplOptions.NoInlining)]
           public override Int32 GetValue(Byte memId, ref Object valBuf)
           {
-              return 0;
+              return base.GetValue(memId, ref valBuf);
           }
   
           /// <summary>
@@ -112,7 +112,7 @@
           [MethodImpl(MethodImplOptions.NoInlining)]
           public override bool SetValue(UObjBase uobj)
           {
-              return true;
+              return base.SetValue(uobj);
           }
       };
   }

@@ -144,21 +144,21 @@ namespace Component.UObj
 			// if the array is too short for the read.
 			switch (memId)
 			{
-				case 0: Member.Roll = BitConverter.ToInt16(newVal, startIndex + (Int32)DataMgmt.Sizeof(Member.Roll.GetType())); break;
-				case 1: Member.Pitch = BitConverter.ToInt16(newVal, startIndex + (Int32)DataMgmt.Sizeof(Member.Pitch.GetType())); break;
-				case 2: Member.Yaw = BitConverter.ToUInt16(newVal, startIndex + (Int32)DataMgmt.Sizeof(Member.Yaw.GetType())); break;
-				case 3: Member.VelN = BitConverter.ToInt16(newVal, startIndex + (Int32)DataMgmt.Sizeof(Member.VelN.GetType())); break;
-				case 4: Member.VelE = BitConverter.ToInt16(newVal, startIndex + (Int32)DataMgmt.Sizeof(Member.VelE.GetType())); break;
-				case 5: Member.VelD = BitConverter.ToInt16(newVal, startIndex + (Int32)DataMgmt.Sizeof(Member.VelD.GetType())); break;
-				case 6: Member.PosN = BitConverter.ToInt32(newVal, startIndex + (Int32)DataMgmt.Sizeof(Member.PosN.GetType())); break;
-				case 7: Member.PosE = BitConverter.ToInt32(newVal, startIndex + (Int32)DataMgmt.Sizeof(Member.PosE.GetType())); break;
-				case 8: Member.PosD = BitConverter.ToInt32(newVal, startIndex + (Int32)DataMgmt.Sizeof(Member.PosD.GetType())); break;
-				case 9: Member.GBiasX = BitConverter.ToInt16(newVal, startIndex + (Int32)DataMgmt.Sizeof(Member.GBiasX.GetType())); break;
-				case 10: Member.GBiasY = BitConverter.ToInt16(newVal, startIndex + (Int32)DataMgmt.Sizeof(Member.GBiasY.GetType())); break;
-				case 11: Member.GBiasZ = BitConverter.ToInt16(newVal, startIndex + (Int32)DataMgmt.Sizeof(Member.GBiasZ.GetType())); break;
-				case 12: Member.ABiasZ = BitConverter.ToInt16(newVal, startIndex + (Int32)DataMgmt.Sizeof(Member.ABiasZ.GetType())); break;
-				case 13: Member.BAltDrift = BitConverter.ToSingle(newVal, startIndex + (Int32)DataMgmt.Sizeof(Member.BAltDrift.GetType())); break;
-				case 14: Member.TS = BitConverter.ToUInt32(newVal, startIndex + (Int32)DataMgmt.Sizeof(Member.TS.GetType())); break;
+				case 0: Member.Roll = BitConverter.ToInt16(newVal, startIndex); break;
+				case 1: Member.Pitch = BitConverter.ToInt16(newVal, startIndex); break;
+				case 2: Member.Yaw = BitConverter.ToUInt16(newVal, startIndex); break;
+				case 3: Member.VelN = BitConverter.ToInt16(newVal, startIndex); break;
+				case 4: Member.VelE = BitConverter.ToInt16(newVal, startIndex); break;
+				case 5: Member.VelD = BitConverter.ToInt16(newVal, startIndex); break;
+				case 6: Member.PosN = BitConverter.ToInt32(newVal, startIndex); break;
+				case 7: Member.PosE = BitConverter.ToInt32(newVal, startIndex); break;
+				case 8: Member.PosD = BitConverter.ToInt32(newVal, startIndex); break;
+				case 9: Member.GBiasX = BitConverter.ToInt16(newVal, startIndex); break;
+				case 10: Member.GBiasY = BitConverter.ToInt16(newVal, startIndex); break;
+				case 11: Member.GBiasZ = BitConverter.ToInt16(newVal, startIndex); break;
+				case 12: Member.ABiasZ = BitConverter.ToInt16(newVal, startIndex); break;
+				case 13: Member.BAltDrift = BitConverter.ToSingle(newVal, startIndex); break;
+				case 14: Member.TS = BitConverter.ToUInt32(newVal, startIndex); break;
 			}
 			return true;
 		}

@@ -53,31 +53,31 @@ namespace Component.UObj
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool SetValue(Byte memId, Byte[] newVal, Int32 startIndex)
 		{
-			return true;
+			return base.SetValue(memId, newVal, startIndex);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override Int32 GetValue(Byte memId, Byte[] valBuf, Int32 startIndex)
 		{
-			return 0;
+			return base.GetValue(memId, valBuf, startIndex);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool SetValue(Byte memId, object newVal)
 		{
-			return true;
+			return base.SetValue(memId, newVal);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override Int32 GetValue(Byte memId, ref object valBuf)
 		{
-			return 0;
+			return base.GetValue(memId, ref valBuf);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool SetValue(UObjBase uobj)
 		{
-			return true;
+			return base.SetValue(uobj);
 		}
 
 		
@@ -127,31 +127,31 @@ namespace Component.UObj
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool SetValue(Byte memId, Byte[] newVal, Int32 startIndex)
 		{
-			return true;
+			return base.SetValue(memId, newVal, startIndex);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override Int32 GetValue(Byte memId, Byte[] valBuf, Int32 startIndex)
 		{
-			return 0;
+			return base.GetValue(memId, valBuf, startIndex);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool SetValue(Byte memId, object newVal)
 		{
-			return true;
+			return base.SetValue(memId, newVal);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override Int32 GetValue(Byte memId, ref object valBuf)
 		{
-			return 0;
+			return base.GetValue(memId, ref valBuf);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool SetValue(UObjBase uobj)
 		{
-			return true;
+			return base.SetValue(uobj);
 		}
 
 		
@@ -193,31 +193,31 @@ namespace Component.UObj
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool SetValue(Byte memId, Byte[] newVal, Int32 startIndex)
 		{
-			return true;
+			return base.SetValue(memId, newVal, startIndex);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override Int32 GetValue(Byte memId, Byte[] valBuf, Int32 startIndex)
 		{
-			return 0;
+			return base.GetValue(memId, valBuf, startIndex);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool SetValue(Byte memId, object newVal)
 		{
-			return true;
+			return base.SetValue(memId, newVal);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override Int32 GetValue(Byte memId, ref object valBuf)
 		{
-			return 0;
+			return base.GetValue(memId, ref valBuf);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool SetValue(UObjBase uobj)
 		{
-			return true;
+			return base.SetValue(uobj);
 		}
 
 		
@@ -250,43 +250,43 @@ namespace Component.UObj
 
 		/// <summary>
 		/// The instance number is the only state this constructor sets. It goes into the inherited
-		/// InstanceId.
+		/// InstId.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public UObjServo(UInt16 instId)
 		{
-			base.InstanceId = instId;
+			base.InstId = instId;
 		}
 
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool SetValue(Byte memId, Byte[] newVal, Int32 startIndex)
 		{
-			return true;
+			return base.SetValue(memId, newVal, startIndex);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override Int32 GetValue(Byte memId, Byte[] valBuf, Int32 startIndex)
 		{
-			return 0;
+			return base.GetValue(memId, valBuf, startIndex);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool SetValue(Byte memId, object newVal)
 		{
-			return true;
+			return base.SetValue(memId, newVal);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override Int32 GetValue(Byte memId, ref object valBuf)
 		{
-			return 0;
+			return base.GetValue(memId, ref valBuf);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool SetValue(UObjBase uobj)
 		{
-			return true;
+			return base.SetValue(uobj);
 		}
 
 		
@@ -322,43 +322,43 @@ namespace Component.UObj
 		#endregion
 
 		/// <summary>
-		/// As with UObjServo, the instance number is stored in the inherited InstanceId.
+		/// As with UObjServo, the instance number is stored in the inherited InstId.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public UObjServoSetting(UInt16 instId)
 		{
-			base.InstanceId = instId;
+			base.InstId = instId;
 		}
 
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool SetValue(Byte memId, Byte[] newVal, Int32 startIndex)
 		{
-			return true;
+			return base.SetValue(memId, newVal, startIndex);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override Int32 GetValue(Byte memId, Byte[] valBuf, Int32 startIndex)
 		{
-			return 0;
+			return base.GetValue(memId, valBuf, startIndex);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool SetValue(Byte memId, object newVal)
 		{
-			return true;
+			return base.SetValue(memId, newVal);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override Int32 GetValue(Byte memId, ref object valBuf)
 		{
-			return 0;
+			return base.GetValue(memId, ref valBuf);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool SetValue(UObjBase uobj)
 		{
-			return true;
+			return base.SetValue(uobj);
 		}
 
 		
@@ -399,31 +399,31 @@ namespace Component.UObj
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool SetValue(Byte memId, Byte[] newVal, Int32 startIndex)
 		{
-			return true;
+			return base.SetValue(memId, newVal, startIndex);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override Int32 GetValue(Byte memId, Byte[] valBuf, Int32 startIndex)
 		{
-			return 0;
+			return base.GetValue(memId, valBuf, startIndex);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool SetValue(Byte memId, object newVal)
 		{
-			return true;
+			return base.SetValue(memId, newVal);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override Int32 GetValue(Byte memId, ref object valBuf)
 		{
-			return 0;
+			return base.GetValue(memId, ref valBuf);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool SetValue(UObjBase uobj)
 		{
-			return true;
+			return base.SetValue(uobj);
 		}
 
 		

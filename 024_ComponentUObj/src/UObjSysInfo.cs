@@ -54,7 +54,7 @@ namespace Component.UObj
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool SetValue(byte memId, byte[] newVal, int startIndex)
         {
-            return true;
+            return base.SetValue(memId, newVal, startIndex);
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace Component.UObj
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override int GetValue(byte memId, byte[] valBuf, int startIndex)
         {
-            return 0;
+            return base.GetValue(memId, valBuf, startIndex);
         }
 
         /// <summary>
@@ -79,7 +79,7 @@ namespace Component.UObj
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool SetValue(byte memId, object newVal)
         {
-            return true;
+            return base.SetValue(memId, newVal);
         }
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace Component.UObj
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override int GetValue(byte memId, ref object valBuf)
         {
-            return 0;
+            return base.GetValue(memId, ref valBuf);
         }
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace Component.UObj
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool SetValue(UObjBase uobj)
         {
-            return true;
+            return base.SetValue(uobj);
         }
 
         /// <summary>

@@ -36,11 +36,11 @@ namespace Component.UObj
             Meta.MemCnt = 8  ;
             // Every size is 4, so Size reports 32. This must stay in step with the struct and with
             // the switch cases.
-            Meta.MemSize = new byte[Meta.MemCnt] {4,4,4,4,4,4,4,4};
-            Meta.MemName = new string[Meta.MemCnt] {"D1","D2","D3","D4","D5","D6","D7","D8"};
-            Meta.MemType = new string[Meta.MemCnt] {"INT32","INT32","INT32","INT32","FLOAT","FLOAT","FLOAT","FLOAT"};
-            Meta.MemUnit = new string[Meta.MemCnt] {"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"};
-            Meta.MemNote = new string[Meta.MemCnt] {"PfPP" ,"PfPP" ,"PfPP" ,"PfPP" ,"PfPP" ,"PfPP" ,"PfPP" ,"PfPP"};
+            Meta.MemSize = new byte[] {4,4,4,4,4,4,4,4};
+            Meta.MemName = new string[] {"D1","D2","D3","D4","D5","D6","D7","D8"};
+            Meta.MemType = new string[] {"INT32","INT32","INT32","INT32","FLOAT","FLOAT","FLOAT","FLOAT"};
+            Meta.MemUnit = new string[] {"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"    ,"-"};
+            Meta.MemNote = new string[] {"PfPP" ,"PfPP" ,"PfPP" ,"PfPP" ,"PfPP" ,"PfPP" ,"PfPP" ,"PfPP"};
         }
 
         /////////////////////////////////////////////////////////////////////

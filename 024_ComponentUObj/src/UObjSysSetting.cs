@@ -51,7 +51,7 @@ namespace Component.UObj
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool SetValue(byte memId, byte[] newVal, int startIndex)
         {
-            return true;
+            return base.SetValue(memId, newVal, startIndex);
         }
 
         /// <summary>
@@ -64,7 +64,7 @@ namespace Component.UObj
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override int GetValue(byte memId, byte[] valBuf, int startIndex)
         {
-            return 0;
+            return base.GetValue(memId, valBuf, startIndex);
         }
  
         /// <summary>
@@ -76,7 +76,7 @@ namespace Component.UObj
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool SetValue(byte memId, object newVal)
         {
-            return true;
+            return base.SetValue(memId, newVal);
         }
 
         /// <summary>
@@ -88,7 +88,7 @@ namespace Component.UObj
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override int GetValue(byte memId, ref object valBuf)
         {
-            return 0;
+            return base.GetValue(memId, ref valBuf);
         }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace Component.UObj
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool SetValue(UObjBase uobj)
         {
-            return true;
+            return base.SetValue(uobj);
         }
 
         /// <summary>

@@ -54,31 +54,31 @@ public class UObjPolyfence: UObjBase
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override bool SetValue(byte memId, Byte[] newVal, int startIndex)
     {
-        return true;
+        return base.SetValue(memId, newVal, startIndex);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override int GetValue(byte memId, Byte[] valBuf, int startIndex)
     {
-        return 0;
+        return base.GetValue(memId, valBuf, startIndex);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override bool SetValue(byte memId, object newVal)
     {
-        return true;
+        return base.SetValue(memId, newVal);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override int GetValue(byte memId, ref object valBuf)
     {
-        return 0;
+        return base.GetValue(memId, ref valBuf);
     }
     
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override bool SetValue(UObjBase uobj)
     {
-        return true;
+        return base.SetValue(uobj);
     }
 }// public class UObjPolyfence: UObjBase
 
@@ -119,31 +119,31 @@ public class UObjPIDSetting: UObjBase
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override bool SetValue(byte memId, Byte[] newVal, int startIndex)
     {
-        return true;
+        return base.SetValue(memId, newVal, startIndex);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override int GetValue(byte memId, Byte[] valBuf, int startIndex)
     {
-        return 0;
+        return base.GetValue(memId, valBuf, startIndex);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override bool SetValue(byte memId, object newVal)
     {
-        return true;
+        return base.SetValue(memId, newVal);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override int GetValue(byte memId, ref object valBuf)
     {
-        return 0;
+        return base.GetValue(memId, ref valBuf);
     }
     
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override bool SetValue(UObjBase uobj)
     {
-        return true;
+        return base.SetValue(uobj);
     }
 }// public class UObjPIDSetting: UObjBase
 
@@ -186,31 +186,31 @@ public class UObjPIDStatus: UObjBase
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override bool SetValue(byte memId, Byte[] newVal, int startIndex)
     {
-        return true;
+        return base.SetValue(memId, newVal, startIndex);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override int GetValue(byte memId, Byte[] valBuf, int startIndex)
     {
-        return 0;
+        return base.GetValue(memId, valBuf, startIndex);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override bool SetValue(byte memId, object newVal)
     {
-        return true;
+        return base.SetValue(memId, newVal);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override int GetValue(byte memId, ref object valBuf)
     {
-        return 0;
+        return base.GetValue(memId, ref valBuf);
     }
     
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override bool SetValue(UObjBase uobj)
     {
-        return true;
+        return base.SetValue(uobj);
     }
 }// public class UObjPIDStatus: UObjBase
 
@@ -246,31 +246,31 @@ public class UObjWindEst: UObjBase
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override bool SetValue(byte memId, Byte[] newVal, int startIndex)
     {
-        return true;
+        return base.SetValue(memId, newVal, startIndex);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override int GetValue(byte memId, Byte[] valBuf, int startIndex)
     {
-        return 0;
+        return base.GetValue(memId, valBuf, startIndex);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override bool SetValue(byte memId, object newVal)
     {
-        return true;
+        return base.SetValue(memId, newVal);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override int GetValue(byte memId, ref object valBuf)
     {
-        return 0;
+        return base.GetValue(memId, ref valBuf);
     }
     
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override bool SetValue(UObjBase uobj)
     {
-        return true;
+        return base.SetValue(uobj);
     }
 }// public class UObjWindEst: UObjBase
 
@@ -305,31 +305,31 @@ public class UObjVibEst: UObjBase
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override bool SetValue(byte memId, Byte[] newVal, int startIndex)
     {
-        return true;
+        return base.SetValue(memId, newVal, startIndex);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override int GetValue(byte memId, Byte[] valBuf, int startIndex)
     {
-        return 0;
+        return base.GetValue(memId, valBuf, startIndex);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override bool SetValue(byte memId, object newVal)
     {
-        return true;
+        return base.SetValue(memId, newVal);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override int GetValue(byte memId, ref object valBuf)
     {
-        return 0;
+        return base.GetValue(memId, ref valBuf);
     }
     
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override bool SetValue(UObjBase uobj)
     {
-        return true;
+        return base.SetValue(uobj);
     }
 }// public class UObjVibEst: UObjBase
 

@@ -13,7 +13,7 @@ namespace Component.UObj
     /// <summary>
     /// Eight unsigned 32-bit telemetry ids, each addressed by an INFO.UsrTlm member id. It is the
     /// only object in this set whose constructor takes an instance id, so instances can carry
-    /// different ObjInstID values under the same ObjID. The per-member setters change only Member.
+    /// different InstId values under the same ObjID. The per-member setters change only Member.
     /// </summary>
     public class UObjUsrTlm : UObjBase
     {
@@ -60,9 +60,9 @@ namespace Component.UObj
 
             InitMetaData();
 
-            // ObjInstID is set only here. SetValue(UObjBase) copies the data and Member but not
-            // ObjInstID, so an instance keeps its own id after a whole-object copy.
-            ObjInstID = instId;
+            // InstId is set only here. SetValue(UObjBase) copies the data and Member but not
+            // InstId, so an instance keeps its own id after a whole-object copy.
+            InstId = instId;
 
             IsResetValExist = false;
         }

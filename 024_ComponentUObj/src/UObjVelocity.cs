@@ -52,9 +52,9 @@ namespace Component.UObj
 			// changes nothing and still returns true.
 			switch (memId)
 			{
-				case 0: Member.X = BitConverter.ToSingle(newVal, startIndex + (Int32)DataMgmt.Sizeof(Member.X.GetType())); break;
-				case 1: Member.Y = BitConverter.ToSingle(newVal, startIndex + (Int32)DataMgmt.Sizeof(Member.Y.GetType())); break;
-				case 2: Member.Z = BitConverter.ToSingle(newVal, startIndex + (Int32)DataMgmt.Sizeof(Member.Z.GetType())); break;
+				case 0: Member.X = BitConverter.ToSingle(newVal, startIndex); break;
+				case 1: Member.Y = BitConverter.ToSingle(newVal, startIndex); break;
+				case 2: Member.Z = BitConverter.ToSingle(newVal, startIndex); break;
 			}
 			return true;
 		}

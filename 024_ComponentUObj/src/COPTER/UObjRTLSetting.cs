@@ -3,7 +3,6 @@ namespace Component.UObj.COPTER
     using System;
     using System.Runtime.InteropServices;
     using System.Runtime.CompilerServices;
-    using COMMON;
     
     public class UObjRTLSetting : UObjBase
     {
@@ -12,15 +11,15 @@ namespace Component.UObj.COPTER
         [MethodImpl(MethodImplOptions.NoInlining)] private void InitMetaData() { }
         [MethodImpl(MethodImplOptions.NoInlining)] public UObjRTLSetting() { }
         [MethodImpl(MethodImplOptions.NoInlining)] 
-        public override bool SetValue(byte memId , byte [ ] newVal , int startIndex) { return true; }
+        public override bool SetValue(byte memId , byte [ ] newVal , int startIndex) { return base.SetValue(memId, newVal, startIndex); }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override int GetValue(byte memId , byte [ ] valBuf , int startIndex) { return 0; }
+        public override int GetValue(byte memId , byte [ ] valBuf , int startIndex) { return base.GetValue(memId, valBuf, startIndex); }
         [MethodImpl(MethodImplOptions.NoInlining)] 
-        public override bool SetValue(byte memId , object newVal) { return true; }
+        public override bool SetValue(byte memId , object newVal) { return base.SetValue(memId, newVal); }
         [MethodImpl(MethodImplOptions.NoInlining)] 
-        public override int GetValue(byte memId , ref object valBuf) { return 0; }
+        public override int GetValue(byte memId , ref object valBuf) { return base.GetValue(memId, ref valBuf); }
         [MethodImpl(MethodImplOptions.NoInlining)] 
-        public override bool SetValue(UObjBase uobj) { return true; }
+        public override bool SetValue(UObjBase uobj) { return base.SetValue(uobj); }
     
         /// <summary>
         /// Sequential with Pack = 1 gives a 6-byte block: VelXY at offset 0, Alt at 2, AltFinal at

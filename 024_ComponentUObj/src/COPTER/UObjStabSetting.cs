@@ -40,31 +40,31 @@ namespace Component.UObj.COPTER
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool SetValue(byte memId, byte[] newVal, int startIndex)
         {
-            return true;
+            return base.SetValue(memId, newVal, startIndex);
         } // SetValue
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override int GetValue(byte memId, byte[] valBuf, int startIndex)
         {
-            return 0;
+            return base.GetValue(memId, valBuf, startIndex);
         } // GetValue
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool SetValue(byte memId, object newVal)
         {
-            return true;
+            return base.SetValue(memId, newVal);
         } // SetValue
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override int GetValue(byte memId, ref object valBuf)
         {
-            return 0;
+            return base.GetValue(memId, ref valBuf);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool SetValue(UObjBase uobj)
         {
-            return true;
+            return base.SetValue(uobj);
         } // SetValue
     }
 }

@@ -41,24 +41,24 @@ namespace Component.UObj.FIXEDWING
 
         public override bool SetValue(byte memId, byte[] newVal, int startIndex)
         {
-            return true;
+            return base.SetValue(memId, newVal, startIndex);
         }//end of method SetValue(byte[])
 
         // return number of bytes written
         public override int GetValue(byte memId, byte[] valBuf, int startIndex)
         {
-            return 0;
+            return base.GetValue(memId, valBuf, startIndex);
         }//end of method GetValue(byte[])
 
         public override bool SetValue(byte memId, object newVal)
         {
-            return true;
+            return base.SetValue(memId, newVal);
         }//end of method SetValue(byte, object)
 
         // return number of bytes written
         public override int GetValue(byte memId, ref object valBuf)
         {
-            return 0;
+            return base.GetValue(memId, ref valBuf);
         }//end of method GetValue(ref object)
 
         public override bool SetValue(UObjBase uobj)

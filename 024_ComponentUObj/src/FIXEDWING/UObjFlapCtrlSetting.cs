@@ -46,31 +46,32 @@ namespace Component.UObj.FIXEDWING
 
         public UObjFlapCtrlSetting()
         {
+            InitMetaData();
         }
 
         public override bool SetValue(byte memId, byte[] newVal, int startIndex)
         {
-            return true;
+            return base.SetValue(memId, newVal, startIndex);
         }
 
         public override int GetValue(byte memId, byte[] valBuf, int startIndex)
         {
-            return 0;
+            return base.GetValue(memId, valBuf, startIndex);
         }
 
         public override bool SetValue(byte memId, object newVal)
         {
-            return true;
+            return base.SetValue(memId, newVal);
         }
 
         public override int GetValue(byte memId, ref object valBuf)
         {
-            return 0;
+            return base.GetValue(memId, ref valBuf);
         }
 
         public override bool SetValue(UObjBase uobj)
         {
-            return true;
+            return base.SetValue(uobj);
         }
     }
 }

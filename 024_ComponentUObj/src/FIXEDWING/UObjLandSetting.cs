@@ -83,8 +83,8 @@ namespace Component.UObj.FIXEDWING
         #region UObjBase特性实现 ---\\
 
         /// <summary>
-        /// Takes a single byte from newVal at startIndex for every member, including the two short
-        /// fields. Returns false for an unknown memId or a failed read.
+        /// Takes the member's Dimension bytes from newVal at startIndex, two for the short fields.
+        /// Returns false for an unknown memId or a failed read.
         /// </summary>
         public override bool SetValue(byte memId, byte[] newVal, int startIndex)
         {
@@ -96,7 +96,7 @@ namespace Component.UObj.FIXEDWING
                 return false;
             }
 
-            if ((transfer.GetByte(newVal, startIndex, out byte value)) == false)
+            if ((transfer.GetBytes(newVal, startIndex, item.Dimension, out byte[] value)) == false)
             {
                 return false;
             }
@@ -123,7 +123,7 @@ namespace Component.UObj.FIXEDWING
             {
                 return 0;
             }
-            byte value;
+            byte[] value;
             if ((item.GetValue(out value)) == false)
             {
                 return 0;

@@ -141,8 +141,8 @@ namespace Component.UObj.FIXEDWING
         #region UObjBase特性实现 ---\\
 
         /// <summary>
-        /// Reads exactly one byte at startIndex, whatever the width of the target field, and passes
-        /// it to the item. Returns false for an unknown memId or when GetByte fails, and otherwise
+        /// Reads the target field's Dimension bytes at startIndex and passes them to the item.
+        /// Returns false for an unknown memId or when GetBytes fails, and otherwise
         /// returns the item's own result.
         /// </summary>
         public override bool SetValue(byte memId, byte[] newVal, int startIndex)
@@ -155,7 +155,7 @@ namespace Component.UObj.FIXEDWING
                 return false;
             }
 
-            if ((transfer.GetByte(newVal, startIndex, out byte value)) == false)
+            if ((transfer.GetBytes(newVal, startIndex, item.Dimension, out byte[] value)) == false)
             {
                 return false;
             }
@@ -187,7 +187,7 @@ namespace Component.UObj.FIXEDWING
             {
                 return 0;
             }
-            byte value;
+            byte[] value;
             if ((item.GetValue(out value)) == false)
             {
                 return 0;

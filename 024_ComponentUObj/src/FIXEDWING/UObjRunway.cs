@@ -11,7 +11,7 @@ using Component.Share;
 namespace Component.UObj.FIXEDWING
 {
     /// <summary>
-    /// UID:0x83 Length:13
+    /// UID:0x83 Length:15
     /// Lat Set:The latitude of the start of the runway
     ///  Lng Set:The longitude of the start of the runway
     ///  Hdg Set:The heading of the runway. Starting at end point of the runway
@@ -62,7 +62,7 @@ namespace Component.UObj.FIXEDWING
             base.COMMENTS = "Lat Set:The latitude of the start of the runway" + " " + " Lng Set:The longitude of the start of the runway" + " " + " Hdg Set:The heading of the runway. Starting at end point of the runway" + " " + " OftE Set:The \"Offstate East\" of the end point of the runway, must not be 0" + " " + " OftN Set:The \"Offstate North\" of the end point of the runway, must not be 0" + " " + " CircuitType Set:The type of circuit around the beginning of the runway, 0:No Circuit 1:Circuit 2:Random";
             // Length is fixed here rather than measured from MemberVar. Lat is the first field, so
             // the OffsetOf call that follows yields 0.
-            base.Length = ((ushort)(13));
+            base.Length = ((ushort)(15));
             //Add Metadata
             base.OFFSET_BYT = ((int)(Marshal.OffsetOf(typeof(MemberVar), "Lat")));
             // The order mirrors MemberVar. The quoted names are not compiler-checked against the
@@ -86,8 +86,8 @@ namespace Component.UObj.FIXEDWING
         #region UObjBase特性实现 ---\\
 
         /// <summary>
-        /// One byte is read from newVal for whichever member memId names, including the four-byte
-        /// Lat and Lng. Returns false on an unknown memId or a failed read.
+        /// The member's Dimension bytes are read from newVal, four for Lat and Lng. Returns false on
+        /// an unknown memId or a failed read.
         /// </summary>
         public override bool SetValue(byte memId, byte[] newVal, int startIndex)
         {
@@ -99,7 +99,7 @@ namespace Component.UObj.FIXEDWING
                 return false;
             }
 
-            if ((transfer.GetByte(newVal, startIndex, out byte value)) == false)
+            if ((transfer.GetBytes(newVal, startIndex, item.Dimension, out byte[] value)) == false)
             {
                 return false;
             }
@@ -126,7 +126,7 @@ namespace Component.UObj.FIXEDWING
             {
                 return 0;
             }
-            byte value;
+            byte[] value;
             if ((item.GetValue(out value)) == false)
             {
                 return 0;

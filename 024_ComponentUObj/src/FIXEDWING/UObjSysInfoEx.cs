@@ -75,8 +75,8 @@ namespace Component.UObj.FIXEDWING
         #region UObjBase特性实现 ---\\
 
         /// <summary>
-        /// Every field here is one byte wide, so the single byte taken by GetByte covers the whole
-        /// member. Returns false on an unknown memId or a failed read.
+        /// Every field here is one byte wide, so GetBytes takes a single byte for the whole member.
+        /// Returns false on an unknown memId or a failed read.
         /// </summary>
         public override bool SetValue(byte memId, byte[] newVal, int startIndex)
         {
@@ -88,7 +88,7 @@ namespace Component.UObj.FIXEDWING
                 return false;
             }
 
-            if ((transfer.GetByte(newVal, startIndex, out byte value)) == false)
+            if ((transfer.GetBytes(newVal, startIndex, item.Dimension, out byte[] value)) == false)
             {
                 return false;
             }
@@ -115,7 +115,7 @@ namespace Component.UObj.FIXEDWING
             {
                 return 0;
             }
-            byte value;
+            byte[] value;
             if ((item.GetValue(out value)) == false)
             {
                 return 0;

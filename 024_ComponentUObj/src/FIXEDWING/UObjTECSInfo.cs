@@ -54,7 +54,7 @@ namespace Component.UObj.FIXEDWING
             UObjMemberMetaData objField;
             int index;
 
-            Members = new UObjMemberMetaData[22];
+            Members = new UObjMemberMetaData[23];
 
             // Each offset is the previous offset plus its size, e.g. 64 + 1 = 65 and 66 + 2 = 68.
             // Inserting or resizing a field shifts every later offset and BufSize.
@@ -114,31 +114,32 @@ namespace Component.UObj.FIXEDWING
 
         public UObjTECSInfo()
         {
+            InitMetaData();
         }
 
         public override bool SetValue(byte memId, byte[] newVal, int startIndex)
         {
-            return true;
+            return base.SetValue(memId, newVal, startIndex);
         }
 
         public override int GetValue(byte memId, byte[] valBuf, int startIndex)
         {
-            return 0;
+            return base.GetValue(memId, valBuf, startIndex);
         }
 
         public override bool SetValue(byte memId, object newVal)
         {
-            return true;
+            return base.SetValue(memId, newVal);
         }
 
         public override int GetValue(byte memId, ref object valBuf)
         {
-            return 0;
+            return base.GetValue(memId, ref valBuf);
         }
 
         public override bool SetValue(UObjBase uobj)
         {
-            return true;
+            return base.SetValue(uobj);
         }
     }
 }

@@ -144,14 +144,14 @@ namespace Component.UObj.FIXEDWING
         #region UObjBase特性实现 ---\\
 
         /// <summary>
-        /// Only one byte is fetched from newVal at startIndex, even for the two ushort fields and
-        /// the twelve floats, and that byte goes to item.SetValue. Returns false when memId is
-        /// unknown or GetByte fails, and otherwise returns the item's result.
+        /// The member's Dimension bytes are fetched from newVal at startIndex, two for the ushort
+        /// fields and four for the floats, and go to item.SetValue. Returns false when memId is
+        /// unknown or GetBytes fails, and otherwise returns the item's result.
         /// </summary>
         public override bool SetValue(byte memId, byte[] newVal, int startIndex)
         {
             // A fresh transfer helper is built on each call with a null argument. Here it is used
-            // only for GetByte.
+            // only for GetBytes.
             MultipleObjTransferBase transfer = new MultipleObjTransferBase(null);
             MultipleObjItemVarialble item;
             item = base.GetMultipleObjItemVarialble(memId);
@@ -160,7 +160,7 @@ namespace Component.UObj.FIXEDWING
                 return false;
             }
 
-            if ((transfer.GetByte(newVal, startIndex, out byte value)) == false)
+            if ((transfer.GetBytes(newVal, startIndex, item.Dimension, out byte[] value)) == false)
             {
                 return false;
             }
@@ -194,7 +194,7 @@ namespace Component.UObj.FIXEDWING
             {
                 return 0;
             }
-            byte value;
+            byte[] value;
             if ((item.GetValue(out value)) == false)
             {
                 return 0;

@@ -37,9 +37,7 @@ namespace Component.UObj.VTOL
 			byte[] newVal,
 			int startIndex)
 		{
-			// Returns true for any memId, newVal or startIndex, even null or out of range, and
-			// leaves Member unchanged.
-			return true;
+			return base.SetValue(memId, newVal, startIndex);
 		}
 
 		public override int GetValue(
@@ -47,30 +45,27 @@ namespace Component.UObj.VTOL
 			byte[] valBuf,
 			int startIndex)
 		{
-			// Returns 0 for every memId and writes nothing into valBuf.
-			return 0;
+			return base.GetValue(memId, valBuf, startIndex);
 		}
 
 		public override bool SetValue(
 			byte memId,
 			Object newVal)
 		{
-			return true;
+			return base.SetValue(memId, newVal);
 		}
 
 		public override int GetValue(
 			byte memId,
 			ref Object valBuf)
 		{
-			return 0;
+			return base.GetValue(memId, ref valBuf);
 		}
 
 		public override bool SetValue(
 			UObjBase uobj)
 		{
-			// Reports success without copying anything from uobj, so Member keeps its current
-			// values.
-			return true;
+			return base.SetValue(uobj);
 		}
 
 		#endregion

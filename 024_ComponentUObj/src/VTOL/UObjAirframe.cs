@@ -36,8 +36,7 @@ namespace Component.UObj.VTOL
 			byte[] newVal,
 			int startIndex)
 		{
-			// Accepts any input, null or out of range included, and changes nothing.
-			return true;
+			return base.SetValue(memId, newVal, startIndex);
 		}
 
 		public override int GetValue(
@@ -45,28 +44,27 @@ namespace Component.UObj.VTOL
 			byte[] valBuf,
 			int startIndex)
 		{
-			return 0;
+			return base.GetValue(memId, valBuf, startIndex);
 		}
 
 		public override bool SetValue(
 			byte memId,
 			Object newVal)
 		{
-			return true;
+			return base.SetValue(memId, newVal);
 		}
 
 		public override int GetValue(
 			byte memId,
 			ref Object valBuf)
 		{
-			return 0;
+			return base.GetValue(memId, ref valBuf);
 		}
 
 		public override bool SetValue(
 			UObjBase uobj)
 		{
-			// Copies nothing from uobj, yet reports success.
-			return true;
+			return base.SetValue(uobj);
 		}
 
 		#endregion

@@ -37,8 +37,7 @@ namespace Component.UObj.VTOL
 			byte[] newVal,
 			int startIndex)
 		{
-			// Accepts any input and leaves Member unchanged.
-			return true;
+			return base.SetValue(memId, newVal, startIndex);
 		}
 
 		public override int GetValue(
@@ -46,28 +45,27 @@ namespace Component.UObj.VTOL
 			byte[] valBuf,
 			int startIndex)
 		{
-			// Returns 0 for every memId, and valBuf is not written.
-			return 0;
+			return base.GetValue(memId, valBuf, startIndex);
 		}
 
 		public override bool SetValue(
 			byte memId,
 			Object newVal)
 		{
-			return true;
+			return base.SetValue(memId, newVal);
 		}
 
 		public override int GetValue(
 			byte memId,
 			ref Object valBuf)
 		{
-			return 0;
+			return base.GetValue(memId, ref valBuf);
 		}
 
 		public override bool SetValue(
 			UObjBase uobj)
 		{
-			return true;
+			return base.SetValue(uobj);
 		}
 
 		#endregion

@@ -33,8 +33,7 @@ namespace Component.UObj.VTOL
 			byte[] newVal,
 			int startIndex)
 		{
-			// Returns true for any input without storing anything.
-			return true;
+			return base.SetValue(memId, newVal, startIndex);
 		}
 
 		public override int GetValue(
@@ -42,28 +41,27 @@ namespace Component.UObj.VTOL
 			byte[] valBuf,
 			int startIndex)
 		{
-			return 0;
+			return base.GetValue(memId, valBuf, startIndex);
 		}
 
 		public override bool SetValue(
 			byte memId,
 			Object newVal)
 		{
-			return true;
+			return base.SetValue(memId, newVal);
 		}
 
 		public override int GetValue(
 			byte memId,
 			ref Object valBuf)
 		{
-			// valBuf keeps whatever the caller passed, and the result is 0.
-			return 0;
+			return base.GetValue(memId, ref valBuf);
 		}
 
 		public override bool SetValue(
 			UObjBase uobj)
 		{
-			return true;
+			return base.SetValue(uobj);
 		}
 
 		#endregion

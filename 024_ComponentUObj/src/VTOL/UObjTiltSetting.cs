@@ -33,8 +33,7 @@ namespace Component.UObj.VTOL
 			byte[] newVal,
 			int startIndex)
 		{
-			// Returns true for every input without storing it.
-			return true;
+			return base.SetValue(memId, newVal, startIndex);
 		}
 
 		public override int GetValue(
@@ -42,28 +41,27 @@ namespace Component.UObj.VTOL
 			byte[] valBuf,
 			int startIndex)
 		{
-			return 0;
+			return base.GetValue(memId, valBuf, startIndex);
 		}
 
 		public override bool SetValue(
 			byte memId,
 			Object newVal)
 		{
-			return true;
+			return base.SetValue(memId, newVal);
 		}
 
 		public override int GetValue(
 			byte memId,
 			ref Object valBuf)
 		{
-			// valBuf is left as passed in, and the result is 0 for every memId.
-			return 0;
+			return base.GetValue(memId, ref valBuf);
 		}
 
 		public override bool SetValue(
 			UObjBase uobj)
 		{
-			return true;
+			return base.SetValue(uobj);
 		}
 
 		#endregion

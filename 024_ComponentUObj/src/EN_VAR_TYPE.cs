@@ -1,0 +1,7 @@
+namespace Component.UObj
+{
+    public enum EN_VAR_TYPE
+    {
+        Float
+    }
+}

@@ -1,0 +1,12 @@
+namespace Component.UObj
+{
+    public enum MetaDataTableID
+    {
+        UObjAvoidSetting,
+        UObjDesiredVel,
+        UObjLeash,
+        UObjTargetAccel,
+        UObjTargetVel,
+        UObjTerrainSetting
+    }
+}
