@@ -102,8 +102,8 @@ namespace Updater
 
             try
             {
-                srcPath = srcPath.EndsWith("\\") ? srcPath : srcPath + "\\";
-                desPath = desPath.EndsWith("\\") ? desPath : desPath + "\\";
+                srcPath = srcPath.EndsWith(Path.DirectorySeparatorChar.ToString()) ? srcPath : srcPath + Path.DirectorySeparatorChar;
+                desPath = desPath.EndsWith(Path.DirectorySeparatorChar.ToString()) ? desPath : desPath + Path.DirectorySeparatorChar;
 
                 if (Directory.Exists(srcPath))
                 {
