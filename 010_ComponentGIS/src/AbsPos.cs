@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using Component;
+using Component.Share;
 
 namespace Component.GIS
 {
@@ -103,6 +104,50 @@ namespace Component.GIS
             // Truncated sum of the coordinates, so equal positions share a hash; e.g. lng 116.4,
             // lat 39.9 gives 156.
             return (int)(Lng + Lat);
+        }
+        public double GetLat() => Lat;
+        public double GetLng() => Lng;
+        public double GetAlt() => Alt;
+        public void SetAlt(double alt) => Alt = alt;
+        /// <summary>
+        /// Grid position in this position's own UTM zone, altitude kept.
+        /// </summary>
+        public UTMPos GetUTMPos() => Mgrs.FromPos(this);
+        public AbsPos GetLatLngPos() => new AbsPos(Lng, Lat, Alt);
+        public AbsPos GetLatLngAlt(bool withAlt) => new AbsPos(Lng, Lat, withAlt ? Alt : 0);
+        /// <summary>
+        /// This very instance, for callers that keep and compare positions by reference.
+        /// </summary>
+        public AbsPos Ref() => this;
+        /// <summary>
+        /// The same point on the ground (altitude 0).
+        /// </summary>
+        public AbsPos SurfacePos => new AbsPos(Lng, Lat, 0);
+        /// <summary>
+        /// Heading in degrees that a route builder stored in Tag; 0 when Tag holds none.
+        /// </summary>
+        public double GetAngle() => Tag is double angle ? angle : 0;
+        /// <summary>
+        /// Squared distance in degrees, for ordering nearby positions.
+        /// </summary>
+        public double DistSQR(AbsPos pos) => (Lng - pos.Lng) * (Lng - pos.Lng) + (Lat - pos.Lat) * (Lat - pos.Lat);
+        public double Dist(AbsPos pos) => Math.Sqrt(DistSQR(pos));
+        /// <summary>
+        /// Offset from b to a in metres (X east, Y north, Z up) on b's UTM grid.
+        /// </summary>
+        public static RelPos operator -(AbsPos a, AbsPos b)
+        {
+            var pb = b.GetUTMPos();
+            var pa = UTMPos.ToUTM(a, pb.Zone);
+            return new RelPos(pa.X - pb.X, pa.Y - pb.Y, a.Alt - b.Alt);
+        }
+        /// <summary>
+        /// Moves p by v in metres, v taken with X east, Y up and Z north.
+        /// </summary>
+        public static AbsPos operator +(AbsPos p, Vector3D v)
+        {
+            var u = p.GetUTMPos();
+            return new UTMPos(u.X + v.X, u.Y + v.Z, u.Zone).ToAbsPos(p.Alt + v.Y);
         }
     }
 }

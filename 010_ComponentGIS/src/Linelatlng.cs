@@ -2,6 +2,7 @@ namespace Component.GIS
 {
     using System;
     using System.Runtime.CompilerServices;
+    using Component.Share;
     using System.Runtime.Serialization;
 
     /// <summary>
@@ -20,6 +21,67 @@ namespace Component.GIS
         /// <summary> End point of this line </summary>
         [DataMember]
         public UTMPos P2;
+
+        /// <summary> How a route builder extends this line at its ends. </summary>
+        public TransExtOption ExtOption;
+
+        /// <summary> Extension length (m) that goes with ExtOption. </summary>
+        public float ExtSpan;
+
+        /// <summary> Yaw (radians, clockwise from grid north) to hold toward the end. </summary>
+        public double YawToEnd;
+
+        /// <summary> Flight altitude along the line (m). </summary>
+        public double Alt;
+
+        public UTMPos start => P1;
+
+        public UTMPos end => P2;
+
+        public int Zone => P1.Zone;
+
+        /// <summary> Horizontal length (m). </summary>
+        public double DistFlatM => Length;
+
+        public AbsPos Start => P1.ToLLA();
+
+        public AbsPos End => P2.ToLLA();
+
+        /// <summary> Start at the line's flight altitude. </summary>
+        public AbsPos StartPos => P1.ToAbsPos(Alt);
+
+        public AbsPos EndPos => P2.ToAbsPos(Alt);
+
+        /// <summary> Unit direction with X east, Y up and Z north. </summary>
+        public Vector3D Dir
+        {
+            get
+            {
+                UTMPos u = UnitVector;
+                return new Vector3D(u.X, 0, u.Y);
+            }
+        }
+
+        /// <summary> Bearing in degrees, 0..360 clockwise from grid north. </summary>
+        public double GetAngle() => (Bearing * 180 / Math.PI + 360) % 360;
+
+        /// <summary> Ground distance (m) from p to the nearest point of the segment. </summary>
+        public double DistTo(UTMPos p)
+        {
+            if (p.Zone != P1.Zone)
+                p = p.ToUTM(P1.Zone);
+            double dx = UTMPos.DeltaX(P2, P1), dy = UTMPos.DeltaY(P2, P1), len2 = dx * dx + dy * dy;
+            double t = len2 == 0 ? 0 : Math.Max(0, Math.Min(1, (UTMPos.DeltaX(p, P1) * dx + UTMPos.DeltaY(p, P1) * dy) / len2));
+            return p.Distance(new UTMPos(UTMPos.CalX(P1, t * dx), UTMPos.CalY(P1, t * dy)));
+        }
+
+        /// <summary> Swaps the ends in place. </summary>
+        public void RevLatlngs()
+        {
+            var p = P1;
+            P1 = P2;
+            P2 = p;
+        }
 
         /// <summary> Line segment length (m) </summary>
         public double Length

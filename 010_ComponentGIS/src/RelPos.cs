@@ -1,4 +1,5 @@
 using System;
+using Component.Share;
 
 namespace Component.GIS
 {
@@ -94,5 +95,16 @@ namespace Component.GIS
         public double Z => _mZ;
 
         public object Tag { get { return _mTag; } set { _mTag = value; } }
+
+        /// <summary> Horizontal length. </summary>
+        public double DistFlat => Math.Sqrt(_mX * _mX + _mY * _mY);
+
+        public double Magnitude => Math.Sqrt(_mX * _mX + _mY * _mY + _mZ * _mZ);
+
+        /// <summary> Heading of the offset in radians, clockwise from north (+Y). </summary>
+        public double Yaw => Math.Atan2(_mX, _mY);
+
+        /// <summary> The offset with Y up and Z north, as route directions are kept. </summary>
+        public Vector3D ToVector3D() => new Vector3D(_mX, _mZ, _mY);
     }
 }

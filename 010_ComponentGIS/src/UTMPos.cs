@@ -20,6 +20,11 @@ namespace Component.GIS
         public double Northing;
         [DataMember]
         public int Zone;
+        /// <summary>
+        /// Altitude (m). Carried through the lat/lng conversions; Equals ignores it.
+        /// </summary>
+        [DataMember]
+        public double Alt;
         public static readonly UTMPos Zero;
         /// <summary>
         /// Shared by every conversion and created once for the process.
@@ -82,7 +87,7 @@ namespace Component.GIS
         public static UTMPos ToUTM(AbsPos pos, int zone)
         {
             var xy = ToUtmTransform(zone).Transform(new[] { pos.Lng, pos.Lat });
-            return new UTMPos(xy[0], xy[1], zone);
+            return new UTMPos(xy[0], xy[1], zone) { Alt = pos.Alt };
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<UTMPos> ToUTM(List<AbsPos> list, int zone)
@@ -93,7 +98,7 @@ namespace Component.GIS
         public AbsPos ToLLA()
         {
             var ll = ToUtmTransform(Zone).Inverse().Transform(new[] { Easting, Northing });
-            return new AbsPos(ll[0], ll[1]);
+            return new AbsPos(ll[0], ll[1], Alt);
         }
         /// <summary>
         /// WGS84 longitude/latitude to the UTM grid of zone (|zone|, northern when positive).
@@ -178,5 +183,23 @@ namespace Component.GIS
         public static double CalX(UTMPos pos, double dx) => pos.X + dx;
         /// <summary> Y of pos moved by dy. </summary>
         public static double CalY(UTMPos pos, double dy) => pos.Y + dy;
+        public double x => X;
+        public double y => Y;
+        public void SetAlt(double alt) => Alt = alt;
+        public double GetAlt() => Alt;
+        public AbsPos GetLatLngPos() => ToLLA();
+        public AbsPos ToAbsPos(double alt)
+        {
+            var pos = ToLLA();
+            pos.Alt = alt;
+            return pos;
+        }
+        /// <summary> The same point on the grid of another zone. </summary>
+        public UTMPos ToUTM(int zone) => ToUTM(ToLLA(), zone);
+        /// <summary> Whole metres, rounded down. </summary>
+        public UTMPos Floor() => new UTMPos(Math.Floor(Easting), Math.Floor(Northing), Zone) { Alt = Alt };
+        public static UTMPos operator +(UTMPos a, UTMPos b) => new UTMPos(a.Easting + b.Easting, a.Northing + b.Northing, a.Zone) { Alt = a.Alt };
+        public static UTMPos operator +(UTMPos a, (int x, int y) d) => new UTMPos(a, d.x, d.y) { Alt = a.Alt };
+        public static UTMPos operator *(UTMPos a, double k) => new UTMPos(a.Easting * k, a.Northing * k, a.Zone) { Alt = a.Alt };
     }
 }

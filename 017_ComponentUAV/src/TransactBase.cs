@@ -68,7 +68,7 @@ namespace Component.UAV
             // The semaphore starts at 0 with a maximum of 1, so each step waits until
             // TryReleaseStepSem is called. A second release before a wait throws, and
             // TryReleaseStepSem catches that.
-            _mStepSem = new Semaphore(0, 1, GetHashCode().ToString());
+            _mStepSem = new Semaphore(0, 1);
 
             if (lnk != null)
                 lnk.Rsp += OnRspReceived;
@@ -77,10 +77,13 @@ namespace Component.UAV
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnRspReceived(TPLink lnk, byte[] rspData, byte rspCode)
         {
-            // This accepts data only from the current link, and only while no response is stored
-            // yet. Later packets do not overwrite the first.
-            if (lnk != CurLink || RspData != null) return;
+            // This accepts data only from the current link, only while no response is stored yet,
+            // and only when it came after the last request. Later packets do not overwrite the
+            // first. A running transaction then goes on with its current step.
+            if (lnk != CurLink || RspData != null || lnk.RxCount <= _mRequestRx) return;
             Interlocked.Exchange(ref RspData, rspData);
+            Interlocked.Add(ref _mRecvBytes, rspData.Length);
+            if (CurStepFun != null) ExecStepFun();
         }
 
         #endregion
@@ -112,6 +115,7 @@ namespace Component.UAV
                 // still times out.
                 StartTransactTmr(Timeout/*毫秒*/);
                 CurStepFun();
+                TryReleaseStepSem();
             }
             catch (Exception ex)
             {
@@ -149,6 +153,7 @@ namespace Component.UAV
             // step has gone through ExecStepFun ends it at once.
             if (RetryCount <= 0 || _mRetryStepFun == null)
             {
+                CurStatus = Status.Timeout;
                 if (_mTmrOutMsg != null)
                     _mTmrOutMsg(this);
                 TransactDone();
@@ -174,6 +179,7 @@ namespace Component.UAV
             if ((CurStatus == Status.RspErr || CurStatus == Status.Timeout) && RspData != null && RspData.Length > 0)
                 ShowPackage(RspData);
 
+            OnDone();
             if (_mDoneMsg != null)
                 _mDoneMsg(this);
 
@@ -209,6 +215,7 @@ namespace Component.UAV
             _mRetryStepFun = CurStepFun;
             StartTransactTmr(Timeout);
             StepInfo = CurStepFun();//执行步骤
+            TryReleaseStepSem();
         }
 
         internal bool TryCancel { [MethodImpl(MethodImplOptions.NoInlining)]get; private set; }

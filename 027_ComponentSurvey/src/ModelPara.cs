@@ -33,6 +33,40 @@ namespace Component.Survey
         CamerCtrl = 10,
 
         CirclePoint = 11,
+
+        Start = 12,         //航线起点
+
+        Stop = 13,          //航线终点
+
+        Transit = 14,       //过渡点
+
+        AddAction = 15,     //加塞动作
+
+        OpenSignal = 16,
+
+        OpenTransmit = 17,
+
+        OpenCamera = 18,
+
+        CloseSignal = 19,
+
+        MoveWayPoint = 20,
+
+        Stay = 21,
+
+        SetHeight = 22,
+
+        SetSpeed = 23,
+
+        Conversion = 24,    //转换
+
+        Nav_Return_To_Launch = 25,
+
+        Photo = 26,
+
+        Jump = 27,
+
+        ConditionYaw = 28,  //偏航
     }
 
     /// <summary>
@@ -51,6 +85,16 @@ namespace Component.Survey
         Alt = 2,            //高于限高
 
         Voyage = 3,         //超过续航
+
+        SprayingSurveyMistake = 4,  //喷洒作业设置有误
+
+        SlowEnough = 5,     //速度超过安全速度
+
+        ShortLine = 6,      //航线过短
+
+        LongLine = 7,       //航线过长
+
+        AutoLanding = 8,    //返航高度过低
     }
 
     /// <summary>
@@ -73,6 +117,8 @@ namespace Component.Survey
         CamerStop = 6,  //拍照停留
 
         CamerDis = 7,   //拍照间距
+
+        ExtraRealDist = 8,  //实际外延距离
     }
 
     /// <summary>
@@ -87,5 +133,28 @@ namespace Component.Survey
         B,      //降至最低位臵下臵起降点
         C,      //降至最低位臵任意点下臵
         D,      //原起飞点下降至低位臵远离安全距离，返回原航点降落
+        Edit,           //自定义坐标
+        ptStartPos,
+        ptCtrlStartPos,
+    }
+
+    /// <summary>
+    /// 播撒类型
+    /// </summary>
+    public enum StartType
+    {
+        None = 0,
+        Fertilizing = 1,    //施肥
+        Seeding = 2,        //播种
+    }
+
+    /// <summary>
+    /// Spacing kept at line ends (m); Combined holds the Turn bits.
+    /// </summary>
+    [System.Flags]
+    public enum SpaceBase
+    {
+        Turn = 1,
+        Combined = 3,
     }
 }

@@ -7,10 +7,10 @@ using System.Runtime.Serialization;
 namespace Component.Survey
 {
     [DataContract]
-    public class PlanContainer
+    public class PlanContainer : PlanTask
     {
         [DataMember]
-        public string Name { get; set; }
+        public override string Name { get; set; }
 
         [DataMember]
         public DateTime CreateTime { get; set; }
@@ -25,6 +25,15 @@ namespace Component.Survey
         public List<AbsPos> Nodes { get; set; }
 
         public string ErrorMsg { get; set; }
+
+        public PlanSetting Settings => Setting;
+
+        /// <summary>
+        /// The project this area belongs to; set by PrjItem.Init.
+        /// </summary>
+        public PrjItem Task { get; set; }
+
+        public int StartNo { get; set; }
 
         public bool ShowTask { get; set; } = true;
 

@@ -257,8 +257,8 @@ namespace Component.Survey
         }
 
         /// <summary>
-        /// Not a data member and has no setter. It casts the field dr, not Uav, so assigning Uav
-        /// does not change it.
+        /// Not a data member and has no setter. It casts the field dr, the airframe that
+        /// SetDefault4Fw, SetDefault4Mc or SetDefault4Vtol chose.
         /// </summary>
         public UAVTYPE UavType
         {
@@ -312,20 +312,17 @@ namespace Component.Survey
         }
 
         private double dv;
-        /// <summary>
-        /// ExtLineSpan reads and writes the same field as ExtSpan, so setting either one changes
-        /// both, and both are serialised with that value.
-        /// </summary>
+        private int ef;
         [DataMember]
         public int ExtLineSpan
         {
             get
             {
-                return this.dc;
+                return this.ef;
             }
             set
             {
-                this.dc = value;
+                this.ef = value;
             }
         }
 
@@ -472,32 +469,137 @@ namespace Component.Survey
             }
         }
 
+        [DataMember]
+        public bool IsSnap { get; set; }
+
+        [DataMember]
+        public bool IsUseCam { get; set; }
+
+        [DataMember]
+        public bool IsUseRc { get; set; }
+
+        /// <summary>
+        /// Turns are smoothed on the entry side only.
+        /// </summary>
+        [DataMember]
+        public bool NoMixTurn { get; set; }
+
+        [DataMember]
+        public int PathAccuracy { get; set; }
+
+        /// <summary>
+        /// 1: the head and tail lines run the RC signal switching.
+        /// </summary>
+        [DataMember]
+        public int Signal { get; set; }
+
+        /// <summary>
+        /// 掉头宽度 (cm).
+        /// </summary>
+        [DataMember]
+        public int TurnAround { get; set; }
+
+        /// <summary>
+        /// 转弯距离 (m): the most a line is shortened to make a turn.
+        /// </summary>
+        [DataMember]
+        public double TurnDist { get; set; }
+
+        /// <summary>
+        /// 首/末航线间距 (m) of the lines that start and end the route.
+        /// </summary>
+        [DataMember]
+        public float StartSpacing { get; set; }
+
+        [DataMember]
+        public float StopSpacing { get; set; }
+
+        /// <summary>
+        /// 边距 (m) kept inside the area's edge.
+        /// </summary>
+        [DataMember]
+        public double Margin { get; set; }
+
+        // The members below are fields, so CompareValue, which walks properties, compares only
+        // the values above.
+        [DataMember]
+        public Boundary Boundary;
+
+        [DataMember]
+        public SafetySpeed SafetySpeed = new SafetySpeed();
+
+        /// <summary>
+        /// 航线指令模板: the commands every task of these settings flies; a CmdSpeed among them.
+        /// </summary>
+        public Property<TaskCmd[]> Cmds = new Property<TaskCmd[]>(nameof(Cmds)) { Value = new TaskCmd[0] };
+
+        public Property<PlanSortie[]> Sorties = new Property<PlanSortie[]>(nameof(Sorties)) { Value = new PlanSortie[0] };
+
+        /// <summary>
+        /// Commands flown at a distance along the route.
+        /// </summary>
+        public List<CmdDist> TaskCmds = new List<CmdDist>();
+
+        /// <summary>
+        /// Reads property name of TOwner on these settings as TValue. True when it holds no value:
+        /// missing, null or zero.
+        /// </summary>
+        public bool GetOrPropConvert<TOwner, TValue>(string name, out TValue value)
+        {
+            var raw = typeof(TOwner).GetProperty(name)?.GetValue(this, null);
+            value = raw == null ? default(TValue) : (TValue)Convert.ChangeType(raw, typeof(TValue));
+            return Equals(value, default(TValue));
+        }
+
         public void SetDefault4Fw(string uavId = "")
         {
+            SetDefault(UAVTYPE.FIXEDWING, uavId, 300, 20, 200, 1);
         }
 
         public void SetDefault4Mc(string uavId = "")
         {
+            SetDefault(UAVTYPE.MULTIROTOR, uavId, 100, 8, 0, 0.5f);
         }
 
         public void SetDefault4Vtol(string uavId = "")
         {
+            SetDefault(UAVTYPE.VTOL, uavId, 300, 20, 150, 1);
+        }
+
+        /// <summary>
+        /// Airframe, drone number (when uavId is one), height (m), speed (m/s), turn distance (m)
+        /// and the share of speed kept in turns; overlaps 80 % along and 70 % across.
+        /// </summary>
+        private void SetDefault(UAVTYPE type, string uavId, int alt, int spd, double turnDist, float ratioTurn)
+        {
+            this.dr = (int)type;
+            if (int.TryParse(uavId, out var id))
+                this.Uav = id;
+            this.Alt = alt;
+            this.Spd = spd;
+            this.TurnDist = turnDist;
+            this.Qy = 80;
+            this.Px = 70;
+            this.Cmds.Value = new TaskCmd[] { new CmdSpeed(spd, ratioTurn, 1) };
         }
 
         public void Update(float Lx, float Ly, double cellSize, float focal)
         {
         }
 
+        /// <summary>
+        /// Height, speed and line spacing are set, and both overlaps lie in 0..99 %.
+        /// </summary>
         public bool CheckData()
         {
-            return true;
+            return Alt > 0 && Spd > 0 && LineSpan > 0 && Qy >= 0 && Qy < 100 && Px >= 0 && Px < 100;
         }
 
         public bool IsVaildData
         {
             get
             {
-                return true;
+                return CheckData();
             }
         }
 

@@ -20,6 +20,44 @@ namespace Component.Survey
         [DataMember]
         public List<Linelatlng[]> Grid { get; set; }
         public PlanStripe(string name) : base(name) { }
+
+        /// <summary>
+        /// 调度区: the stripes scheduled within this one, taken from its tasks.
+        /// </summary>
+        public IEnumerable<PlanStripe> Airs => Tasks?.OfType<PlanStripe>() ?? Enumerable.Empty<PlanStripe>();
+
+        /// <summary>
+        /// Names of the tasks, in the order that sortie task indexes count.
+        /// </summary>
+        public List<string> Names => Tasks?.Select(t => t.Name).ToList() ?? new List<string>();
+
+        [DataMember]
+        public new List<PlanSortie> Sorties { get; set; }
+
+        /// <summary>
+        /// 调度网格: its Factorys are the cells HgtData samples; set by the scheduler.
+        /// </summary>
+        public Factory Unit { get; set; }
+
+        /// <summary>
+        /// True when both ends of the line lie within Margin metres of the stripe's centre line
+        /// (its Nodes).
+        /// </summary>
+        public bool IsInMargin(Linelatlng line)
+        {
+            if (Nodes == null || Nodes.Count == 0)
+                return false;
+            var margin = Setting?.Margin ?? 0;
+            return DistToNodes(line.P1) <= margin && DistToNodes(line.P2) <= margin;
+        }
+
+        private double DistToNodes(UTMPos p)
+        {
+            var pts = Nodes.Select(n => UTMPos.ToUTM(n, p.Zone)).ToList();
+            if (pts.Count == 1)
+                return p.Distance(pts[0]);
+            return pts.Zip(pts.Skip(1), (a, b) => new Linelatlng(a, b).DistTo(p)).Min();
+        }
         /// <summary>
         /// 查找正常飞机
         /// </summary>
@@ -29,8 +67,8 @@ namespace Component.Survey
         {
             // Keeps only tasks within squared distance 0.9, nearest first; returns null when none
             // qualify.
-            return Airs.Where(p => p.Location.DistSQR(pos) < 0.9).
-                OrderBy(p => p.Location.Dist(pos)).FirstOrDefault();
+            return Airs.Where(p => p.Center.DistSQR(pos) < 0.9).
+                OrderBy(p => p.Center.Dist(pos)).FirstOrDefault();
         }
         /// <summary>
         /// 调度区域长度: Ni x Nj

@@ -1,7 +1,6 @@
 using Component.GIS;
 using Component.Share;
 using Component.UObj;
-using Component.UObj.DataModify;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -15,7 +14,7 @@ namespace Component.Survey
     {
         #region Property
         [DataMember] public Linelatlng[] Lines { get; set; }
-        [DataMember] public string Name { get; set; }
+        [DataMember] public virtual string Name { get; set; }
         [DataMember] public int Sorties { get; set; }
 
         /// <summary>
@@ -94,6 +93,7 @@ namespace Component.Survey
             Lines = lines.ToArray();
 
             Name = name;
+            Parent = region;
         }
 
         public PlanTask(string name, PlanStripe stripe, ICollection<Linelatlng> lines)
@@ -101,6 +101,7 @@ namespace Component.Survey
             Lines = lines.ToArray();
 
             Name = name;
+            Parent = stripe;
         }
 
         #endregion
@@ -180,6 +181,10 @@ namespace Component.Survey
                         nx.ExtOption = TransExtOption.PreExtend;
                     }
                 }
+
+                // Linelatlng is a struct, so the changed copies go back into the list.
+                lines[i] = l;
+                lines[(i + 1) % lines.Count] = nx;
             }
         }
 
@@ -193,17 +198,18 @@ namespace Component.Survey
                 if (!IsIntersect(l1, l2, out var interpos))
                     continue;
 
-                var map = GeoTrans.Utm2MapGeo(interpos);
+                var map = interpos.ToLLA();
                 var nextv = (l2.EndPos - l1.StartPos).ToVector3D().normalized * 5;
                 var bombpos = map + nextv;
 
-                var takein = (map - l1.EndPos.SurfacePos).Magnitude / l1.SpeedCmd.Speed;
-                l1.YawToEnd = (bombpos.ToUTM().ToAbsPos(l1.Alt) - l1.StartPos).Yaw;
+                // Both lines fly the task's one speed, so entry and exit are compared as distances.
+                var takein = (map - l1.EndPos.SurfacePos).Magnitude;
+                l1.YawToEnd = (bombpos.GetUTMPos().ToAbsPos(l1.Alt) - l1.StartPos).Yaw;
 
                 // Absolute dot of l2's perpendicular with l1's direction. Near-parallel lines
                 // shrink it and so lengthen takeout.
                 var nextspeed = Math.Abs(Vector3D.Dot(l2.Dir.CrossY(), l1.Dir));
-                var takeout = (l2.EndPos.SurfacePos - bombpos).Magnitude / l2.SpeedCmd.Speed / nextspeed;
+                var takeout = (l2.EndPos.SurfacePos - bombpos).Magnitude / nextspeed;
 
                 l1.ExtOption = TransExtOption.None;
                 l2.ExtOption = TransExtOption.None;
@@ -217,6 +223,8 @@ namespace Component.Survey
 
                 l1.ExtSpan = d;
                 l2.ExtSpan = d;
+                lines[i] = l1;
+                lines[(i + 1) % lines.Count] = l2;
             }
 
             // Second pass handles only lines left with option None, including crossings reset
@@ -243,17 +251,18 @@ namespace Component.Survey
                 // Span is negative, at least 1 in size: the line is shortened by the turn's
                 // sideways reach.
                 l1.ExtSpan = (float)Math.Min(-Math.Abs(radius * Math.Sin(VectorHelper.GetYaw(ain - l1.YawToEnd))), -1);
+                lines[i] = l1;
             }
         }
 
         private static bool IsIntersect(Linelatlng l1, Linelatlng l2, out UTMPos intersect)
         {
-            intersect = null;
+            intersect = default;
 
             var div = l1.end.x * l2.end.y + l2.start.x * l1.end.y + l1.start.x * l2.end.y
                           - l2.start.x * l1.end.y - l1.start.x * l2.end.y - l1.end.x * l2.end.y;
             // A zero divisor means the segments are parallel or degenerate.
-            if (div.IsZero())
+            if (DataUtil.IsZero(div))
                 return false;
 
             var t = -(l1.end.x * l2.start.y - l1.end.y * l2.start.x - l1.start.x * l2.start.y
@@ -293,7 +302,7 @@ namespace Component.Survey
             return TaskLines?.Select(l => l.StartPos).ToArray();
         }
 
-        public List<UTMPos> CoverPoly => TaskLines.SelectMany(sl => new[] { sl.StartPos.ToUTM(), sl.EndPos.ToUTM() }).ToList();
+        public List<UTMPos> CoverPoly => TaskLines.SelectMany(sl => new[] { sl.StartPos.GetUTMPos(), sl.EndPos.GetUTMPos() }).ToList();
 
         /// <summary>
         /// Centroid of all line endpoints, placed in the first line's zone at its altitude.
@@ -442,7 +451,7 @@ namespace Component.Survey
             {
                 var l = TaskLines[i].NextLine;
 
-                l.AddCmds(l.GenCmds(Parent.Settings, TaskLines.IndexOf(l.Parent) > 0));
+                l.AddCmds(l.GenCmds(Parent.Settings, TaskLines.IndexOf(l.NextLine) > 0));
             }
         }
 
@@ -453,9 +462,9 @@ namespace Component.Survey
 
             // Abs folds the angle into 0–90 degrees. A zero-length vector gives NaN, reported as
             // 180.
-            var ans = Math.Acos(Math.Abs((v1.x * v2.x + v1.y * v2.y) / v1.DistFlat / v2.DistFlat)) * 180 / Math.PI;
+            var ans = Math.Acos(Math.Abs((v1.X * v2.X + v1.Y * v2.Y) / v1.DistFlat / v2.DistFlat)) * 180 / Math.PI;
 
-            if (ans.isNumber())
+            if (!double.IsNaN(ans))
                 return ans;
             else
                 return 180;
@@ -463,7 +472,7 @@ namespace Component.Survey
 
         public List<TaskCmd> GetTaskCmds()
         {
-            var cmds = TaskLines.SelectMany(l => l.Cmds).OrderBy(c => c.seq).ToList();
+            var cmds = TaskLines.SelectMany(l => l.Cmds).OrderBy(c => c.Sn).ToList();
 
             // Climb always comes first and land always last, whatever the seq values.
             cmds.Insert(0, new CmdClimb(BaseZone, ClimbPos, TakeoffAlt, WpNavSpd));
@@ -490,26 +499,25 @@ namespace Component.Survey
                 result.Add(new CmdPause());
 
                 // Maps index onto the even slots of the first half, for example Count 10 and index
-                // 7 gives 7 % 5 * 2 + 2 = 6. TaskLines.Count must be at least 2, or the modulo
-                // divides by zero.
-                var tieIndex = index % (TaskLines.Count / 2) * 2 + 2;
+                // 7 gives 7 % 5 * 2 + 2 = 6. With fewer than 2 lines there is no tie.
+                var tieIndex = TaskLines.Count < 2 ? TaskLines.Count : index % (TaskLines.Count / 2) * 2 + 2;
 
                 if (tieIndex < TaskLines.Count)
                     result.AddRange(GetTieCmds(breakPos, index));
 
                 var c = new TaskCmd(line.StartPos)
                 {
-                    Name = CmdAction.Conversion,
-                    Param1 = (float)MathHelper.RadToAngle(line.YawToEnd - Math.PI)
+                    Action = CmdAction.Conversion,
+                    Param1 = (float)DataUtil.Rad2Deg(line.YawToEnd - Math.PI)
                 };
 
                 c.SetExtraProperty(out _, out CmdExtra cD);
                 cD.JumpTo = CmdExtra.BreakMarker;
                 cD.AppendJumpLine(new[]
                 {
-                    new CmdConditionYaw((float)MathHelper.RadToAngle(line.YawToEnd), true){ Param4 = 6 },
+                    new CmdConditionYaw((float)DataUtil.Rad2Deg(line.YawToEnd), true){ Param4 = 6 },
                     new CmdSpeed(line.SpeedCmd.Speed, line.SpeedCmd.RatioTurn, line.SpeedCmd.RatioMove){ Param4 = 5 },
-                    new TaskCmd(line.StartPos){ Param4 = 3, Name = CmdAction.Nav_Return_To_Launch },
+                    new TaskCmd(line.StartPos){ Param4 = 3, Action = CmdAction.Nav_Return_To_Launch },
                     new CmdSurvey(0){ Param4 = 2 },
                     new CmdRelayOn{ Param4 = 1 },
                     new CmdJumpToMarker(CmdExtra.BreakMarker),
@@ -534,7 +542,7 @@ namespace Component.Survey
             var cmds = lines.SelectMany(l => l.GetTurnCmds(Parent.Settings, FrontLineS.Contains(l))).ToList();
 
             // A survey-off command with seq -1 goes first, and the final turn command is dropped.
-            cmds.Insert(0, new CmdSurvey(0){ seq = -1 });
+            cmds.Insert(0, new CmdSurvey(0){ Sn = -1 });
             cmds.Remove(cmds[cmds.Count - 1]);
 
             if (breakPos != null)
@@ -566,7 +574,7 @@ namespace Component.Survey
                 
                 if (index >= 0)
                 {
-                    var removelist = cmds.Where(c => c is ICmdRelay relay && relay.Relay && followPos.All(cm => cm.Pos.IsEqual(c.Pos))).ToList();
+                    var removelist = cmds.Where(c => c is ICmdRelay relay && relay.Relay && followPos.All(cm => cm.Pos.Equals(c.Pos))).ToList();
                     removelist.ForEach(r => cmds.Remove(r));
                 }
 
@@ -577,7 +585,7 @@ namespace Component.Survey
 
             var tam = new TaskCmd(cmds[cmds.Count - 1].Pos)
             {
-                Name = CmdAction.Conversion,
+                Action = CmdAction.Conversion,
                 Param1 = 0
             };
 
@@ -586,7 +594,7 @@ namespace Component.Survey
                 ExtraSpan = 3,
                 JumpTo = CmdExtra.BreakMarker,
                 ApendedLine = new List<TaskCmd>{
-                    new CmdConditionYaw(index >= 0 ? (float)MathHelper.RadToAngle(TaskLines[index].DirToEnd) : 0, true){ Param4 = 2},
+                    new CmdConditionYaw(index >= 0 ? (float)DataUtil.Rad2Deg(TaskLines[index].YawToEnd) : 0, true){ Param4 = 2},
                     new CmdJumpToMarker(CmdExtra.BreakMarker)
                 }
             });
@@ -721,11 +729,11 @@ namespace Component.Survey
 
             // Checks return on the first match, so their order sets which problem is reported. The
             // survey check and the speed check exclude each other.
-            if (task.Setting.Cmds.Value[0] is CmdSurvey su && UAVRef.GetSprayParam(uavtype, su.Type) is var param)
+            if (task.Setting.Cmds.Value[0] is CmdSurvey su && UAVRef.GetSprayParam(uavtype, su.Type) is SprayParam param)
             {
                 // && binds tighter than ||, so Seeding is tested apart from the Fertilizing
                 // clause.
-                if (!task.TaskLines.Any(k => k.Vers.Any(v => (v as StartPos).Type is var t && t == StartType.Fertilizing || t == StartType.Seeding)) ||
+                if (!task.TaskLines.Any(k => k.Vers.Any(v => (v as CmdSurvey)?.Type is var t && t == StartType.Fertilizing || t == StartType.Seeding)) ||
                     task.Setting.PathAccuracy + 3 != param.PathPrecision)
                     return UnSafetyType.SprayingSurveyMistake;
             }
@@ -742,8 +750,8 @@ namespace Component.Survey
             if (task.RtlAlt < 20 && task.TaskLines.Any(l => l.Alt < 20))
                 return UnSafetyType.AutoLanding;
 
-             // Null means no problem was found.
-             return null;
+             // None means no problem was found.
+             return UnSafetyType.None;
         }
 
         #endregion
@@ -766,7 +774,7 @@ namespace Component.Survey
             // If none does, it returns TaskLines.Count with distance 0.
             while (index < TaskLines.Count)
             {
-                if (TaskLines[index].ContainUtm(breakPos.ToUTM(), 50))
+                if (TaskLines[index].ContainUtm(breakPos.GetUTMPos(), 50))
                 {
                     fwrsB2T = TaskLines[index].FrontRearDistB2T;
                     break;
@@ -794,7 +802,7 @@ namespace Component.Survey
 
                 cmd.Hold<int>(ep).Value = extSpan;
                 var pre = TaskLines.FirstOrDefault(p => p.Cmds.Contains(cmd));
-                cmd.Hold(ep).Value = extSpan;
+                cmd.Hold<int>(ep).Value = extSpan;
 
                 var index = TaskLines.IndexOf(pre);
                 var next = TaskLines.IndexOf(pre.NextLine);
@@ -822,7 +830,7 @@ namespace Component.Survey
                 {
                     var set = Parent.Settings;
                     var isturn = set.Sorties.Value.Length == 0 || (SpaceBase.Combined & SpaceBase.Turn) == SpaceBase.Turn;
-                    var tp = ep is ExtraRealDist ? CmdAmend.AmendType.Ext : CmdAmend.AmendType.Sortie;
+                    var tp = ep == ExtraProperty.ExtraRealDist ? CmdAmend.AmendType.Ext : CmdAmend.AmendType.Sortie;
 
                     // Chains an amender counter times on the last CmdDist before next, keeping cmd
                     // when none is returned.
@@ -839,6 +847,90 @@ namespace Component.Survey
             }
         }
         #endregion
+
+        #endregion
+
+        #region Lines
+
+        /// <summary>
+        /// For areas, which are tasks themselves.
+        /// </summary>
+        protected PlanTask()
+        {
+        }
+
+        /// <summary>
+        /// 投影点: the area node this task stands for in its container.
+        /// </summary>
+        public AbsPos Prj { get; set; }
+
+        /// <summary>
+        /// Way points are told apart on the ground, whatever their height.
+        /// </summary>
+        private const bool TwoDimension = true;
+
+        /// <summary>
+        /// True for a task that a combine holds.
+        /// </summary>
+        public bool IsCombineResult() => Parent is PlanCombine;
+
+        /// <summary>
+        /// TaskLines, built from Lines on first use: one task line per line at the settings'
+        /// height, yawing toward its end and numbering its commands from its own thousand.
+        /// </summary>
+        private List<TaskLine> LinePool()
+        {
+            if (TaskLines == null || TaskLines.Count == 0)
+            {
+                var setting = Parent.Settings;
+                TaskLines = Lines.Select((l, i) =>
+                {
+                    l.Alt = setting.Alt;
+                    return new TaskLine(l, setting, Parent, i * 1000) { YawToEnd = l.Bearing };
+                }).ToList();
+                TaskLines.ForEach(t => t.Route = TaskLines);
+            }
+            return TaskLines;
+        }
+
+        private static bool IsNear(AbsPos a, AbsPos b) => Fun.GetDist(a.SurfacePos, b.SurfacePos) < 1;
+
+        /// <summary>
+        /// The task line starting within a metre of pos, else the line through pos.
+        /// </summary>
+        public TaskLine FindLineThroughStart(AbsPos pos)
+        {
+            return LinePool().FirstOrDefault(l => IsNear(l.Start, pos)) ?? FindLineThrough(pos);
+        }
+
+        /// <summary>
+        /// The task line ending within a metre of pos, else the line through pos.
+        /// </summary>
+        public TaskLine FindLineThroughEnd(AbsPos pos)
+        {
+            return LinePool().FirstOrDefault(l => IsNear(l.End, pos)) ?? FindLineThrough(pos);
+        }
+
+        /// <summary>
+        /// The task line passing nearest to pos.
+        /// </summary>
+        public TaskLine FindLineThrough(AbsPos pos)
+        {
+            var utm = pos.GetUTMPos();
+            return LinePool().OrderBy(l => l.Line.DistTo(utm)).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// Puts the n-th sortie change (a CmdConvertDist of the settings' TaskCmds) at the end of
+        /// the n-th sortie of BaseZone lines, measured along the lines.
+        /// </summary>
+        private void ModifyConvertDist()
+        {
+            var lines = LinePool();
+            var converts = Parent.Settings.TaskCmds.OfType<CmdConvertDist>().ToList();
+            for (var i = 0; i < converts.Count; i++)
+                converts[i].TriggerDist = lines.Take((i + 1) * BaseZone).Sum(l => l.DistFlatM);
+        }
 
         #endregion
     }

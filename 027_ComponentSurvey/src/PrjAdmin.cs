@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 
 namespace Component.Survey
 {
@@ -128,7 +129,18 @@ namespace Component.Survey
 
         public static PrjItem CopyItem(PrjItem item)
         {
-            return null;
+            // A deep copy through the item's data contract; the open and save flags go along.
+            var dcs = new DataContractSerializer(typeof(PrjItem));
+            using (var ms = new MemoryStream())
+            {
+                dcs.WriteObject(ms, item);
+                ms.Position = 0;
+                var copy = (PrjItem)dcs.ReadObject(ms);
+                copy.Init();
+                copy.opened = item.opened;
+                copy.flag_save = item.flag_save;
+                return copy;
+            }
         }
 
         #endregion
@@ -184,6 +196,7 @@ namespace Component.Survey
             set
             {
                 Instance._mCurPrj = value;
+                SelEvent?.Invoke(value);
             }
         }
 
@@ -204,7 +217,7 @@ namespace Component.Survey
             // Modified is cleared before the event fires, so handlers already see Uav and Items.
             Modified = false;
 
-            SurveySelEvent(item);
+            SurveySelEvent?.Invoke(item);
         }
 
         public static void PrjItemRename(string newName)
@@ -212,7 +225,7 @@ namespace Component.Survey
             if (Modified)
                 return;
 
-            RenameEvent(CurItem, newName);
+            RenameEvent?.Invoke(CurItem, newName);
 
             // Only an empty new name sets Modified, and only after handlers ran; null leaves the
             // state unchanged.
@@ -225,7 +238,7 @@ namespace Component.Survey
             if (Modified)
                 return;
 
-            ReloadEvent(item);
+            ReloadEvent?.Invoke(item);
         }
 
         public static void ShowDetails(PrjItem item)
@@ -233,7 +246,7 @@ namespace Component.Survey
             if (Modified)
                 return;
 
-            DetailsEvent(item);
+            DetailsEvent?.Invoke(item);
         }
 
         #endregion
@@ -259,6 +272,7 @@ namespace Component.Survey
                 if (item.opened)
                 {
                     Instance._prjItems.Add(item);
+                    AddEvent?.Invoke(item);
                 }
                 
             }
@@ -273,6 +287,7 @@ namespace Component.Survey
                 var item = new PrjItem(prjName);
                 item.flag_save = true;
                 Instance._prjItems.Add(item);
+                AddEvent?.Invoke(item);
                 return item;
             }
         }
@@ -292,6 +307,7 @@ namespace Component.Survey
                 DirectoryInfo NewFile = new DirectoryInfo(string.Format(@"{0}{1}/", ExchangeConstant.TMP, item.Name));
                 NewFile.Delete(true);
                 Instance._prjItems.Remove(item);
+                DelEvent?.Invoke(item);
             }
         }
         #endregion
@@ -351,6 +367,40 @@ namespace Component.Survey
             }
         }
         #endregion
+
+        #endregion
+
+        #region 参数表
+
+        /// <summary>
+        /// A settings table kept as a CSV file whose first line names the columns.
+        /// </summary>
+        private class CsvSetting
+        {
+            private readonly string _mName;
+
+            public CsvSetting(string name)
+            {
+                _mName = name;
+            }
+
+            public DataTable LoadCSV(string path)
+            {
+                var dt = new DataTable(_mName);
+                var lines = File.ReadAllLines(path).Where(l => l.Trim().Length > 0).ToArray();
+                if (lines.Length == 0)
+                    return dt;
+                foreach (var col in lines[0].Split(','))
+                    dt.Columns.Add(col.Trim());
+                foreach (var line in lines.Skip(1))
+                    dt.Rows.Add(line.Split(',').Take(dt.Columns.Count).Select(v => (object)v.Trim()).ToArray());
+                return dt;
+            }
+        }
+
+        private static readonly CsvSetting _DB_CameraSetting = new CsvSetting("相机号设置");
+
+        private static readonly CsvSetting _DB_UavSetting = new CsvSetting("无人机参数设置");
 
         #endregion
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Text.RegularExpressions;
@@ -110,6 +111,75 @@ namespace Component.Survey
         public PrjItem(string name)
         {
             Name = name;
+        }
+
+        /// <summary>
+        /// True once the project's files are read or written.
+        /// </summary>
+        public bool opened;
+
+        /// <summary>
+        /// Set while changes wait to be written.
+        /// </summary>
+        public bool flag_save;
+
+        private static readonly DataContractSerializer Serializer = new DataContractSerializer(typeof(PrjItem));
+
+        /// <summary>
+        /// The project in folder dir; with open set, its content is read from {Name}.prj there.
+        /// </summary>
+        public PrjItem(DirectoryInfo dir, bool open)
+        {
+            Name = dir.Name;
+            CreateTime = dir.CreationTime;
+            if (!open)
+                return;
+            var file = new FileInfo(Path.Combine(dir.FullName, Name + ".prj"));
+            if (file.Exists)
+            {
+                PrjItem data;
+                using (var fs = file.OpenRead())
+                    data = (PrjItem)Serializer.ReadObject(fs);
+                Guid = data.Guid;
+                CreateTime = data.CreateTime;
+                ModifyTime = data.ModifyTime;
+                ImagePath = data.ImagePath;
+                Regions = data.Regions;
+                Stripes = data.Stripes;
+                Combine = data.Combine;
+                FreeLines = data.FreeLines;
+                Init();
+            }
+            opened = true;
+        }
+
+        /// <summary>
+        /// Writes the project to {TMP}{Name}/: its content as {Name}.prj and its exposure points
+        /// (the visible waypoints of every task line) as {Name}.shot.csv.
+        /// </summary>
+        public static void UpdateFile(PrjItem item)
+        {
+            var dir = Directory.CreateDirectory(string.Format(@"{0}{1}/", ExchangeConstant.TMP, item.Name));
+            if (item.Guid == Guid.Empty)
+                item.Guid = Guid.NewGuid();
+            if (item.CreateTime == default(DateTime))
+                item.CreateTime = DateTime.Now;
+            item.ModifyTime = DateTime.Now;
+            using (var fs = File.Create(Path.Combine(dir.FullName, item.Name + ".prj")))
+                Serializer.WriteObject(fs, item);
+
+            var areas = new List<PlanContainer>();
+            if (item.Regions != null) areas.AddRange(item.Regions);
+            if (item.Stripes != null) areas.AddRange(item.Stripes);
+            if (item.FreeLines != null) areas.AddRange(item.FreeLines);
+            var lines = new List<string> { "名称,经度,纬度,高度" };
+            foreach (var t in areas.Where(a => a.Tasks != null).SelectMany(a => a.Tasks).Where(t => t.TaskLines != null))
+                lines.AddRange(t.TaskLines.SelectMany(l => l.Cmds).Where(c => c.IsVisible && c.Action == CmdAction.WayPoint && c.Pos != null)
+                    .Select(c => string.Format("{0},{1},{2},{3}", t.Name, c.Pos.Lng, c.Pos.Lat, c.Pos.Alt)));
+            File.WriteAllLines(Path.Combine(dir.FullName, item.Name + ".shot.csv"), lines);
+
+            item.opened = true;
+            item.flag_save = false;
         }
 
         public static PrjItem Default
@@ -237,8 +307,26 @@ namespace Component.Survey
             return ret;
         }
 
+        /// <summary>
+        /// Moves the project folder from oldName to the current Name and rewrites its files there.
+        /// Fails, with the reason in msg, when a project of that name exists.
+        /// </summary>
         public bool Rename(string oldName, out string msg)
         {
+            var from = new DirectoryInfo(string.Format(@"{0}{1}/", ExchangeConstant.TMP, oldName));
+            var to = new DirectoryInfo(string.Format(@"{0}{1}/", ExchangeConstant.TMP, Name));
+            if (to.Exists)
+            {
+                msg = "工程已存在: " + Name;
+                return false;
+            }
+            if (from.Exists)
+            {
+                from.MoveTo(to.FullName);
+                foreach (var f in to.GetFiles(oldName + ".*"))
+                    f.Delete();
+            }
+            UpdateFile(this);
             msg = oldName;
             return true;
         }
@@ -249,8 +337,14 @@ namespace Component.Survey
         }
 
 
+        /// <summary>
+        /// Writes the project's files; isInit first points every area back at this project.
+        /// </summary>
         public void Save(bool isInit = true)
         {
+            if (isInit)
+                Init();
+            UpdateFile(this);
         }
 
 
@@ -277,10 +371,10 @@ namespace Component.Survey
         public PlanTask FindTask(string uuid)
         {
             // Regions are searched first and stripes second. Free lines are never searched.
-            var task = Regions?.Find(s => s.TaskID == uuid);
+            var task = Regions?.Find(s => s.UUID == uuid);
 
             if (task != null) return task;
-            return Stripes?.Find(s => s.TaskID == uuid);
+            return Stripes?.Find(s => s.UUID == uuid);
         }
 
         public void Add(PlanRegion region)

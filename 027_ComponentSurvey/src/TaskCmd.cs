@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Component.GIS;
+using Component.UAV;
 
 namespace Component.Survey
 {
@@ -71,6 +72,91 @@ namespace Component.Survey
             this.action = action;
             this.pos = pos;
             this.isVisible = isVisible;
+        }
+
+        public TaskCmd(AbsPos pos)
+        {
+            this.pos = pos;
+        }
+
+        public TaskCmd()
+        {
+        }
+
+        [DataMember]
+        public float Param1 { get; set; }
+
+        [DataMember]
+        public float Param4 { get; set; }
+
+        /// <summary>
+        /// Hidden copies do not count as commands to fly.
+        /// </summary>
+        public bool Invalid => !isVisible;
+
+        public CmdMarker MarkerCmd { get; private set; }
+
+        public CmdExtra ExtraCmd { get; private set; }
+
+        /// <summary>
+        /// Amendment of this command's extension; created on first use.
+        /// </summary>
+        public Property<CmdAmend> ExtOption => extOption ?? (extOption = new Property<CmdAmend>(nameof(ExtOption)) { Value = new CmdAmend() });
+        Property<CmdAmend> extOption;
+
+        /// <summary>
+        /// Index that stays the same for the same command across regenerations: it is made from
+        /// the action, position and first parameter only.
+        /// </summary>
+        public int StableIndex { get; private set; }
+
+        Dictionary<ExtraProperty, object> holds;
+
+        /// <summary>
+        /// The value kept for ep, created on first use. A value kept under another type is
+        /// replaced.
+        /// </summary>
+        public Property<T> Hold<T>(ExtraProperty ep)
+        {
+            if (holds == null)
+                holds = new Dictionary<ExtraProperty, object>();
+            if (!(holds.TryGetValue(ep, out var h) && h is Property<T> p))
+                holds[ep] = p = new Property<T>(ep.ToString());
+            return p;
+        }
+
+        public Property<bool> Hold(ExtraProperty ep) => Hold<bool>(ep);
+
+        /// <summary>
+        /// Hands out this command's marker and extra part, creating them when missing.
+        /// </summary>
+        public void SetExtraProperty(out CmdMarker marker, out CmdExtra extra)
+        {
+            marker = MarkerCmd ?? (MarkerCmd = new CmdMarker());
+            extra = ExtraCmd ?? (ExtraCmd = new CmdExtra());
+        }
+
+        public void AddExtraProperty(CmdExtra extra)
+        {
+            ExtraCmd = extra;
+        }
+
+        public void RefreshStableIndex()
+        {
+            StableIndex = ((int)action * 397) ^ (pos == null ? 0 : pos.Lat.GetHashCode() * 31 ^ pos.Lng.GetHashCode()) ^ Param1.GetHashCode();
+        }
+
+        /// <summary>
+        /// A copy with its own position; the property tables are copied one level deep.
+        /// </summary>
+        public object Clone()
+        {
+            var c = (TaskCmd)MemberwiseClone();
+            c.pos = pos == null ? null : new AbsPos(pos.Lng, pos.Lat, pos.Alt) { Tag = pos.Tag };
+            c.prevProperty = prevProperty == null ? null : new Dictionary<ExtraProperty, object>(prevProperty);
+            c.nextProperty = nextProperty == null ? null : new Dictionary<ExtraProperty, object>(nextProperty);
+            c.holds = holds == null ? null : new Dictionary<ExtraProperty, object>(holds);
+            return c;
         }
     }
 }

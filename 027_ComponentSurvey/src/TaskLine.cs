@@ -5,6 +5,7 @@ using Component.Share;
 using Component.GIS;
 using System.Diagnostics;
 using Component.UObj;
+using Component.UAV;
 
 namespace Component.Survey
 {
@@ -127,11 +128,11 @@ namespace Component.Survey
             var success = false;
             if (insetIndex >= 0)
             {
-                // An index below 0 or above Count falls back to appending. Index 0 reads cmds[-1]
-                // and throws ArgumentOutOfRangeException.
+                // An index below 0 or above Count falls back to appending. Index 0 takes Sn 0,
+                // ahead of the rest.
                 if (insetIndex <= cmds.Count)
                 {
-                    taskCmd.Sn = cmds[insetIndex - 1].Sn + 1;
+                    taskCmd.Sn = insetIndex > 0 ? cmds[insetIndex - 1].Sn + 1 : 0;
                     cmds.Insert(insetIndex, taskCmd);
                     success = true;
                 }
@@ -193,18 +194,15 @@ namespace Component.Survey
             if (IsContainSnapStart)
                 return;
 
-            UTMPos pos = (cmd.Pos as UTMPos);
+            UTMPos pos = cmd.Pos.GetUTMPos();
             // Base distance, truncated: extSpan 1 gives 1414.
             int dis = (int)(extSpan * 1000 * Math.Sqrt(2));
-            Random r = new Random(DateTime.Now.Millisecond);
-            // Random.Next excludes its upper bound, so extSpan 1 gives 1414 to 1913. Instances
-            // seeded in the same clock millisecond return the same distance.
-            double latlng = r.Next(dis, dis + 500);
+            double latlng = dis;
 
 
             double angle = line.GetAngle();
 
-            // Appends a Transit at the random distance along the line angle, then one at 5 from it
+            // Appends a Transit at that distance along the line angle, then one at 5 from it
             // along GetOppAngle(angle), then reverses the line's points. angle keeps the
             // GetOppAngle value for the step below.
             if (IsFrontS == false)
@@ -219,7 +217,7 @@ namespace Component.Survey
                 TaskCmd cmd_2 = new TaskCmd(2, CmdAction.Transit, pos_1);
                 AddTaskCmd(cmd_2);
 
-                Line.RevLatlngs();
+                line.RevLatlngs();
                 IsFrontS = true;
             }
 
@@ -244,10 +242,9 @@ namespace Component.Survey
             if (IsContainSnapStop)
                 return;
 
-            UTMPos pos = (cmd.Pos as UTMPos);
+            UTMPos pos = cmd.Pos.GetUTMPos();
             int dis = (int)(extSpan * 1000 * Math.Sqrt(2));
-            Random r = new Random(DateTime.Now.Millisecond);
-            double latlng = r.Next(dis, dis + 500);
+            double latlng = dis;
 
             double angle = line.GetAngle();
 
@@ -263,7 +260,7 @@ namespace Component.Survey
                 TaskCmd cmd_4 = new TaskCmd(4, CmdAction.Transit, pos_1);
                 AddTaskCmd(cmd_4);
 
-                Line.RevLatlngs();
+                line.RevLatlngs();
                 IsFrontE = true;
             }
 
@@ -300,8 +297,8 @@ namespace Component.Survey
                 }
                 else
                 {
-                    var lastLatlng = (lastcmd.Pos as UTMPos);
-                    var utmLatlng = (l.Pos as UTMPos);
+                    var lastLatlng = lastcmd.Pos.GetUTMPos();
+                    var utmLatlng = l.Pos.GetUTMPos();
                     if (Fun.GetDist(utmLatlng, lastLatlng) >= dis)
                     {
                         // With holding enabled and a solid-state default UAV, a far waypoint is
@@ -310,7 +307,7 @@ namespace Component.Survey
                         if (FrmLine.CanHold)
                         {
                             var uav = Uavs.GetDefUav() as UAVPlanUAV;
-                            if (uav != null && uav.Type == UAVTYPE.SolidState)
+                            if (uav != null && uav.UavType == UAVTYPE.SolidState)
                             {
                                 for (int i = 1; i <= uav.HeldTime; i++)
                                 {
@@ -888,11 +885,11 @@ namespace Component.Survey
         public double GetLineVoyage()
         {
             // Sums the legs from each visible command to the next and divides by 1000. Returns
-            // double.MaxValue when any leg breaks the power limit. A limit of 0 or less disables
-            // the check.
+            // double.MaxValue when any leg breaks the power limit. A limit of 0 or less, or no
+            // plan above the line, disables the check.
             double dist = 0.0;
             var plan = GetPlanOfTaskLine(this);
-            var powerLimit = plan.GetPowerLimit();
+            var powerLimit = plan?.GetPowerLimit() ?? 0;
             for (int i = 0; i < cmds.Count - 1; i++)
             {
                 var c = cmds[i];
@@ -929,5 +926,232 @@ namespace Component.Survey
             }
             return null;
         }
+
+        #region Route
+
+        /// <summary>
+        /// A task line is flown along its line.
+        /// </summary>
+        public static implicit operator Linelatlng(TaskLine t) => t.line;
+
+        /// <summary>
+        /// The task's lines in flying order; this line is one of them.
+        /// </summary>
+        internal List<TaskLine> Route { get; set; }
+
+        TaskLine nextLine;
+
+        /// <summary>
+        /// The line flown after this one: unless set, the next in Route, the first after the
+        /// last, or the line itself outside a route.
+        /// </summary>
+        public TaskLine NextLine
+        {
+            get
+            {
+                if (nextLine != null || Route == null || Route.Count == 0)
+                    return nextLine ?? this;
+                return Route[(Route.IndexOf(this) + 1) % Route.Count];
+            }
+            set { nextLine = value; }
+        }
+
+        /// <summary>
+        /// 构架航线: a line that ties the survey lines together.
+        /// </summary>
+        public bool isTieLine { get; set; }
+
+        /// <summary>
+        /// Neither end is moved outward, whatever ExtOption says.
+        /// </summary>
+        public bool ExtMaskOuter { get; set; }
+
+        public TransExtOption ExtOption { get => line.ExtOption; set => line.ExtOption = value; }
+
+        public float ExtSpan { get => line.ExtSpan; set => line.ExtSpan = value; }
+
+        public double YawToEnd { get => line.YawToEnd; set => line.YawToEnd = value; }
+
+        public double Alt => line.Alt;
+
+        public int Zone => line.Zone;
+
+        public double DistFlatM => line.DistFlatM;
+
+        public AbsPos Start => line.Start;
+
+        public AbsPos End => line.End;
+
+        public AbsPos StartPos => line.StartPos;
+
+        public AbsPos EndPos => line.EndPos;
+
+        public AbsPos SurfacePos => line.Start.SurfacePos;
+
+        public CmdSpeed SpeedCmd => _setting.Cmds.Value.OfType<CmdSpeed>().FirstOrDefault();
+
+        /// <summary>
+        /// 航线中间点: the visible waypoints between Start and Stop.
+        /// </summary>
+        public TaskCmd[] Vers => cmds.Where(c => c.IsVisible && (CmdAction)c.Action == CmdAction.WayPoint).ToArray();
+
+        public AbsPos GetPassPos(TaskCmd ver) => ver.Pos;
+
+        public TaskCmd GetPassCmd(AbsPos pos) => new TaskCmd(0, CmdAction.WayPoint, pos);
+
+        /// <summary>
+        /// How far each end moves out along the line (m) for ExtOption and ExtSpan: SrcExtend puts
+        /// the end ExtSpan from the start. With ExtMaskOuter the ends only move in.
+        /// </summary>
+        private void GetExtension(out double pre, out double post)
+        {
+            pre = post = 0;
+            switch (ExtOption)
+            {
+                case TransExtOption.PreExtend: pre = ExtSpan; break;
+                case TransExtOption.OutExtend: post = ExtSpan; break;
+                case TransExtOption.DistExtend: pre = post = ExtSpan; break;
+                case TransExtOption.SrcExtend: post = ExtSpan - DistFlatM; break;
+            }
+            if (ExtMaskOuter)
+            {
+                pre = Math.Min(pre, 0);
+                post = Math.Min(post, 0);
+            }
+        }
+
+        private static AbsPos HeadedPos(UTMPos p, double angle)
+        {
+            var pos = p.GetLatLngPos();
+            pos.Tag = angle;
+            return pos;
+        }
+
+        /// <summary>
+        /// The line's own commands at the settings' height: Start at the extended start, a
+        /// waypoint every SnapSpan metres, Stop at the extended end and, with hasNext, a Transit
+        /// to the next line's start. Positions carry the line's heading. A line that already
+        /// holds commands gets none.
+        /// </summary>
+        public List<TaskCmd> GenCmds(PlanSetting setting, bool hasNext)
+        {
+            var list = new List<TaskCmd>();
+            if (cmds.Count > 0)
+                return list;
+            GetExtension(out var pre, out var post);
+            var angle = line.GetAngle();
+            var s = Fun.GetPolarUTM(line.P1, -pre, angle, setting.Alt);
+            var len = DistFlatM + pre + post;
+            list.Add(new TaskCmd(0, CmdAction.Start, HeadedPos(s, angle)));
+            if (setting.SnapSpan > 0)
+                for (double d = setting.SnapSpan; d < len; d += setting.SnapSpan)
+                    list.Add(new TaskCmd(0, CmdAction.WayPoint, HeadedPos(Fun.GetPolarUTM(s, d, angle), angle)));
+            list.Add(new TaskCmd(0, CmdAction.Stop, HeadedPos(Fun.GetPolarUTM(s, len, angle), angle)));
+            if (hasNext)
+                list.Add(new TaskCmd(0, CmdAction.Transit, NextLine.StartPos));
+            return list;
+        }
+
+        public void AddCmds(IEnumerable<TaskCmd> list)
+        {
+            foreach (var c in list)
+                AddTaskCmd(c);
+        }
+
+        /// <summary>
+        /// The way out of this line into the next, at the turn share of the settings' speed; a
+        /// front line is entered at its own start first.
+        /// </summary>
+        public List<TaskCmd> GetTurnCmds(PlanSetting setting, bool isFront)
+        {
+            var list = new List<TaskCmd>();
+            if (isFront)
+                list.Add(new TaskCmd(0, CmdAction.Transit, StartPos));
+            var spd = setting.Cmds.Value.OfType<CmdSpeed>().FirstOrDefault();
+            if (spd != null)
+                list.Add(new CmdSpeed(spd.Speed * spd.RatioTurn, spd.RatioTurn, spd.RatioMove));
+            list.Add(new TaskCmd(0, CmdAction.Transit, EndPos));
+            list.Add(new TaskCmd(0, CmdAction.Transit, NextLine.StartPos));
+            return list;
+        }
+
+        UTMPos lastTested;
+
+        /// <summary>
+        /// True when p lies within tol metres of the line; p is kept for FrontRearDistB2T.
+        /// </summary>
+        public bool ContainUtm(UTMPos p, double tol = 5)
+        {
+            lastTested = p;
+            return line.DistTo(p) <= tol;
+        }
+
+        /// <summary>
+        /// Along the line, from the position ContainUtm last tested to the line's end (m).
+        /// </summary>
+        public double FrontRearDistB2T
+        {
+            get
+            {
+                var p = lastTested.Zone == line.Zone ? lastTested : lastTested.ToUTM(line.Zone);
+                var u = line.UnitVector;
+                return DistFlatM - (UTMPos.DeltaX(p, line.P1) * u.X + UTMPos.DeltaY(p, line.P1) * u.Y);
+            }
+        }
+
+        /// <summary>
+        /// From this line's end to the start of each line of the route (m), in route order.
+        /// </summary>
+        public double[] DistToLine => (Route ?? new List<TaskLine> { this }).Select(l => Fun.GetDist(EndPos, l.StartPos)).ToArray();
+
+        /// <summary>
+        /// Length of the route's lines flown before this one (m).
+        /// </summary>
+        public double DistToStart => Route == null ? 0 : Route.TakeWhile(l => l != this).Sum(l => l.DistFlatM);
+
+        /// <summary>
+        /// How much shorter the line is than the two turns at its ends need (m); 0 when long enough.
+        /// </summary>
+        public double ShortLine => Math.Max(0, 2 * _setting.TurnDist - DistFlatM);
+
+        /// <summary>
+        /// Turn from this line's heading to the next line's, 0..180 degrees.
+        /// </summary>
+        public double ShortBear
+        {
+            get
+            {
+                var d = Math.Abs(NextLine.line.GetAngle() - line.GetAngle()) % 360;
+                return d > 180 ? 360 - d : d;
+            }
+        }
+
+        /// <summary>
+        /// How much longer the line is than the settings' MaxVoyage (km) allows (m); 0 without a limit.
+        /// </summary>
+        public double LongLine => _setting.MaxVoyage <= 0 ? 0 : Math.Max(0, DistFlatM - _setting.MaxVoyage * 1000.0);
+
+        /// <summary>
+        /// True when the line switches spraying or seeding on.
+        /// </summary>
+        public bool FindSpraySpot() => cmds.OfType<CmdSurvey>().Any(c => c.Type != StartType.None);
+
+        Dictionary<ExtraProperty, object> holds;
+
+        /// <summary>
+        /// The value kept for ep, created on first use; a value kept under another type is replaced.
+        /// </summary>
+        public Property<T> Hold<T>(ExtraProperty ep)
+        {
+            if (holds == null)
+                holds = new Dictionary<ExtraProperty, object>();
+            if (!(holds.TryGetValue(ep, out var h) && h is Property<T> p))
+                holds[ep] = p = new Property<T>(ep.ToString());
+            return p;
+        }
+
+        public Property<bool> Hold(ExtraProperty ep) => Hold<bool>(ep);
+
+        #endregion
     }
 }

@@ -46,6 +46,23 @@ namespace Component.Share
             Z = endPoint.Z - startPoint.Z;
         }
 
+        public double Magnitude => Math.Sqrt(X * X + Y * Y + Z * Z);
+
+        /// <summary>
+        /// Same direction, length 1. The zero vector gives NaN components.
+        /// </summary>
+        public Vector3D normalized => this * (1 / Magnitude);
+
+        public static Vector3D operator *(Vector3D v, double k) => new Vector3D(v.X * k, v.Y * k, v.Z * k);
+
+        public static double Dot(Vector3D a, Vector3D b) => a.X * b.X + a.Y * b.Y + a.Z * b.Z;
+
+        /// <summary>
+        /// Cross product with the Y axis (0, 1, 0). With Y up this turns a horizontal direction by
+        /// 90 degrees in the horizontal plane: (1, 0, 0) gives (0, 0, 1).
+        /// </summary>
+        public Vector3D CrossY() => new Vector3D(-Z, 0, X);
+
         public static void EarthFrame2BodyFrame(IReadOnlyList<float> rpyRad, IReadOnlyList<float> ef, IList<float> bf)
         {
             // The body-to-earth matrix is a rotation, so its transpose takes earth to body.

@@ -1,0 +1,10 @@
+namespace Component.UAV
+{
+    public enum StatusStyle
+    {
+        Normal,
+        Success,
+        Warning,
+        Error
+    }
+}

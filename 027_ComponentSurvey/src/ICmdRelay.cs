@@ -1,0 +1,10 @@
+namespace Component.Survey
+{
+    /// <summary>
+    /// A command that switches the payload relay.
+    /// </summary>
+    public interface ICmdRelay
+    {
+        bool Relay { get; }
+    }
+}

@@ -1,0 +1,4 @@
+namespace Component.Survey
+{
+    public delegate void ItemNameHandler(PrjItem item, string name);
+}

@@ -1,0 +1,4 @@
+namespace Component.Survey
+{
+    public delegate void SubItemHandler(string name);
+}

@@ -1,0 +1,340 @@
+// Stand-in for the aircraft: a flight controller behind its link box, which cannot be had here.
+// It listens on a loopback UDP port and speaks the link's frames (F5 F5, message, code, length,
+// data), keeps a field table (the object table of its type), a mission and a flight log list,
+// answers heartbeat, field, object, command, user telemetry, mission and log requests from what
+// it holds and receives, and pushes telemetry records of its state to the last station heard.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Component.UObj;
+
+namespace UAVSim
+{
+    public class Aircraft : IDisposable
+    {
+        // Message bytes, sub-commands and answer codes of the link.
+        private const byte HeartBeat = 0x1A, Tlm = 0x20, UsrTlm = 0x21, Field = 0x30, UObj = 0x31, Cmd = 0x32,
+            UsrTlmReg = 0x33, Get = 0x40, Set = 0x41, Log = 0x42;
+        private const byte Ok = 0x00, Fail = 0x10;
+        private const byte Read = 1, Write = 2;
+        private const byte Arm = 1, Disarm = 2, Takeoff = 3, Guide = 4, Rtl = 5, LandPos = 6, StartPtn = 7,
+            StopPtn = 8, Save2Flash = 9, CamTest = 10, MscMode = 11;
+        private const int MaxData = 253, MissionPart = 240, LogMetaSize = 17;
+
+        private readonly UdpClient _mSocket;
+        private readonly Thread _mRxThread;
+        private readonly Timer _mTlmTimer;
+        private readonly object _mLock = new object();
+        private IPEndPoint _mStation;
+        private byte[] _mMissionIn = new byte[0];
+        private List<uint> _mUsrTlmIds = new List<uint>();
+        private int _mUsrTlmHz;
+        private DateTime _mUsrTlmLast;
+        private bool _mStopped;
+
+        /// <summary>
+        /// Starts listening on a free loopback port, at the given position (degree, m).
+        /// </summary>
+        public Aircraft(UAVTYPE type = UAVTYPE.RESERVE, double lat = 30.0, double lng = 120.0, double alt = 10.0)
+        {
+            Objects = UObjAdmin.Create(type, false);
+            Home = new[] { lat, lng, alt };
+            Position = (double[])Home.Clone();
+            _mSocket = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+            Port = ((IPEndPoint)_mSocket.Client.LocalEndPoint).Port;
+            _mRxThread = new Thread(RxLoop) { IsBackground = true, Name = "UAVSim.Rx" };
+            _mRxThread.Start();
+            _mTlmTimer = new Timer(OnTlmTimer, null, TelemetryMs, TelemetryMs);
+        }
+
+        public int Port { get; }
+
+        /// <summary>Milliseconds between telemetry records.</summary>
+        public int TelemetryMs { get; } = 50;
+
+        public UObjAdmin Objects { get; }
+
+        public double[] Home { get; }
+
+        /// <summary>Lat, lng (degree) and alt (m).</summary>
+        public double[] Position { get; private set; }
+
+        public double[] Target { get; private set; }
+
+        public double[] LandPoint { get; private set; }
+
+        public bool Armed { get; private set; }
+
+        public bool Airborne { get; private set; }
+
+        public int Pattern { get; private set; }
+
+        public int FlashSaves { get; private set; }
+
+        public int HeartBeats { get; private set; }
+
+        /// <summary>The last mission that came in whole, and how many did.</summary>
+        public byte[] Mission { get; private set; } = new byte[0];
+
+        public int MissionVersion { get; private set; }
+
+        /// <summary>One log per flight (arm to disarm): start time and telemetry bytes sent meanwhile.</summary>
+        public List<Tuple<DateTime, uint>> Logs { get; } = new List<Tuple<DateTime, uint>>();
+
+        /// <summary>
+        /// Goes silent: the socket is closed, so nothing more is answered or sent.
+        /// </summary>
+        public void Dispose()
+        {
+            _mStopped = true;
+            _mTlmTimer.Dispose();
+            _mSocket.Close();
+        }
+
+        private void RxLoop()
+        {
+            while (!_mStopped)
+            {
+                try
+                {
+                    var from = new IPEndPoint(IPAddress.Any, 0);
+                    var datagram = _mSocket.Receive(ref from);
+                    lock (_mLock)
+                    {
+                        _mStation = from;
+                        for (var i = 0; i + 5 <= datagram.Length;)
+                        {
+                            if (datagram[i] != 0xF5 || datagram[i + 1] != 0xF5 || datagram[i + 4] < 2) { i++; continue; }
+                            var size = 3 + datagram[i + 4];
+                            if (i + size > datagram.Length) break;
+                            Handle(datagram[i + 2], datagram[i + 3], datagram.Skip(i + 5).Take(size - 5).ToArray());
+                            i += size;
+                        }
+                    }
+                }
+                catch (SocketException)
+                {
+                    // A station that went away makes the next receive fail; the loop goes on.
+                }
+                catch (ObjectDisposedException)
+                {
+                    return;
+                }
+            }
+        }
+
+        private void Send(byte msg, byte code, byte[] data = null)
+        {
+            data = data ?? new byte[0];
+            var frame = new byte[] { 0xF5, 0xF5, msg, code, (byte)(data.Length + 2) }.Concat(data).ToArray();
+            if (_mStation != null && !_mStopped) _mSocket.Send(frame, frame.Length, _mStation);
+        }
+
+        private void Handle(byte msg, byte code, byte[] data)
+        {
+            switch (msg)
+            {
+                case HeartBeat:
+                    HeartBeats++;
+                    Send(HeartBeat, code);
+                    return;
+                case Field:
+                    var fields = code == Read ? ReadFields(data) : code == Write && WriteFields(data) ? new byte[0] : null;
+                    Send(Field, fields == null ? Fail : Ok, fields);
+                    return;
+                case UObj:
+                    var obj = data.Length >= 3 ? Objects.GetUObj(data[0], BitConverter.ToUInt16(data, 1)) : null;
+                    var objBytes = obj == null ? null : code == Read ? data.Take(3).Concat(Members(obj)).ToArray()
+                        : code == Write && data.Length == 3 + obj.Size && SetMembers(obj, data) ? new byte[0] : null;
+                    Send(UObj, objBytes == null ? Fail : Ok, objBytes);
+                    return;
+                case Cmd:
+                    Send(Cmd, Command(code, data) ? Ok : Fail);
+                    return;
+                case UsrTlmReg:
+                    _mUsrTlmHz = data.Length > 0 ? data[0] : 0;
+                    _mUsrTlmIds = Enumerable.Range(0, (data.Length - 1) / 4).Select(i => BitConverter.ToUInt32(data, 1 + 4 * i)).ToList();
+                    Send(UsrTlmReg, Ok);
+                    return;
+                case Set when code == 1 && data.Length >= 2 && data[0] < data[1]:
+                    // Parts come in order; part 0 starts a new mission and the last completes it.
+                    if (data[0] == 0) _mMissionIn = new byte[0];
+                    if (_mMissionIn.Length != data[0] * MissionPart) { Send(Set, Fail); return; }
+                    _mMissionIn = _mMissionIn.Concat(data.Skip(2)).ToArray();
+                    if (data[0] == data[1] - 1)
+                    {
+                        Mission = _mMissionIn;
+                        MissionVersion++;
+                    }
+                    Send(Set, Ok);
+                    return;
+                case Get when code == 1 && data.Length == 1:
+                    var parts = Math.Max(1, (Mission.Length + MissionPart - 1) / MissionPart);
+                    if (data[0] >= parts) { Send(Get, Fail); return; }
+                    Send(Get, Ok, new[] { data[0], (byte)parts }.Concat(Mission.Skip(data[0] * MissionPart).Take(MissionPart)).ToArray());
+                    return;
+                case Log when code == 1:
+                    Send(Log, Ok, BitConverter.GetBytes((ushort)Logs.Count));
+                    return;
+                case Log when code == 2 && data.Length == 2:
+                    var first = BitConverter.ToUInt16(data, 0);
+                    Send(Log, Ok, Logs.Skip(first).Take(MaxData / LogMetaSize).SelectMany((log, i) => LogMeta(first + i, log)).ToArray());
+                    return;
+                default:
+                    Send(msg, Fail);
+                    return;
+            }
+        }
+
+        private byte[] ReadFields(byte[] data)
+        {
+            var reply = new List<byte>();
+            for (var i = 0; i + 4 <= data.Length; i += 4)
+            {
+                var id = BitConverter.ToUInt32(data, i);
+                var size = Objects.IsValidFieldId(id) ? Objects.GetFieldSize(id) : 0;
+                if (size == 0) return null;
+                var value = new byte[size];
+                Objects.GetValue(id, value, 0);
+                reply.AddRange(BitConverter.GetBytes(id));
+                reply.Add((byte)size);
+                reply.AddRange(value);
+            }
+            return reply.Count > MaxData ? null : reply.ToArray();
+        }
+
+        private bool WriteFields(byte[] data)
+        {
+            for (var i = 0; i + 5 <= data.Length; i += 5 + data[i + 4])
+            {
+                var id = BitConverter.ToUInt32(data, i);
+                if (!Objects.IsValidFieldId(id) || Objects.GetFieldSize(id) != data[i + 4] || i + 5 + data[i + 4] > data.Length
+                    || !Objects.SetValue(id, data, i + 5))
+                    return false;
+            }
+            return true;
+        }
+
+        private static byte[] Members(UObjBase obj)
+        {
+            var bytes = new byte[obj.Size];
+            var offset = 0;
+            for (byte memId = 0; memId < obj.Meta.MemCnt; memId++)
+            {
+                obj.GetValue(memId, bytes, offset);
+                offset += obj.Meta.MemSize[memId];
+            }
+            return bytes;
+        }
+
+        private static bool SetMembers(UObjBase obj, byte[] data)
+        {
+            var offset = 3;
+            for (byte memId = 0; memId < obj.Meta.MemCnt; memId++)
+            {
+                if (obj.Meta.MemSize[memId] > 0 && !obj.SetValue(memId, data, offset)) return false;
+                offset += obj.Meta.MemSize[memId];
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Carries out a command when the aircraft's state allows it.
+        /// </summary>
+        private bool Command(byte cmd, byte[] data)
+        {
+            switch (cmd)
+            {
+                case Arm:
+                    if (!Armed) Logs.Add(Tuple.Create(DateTime.Now, 0u));
+                    return Armed = true;
+                case Disarm:
+                    if (Airborne) return false;
+                    Armed = false;
+                    return true;
+                case Takeoff when Armed && !Airborne && data.Length == 8:
+                    Airborne = true;
+                    Target = new[] { Position[0], Position[1], Home[2] + BitConverter.ToSingle(data, 0) };
+                    return true;
+                case Guide when Airborne && data.Length == 21:
+                    Target = data[16] == 0 ? Position
+                        : new[] { BitConverter.ToInt32(data, 0) * 1e-7, BitConverter.ToInt32(data, 4) * 1e-7, Home[2] + BitConverter.ToUInt32(data, 8) * 0.01 };
+                    return true;
+                case Rtl when Airborne && data.Length == 8:
+                    Target = new[] { BitConverter.ToInt32(data, 0) * 1e-7, BitConverter.ToInt32(data, 4) * 1e-7, Position[2] };
+                    return true;
+                case LandPos when data.Length == 8:
+                    LandPoint = new[] { BitConverter.ToInt32(data, 0) * 1e-7, BitConverter.ToInt32(data, 4) * 1e-7 };
+                    return true;
+                case StartPtn when Airborne && data.Length == 1:
+                    Pattern = data[0];
+                    return true;
+                case StopPtn when data.Length == 1 && Pattern == data[0]:
+                    Pattern = 0;
+                    return true;
+                case Save2Flash:
+                    FlashSaves++;
+                    return true;
+                case CamTest:
+                    return true;
+                case MscMode:
+                    return !Armed;
+                default:
+                    return false;
+            }
+        }
+
+        private byte[] LogMeta(int index, Tuple<DateTime, uint> log)
+        {
+            var t = log.Item1;
+            var record = new byte[LogMetaSize];
+            BitConverter.GetBytes((uint)(index << 16)).CopyTo(record, 0);
+            BitConverter.GetBytes(log.Item2).CopyTo(record, 4);
+            new[] { (byte)(t.Year - 2000), (byte)t.Month, (byte)t.Day, (byte)t.Hour, (byte)t.Minute, (byte)t.Second }.CopyTo(record, 8);
+            BitConverter.GetBytes((ushort)(index + 1)).CopyTo(record, 14);
+            record[16] = (byte)(Armed && index == Logs.Count - 1 ? 1 : 0);
+            return record;
+        }
+
+        /// <summary>
+        /// Moves a fifth of the way to the target, then sends the position (EStd1), the state
+        /// (EStd3) and the registered user telemetry when due.
+        /// </summary>
+        private void OnTlmTimer(object state)
+        {
+            lock (_mLock)
+            {
+                if (_mStation == null || _mStopped) return;
+                if (Target != null)
+                    Position = Position.Select((p, i) => Math.Abs(Target[i] - p) < 1e-7 ? Target[i] : p + (Target[i] - p) / 5).ToArray();
+                var sent = SendTlm(1, string.Join(",", Position.Select(p => p.ToString("R", CultureInfo.InvariantCulture))))
+                           + SendTlm(3, $"0,1,{(Airborne ? 2 : 0)},0,{Pattern},{MissionVersion}");
+                if (Armed) Logs[Logs.Count - 1] = Tuple.Create(Logs[Logs.Count - 1].Item1, Logs[Logs.Count - 1].Item2 + (uint)sent);
+
+                if (_mUsrTlmHz <= 0 || (DateTime.Now - _mUsrTlmLast).TotalMilliseconds < 1000.0 / _mUsrTlmHz) return;
+                _mUsrTlmLast = DateTime.Now;
+                var values = new MemoryStream();
+                foreach (var id in _mUsrTlmIds.Where(Objects.IsValidFieldId))
+                {
+                    var value = new byte[Objects.GetFieldSize(id)];
+                    Objects.GetValue(id, value, 0);
+                    values.Write(value, 0, value.Length);
+                }
+                Send(UsrTlm, 0, values.ToArray().Take(MaxData).ToArray());
+            }
+        }
+
+        private int SendTlm(byte type, string text)
+        {
+            var bytes = Encoding.UTF8.GetBytes(text);
+            Send(Tlm, type, bytes);
+            return bytes.Length + 5;
+        }
+    }
+}
