@@ -1,7 +1,7 @@
 // Stand-in for the aircraft: a flight controller behind its link box, which cannot be had here.
 // It listens on a loopback UDP port and speaks the link's frames (F5 F5, message, code, length,
 // data), keeps a field table (the object table of its type), a mission and a flight log list,
-// answers heartbeat, field, object, command, user telemetry, mission and log requests from what
+// answers heartbeat, field, object, command, user telemetry, mission, log and position list requests from what
 // it holds and receives, and pushes telemetry records of its state to the last station heard.
 using System;
 using System.Collections.Generic;
@@ -20,7 +20,7 @@ namespace UAVSim
     {
         // Message bytes, sub-commands and answer codes of the link.
         private const byte HeartBeat = 0x1A, Tlm = 0x20, UsrTlm = 0x21, Field = 0x30, UObj = 0x31, Cmd = 0x32,
-            UsrTlmReg = 0x33, Get = 0x40, Set = 0x41, Log = 0x42;
+            UsrTlmReg = 0x33, Get = 0x40, Set = 0x41, Log = 0x42, PosList = 0x43;
         private const byte Ok = 0x00, Fail = 0x10;
         private const byte Read = 1, Write = 2;
         private const byte Arm = 1, Disarm = 2, Takeoff = 3, Guide = 4, Rtl = 5, LandPos = 6, StartPtn = 7,
@@ -185,6 +185,10 @@ namespace UAVSim
                 case Log when code == 2 && data.Length == 2:
                     var first = BitConverter.ToUInt16(data, 0);
                     Send(Log, Ok, Logs.Skip(first).Take(MaxData / LogMetaSize).SelectMany((log, i) => LogMeta(first + i, log)).ToArray());
+                    return;
+                case PosList when code == 1:
+                    // Position list: each flight also records a POS file, listed like its log.
+                    Send(PosList, Ok, Logs.Take(MaxData / LogMetaSize).SelectMany((log, i) => LogMeta(i, log)).ToArray());
                     return;
                 default:
                     Send(msg, Fail);

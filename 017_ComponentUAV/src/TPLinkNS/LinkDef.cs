@@ -90,6 +90,11 @@ namespace Component.TPLinkNS
         }
 
         /// <summary>
+        /// Mission bytes in every part but the last.
+        /// </summary>
+        public const int MissionPart = 240;
+
+        /// <summary>
         /// ListRead: answer = log count (uint16). ReadAPI: data = first log (uint16); answer = the
         /// LogMeta records (Component.UAV.LogMeta.table layout) that fit in one frame.
         /// </summary>
@@ -99,6 +104,10 @@ namespace Component.TPLinkNS
             ReadAPI = 2
         }
 
+        /// <summary>
+        /// Position: answer = the LogMeta records of the position (POS) files, one per flight,
+        /// that fit in one frame.
+        /// </summary>
         public enum SubListCmd : byte
         {
             Position = 1

@@ -1,0 +1,58 @@
+using System;
+using System.Linq;
+using Component.UAV;
+using UAVSim;
+using Xunit;
+
+namespace Component.Transact.Tests
+{
+    public class LogTests : Link
+    {
+        [Fact]
+        public void ReadsTheLogListSortedAndOneLogAgain()
+        {
+            using (var aircraft = new Aircraft())
+            {
+                var item = Connect(aircraft);
+                // More logs than one answer holds, not in date order.
+                for (var i = 0; i < 20; i++)
+                    aircraft.Logs.Add(Tuple.Create(new DateTime(2024, 3, 20 - i % 5, 8, 0, i), (uint)i));
+                Assert.Same(Status.Success, Run(item, item.NewTransactArm(true)));
+
+                var list = item.NewTransactReadLogMeta("下载日志");
+                Assert.Same(Status.Success, Run(item, list));
+                Assert.Equal(21, list.Meta.Length);
+                Assert.Equal("240316_080004_5", list.Meta[0].Name);
+                Assert.Equal("240316_080009_10", list.Meta[1].Name);
+                var flying = list.Meta.Single(m => m.Protect);
+                Assert.Equal(20u << 16, flying.Addr);
+                Assert.Same(flying, LogPool.GetLogMeta(new LogMeta { Addr = flying.Addr }));
+
+                // Once the flight ends, reading that log again refreshes the pool's copy.
+                Assert.Same(Status.Success, Run(item, item.NewTransactArm(false)));
+                Assert.Same(Status.Success, Run(item, item.NewTransactReadLogData("下载日志", flying)));
+                Assert.False(LogPool.GetLogMeta(flying).Protect);
+
+                var missing = item.NewTransactReadLogData("下载日志", new LogMeta { Addr = 99u << 16 });
+                Assert.Same(Status.RspErr, Run(item, missing));
+                Assert.Equal("找不到日志(0x00630000).", missing.RspError);
+            }
+        }
+
+        [Fact]
+        public void ReadsThePosList()
+        {
+            using (var aircraft = new Aircraft())
+            {
+                var item = Connect(aircraft);
+                aircraft.Logs.Add(Tuple.Create(new DateTime(2024, 5, 1, 9, 30, 0), 100u));
+                aircraft.Logs.Add(Tuple.Create(new DateTime(2024, 5, 2, 9, 30, 0), 200u));
+
+                var pos = new TransactGetPosList(item);
+                Assert.Same(Status.Success, Run(item, pos));
+                Assert.Equal(new[] { 0u, 1u << 16 }, pos.Items.Select(m => m.Addr));
+                Assert.Equal("240502_093000_2", pos.Items[1].Name);
+            }
+        }
+    }
+}
