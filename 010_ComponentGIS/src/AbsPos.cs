@@ -128,6 +128,14 @@ namespace Component.GIS
         /// </summary>
         public double GetAngle() => Tag is double angle ? angle : 0;
         /// <summary>
+        /// Longitude under its other name.
+        /// </summary>
+        public double Lon { get => Lng; set => Lng = value; }
+        /// <summary>
+        /// The heading kept in Tag (see GetAngle).
+        /// </summary>
+        public double Yaw { get => GetAngle(); set => Tag = value; }
+        /// <summary>
         /// Squared distance in degrees, for ordering nearby positions.
         /// </summary>
         public double DistSQR(AbsPos pos) => (Lng - pos.Lng) * (Lng - pos.Lng) + (Lat - pos.Lat) * (Lat - pos.Lat);

@@ -41,6 +41,22 @@ namespace Component.GIS
         private readonly object _locker;
 
 
+        private static readonly Dictionary<string, MarkAdmin> NamedAdmins = new Dictionary<string, MarkAdmin>();
+
+        /// <summary>
+        /// The shared admin of this name; the first call for a name creates it, so every module
+        /// asking for one name draws into the same admin.
+        /// </summary>
+        public static MarkAdmin FindMarkAdmin(string name)
+        {
+            lock (NamedAdmins)
+            {
+                if (!NamedAdmins.TryGetValue(name, out var admin))
+                    NamedAdmins[name] = admin = new MarkAdmin(name);
+                return admin;
+            }
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public MarkAdmin(string name)
         {

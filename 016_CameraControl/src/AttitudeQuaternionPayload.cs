@@ -1,4 +1,3 @@
-using MavlinkToF.Framework;
 using System;
 
 namespace CameraControl
@@ -54,7 +53,7 @@ namespace CameraControl
             BitConverter.GetBytes(_rollspeed).CopyTo(buffer, index); index += sizeof(float);
             BitConverter.GetBytes(_pitchspeed).CopyTo(buffer, index); index += sizeof(float);
             BitConverter.GetBytes(_yawspeed).CopyTo(buffer, index); index += sizeof(float);
-            return index;
+            return GetMaxByteSize();
         }
 
         public uint TimeBootMs {

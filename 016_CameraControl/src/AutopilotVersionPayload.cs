@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using static CameraControl.Mav2CommonEnum;
+using Mav2CommonEnum;
 
 namespace CameraControl
 {
@@ -24,10 +24,10 @@ namespace CameraControl
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Deserialize(byte[] buffer, int offset, int payloadSize)
         {
-            // payloadSize is compared with absolute positions in buffer, not with a length after
-            // offset. A field that would end past it is zeroed, and the position stays where it
-            // is.
+            // The payload ends at offset + payloadSize. A field that would end past it is zeroed,
+            // and the position stays where it is.
             var currentConsumed = offset;
+            payloadSize += offset;
             if (currentConsumed + 8 > payloadSize)
                 Capabilities = (MavProtocolCapability)0; //default:(EnumDefaultType)0
             else

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using static CameraControl.Mav2CommonEnum;
+using Mav2CommonEnum;
 
 namespace CameraControl
 {
@@ -15,17 +15,17 @@ namespace CameraControl
         [MethodImpl(MethodImplOptions.NoInlining)]
         public byte GetMaxByteSize()
         {
-            return 54;
+            return 55;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Deserialize(byte[] buffer, int offset, int payloadSize)
         {
             // Each check adds the field size to the absolute position in buffer and compares the
-            // result with payloadSize. So payloadSize acts as an end position, not as a length
-            // after offset. A field that does not fit is set to zero and the position is not
-            // advanced.
+            // result with the payload's end, offset + payloadSize. A field that does not fit is
+            // set to zero and the position is not advanced.
             var currentConsumed = offset;
+            payloadSize += offset;
             if (currentConsumed + 8 > payloadSize)
                 TimeUsec = 0;
             else

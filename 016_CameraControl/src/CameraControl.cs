@@ -1,7 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using Talvavel.Marshalling;
 using Mav2CommonEnum;
 namespace CameraControl
 {
@@ -50,7 +50,7 @@ namespace CameraControl
 		{
 			// The result is a byte, so the largest size it can report is 255, which is the MAVLink
 			// 2 payload limit.
-			return 0;
+			return 13;
 		}
 
 		/// <summary>
@@ -60,10 +60,11 @@ namespace CameraControl
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]get
 			{
-			    return 0u;
+			    return this.size;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]set
 			{
+			    this.size = value;
 			}
 		}
 
@@ -74,10 +75,11 @@ namespace CameraControl
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]get
 			{
-			    return 0;
+			    return this.width;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]set
 			{
+			    this.width = value;
 			}
 		}
 
@@ -88,10 +90,11 @@ namespace CameraControl
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]get
 			{
-			    return 0;
+			    return this.height;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]set
 			{
+			    this.height = value;
 			}
 		}
 
@@ -102,10 +105,11 @@ namespace CameraControl
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]get
 			{
-			    return 0;
+			    return this.packets;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]set
 			{
+			    this.packets = value;
 			}
 		}
 
@@ -116,10 +120,11 @@ namespace CameraControl
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]get
 			{
-			    return default(MavlinkDataStreamType);
+			    return this.type;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]set
 			{
+			    this.type = value;
 			}
 		}
 
@@ -130,10 +135,11 @@ namespace CameraControl
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]get
 			{
-			    return (Byte)0;
+			    return this.payload;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]set
 			{
+			    this.payload = value;
 			}
 		}
 
@@ -144,10 +150,11 @@ namespace CameraControl
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]get
 			{
-			    return (Byte)0;
+			    return this.jpgQuality;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]set
 			{
+			    this.jpgQuality = value;
 			}
 		}
 
@@ -158,7 +165,14 @@ namespace CameraControl
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int Serialize(byte[] buffer, int index)
 		{
-			return 0;
+			BitConverter.GetBytes(this.size).CopyTo(buffer, index);
+			BitConverter.GetBytes(this.width).CopyTo(buffer, index + 4);
+			BitConverter.GetBytes(this.height).CopyTo(buffer, index + 6);
+			BitConverter.GetBytes(this.packets).CopyTo(buffer, index + 8);
+			buffer[index + 10] = (byte)this.type;
+			buffer[index + 11] = this.payload;
+			buffer[index + 12] = this.jpgQuality;
+			return 13;
 		}
 
 		/// <summary>
@@ -167,6 +181,13 @@ namespace CameraControl
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Deserialize(byte[] buffer, int offset, int payloadSize)
 		{
+			this.size = BitConverter.ToUInt32(buffer, offset);
+			this.width = BitConverter.ToUInt16(buffer, offset + 4);
+			this.height = BitConverter.ToUInt16(buffer, offset + 6);
+			this.packets = BitConverter.ToUInt16(buffer, offset + 8);
+			this.type = (MavlinkDataStreamType)buffer[offset + 10];
+			this.payload = buffer[offset + 11];
+			this.jpgQuality = buffer[offset + 12];
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -199,7 +220,7 @@ namespace CameraControl
         {
             [MethodImpl(MethodImplOptions.NoInlining)]get
             {
-                return 0;
+                return PacketMessageId;
             }
         }
 
@@ -212,7 +233,7 @@ namespace CameraControl
             // The CRC extra is a per-message byte folded into the MAVLink checksum, so a peer
             // built with a different field layout for this message id fails the check instead of
             // misreading the fields.
-            return 0;
+            return 223;
         }
 
         /// <summary>
@@ -222,10 +243,11 @@ namespace CameraControl
         {
             [MethodImpl(MethodImplOptions.NoInlining)]get
             {
-                return null;
+                return this.payload;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]set
             {
+                this.payload = value;
             }
         }
 
@@ -236,7 +258,7 @@ namespace CameraControl
         {
             [MethodImpl(MethodImplOptions.NoInlining)]get
             {
-                return null;
+                return "ENCAPSULATED_DATA";
             }
         }
 
@@ -272,7 +294,7 @@ namespace CameraControl
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public byte GetMaxByteSize()
 		{
-			return 0;
+			return 255;
 		}
 
 		/// <summary>
@@ -282,10 +304,11 @@ namespace CameraControl
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]get
 			{
-			    return 0;
+			    return this.seqnr;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]set
 			{
+			    this.seqnr = value;
 			}
 		}
 
@@ -296,10 +319,11 @@ namespace CameraControl
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]get
 			{
-			    return null;
+			    return this.data;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]set
 			{
+			    this.data = value;
 			}
 		}
 
@@ -310,7 +334,7 @@ namespace CameraControl
 		public byte GetDataMaxItemsCount()
 		{
 			// The count is returned as a byte, so Data can announce at most 255 items.
-			return 0;
+			return 253;
 		}
         
 
@@ -320,7 +344,9 @@ namespace CameraControl
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int Serialize(byte[] buffer, int index)
 		{
-            return 0;
+            BitConverter.GetBytes(this.seqnr).CopyTo(buffer, index);
+            this.data.Resize(GetDataMaxItemsCount()).CopyTo(buffer, index + 2);
+            return 255;
 		}
 
 		/// <summary>
@@ -329,6 +355,8 @@ namespace CameraControl
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Deserialize(byte[] buffer, int offset, int payloadSize)
 		{
+			this.seqnr = BitConverter.ToUInt16(buffer, offset);
+			this.data = buffer.CopyTo(offset + 2, GetDataMaxItemsCount());
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -361,7 +389,7 @@ namespace CameraControl
         {
             [MethodImpl(MethodImplOptions.NoInlining)]get
             {
-                return 0;
+                return PacketMessageId;
             }
         }
 
@@ -371,7 +399,7 @@ namespace CameraControl
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override byte GetCrcEtra()
         {
-            return 0;
+            return 85;
         }
 
         /// <summary>
@@ -381,10 +409,11 @@ namespace CameraControl
         {
             [MethodImpl(MethodImplOptions.NoInlining)]get
             {
-                return null;
+                return this.payload;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]set
             {
+                this.payload = value;
             }
         }
 
@@ -395,7 +424,7 @@ namespace CameraControl
         {
             [MethodImpl(MethodImplOptions.NoInlining)]get
             {
-                return null;
+                return "DISTANCE_SENSOR";
             }
         }
 
@@ -452,7 +481,8 @@ namespace CameraControl
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public byte GetMaxByteSize()
 		{
-			return 0;
+			// 14 bytes, then the extensions this class holds: two FOV floats and the quaternion.
+			return 38;
 		}
 
 		/// <summary>
@@ -462,10 +492,11 @@ namespace CameraControl
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]get
 			{
-			    return 0u;
+			    return this.timeBootMs;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]set
 			{
+			    this.timeBootMs = value;
 			}
 		}
 
@@ -476,10 +507,11 @@ namespace CameraControl
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]get
 			{
-			    return (UInt16)0;
+			    return this.minDistance;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]set
 			{
+			    this.minDistance = value;
 			}
 		}
 
@@ -490,10 +522,11 @@ namespace CameraControl
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]get
 			{
-			    return (UInt16)0;
+			    return this.maxDistance;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]set
 			{
+			    this.maxDistance = value;
 			}
 		}
 
@@ -504,10 +537,11 @@ namespace CameraControl
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]get
 			{
-			    return (UInt16)0;
+			    return this.currentDistance;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]set
 			{
+			    this.currentDistance = value;
 			}
 		}
 
@@ -518,10 +552,11 @@ namespace CameraControl
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]get
 			{
-			    return default(MavDistanceSensor);
+			    return this.type;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]set
 			{
+			    this.type = value;
 			}
 		}
 
@@ -532,10 +567,11 @@ namespace CameraControl
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]get
 			{
-			    return (Byte)0;
+			    return this.id;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]set
 			{
+			    this.id = value;
 			}
 		}
 
@@ -546,10 +582,11 @@ namespace CameraControl
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]get
 			{
-			    return default(MavSensorOrientation);
+			    return this.orientation;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]set
 			{
+			    this.orientation = value;
 			}
 		}
 
@@ -560,10 +597,11 @@ namespace CameraControl
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]get
 			{
-			    return (Byte)0;
+			    return this.covariance;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]set
 			{
+			    this.covariance = value;
 			}
 		}
 
@@ -574,10 +612,11 @@ namespace CameraControl
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]get
 			{
-			    return (Single)0;
+			    return this.horizontalFov;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]set
 			{
+			    this.horizontalFov = value;
 			}
 		}
 
@@ -588,10 +627,11 @@ namespace CameraControl
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]get
 			{
-			    return (Single)0;
+			    return this.verticalFov;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]set
 			{
+			    this.verticalFov = value;
 			}
 		}
 
@@ -604,7 +644,7 @@ namespace CameraControl
 			// stored quaternion.
 			[MethodImpl(MethodImplOptions.NoInlining)]get
 			{
-			    return null;
+			    return this.quaternion;
 			}
 		}
 
@@ -615,7 +655,21 @@ namespace CameraControl
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int Serialize(byte[] buffer, int index)
 		{
-			return 0;
+			BitConverter.GetBytes(this.timeBootMs).CopyTo(buffer, index);
+			BitConverter.GetBytes(this.minDistance).CopyTo(buffer, index + 4);
+			BitConverter.GetBytes(this.maxDistance).CopyTo(buffer, index + 6);
+			BitConverter.GetBytes(this.currentDistance).CopyTo(buffer, index + 8);
+			buffer[index + 10] = (byte)this.type;
+			buffer[index + 11] = this.id;
+			buffer[index + 12] = (byte)this.orientation;
+			buffer[index + 13] = this.covariance;
+			BitConverter.GetBytes(this.horizontalFov).CopyTo(buffer, index + 14);
+			BitConverter.GetBytes(this.verticalFov).CopyTo(buffer, index + 18);
+			for (var i = 0; i < 4; i++)
+			{
+				BitConverter.GetBytes(this.quaternion[i]).CopyTo(buffer, index + 22 + 4 * i);
+			}
+			return 38;
 		}
 
 		/// <summary>
@@ -624,11 +678,26 @@ namespace CameraControl
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Deserialize(byte[] buffer, int offset, int payloadSize)
 		{
+			this.timeBootMs = BitConverter.ToUInt32(buffer, offset);
+			this.minDistance = BitConverter.ToUInt16(buffer, offset + 4);
+			this.maxDistance = BitConverter.ToUInt16(buffer, offset + 6);
+			this.currentDistance = BitConverter.ToUInt16(buffer, offset + 8);
+			this.type = (MavDistanceSensor)buffer[offset + 10];
+			this.id = buffer[offset + 11];
+			this.orientation = (MavSensorOrientation)buffer[offset + 12];
+			this.covariance = buffer[offset + 13];
+			this.horizontalFov = BitConverter.ToSingle(buffer, offset + 14);
+			this.verticalFov = BitConverter.ToSingle(buffer, offset + 18);
+			for (var i = 0; i < 4; i++)
+			{
+				this.quaternion[i] = BitConverter.ToSingle(buffer, offset + 22 + 4 * i);
+			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public DistanceSensorPayload()
 		{
+			this.quaternion = new float[4];
 		}
     }
 
@@ -656,7 +725,7 @@ namespace CameraControl
         {
             [MethodImpl(MethodImplOptions.NoInlining)]get
             {
-                return 0;
+                return PacketMessageId;
             }
         }
 
@@ -666,7 +735,7 @@ namespace CameraControl
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override byte GetCrcEtra()
         {
-            return 0;
+            return 6;
         }
 
         /// <summary>
@@ -676,10 +745,11 @@ namespace CameraControl
         {
             [MethodImpl(MethodImplOptions.NoInlining)]get
             {
-                return null;
+                return this.payload;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]set
             {
+                this.payload = value;
             }
         }
 
@@ -690,13 +760,802 @@ namespace CameraControl
         {
             [MethodImpl(MethodImplOptions.NoInlining)]get
             {
-                return null;
+                return "TERRAIN_REQUEST";
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public TerrainRequestPacket()
         {
+        }
+    }
+}
+
+namespace CameraControl
+{
+    /// <summary>
+    /// Payload for a trajectory given as waypoints, including timestamp [us]. Each waypoint holds position, velocity, acceleration, yaw and yaw rate; unused values are NaN.
+    /// </summary>
+    public class TrajectoryRepresentationWaypointsPayload : IPayload
+    {
+        /// <summary>
+        /// Message timestamp (us)
+        /// </summary>
+        private ulong timeUsec;
+        /// <summary>
+        /// X-coordinate of waypoint, set to NaN if not being used [m]
+        /// </summary>
+        private float[] posX;
+        /// <summary>
+        /// Y-coordinate of waypoint, set to NaN if not being used [m]
+        /// </summary>
+        private readonly float[] posY;
+        /// <summary>
+        /// Z-coordinate of waypoint, set to NaN if not being used [m]
+        /// </summary>
+        private readonly float[] posZ;
+        /// <summary>
+        /// X-velocity of waypoint, set to NaN if not being used [m/s]
+        /// </summary>
+        private readonly float[] velX;
+        /// <summary>
+        /// Y-velocity of waypoint, set to NaN if not being used [m/s]
+        /// </summary>
+        private readonly float[] velY;
+        /// <summary>
+        /// Z-velocity of waypoint, set to NaN if not being used [m/s]
+        /// </summary>
+        private readonly float[] velZ;
+        /// <summary>
+        /// X-acceleration of waypoint, set to NaN if not being used [m/s/s]
+        /// </summary>
+        private readonly float[] accX;
+        /// <summary>
+        /// Y-acceleration of waypoint, set to NaN if not being used [m/s/s]
+        /// </summary>
+        private readonly float[] accY;
+        /// <summary>
+        /// Z-acceleration of waypoint, set to NaN if not being used [m/s/s]
+        /// </summary>
+        private readonly float[] accZ;
+        /// <summary>
+        /// Yaw angle [rad], set to NaN if not being used
+        /// </summary>
+        private readonly float[] posYaw;
+        /// <summary>
+        /// Yaw rate [rad/s], set to NaN if not being used
+        /// </summary>
+        private readonly float[] velYaw;
+        /// <summary>
+        /// number of valid points (up-to 5 waypoints are possible)
+        /// </summary>
+        private byte validPoints;
+        public byte GetMaxByteSize()
+        {
+            return 229;
+        }
+        /// <summary>
+        /// Reads up to 229 bytes. The layout is an 8-byte timestamp, then eleven blocks of five
+        /// little-endian floats (11*5*4 = 220 bytes), then one count byte at offset 228.
+        /// </summary>
+        public void Deserialize(byte[] buffer, int offset, int payloadSize)
+        {
+            var i = 0;
+            var data = new byte[GetMaxByteSize()];
+            // Copies at most 229 bytes into a zero-filled buffer, and a negative payloadSize
+            // copies nothing. A payload shorter than 229 bytes leaves the tail as zeros. With
+            // payloadSize 12, only timeUsec and posX[0] are read, and every later float becomes
+            // 0.0f rather than NaN. The source buffer must still hold offset plus the copied
+            // length, or Array.Copy throws.
+            Array.Copy(buffer, offset, data, 0, Math.Max(0, Math.Min(payloadSize, data.Length)));
+            using (var reader = new BinaryReader(new MemoryStream(data)))
+            {
+                // The read order here is the wire layout and must stay identical to Serialize.
+                // posX starts at byte 8, posY at 28, posZ at 48, and each block is 20 bytes wide.
+                this.timeUsec = reader.ReadUInt64();
+                // Each loop indexes 0..4, so every array needs at least five elements. PosX can be
+                // replaced through its setter, so a shorter array there throws
+                // IndexOutOfRangeException.
+                for(i = 0; i < 5; i += 1)
+                    this.posX[i] = reader.ReadSingle();
+                for(i = 0; i < 5; i += 1)
+                    this.posY[i] = reader.ReadSingle();
+                for(i = 0; i < 5; i += 1)
+                    this.posZ[i] = reader.ReadSingle();
+                for(i = 0; i < 5; i += 1)
+                    this.velX[i] = reader.ReadSingle();
+                for(i = 0; i < 5; i += 1)
+                    this.velY[i] = reader.ReadSingle();
+                for(i = 0; i < 5; i += 1)
+                    this.velZ[i] = reader.ReadSingle();
+                for(i = 0; i < 5; i += 1)
+                    this.accX[i] = reader.ReadSingle();
+                for(i = 0; i < 5; i += 1)
+                    this.accY[i] = reader.ReadSingle();
+                for(i = 0; i < 5; i += 1)
+                    this.accZ[i] = reader.ReadSingle();
+                for(i = 0; i < 5; i += 1)
+                    this.posYaw[i] = reader.ReadSingle();
+                for(i = 0; i < 5; i += 1)
+                    this.velYaw[i] = reader.ReadSingle();
+                // validPoints is read as raw data and is not checked against the five slots.
+                this.validPoints = reader.ReadByte();
+            }
+        }
+        /// <summary>
+        /// Writes all 229 bytes at index, little-endian, in the same order Deserialize reads. It
+        /// always returns 229 and never trims trailing zeros.
+        /// </summary>
+        public int Serialize(byte[] buffer, int index)
+        {
+            // The MemoryStream is fixed to buffer.Length - index and cannot grow. Fewer than 229
+            // bytes of room makes a write throw NotSupportedException partway through, after
+            // earlier fields are already in the buffer.
+            using (var writer = new BinaryWriter(new MemoryStream(buffer, index, buffer.Length - index)))
+            {
+                writer.Write(this.timeUsec);
+                // NaN values are written as-is, so the "unused" marker survives a round trip only
+                // when the full payload is sent.
+                for(int i = 0; i < 5; i += 1)
+                    writer.Write(this.posX[i]);
+                for(int i = 0; i < 5; i += 1)
+                    writer.Write(this.posY[i]);
+                for(int i = 0; i < 5; i += 1)
+                    writer.Write(this.posZ[i]);
+                for(int i = 0; i < 5; i += 1)
+                    writer.Write(this.velX[i]);
+                for(int i = 0; i < 5; i += 1)
+                    writer.Write(this.velY[i]);
+                for(int i = 0; i < 5; i += 1)
+                    writer.Write(this.velZ[i]);
+                for(int i = 0; i < 5; i += 1)
+                    writer.Write(this.accX[i]);
+                for(int i = 0; i < 5; i += 1)
+                    writer.Write(this.accY[i]);
+                for(int i = 0; i < 5; i += 1)
+                    writer.Write(this.accZ[i]);
+                for(int i = 0; i < 5; i += 1)
+                    writer.Write(this.posYaw[i]);
+                for(int i = 0; i < 5; i += 1)
+                    writer.Write(this.velYaw[i]);
+                writer.Write(this.validPoints);
+            }
+            return 229;
+        }
+        public ulong TimeUsec
+        {
+            get
+            {
+                return this.timeUsec;
+            }
+            set
+            {
+                this.timeUsec = value;
+            }
+        }
+        public float[] PosX
+        {
+            get
+            {
+                return this.posX;
+            }
+            set
+            {
+                this.posX = value;
+            }
+        }
+        /// <summary>
+        /// Matches the length of every array allocated in the constructor and the loop bound in
+        /// Deserialize and Serialize.
+        /// </summary>
+        public byte GetPosXMaxItemsCount()
+        {
+            return 5;
+        }
+        public float[] PosY
+        {
+            get
+            {
+                return this.posY;
+            }
+        }
+        public float[] PosZ
+        {
+            get
+            {
+                return this.posZ;
+            }
+        }
+        public float[] VelX
+        {
+            get
+            {
+                return this.velX;
+            }
+        }
+        public float[] VelY
+        {
+            get
+            {
+                return this.velY;
+            }
+        }
+        public float[] VelZ
+        {
+            get
+            {
+                return this.velZ;
+            }
+        }
+        public float[] AccX
+        {
+            get
+            {
+                return this.accX;
+            }
+        }
+        public float[] AccY
+        {
+            get
+            {
+                return this.accY;
+            }
+        }
+        public float[] AccZ
+        {
+            get
+            {
+                return this.accZ;
+            }
+        }
+        public float[] PosYaw
+        {
+            get
+            {
+                return this.posYaw;
+            }
+        }
+        public float[] VelYaw
+        {
+            get
+            {
+                return this.velYaw;
+            }
+        }
+        public byte ValidPoints
+        {
+            get
+            {
+                return this.validPoints;
+            }
+            set
+            {
+                this.validPoints = value;
+            }
+        }
+        /// <summary>
+        /// Allocates all eleven arrays so the other properties, which have no setters, are never
+        /// null. The new elements start at 0.0f, not NaN.
+        /// </summary>
+        public TrajectoryRepresentationWaypointsPayload()
+        {
+            this.posX = new float[5];
+            this.posY = new float[5];
+            this.posZ = new float[5];
+            this.velX = new float[5];
+            this.velY = new float[5];
+            this.velZ = new float[5];
+            this.accX = new float[5];
+            this.accY = new float[5];
+            this.accZ = new float[5];
+            this.posYaw = new float[5];
+            this.velYaw = new float[5];
+        }
+    }
+
+    /// <summary>
+    /// Class TrajectoryRepresentationBezierPacket. 
+    /// </summary>
+    public class TrajectoryRepresentationBezierPacket : PacketV2<TrajectoryRepresentationBezierPayload>
+    {
+        /// <summary>
+        /// MessageId returns the same number, so both must be changed together.
+        /// </summary>
+        public const int PacketMessageId = 333;
+        public override int MessageId
+        {
+            get
+            {
+                return 333;
+            }
+        }
+        /// <summary>
+        /// Checksum seed for message 333; any other value changes every checksum computed for it.
+        /// </summary>
+        public override byte GetCrcEtra()
+        {
+            return 231;
+        }
+        /// <summary>
+        /// Gets or sets the payload.
+        /// </summary>
+        /// <value>The payload.</value>
+        private TrajectoryRepresentationBezierPayload mav_trajectory_representation_bezier;
+        public override TrajectoryRepresentationBezierPayload Payload
+        {
+            get
+            {
+                return mav_trajectory_representation_bezier;
+            }
+            set
+            {
+                this.mav_trajectory_representation_bezier = value;
+            }
+        }
+        public override string Name
+        {
+            get
+            {
+                return "TRAJECTORY_REPRESENTATION_BEZIER";
+            }
+        }
+        /// <summary>
+        /// Create new packet: TRAJECTORY_REPRESENTATION_BEZIER
+        /// </summary>
+        public TrajectoryRepresentationBezierPacket()
+        {
+            // Creates a payload up front so Payload is non-null after construction; only the
+            // setter can make it null.
+            this.Payload = new TrajectoryRepresentationBezierPayload();
+        }
+    }
+
+    /// <summary>
+    /// Payload for a trajectory given as Bezier control points, including timestamp [us].
+    /// </summary>
+    public class TrajectoryRepresentationBezierPayload : IPayload
+    {
+        /// <summary>
+        /// Message timestamp (us)
+        /// </summary>
+        private ulong timeUsec;
+        /// <summary>
+        /// X-coordinate of waypoint [m]
+        /// </summary>
+        private float[] posX;
+        /// <summary>
+        /// Y-coordinate of waypoint, set to NaN if not being used [m]
+        /// </summary>
+        private readonly float[] posY;
+        /// <summary>
+        /// Z-coordinate of waypoint, set to NaN if not being used [m]
+        /// </summary>
+        private readonly float[] posZ;
+        /// <summary>
+        /// time intervals
+        /// </summary>
+        private readonly float[] delta;
+        /// <summary>
+        /// Yaw angle [rad], set to NaN if not being used
+        /// </summary>
+        private readonly float[] posYaw;
+        /// <summary>
+        /// number of valid points (up-to 5 waypoints are possible)
+        /// </summary>
+        private byte validPoints;
+        /// <summary>
+        /// 8-byte timestamp + five blocks of five floats (5*5*4 = 100) + one count byte = 109.
+        /// validPoints sits at offset 108.
+        /// </summary>
+        public byte GetMaxByteSize()
+        {
+            return 109;
+        }
+        public void Deserialize(byte[] buffer, int offset, int payloadSize)
+        {
+            var i = 0;
+            var data = new byte[GetMaxByteSize()];
+            // Same truncation rule as the waypoint payload. Missing trailing bytes decode as 0 and
+            // never raise an exception.
+            Array.Copy(buffer, offset, data, 0, Math.Max(0, Math.Min(payloadSize, data.Length)));
+            using (var reader = new BinaryReader(new MemoryStream(data)))
+            {
+                // Read order must stay identical to Serialize. posX starts at byte 8, posY at 28,
+                // posZ at 48, delta at 68 and posYaw at 88.
+                this.timeUsec = reader.ReadUInt64();
+                for(i = 0; i < 5; i += 1)
+                    this.posX[i] = reader.ReadSingle();
+                for(i = 0; i < 5; i += 1)
+                    this.posY[i] = reader.ReadSingle();
+                for(i = 0; i < 5; i += 1)
+                    this.posZ[i] = reader.ReadSingle();
+                for(i = 0; i < 5; i += 1)
+                    this.delta[i] = reader.ReadSingle();
+                for(i = 0; i < 5; i += 1)
+                    this.posYaw[i] = reader.ReadSingle();
+                this.validPoints = reader.ReadByte();
+            }
+        }
+        /// <summary>
+        /// Always writes and reports 109 bytes. The buffer needs at least 109 bytes from index, or
+        /// the fixed-size stream throws.
+        /// </summary>
+        public int Serialize(byte[] buffer, int index)
+        {
+            using (var writer = new BinaryWriter(new MemoryStream(buffer, index, buffer.Length - index)))
+            {
+                writer.Write(this.timeUsec);
+                // PosX is settable; a replacement array must keep at least five elements or this
+                // loop throws.
+                for(int i = 0; i < 5; i += 1)
+                    writer.Write(this.posX[i]);
+                for(int i = 0; i < 5; i += 1)
+                    writer.Write(this.posY[i]);
+                for(int i = 0; i < 5; i += 1)
+                    writer.Write(this.posZ[i]);
+                for(int i = 0; i < 5; i += 1)
+                    writer.Write(this.delta[i]);
+                for(int i = 0; i < 5; i += 1)
+                    writer.Write(this.posYaw[i]);
+                writer.Write(this.validPoints);
+            }
+            return 109;
+        }
+        public ulong TimeUsec
+        {
+            get
+            {
+                return this.timeUsec;
+            }
+            set
+            {
+                this.timeUsec = value;
+            }
+        }
+        public float[] PosX
+        {
+            get
+            {
+                return this.posX;
+            }
+            set
+            {
+                this.posX = value;
+            }
+        }
+        public byte GetPosXMaxItemsCount()
+        {
+            return 5;
+        }
+        public float[] PosY
+        {
+            get
+            {
+                return this.posY;
+            }
+        }
+        public float[] PosZ
+        {
+            get
+            {
+                return this.posZ;
+            }
+        }
+        public float[] Delta
+        {
+            get
+            {
+                return this.delta;
+            }
+        }
+        public float[] PosYaw
+        {
+            get
+            {
+                return this.posYaw;
+            }
+        }
+        public byte ValidPoints
+        {
+            get
+            {
+                return this.validPoints;
+            }
+            set
+            {
+                this.validPoints = value;
+            }
+        }
+        /// <summary>
+        /// Only the settable posX can later be swapped. The other four arrays are fixed for the
+        /// object's lifetime.
+        /// </summary>
+        public TrajectoryRepresentationBezierPayload()
+        {
+            this.posX = new float[5];
+            this.posY = new float[5];
+            this.posZ = new float[5];
+            this.delta = new float[5];
+            this.posYaw = new float[5];
+        }
+    }
+
+    /// <summary>
+    /// Class CellularStatusPacket. 
+    /// </summary>
+    public class CellularStatusPacket : PacketV2<CellularStatusPayload>
+    {
+        /// <summary>
+        /// Kept equal to the MessageId getter below.
+        /// </summary>
+        public const int PacketMessageId = 334;
+        public override int MessageId
+        {
+            get
+            {
+                return 334;
+            }
+        }
+        /// <summary>
+        /// Checksum seed for message 334.
+        /// </summary>
+        public override byte GetCrcEtra()
+        {
+            return 72;
+        }
+        /// <summary>
+        /// Gets or sets the payload.
+        /// </summary>
+        /// <value>The payload.</value>
+        private CellularStatusPayload mav_cellular_status;
+        public override CellularStatusPayload Payload
+        {
+            get
+            {
+                return mav_cellular_status;
+            }
+            set
+            {
+                this.mav_cellular_status = value;
+            }
+        }
+        public override string Name
+        {
+            get
+            {
+                return "CELLULAR_STATUS";
+            }
+        }
+        /// <summary>
+        /// Create new packet: CELLULAR_STATUS
+        /// </summary>
+        public CellularStatusPacket()
+        {
+            this.Payload = new CellularStatusPayload();
+        }
+    }
+
+    /// <summary>
+    /// Cellular network status
+    /// </summary>
+    public class CellularStatusPayload : IPayload
+    {
+        /// <summary>
+        /// Cell ID. If unknown, set to 0
+        /// </summary>
+        private uint cid;
+        /// <summary>
+        /// Status for the cellular network
+        /// </summary>
+        private Mav2CommonEnum.CellularNetworkStatusFlag status;
+        /// <summary>
+        /// Mobile Country Code. If unknown, set to UINT16_MAX
+        /// </summary>
+        private ushort mcc;
+        /// <summary>
+        /// Mobile Network Code. If unknown, set to UINT16_MAX
+        /// </summary>
+        private ushort mnc;
+        /// <summary>
+        /// Location Area Code. If unknown, set to 0
+        /// </summary>
+        private ushort lac;
+        /// <summary>
+        /// Cellular modem radio type
+        /// </summary>
+        private Mav2CommonEnum.CellularNetworkRadioType type;
+        /// <summary>
+        /// Signal quality in procent. If unknown, set to UINT8_MAX
+        /// </summary>
+        private byte quality;
+        /// <summary>
+        /// 4 (cid) + 2 each for status, mcc, mnc, lac and type (10) + 1 (quality) = 15 bytes.
+        /// </summary>
+        public byte GetMaxByteSize()
+        {
+            return 15;
+        }
+        public void Deserialize(byte[] buffer, int offset, int payloadSize)
+        {
+            var data = new byte[GetMaxByteSize()];
+            // A short payload zero-fills the missing tail. A payload cut to 14 bytes yields
+            // quality 0, which is a real reading rather than the 255 "unknown" value.
+            Array.Copy(buffer, offset, data, 0, Math.Max(0, Math.Min(payloadSize, data.Length)));
+            using (var reader = new BinaryReader(new MemoryStream(data)))
+            {
+                this.cid = reader.ReadUInt32();
+                // Both enums travel as 16-bit values whatever their declared underlying type.
+                // Values outside the defined members are kept as-is, not rejected.
+                this.status = (Mav2CommonEnum.CellularNetworkStatusFlag)reader.ReadUInt16();
+                this.mcc = reader.ReadUInt16();
+                this.mnc = reader.ReadUInt16();
+                this.lac = reader.ReadUInt16();
+                // type is read after lac and before quality. The order and the widths must mirror
+                // Serialize exactly.
+                this.type = (Mav2CommonEnum.CellularNetworkRadioType)reader.ReadUInt16();
+                this.quality = reader.ReadByte();
+            }
+        }
+        /// <summary>
+        /// Always writes 15 bytes from index and returns 15. Fewer than 15 bytes of room throws
+        /// from the fixed-size stream.
+        /// </summary>
+        public int Serialize(byte[] buffer, int index)
+        {
+            using (var writer = new BinaryWriter(new MemoryStream(buffer, index, buffer.Length - index)))
+            {
+                writer.Write(this.cid);
+                // The cast narrows to 16 bits to match the 2-byte wire width read in Deserialize.
+                writer.Write((ushort)this.status);
+                writer.Write(this.mcc);
+                writer.Write(this.mnc);
+                writer.Write(this.lac);
+                // Same 2-byte narrowing as status; any enum bits above 16 are dropped.
+                writer.Write((ushort)this.type);
+                writer.Write(this.quality);
+            }
+            return 15;
+        }
+        public uint Cid
+        {
+            get
+            {
+                return this.cid;
+            }
+            set
+            {
+                this.cid = value;
+            }
+        }
+        public Mav2CommonEnum.CellularNetworkStatusFlag Status
+        {
+            get
+            {
+                return this.status;
+            }
+            set
+            {
+                this.status = value;
+            }
+        }
+        public ushort Mcc
+        {
+            get
+            {
+                return this.mcc;
+            }
+            set
+            {
+                this.mcc = value;
+            }
+        }
+        public ushort Mnc
+        {
+            get
+            {
+                return this.mnc;
+            }
+            set
+            {
+                this.mnc = value;
+            }
+        }
+        public ushort Lac
+        {
+            get
+            {
+                return this.lac;
+            }
+            set
+            {
+                this.lac = value;
+            }
+        }
+        public Mav2CommonEnum.CellularNetworkRadioType Type
+        {
+            get
+            {
+                return this.type;
+            }
+            set
+            {
+                this.type = value;
+            }
+        }
+        public byte Quality
+        {
+            get
+            {
+                return this.quality;
+            }
+            set
+            {
+                this.quality = value;
+            }
+        }
+        /// <summary>
+        /// Leaves every field zero. That matches the "unknown" value for cid and lac, but not for
+        /// mcc, mnc and quality, whose unknown markers are 65535, 65535 and 255.
+        /// </summary>
+        public CellularStatusPayload()
+        {
+        }
+    }
+
+    /// <summary>
+    /// Class UtmGlobalPositionPacket. 
+    /// </summary>
+    public class UtmGlobalPositionPacket : PacketV2<UtmGlobalPositionPayload>
+    {
+        /// <summary>
+        /// Kept equal to the MessageId getter below.
+        /// </summary>
+        public const int PacketMessageId = 340;
+        public override int MessageId
+        {
+            get
+            {
+                return 340;
+            }
+        }
+        /// <summary>
+        /// Checksum seed for message 340.
+        /// </summary>
+        public override byte GetCrcEtra()
+        {
+            return 99;
+        }
+        /// <summary>
+        /// Gets or sets the payload.
+        /// </summary>
+        /// <value>The payload.</value>
+        private UtmGlobalPositionPayload uavcan_utm_global_position;
+        public override UtmGlobalPositionPayload Payload
+        {
+            get
+            {
+                return uavcan_utm_global_position;
+            }
+            set
+            {
+                this.uavcan_utm_global_position = value;
+            }
+        }
+        public override string Name
+        {
+            get
+            {
+                return "UTM_GLOBAL_POSITION";
+            }
+        }
+        /// <summary>
+        /// Create new packet: UTM_GLOBAL_POSITION
+        /// </summary>
+        public UtmGlobalPositionPacket()
+        {
+            // The payload exists from construction, so Payload is non-null unless its setter is
+            // later given null.
+            this.Payload = new UtmGlobalPositionPayload();
         }
     }
 }

@@ -102,7 +102,7 @@ namespace CameraControl
         public void Deserialize(byte[] buffer, int offset, int payloadSize)
         {
             // The fields are read at fixed offsets in the same order that Serialize writes them.
-            // Starting from 0, the fixed part takes 4+4+4+4+4+1+2+2+2+32+32+1 = 92 bytes, and the
+            // Starting from 0, the fixed part takes 4+4+4+4+4+4+2+2+2+32+32+1 = 95 bytes, and the
             // URI text follows.
             this._TimeBootMs = BitConverter.ToUInt32(buffer, offset);
             offset += 4;
@@ -114,8 +114,9 @@ namespace CameraControl
             offset += 4;
             this._SensorSizeV = System.BitConverter.ToSingle(buffer, offset);
             offset += 4;
-            // The flags travel as a single byte, so only their low 8 bits are carried.
-            this._Flags = (Mav2CommonEnum.CameraCapFlags)buffer[offset++];
+            // The flags travel as a 4-byte bitmap.
+            this._Flags = (Mav2CommonEnum.CameraCapFlags)BitConverter.ToUInt32(buffer, offset);
+            offset += 4;
             this._ResolutionH = BitConverter.ToUInt16(buffer, offset);
             offset += 2;
             this._ResolutionV = BitConverter.ToUInt16(buffer, offset);
@@ -130,8 +131,8 @@ namespace CameraControl
             offset += 32;
             this._LensId = buffer[offset++];
             // The URI takes whatever bytes remain, capped by the buffer length. For example, with
-            // payloadSize 100 and offset 92 after the fixed fields, 8 bytes are decoded.
-            var strLen = Math.Min(payloadSize, buffer.Length) - offset;
+            // payloadSize 100, the 95 fixed bytes leave 5 bytes to decode.
+            var strLen = Math.Min(payloadSize - 95, buffer.Length - offset);
             // If the payload ends before the URI, the length is clamped to 0 and the URI becomes
             // empty.
             if (strLen < 0)
@@ -159,8 +160,8 @@ namespace CameraControl
             index += 4;
             BitConverter.GetBytes(SensorSizeV).CopyTo(buffer, index);
             index += 4;
-            // The cast to byte keeps only the low 8 bits of the flags.
-            buffer[index++] = (byte)Flags;
+            BitConverter.GetBytes((uint)Flags).CopyTo(buffer, index);
+            index += 4;
             BitConverter.GetBytes(ResolutionH).CopyTo(buffer, index);
             index += 2;
             BitConverter.GetBytes(ResolutionV).CopyTo(buffer, index);
@@ -177,11 +178,11 @@ namespace CameraControl
             // CamDefinitionUri must be set before serializing, because GetBytes rejects null and
             // the field starts out null.
             var strByteArray = Encoding.UTF8.GetBytes(CamDefinitionUri);
-            // Nothing limits the URI length here, so the buffer must hold index plus 92 bytes plus
-            // the encoded URI.
-            Array.Copy(strByteArray, 0, buffer, index, strByteArray.Length);
-            index += strByteArray.Length;
-            // The value returned is always 235, not the number of bytes written.
+            // The URI field is 140 bytes: longer text is cut, shorter text zero-padded, so the buffer
+            // must hold index plus 235 bytes.
+            strByteArray.Resize(140).CopyTo(buffer, index);
+            index += 140;
+            // 95 fixed bytes and the 140-byte URI: 235 bytes written.
             return this.GetMaxByteSize();
         }
 

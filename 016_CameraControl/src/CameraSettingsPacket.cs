@@ -35,7 +35,7 @@ namespace CameraControl
         {
             // This byte is mixed into the checksum and must match the value the other end uses for
             // message 260.
-            return 222;
+            return 146;
         }
 
         private CameraSettingsPayload _Payload;
@@ -74,7 +74,7 @@ namespace CameraControl
         public byte GetMaxByteSize()
         {
     		// This is the buffer size to reserve for this payload.
-    		return 16;
+    		return 13;
         }
 
         /// <summary>
@@ -112,7 +112,7 @@ namespace CameraControl
             index += 4;
             BitConverter.GetBytes(Focuslevel).CopyTo(buffer, index);
             index += 4;
-            // The value returned is always 16, whatever number of bytes was written above.
+            // 13 bytes written, the same as GetMaxByteSize.
             return this.GetMaxByteSize();
         }
 

@@ -10,9 +10,9 @@ namespace CameraControl
         /// </summary>
         private CameraTriggerPayload payload = new CameraTriggerPayload();
 
-        public override int MessageId => 0;
+        public override int MessageId => PacketMessageId;
 
-        public override byte GetCrcEtra() => 0;
+        public override byte GetCrcEtra() => 174;
 
         public override CameraTriggerPayload Payload
         {
@@ -26,6 +26,6 @@ namespace CameraControl
             }
         }
 
-        public override string Name => null;
+        public override string Name => "CAMERA_TRIGGER";
     }
 }

@@ -10,13 +10,20 @@ namespace CameraControl
 
         private uint seq;
 
-        public byte GetMaxByteSize() => 0;
+        public byte GetMaxByteSize() => 12;
 
         public void Deserialize(byte[] buffer, int offset, int payloadSize)
         {
+            this.timeUsec = System.BitConverter.ToUInt64(buffer, offset);
+            this.seq = System.BitConverter.ToUInt32(buffer, offset + 8);
         }
 
-        public int Serialize(byte[] buffer, int index) => 0;
+        public int Serialize(byte[] buffer, int index)
+        {
+            System.BitConverter.GetBytes(this.timeUsec).CopyTo(buffer, index);
+            System.BitConverter.GetBytes(this.seq).CopyTo(buffer, index + 8);
+            return 12;
+        }
 
         public ulong TimeUsec
         {

@@ -22,14 +22,14 @@ public class CommandIntPacket : PacketV2<CommandIntPayload>
     {
       [MethodImpl(MethodImplOptions.NoInlining)] get
         {
-            return 0;
+            return PacketMessageId;
         }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override byte GetCrcEtra()
     {
-      return 0;
+      return 158;
     }
 
     public override CommandIntPayload Payload

@@ -15,13 +15,13 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return PacketMessageId;
             }
         }
 
         public override byte GetCrcEtra()
         {
-            return 0;
+            return 21;
         }
 
         /// <summary>
@@ -31,11 +31,12 @@ namespace CameraControl
         {
             get
             {
-                return null;
+                return this.payload;
             }
 
             set
             {
+                this.payload = value;
             }
         }
 
@@ -43,7 +44,7 @@ namespace CameraControl
         {
             get
             {
-                return null;
+                return "DATA_STREAM";
             }
         }
 

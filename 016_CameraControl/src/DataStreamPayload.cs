@@ -19,27 +19,34 @@ namespace CameraControl
         /// </summary>
         public byte GetMaxByteSize()
         {
-            return 0;
+            return 4;
         }
 
         public void Deserialize(byte[] buffer, int offset, int payloadSize)
         {
+            this.messageRate = System.BitConverter.ToUInt16(buffer, offset);
+            this.streamId = buffer[offset + 2];
+            this.onOff = buffer[offset + 3];
         }
 
         public int Serialize(byte[] buffer, int index)
         {
-            return 0;
+            System.BitConverter.GetBytes(this.messageRate).CopyTo(buffer, index);
+            buffer[index + 2] = this.streamId;
+            buffer[index + 3] = this.onOff;
+            return 4;
         }
 
         public ushort MessageRate
         {
             get
             {
-                return 0;
+                return this.messageRate;
             }
 
             set
             {
+                this.messageRate = value;
             }
         }
 
@@ -47,11 +54,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.streamId;
             }
 
             set
             {
+                this.streamId = value;
             }
         }
 
@@ -59,11 +67,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.onOff;
             }
 
             set
             {
+                this.onOff = value;
             }
         }
 

@@ -1,8 +1,3 @@
-using Galdalor.MeasureNet.ArduPilot.MessageDefinitions;
-using Galdalor.MeasureNet.ArduPilot.ComponentMeta;
-using Galdalor.MeasureNet.DataLink;
-using Galdalor.MeasureNet.DataLink.Formatting;
-using Galdalor.MeasureNet.ArduPilot.Util;
 using System.Runtime.CompilerServices;
 
 namespace CameraControl

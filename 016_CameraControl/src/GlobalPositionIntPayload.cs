@@ -1,4 +1,3 @@
-using MavlinkToF.Framework;
 using System;
 
 namespace CameraControl
@@ -57,7 +56,7 @@ namespace CameraControl
             BitConverter.GetBytes(_vy).CopyTo(buffer, index); index += sizeof(short);
             BitConverter.GetBytes(_vz).CopyTo(buffer, index); index += sizeof(short);
             BitConverter.GetBytes(_hdg).CopyTo(buffer, index); index += sizeof(ushort);
-            return index;
+            return GetMaxByteSize();
         }
 
         public uint TimeBootMs {

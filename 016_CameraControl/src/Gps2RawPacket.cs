@@ -33,7 +33,7 @@ namespace CameraControl
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override byte GetCrcEtra()
         {
-            return 91;
+            return 87;
         }
 
         /// <summary>

@@ -37,7 +37,7 @@ namespace CameraControl
         [MethodImpl(MethodImplOptions.NoInlining)]
         public byte GetMaxByteSize()
         {
-            return 36;
+            return 35;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -45,6 +45,15 @@ namespace CameraControl
         {
             int actualIdx;
             int actualOffset;
+            actualOffset = 35;
+            if (actualOffset + offset > buffer.Length)
+            {
+                actualIdx = buffer.Length - offset;
+                byte[] destinationArray = new byte[actualOffset];
+                Array.Copy(buffer, offset, destinationArray, 0, (actualIdx < 0) ? 0 : actualIdx);
+                buffer = destinationArray;
+                offset = 0;
+            }
             // Inside this block the offset sums and the FixType cast do not throw on overflow.
             unchecked
             {
@@ -64,21 +73,24 @@ namespace CameraControl
                 SatellitesVisible = buffer.ByteArrayToStructure<byte>(offset + 33);
                 DgpsNumch = buffer.ByteArrayToStructure<byte>(offset + 34);
             }
-            actualOffset = 36;
-            if (actualOffset + offset > buffer.Length)
-            {
-                actualIdx = buffer.Length - offset;
-                byte[] destinationArray = new byte[actualOffset];
-                Array.Copy(buffer, offset, destinationArray, 0, (actualIdx < 0) ? 0 : actualIdx);
-                buffer = destinationArray;
-                offset = 0;
-            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int Serialize(byte[] buffer, int index)
         {
-            return index;
+            BitConverter.GetBytes(TimeUsec).CopyTo(buffer, index);
+            BitConverter.GetBytes(Lat).CopyTo(buffer, index + 8);
+            BitConverter.GetBytes(Lon).CopyTo(buffer, index + 12);
+            BitConverter.GetBytes(Alt).CopyTo(buffer, index + 16);
+            BitConverter.GetBytes(DgpsAge).CopyTo(buffer, index + 20);
+            BitConverter.GetBytes(Eph).CopyTo(buffer, index + 24);
+            BitConverter.GetBytes(Epv).CopyTo(buffer, index + 26);
+            BitConverter.GetBytes(Vel).CopyTo(buffer, index + 28);
+            BitConverter.GetBytes(Cog).CopyTo(buffer, index + 30);
+            buffer[index + 32] = (byte)FixType;
+            buffer[index + 33] = SatellitesVisible;
+            buffer[index + 34] = DgpsNumch;
+            return 35;
         }
 
         /// <summary>

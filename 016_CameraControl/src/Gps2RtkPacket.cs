@@ -29,7 +29,7 @@ namespace CameraControl
         /// </summary>
         public override byte GetCrcEtra()
         {
-            byte crc_extra = 25;
+            byte crc_extra = 226;
             return crc_extra;
         }
 

@@ -54,7 +54,11 @@ namespace CameraControl
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int Serialize(byte[] buffer, int index)
         {
-            return index;
+            buffer[index] = TargetSystem;
+            buffer[index + 1] = TargetComponent;
+            buffer[index + 2] = Len;
+            Data.Resize(110).CopyTo(buffer, index + 3);
+            return 113;
         }
 
         public byte TargetSystem

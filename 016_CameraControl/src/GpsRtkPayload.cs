@@ -57,7 +57,7 @@ namespace CameraControl
         }
 
         /// <summary>
-        /// Writes the same 35 bytes that Deserialize reads and returns index + 35. The buffer must
+        /// Writes the same 35 bytes that Deserialize reads and returns 35. The buffer must
         /// have that much room from index.
         /// </summary>
         public int Serialize(byte[] buffer, int index)
@@ -84,7 +84,7 @@ namespace CameraControl
             buffer[index++] = this.nsats;
             buffer[index++] = (byte)this.baselineCoordsType;
 
-            return index;
+            return GetMaxByteSize();
         }
 
         public uint TimeLastBaselineMs { get => this.timeLastBaselineMs; set => this.timeLastBaselineMs = value; }

@@ -16,24 +16,25 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return PacketMessageId;
             }
         }
 
         public override byte GetCrcEtra()
         {
-            return 0;
+            return 179;
         }
 
         public override HighLatency2Payload Payload
         {
             get
             {
-                return null;
+                return this.payload;
             }
 
             set
             {
+                this.payload = value;
             }
         }
 
@@ -41,7 +42,7 @@ namespace CameraControl
         {
             get
             {
-                return null;
+                return "HIGH_LATENCY2";
             }
         }
     }

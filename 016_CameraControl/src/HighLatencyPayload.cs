@@ -61,7 +61,7 @@ namespace CameraControl
         /// </summary>
         public byte GetMaxByteSize()
         {
-            return 0;
+            return 40;
         }
 
         /// <summary>
@@ -70,22 +70,71 @@ namespace CameraControl
         /// </summary>
         public void Deserialize(byte[] buffer, int offset, int payloadSize)
         {
+            this.customMode = System.BitConverter.ToUInt32(buffer, offset);
+            this.latitude = System.BitConverter.ToInt32(buffer, offset + 4);
+            this.longitude = System.BitConverter.ToInt32(buffer, offset + 8);
+            this.roll = System.BitConverter.ToInt16(buffer, offset + 12);
+            this.pitch = System.BitConverter.ToInt16(buffer, offset + 14);
+            this.heading = System.BitConverter.ToUInt16(buffer, offset + 16);
+            this.headingSp = System.BitConverter.ToInt16(buffer, offset + 18);
+            this.altitudeAmsl = System.BitConverter.ToInt16(buffer, offset + 20);
+            this.altitudeSp = System.BitConverter.ToInt16(buffer, offset + 22);
+            this.wpDistance = System.BitConverter.ToUInt16(buffer, offset + 24);
+            this.baseMode = (Mav2CommonEnum.MavModeFlag)buffer[offset + 26];
+            this.landedState = (Mav2CommonEnum.MavLandedState)buffer[offset + 27];
+            this.throttle = (sbyte)buffer[offset + 28];
+            this.airspeed = buffer[offset + 29];
+            this.airspeedSp = buffer[offset + 30];
+            this.groundspeed = buffer[offset + 31];
+            this.climbRate = (sbyte)buffer[offset + 32];
+            this.gpsNsat = buffer[offset + 33];
+            this.gpsFixType = (Mav2CommonEnum.GpsFixType)buffer[offset + 34];
+            this.batteryRemaining = buffer[offset + 35];
+            this.temperature = (sbyte)buffer[offset + 36];
+            this.temperatureAir = (sbyte)buffer[offset + 37];
+            this.failsafe = buffer[offset + 38];
+            this.wpNum = buffer[offset + 39];
         }
 
         public int Serialize(byte[] buffer, int index)
         {
-            return 0;
+            System.BitConverter.GetBytes(this.customMode).CopyTo(buffer, index);
+            System.BitConverter.GetBytes(this.latitude).CopyTo(buffer, index + 4);
+            System.BitConverter.GetBytes(this.longitude).CopyTo(buffer, index + 8);
+            System.BitConverter.GetBytes(this.roll).CopyTo(buffer, index + 12);
+            System.BitConverter.GetBytes(this.pitch).CopyTo(buffer, index + 14);
+            System.BitConverter.GetBytes(this.heading).CopyTo(buffer, index + 16);
+            System.BitConverter.GetBytes(this.headingSp).CopyTo(buffer, index + 18);
+            System.BitConverter.GetBytes(this.altitudeAmsl).CopyTo(buffer, index + 20);
+            System.BitConverter.GetBytes(this.altitudeSp).CopyTo(buffer, index + 22);
+            System.BitConverter.GetBytes(this.wpDistance).CopyTo(buffer, index + 24);
+            buffer[index + 26] = (byte)this.baseMode;
+            buffer[index + 27] = (byte)this.landedState;
+            buffer[index + 28] = (byte)this.throttle;
+            buffer[index + 29] = this.airspeed;
+            buffer[index + 30] = this.airspeedSp;
+            buffer[index + 31] = this.groundspeed;
+            buffer[index + 32] = (byte)this.climbRate;
+            buffer[index + 33] = this.gpsNsat;
+            buffer[index + 34] = (byte)this.gpsFixType;
+            buffer[index + 35] = this.batteryRemaining;
+            buffer[index + 36] = (byte)this.temperature;
+            buffer[index + 37] = (byte)this.temperatureAir;
+            buffer[index + 38] = this.failsafe;
+            buffer[index + 39] = this.wpNum;
+            return 40;
         }
 
         public uint CustomMode
         {
             get
             {
-                return 0;
+                return this.customMode;
             }
 
             set
             {
+                this.customMode = value;
             }
         }
 
@@ -93,11 +142,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.latitude;
             }
 
             set
             {
+                this.latitude = value;
             }
         }
 
@@ -105,11 +155,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.longitude;
             }
 
             set
             {
+                this.longitude = value;
             }
         }
 
@@ -117,11 +168,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.roll;
             }
 
             set
             {
+                this.roll = value;
             }
         }
 
@@ -129,11 +181,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.pitch;
             }
 
             set
             {
+                this.pitch = value;
             }
         }
 
@@ -141,11 +194,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.heading;
             }
 
             set
             {
+                this.heading = value;
             }
         }
 
@@ -153,11 +207,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.headingSp;
             }
 
             set
             {
+                this.headingSp = value;
             }
         }
 
@@ -165,11 +220,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.altitudeAmsl;
             }
 
             set
             {
+                this.altitudeAmsl = value;
             }
         }
 
@@ -177,11 +233,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.altitudeSp;
             }
 
             set
             {
+                this.altitudeSp = value;
             }
         }
 
@@ -189,11 +246,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.wpDistance;
             }
 
             set
             {
+                this.wpDistance = value;
             }
         }
 
@@ -201,11 +259,12 @@ namespace CameraControl
         {
             get
             {
-                return default(Mav2CommonEnum.MavModeFlag);
+                return this.baseMode;
             }
 
             set
             {
+                this.baseMode = value;
             }
         }
 
@@ -213,11 +272,12 @@ namespace CameraControl
         {
             get
             {
-                return default(Mav2CommonEnum.MavLandedState);
+                return this.landedState;
             }
 
             set
             {
+                this.landedState = value;
             }
         }
 
@@ -225,11 +285,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.throttle;
             }
 
             set
             {
+                this.throttle = value;
             }
         }
 
@@ -237,11 +298,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.airspeed;
             }
 
             set
             {
+                this.airspeed = value;
             }
         }
 
@@ -249,11 +311,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.airspeedSp;
             }
 
             set
             {
+                this.airspeedSp = value;
             }
         }
 
@@ -261,11 +324,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.groundspeed;
             }
 
             set
             {
+                this.groundspeed = value;
             }
         }
 
@@ -273,11 +337,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.climbRate;
             }
 
             set
             {
+                this.climbRate = value;
             }
         }
 
@@ -285,11 +350,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.gpsNsat;
             }
 
             set
             {
+                this.gpsNsat = value;
             }
         }
 
@@ -297,11 +363,12 @@ namespace CameraControl
         {
             get
             {
-                return default(Mav2CommonEnum.GpsFixType);
+                return this.gpsFixType;
             }
 
             set
             {
+                this.gpsFixType = value;
             }
         }
 
@@ -309,11 +376,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.batteryRemaining;
             }
 
             set
             {
+                this.batteryRemaining = value;
             }
         }
 
@@ -321,11 +389,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.temperature;
             }
 
             set
             {
+                this.temperature = value;
             }
         }
 
@@ -333,11 +402,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.temperatureAir;
             }
 
             set
             {
+                this.temperatureAir = value;
             }
         }
 
@@ -345,11 +415,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.failsafe;
             }
 
             set
             {
+                this.failsafe = value;
             }
         }
 
@@ -357,11 +428,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.wpNum;
             }
 
             set
             {
+                this.wpNum = value;
             }
         }
     }

@@ -1,4 +1,3 @@
-using Common.Mavlink.Payload;
 
 namespace CameraControl
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Common.Mavlink.Payload;
 
 
 namespace CameraControl
@@ -34,7 +33,7 @@ HIL control outputs.
         /// </returns>
         public byte GetMaxByteSize()
         {
-			return 44;
+			return 42;
         }
         
         // RollAilerons : Control output -1 .. 1
@@ -251,7 +250,7 @@ HIL control outputs.
 		/// </summary>
 		/// <param name="buffer">The byte array to serialize into.</param>
 		/// <param name="index">The index to start at.</param>
-		/// <returns>An index that was serialized after.</returns>
+		/// <returns>The number of bytes written.</returns>
 		public int Serialize(byte[] buffer, int index)
         {
 			// This order must mirror Deserialize field for field. Swapping two floats here
@@ -323,8 +322,8 @@ HIL control outputs.
 				index += sizeof(byte);
 			}
 			
-			// This is index + 42 (8 + 8 floats × 4 + 2 bytes), the position after NavMode.
-			return index;
+			// 42 bytes written (8 + 8 floats × 4 + 2 bytes).
+			return GetMaxByteSize();
         }
     }
 }

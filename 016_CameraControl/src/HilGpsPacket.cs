@@ -9,9 +9,9 @@ namespace CameraControl
         /// </summary>
         private HilGpsPayload payload = new HilGpsPayload();
 
-        public override int MessageId => 0;
+        public override int MessageId => PacketMessageId;
 
-        public override byte GetCrcEtra() => 0;
+        public override byte GetCrcEtra() => 124;
 
         public override HilGpsPayload Payload
         {
@@ -25,6 +25,6 @@ namespace CameraControl
             }
         }
 
-        public override string Name => null;
+        public override string Name => "HIL_GPS";
     }
 }

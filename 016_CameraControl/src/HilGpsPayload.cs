@@ -46,13 +46,42 @@ namespace CameraControl
 
         private byte satellitesVisible;
 
-        public byte GetMaxByteSize() => 0;
+        public byte GetMaxByteSize() => 36;
 
         public void Deserialize(byte[] buffer, int offset, int payloadSize)
         {
+            this.timeUsec = System.BitConverter.ToUInt64(buffer, offset);
+            this.lat = System.BitConverter.ToInt32(buffer, offset + 8);
+            this.lon = System.BitConverter.ToInt32(buffer, offset + 12);
+            this.alt = System.BitConverter.ToInt32(buffer, offset + 16);
+            this.eph = System.BitConverter.ToUInt16(buffer, offset + 20);
+            this.epv = System.BitConverter.ToUInt16(buffer, offset + 22);
+            this.vel = System.BitConverter.ToUInt16(buffer, offset + 24);
+            this.vn = System.BitConverter.ToInt16(buffer, offset + 26);
+            this.ve = System.BitConverter.ToInt16(buffer, offset + 28);
+            this.vd = System.BitConverter.ToInt16(buffer, offset + 30);
+            this.cog = System.BitConverter.ToUInt16(buffer, offset + 32);
+            this.fixType = buffer[offset + 34];
+            this.satellitesVisible = buffer[offset + 35];
         }
 
-        public int Serialize(byte[] buffer, int index) => 0;
+        public int Serialize(byte[] buffer, int index)
+        {
+            System.BitConverter.GetBytes(this.timeUsec).CopyTo(buffer, index);
+            System.BitConverter.GetBytes(this.lat).CopyTo(buffer, index + 8);
+            System.BitConverter.GetBytes(this.lon).CopyTo(buffer, index + 12);
+            System.BitConverter.GetBytes(this.alt).CopyTo(buffer, index + 16);
+            System.BitConverter.GetBytes(this.eph).CopyTo(buffer, index + 20);
+            System.BitConverter.GetBytes(this.epv).CopyTo(buffer, index + 22);
+            System.BitConverter.GetBytes(this.vel).CopyTo(buffer, index + 24);
+            System.BitConverter.GetBytes(this.vn).CopyTo(buffer, index + 26);
+            System.BitConverter.GetBytes(this.ve).CopyTo(buffer, index + 28);
+            System.BitConverter.GetBytes(this.vd).CopyTo(buffer, index + 30);
+            System.BitConverter.GetBytes(this.cog).CopyTo(buffer, index + 32);
+            buffer[index + 34] = this.fixType;
+            buffer[index + 35] = this.satellitesVisible;
+            return 36;
+        }
 
         public ulong TimeUsec
         {

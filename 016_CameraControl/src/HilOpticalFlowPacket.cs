@@ -10,9 +10,9 @@ namespace CameraControl
         /// </summary>
         private HilOpticalFlowPayload payload = new HilOpticalFlowPayload();
 
-        public override int MessageId => 0;
+        public override int MessageId => PacketMessageId;
 
-        public override byte GetCrcEtra() => 0;
+        public override byte GetCrcEtra() => 237;
 
         public override HilOpticalFlowPayload Payload
         {
@@ -26,6 +26,6 @@ namespace CameraControl
             }
         }
 
-        public override string Name => null;
+        public override string Name => "HIL_OPTICAL_FLOW";
     }
 }

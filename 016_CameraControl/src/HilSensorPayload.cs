@@ -42,6 +42,21 @@ namespace CameraControl
         /// <param name="payloadSize">size of MAVLink payload, typically found in header.</param>
         public void Deserialize(byte[] buffer, int offset, int payloadSize)
         {
+            this.m_TimeUsec = BitConverter.ToUInt64(buffer, offset);
+            this.m_Xacc = BitConverter.ToSingle(buffer, offset + 8);
+            this.m_Yacc = BitConverter.ToSingle(buffer, offset + 12);
+            this.m_Zacc = BitConverter.ToSingle(buffer, offset + 16);
+            this.m_Xgyro = BitConverter.ToSingle(buffer, offset + 20);
+            this.m_Ygyro = BitConverter.ToSingle(buffer, offset + 24);
+            this.m_Zgyro = BitConverter.ToSingle(buffer, offset + 28);
+            this.m_Xmag = BitConverter.ToSingle(buffer, offset + 32);
+            this.m_Ymag = BitConverter.ToSingle(buffer, offset + 36);
+            this.m_Zmag = BitConverter.ToSingle(buffer, offset + 40);
+            this.m_AbsPressure = BitConverter.ToSingle(buffer, offset + 44);
+            this.m_DiffPressure = BitConverter.ToSingle(buffer, offset + 48);
+            this.m_PressureAlt = BitConverter.ToSingle(buffer, offset + 52);
+            this.m_Temperature = BitConverter.ToSingle(buffer, offset + 56);
+            this.m_FieldsUpdated = BitConverter.ToUInt32(buffer, offset + 60);
         }
 
 
@@ -54,7 +69,22 @@ namespace CameraControl
         /// <returns>size of the actual data, between payload min and max length.</returns>
         public int Serialize( byte[] buffer,  int index)
         {
-            return 0;
+            BitConverter.GetBytes(this.m_TimeUsec).CopyTo(buffer, index);
+            BitConverter.GetBytes(this.m_Xacc).CopyTo(buffer, index + 8);
+            BitConverter.GetBytes(this.m_Yacc).CopyTo(buffer, index + 12);
+            BitConverter.GetBytes(this.m_Zacc).CopyTo(buffer, index + 16);
+            BitConverter.GetBytes(this.m_Xgyro).CopyTo(buffer, index + 20);
+            BitConverter.GetBytes(this.m_Ygyro).CopyTo(buffer, index + 24);
+            BitConverter.GetBytes(this.m_Zgyro).CopyTo(buffer, index + 28);
+            BitConverter.GetBytes(this.m_Xmag).CopyTo(buffer, index + 32);
+            BitConverter.GetBytes(this.m_Ymag).CopyTo(buffer, index + 36);
+            BitConverter.GetBytes(this.m_Zmag).CopyTo(buffer, index + 40);
+            BitConverter.GetBytes(this.m_AbsPressure).CopyTo(buffer, index + 44);
+            BitConverter.GetBytes(this.m_DiffPressure).CopyTo(buffer, index + 48);
+            BitConverter.GetBytes(this.m_PressureAlt).CopyTo(buffer, index + 52);
+            BitConverter.GetBytes(this.m_Temperature).CopyTo(buffer, index + 56);
+            BitConverter.GetBytes(this.m_FieldsUpdated).CopyTo(buffer, index + 60);
+            return 64;
         }
 
         #region Auto-Generated Members

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Common.Mavlink.Payload;
 
 
 namespace CameraControl
@@ -346,7 +345,7 @@ namespace CameraControl
 		/// </summary>
 		/// <param name="buffer">The byte array to serialize into.</param>
 		/// <param name="index">The index to start at.</param>
-		/// <returns>An index that was serialized after.</returns>
+		/// <returns>The number of bytes written.</returns>
 		public int Serialize(byte[] buffer, int index)
         {
 			// Each GetBytes call allocates a small array that is then copied. The buffer needs 56
@@ -448,8 +447,8 @@ namespace CameraControl
 				index += sizeof(short);
 			}
 			
-			// This is index + 56, the position where the next write should start.
-			return index;
+			// 56 bytes written.
+			return GetMaxByteSize();
         }
     }
 }

@@ -65,19 +65,19 @@ namespace CameraControl
 
         public byte GetMaxByteSize()
         {
-            return 37;
+            return 60;
         }
 
         public void Deserialize(byte[] buffer, int offset, int payloadSize)
         {
-            // A payload shorter than 60 bytes is copied into a zeroed 60-byte buffer, so the
-            // fields past the received bytes read as zero instead of running off the end. For
-            // example, a 40-byte payload leaves the last two bytes of z, all of q, type and
-            // positionValid at zero.
-            if (payloadSize < 60)
+            // The payload is copied into a zeroed 60-byte buffer (unless it already starts at 0 with
+            // all 60 bytes), so the fields past the received bytes read as zero instead of running
+            // off the end. For example, a 40-byte payload leaves the last two bytes of z, all of
+            // q, type and positionValid at zero.
+            if (payloadSize < 60 || offset != 0)
             {
                 var newBuffer = new byte[60];
-                Array.Copy(buffer, offset, newBuffer, 0, payloadSize);
+                Array.Copy(buffer, offset, newBuffer, 0, Math.Min(payloadSize, 60));
                 buffer = newBuffer;
             }
 
@@ -133,7 +133,7 @@ namespace CameraControl
             }
             buffer[index + 58] = (byte)type;
             buffer[index + 59] = positionValid;
-            return 36;
+            return 60;
         }
 
         #region Properties

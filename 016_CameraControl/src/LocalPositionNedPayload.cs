@@ -1,4 +1,3 @@
-using MavlinkToF.Framework;
 using System;
 
 namespace CameraControl
@@ -50,7 +49,7 @@ namespace CameraControl
             BitConverter.GetBytes(_vx).CopyTo(buffer, index); index += sizeof(float);
             BitConverter.GetBytes(_vy).CopyTo(buffer, index); index += sizeof(float);
             BitConverter.GetBytes(_vz).CopyTo(buffer, index); index += sizeof(float);
-            return index;
+            return GetMaxByteSize();
         }
 
         public uint TimeBootMs {

@@ -35,15 +35,27 @@ namespace CameraControl
         [MethodImpl(MethodImplOptions.NoInlining)]
         
         public void Deserialize(byte[] buffer, int offset, int payloadSize)
-        
         {
+            this._mTimeBootMs = System.BitConverter.ToUInt32(buffer, offset);
+            this._mX = System.BitConverter.ToSingle(buffer, offset + 4);
+            this._mY = System.BitConverter.ToSingle(buffer, offset + 8);
+            this._mZ = System.BitConverter.ToSingle(buffer, offset + 12);
+            this._mRoll = System.BitConverter.ToSingle(buffer, offset + 16);
+            this._mPitch = System.BitConverter.ToSingle(buffer, offset + 20);
+            this._mYaw = System.BitConverter.ToSingle(buffer, offset + 24);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         
         public int Serialize(byte[] buffer, int index)
-
         {
+            System.BitConverter.GetBytes(this._mTimeBootMs).CopyTo(buffer, index);
+            System.BitConverter.GetBytes(this._mX).CopyTo(buffer, index + 4);
+            System.BitConverter.GetBytes(this._mY).CopyTo(buffer, index + 8);
+            System.BitConverter.GetBytes(this._mZ).CopyTo(buffer, index + 12);
+            System.BitConverter.GetBytes(this._mRoll).CopyTo(buffer, index + 16);
+            System.BitConverter.GetBytes(this._mPitch).CopyTo(buffer, index + 20);
+            System.BitConverter.GetBytes(this._mYaw).CopyTo(buffer, index + 24);
             return 28;
         }
 

@@ -114,8 +114,8 @@ namespace CameraControl
         _msgIdList0.Clear();
         _msgIdList1.Clear();
         //Ip String
-        _mIpString = "192.168.2.202";
-        _mPortInt = 2020;
+        _mIpString = Properties.Settings.Default.CameraIp;
+        _mPortInt = Properties.Settings.Default.CameraPort;
         this.SetTextBlock(this.TBlockStatus, "开始连接请等待");
         // A new client is built on every attempt, so handlers are attached to a fresh instance
         // each time.
@@ -132,7 +132,7 @@ namespace CameraControl
           AutoDispatchServerExceptionOccurredEventInThreadPool = false,
           Encoding = Encoding.ASCII,
         });
-        _mClient.ConnectAsync("192.168.2.202", 2020);
+        _mClient.ConnectAsync(_mIpString, _mPortInt);
       }
       catch (Exception ex)
       {
@@ -312,9 +312,10 @@ namespace CameraControl
           SendCommandUpdate();
           var stm0 = DateTime.Now.Ticks;
           bool okc = false;
-          // Polls on the UI thread for the device to accept the "update file" command. DateTime
-          // ticks are 100 ns, so ticks / 10000 is milliseconds and the limit is 300 ms.
-          while (!_mUpdateSendRec)
+          // Polls on the UI thread for the device to accept the "update file" command, which also
+          // starts the batch thread (DealCommandAck). DateTime ticks are 100 ns, so ticks / 10000
+          // is milliseconds and the limit is 300 ms.
+          while (!_mUpdateSendRec && _mIsUpdating && (_mUpdateThread == null || !_mUpdateThread.IsAlive))
           {
             Thread.Sleep(60);
             if (((DateTime.Now.Ticks - stm0) / 10000) > 300)
@@ -713,7 +714,7 @@ namespace CameraControl
         Array.Copy(data, 0, buffer, 0, len);
       }
       int frameStartIndex = 0;
-      byte messageId;
+      int messageId;
       int messageSize;
       for (; ; )
       {
@@ -722,12 +723,13 @@ namespace CameraControl
         {
           return;
         }
-        // A frame is laid out with its payload length at index + 1, its message id at index + 5
-        // and its payload from index + 6. All three decoders below read it that way.
+        // A MAVLink v2 frame has its payload length at index + 1, its message id at index + 7 to
+        // + 9 and its payload from index + headerPlus (10). All three decoders below read it that
+        // way.
         if (CheckFrameInx(buffer, index))
         {
           messageSize = buffer[index + 1];
-          messageId = buffer[index + 5];
+          messageId = PacketV2Helper.GetMessageId(buffer, index);
           if (messageId == CommandIntProtocol.MessageId)
           {  //长度确认
             // This branch decodes only when the whole payload is already in the buffer and the
@@ -738,7 +740,7 @@ namespace CameraControl
               if (CheckCRC(buffer, index, CommandIntProtocol.CrcExtra))
               {
                 var cipPacket = new CommandIntPacket();
-                cipPacket.DecodePayload(buffer, index + 6, messageSize);
+                cipPacket.DecodePayload(buffer, index + headerPlus, messageSize);
                 //收到 CommandInt
                 this.RaiseCommandIntMessageArrive(cipPacket);
               }
@@ -754,7 +756,7 @@ namespace CameraControl
                 // or result.
                 _msgIdList0.Add(CommandAckProtocol.MessageId);
                 var caPacket = new CommandAckPacket();
-                caPacket.DecodePayload(buffer, index + 6, messageSize);
+                caPacket.DecodePayload(buffer, index + headerPlus, messageSize);
                 if (caPacket.Command == Mav2CommonEnum.MavCmd.MavCmdCustomOcStateSwitch)
                 {
                   if (caPacket.Result == Mav2CommonEnum.MavResult.MavResultAccepted)
@@ -785,7 +787,8 @@ namespace CameraControl
                       }
                       else if (_mCmdStr == "update file")//上传文件
                       {
-                        // Releases the wait loop in UpLoadData, which polls this flag.
+                        // Releases the wait loop in UpLoadData and, once batches go out, the upload
+                        // thread's wait for the last batch; both poll this flag.
                         this._mUpdateSendRec = true;
                       }
 
@@ -794,6 +797,7 @@ namespace CameraControl
                 }
                 //收到 CommandAck
                 this.RaiseCommandAckMessageArrive(caPacket);
+                MessageRoute(messageId, buffer.Skip(index).ToArray());
               }
             }
           }
@@ -804,7 +808,7 @@ namespace CameraControl
               if (CheckCRC(buffer, index, TiltCameraStatusProtocol.CrcExtra))
               {
                 var tcsPacket = new TiltCamerStatusPacket();
-                tcsPacket.DecodePayload(buffer, index + 6, messageSize);
+                tcsPacket.DecodePayload(buffer, index + headerPlus, messageSize);
                 //收到 TiltCameraStatus
                 if (!_mIsUpdating)
                 {
@@ -917,13 +921,7 @@ namespace CameraControl
               }
             }
           }
-          else
-          {
-            // An unrecognised message id ends parsing of this chunk and drops any carried bytes.
-            // The next read starts with no leftover.
-            _mLastRecData = null;
-            return;
-          }
+          // Any other message id (a heartbeat, say) is skipped and parsing goes on.
           // Scanning resumes one byte past this frame's start, not past its end. The next
           // SearchFrame call has to skip over the payload bytes.
           frameStartIndex = index + 1;
@@ -942,7 +940,7 @@ namespace CameraControl
             }
             if (CheckFrameInx(buffer, index1))
             {
-              frameStartIndex = index1 + 1;
+              frameStartIndex = index1;
               b1 = true;
               break;
             }
@@ -1152,12 +1150,12 @@ namespace CameraControl
     /// <param name="buffer"></param>
     private void DealCommandInt(byte[] buffer)
     {
-      // Payload starts at offset 6, the same frame layout DealReceived uses.
-      if (buffer[6] == 100)
+      // Payload starts at offset 10, the same frame layout DealReceived uses.
+      if (buffer[CommandIntProtocol.HeaderLen] == 100)
       {
         //长度刚好
         var tcrPayload = new TltiCameraResultPacket();
-        tcrPayload.DecodePayload(buffer, 6, 44);
+        tcrPayload.DecodePayload(buffer, CommandIntProtocol.HeaderLen, 44);
       }
     }
 
@@ -1169,12 +1167,13 @@ namespace CameraControl
     {
       var caPacket = new CommandAckPacket();
       // buffer[1] is the payload length field of the frame.
-      caPacket.DecodePayload(buffer, 6, buffer[1]);
+      caPacket.DecodePayload(buffer, CommandIntProtocol.HeaderLen, buffer[1]);
       if (caPacket.Command == Mav2CommonEnum.MavCmd.MavCmdCustomJsonData)
       {
         if (_mIsUpdating)
         {
-          if (_mCmdStr == "update file")
+          // Every accepted ack of the upload comes here; only the first starts the thread.
+          if (_mCmdStr == "update file" && (this._mUpdateThread == null || !this._mUpdateThread.IsAlive))
           {
             // Sends the file in batches of 20 payloads on a foreground thread. Window_Closing's
             // Environment.Exit is what ends it if the window closes mid-upload.
@@ -1205,9 +1204,10 @@ namespace CameraControl
               for (long nowIndex = 0; nowIndex < jsdC; nowIndex++)
               {
                 //超时等待
+                // Waits for the pod to accept the previous batch (or, first, the update command).
                 var outTime = 400;
                 var forTimes = 0;
-                while (_mUpdateSendRec)
+                while (!_mUpdateSendRec)
                 {
                   Thread.Sleep(30);
                   forTimes++;
@@ -1221,8 +1221,8 @@ namespace CameraControl
                 }
                 if (forTimes <= outTime)
                 {
-                  _mNowSendIndex = (int)nowIndex;
-                  _mUpdateSendRec = true;
+                  _mNowSendIndex = (int)(packC * nowIndex);
+                  _mUpdateSendRec = false;
                   // The last batch takes only what remains. With 45 payloads and nowIndex 2, it
                   // starts at 40 and takes 5.
                   updateSendList = _mUpdateDataList.GetRange((int)(packC * nowIndex), (int)(packC * (nowIndex + 1) > _mUpdateDataList.Count ? (_mUpdateDataList.Count - packC * nowIndex) : packC));
@@ -1309,7 +1309,7 @@ namespace CameraControl
     {
       //保证发送成功，长度够
       var tcsPacket = new TiltCamerStatusPacket();
-      tcsPacket.DecodePayload(buffer, 6, buffer[1]);
+      tcsPacket.DecodePayload(buffer, CommandIntProtocol.HeaderLen, buffer[1]);
     }
 
     #endregion 状态 表示灯

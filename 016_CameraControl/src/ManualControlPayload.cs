@@ -20,11 +20,23 @@ namespace CameraControl
 
         public void Deserialize(byte[] buffer, int offset, int payloadSize)
         {
+            this.x = System.BitConverter.ToInt16(buffer, offset);
+            this.y = System.BitConverter.ToInt16(buffer, offset + 2);
+            this.z = System.BitConverter.ToInt16(buffer, offset + 4);
+            this.r = System.BitConverter.ToInt16(buffer, offset + 6);
+            this.buttons = System.BitConverter.ToUInt16(buffer, offset + 8);
+            this.target = buffer[offset + 10];
         }
 
         public int Serialize(byte[] buffer, int index)
         {
-            return index;
+            System.BitConverter.GetBytes(this.x).CopyTo(buffer, index);
+            System.BitConverter.GetBytes(this.y).CopyTo(buffer, index + 2);
+            System.BitConverter.GetBytes(this.z).CopyTo(buffer, index + 4);
+            System.BitConverter.GetBytes(this.r).CopyTo(buffer, index + 6);
+            System.BitConverter.GetBytes(this.buttons).CopyTo(buffer, index + 8);
+            buffer[index + 10] = this.target;
+            return 11;
         }
 
         /// <summary>

@@ -9,6 +9,11 @@ namespace CameraControl
 /// </summary>
 public class MissionItemIntPayload : IPayload
 {
+    /// <summary>
+    /// CRC extra of MISSION_ITEM_INT (73).
+    /// </summary>
+    public const byte TargetEtra = 38;
+
     private float param1;
     private float param2;
     private float param3;
@@ -39,28 +44,59 @@ public class MissionItemIntPayload : IPayload
     [MethodImpl(MethodImplOptions.NoInlining)]
     public byte GetMaxByteSize()
     {
-      return 0;
+      return 38;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Deserialize(byte[] buffer, int offset, int payloadSize)
     {
+      this.param1 = System.BitConverter.ToSingle(buffer, offset);
+      this.param2 = System.BitConverter.ToSingle(buffer, offset + 4);
+      this.param3 = System.BitConverter.ToSingle(buffer, offset + 8);
+      this.param4 = System.BitConverter.ToSingle(buffer, offset + 12);
+      this.x = System.BitConverter.ToInt32(buffer, offset + 16);
+      this.y = System.BitConverter.ToInt32(buffer, offset + 20);
+      this.z = System.BitConverter.ToSingle(buffer, offset + 24);
+      this.seq = System.BitConverter.ToUInt16(buffer, offset + 28);
+      this.command = (Mav2CommonEnum.MavCmd)System.BitConverter.ToUInt16(buffer, offset + 30);
+      this.targetSystem = buffer[offset + 32];
+      this.targetComponent = buffer[offset + 33];
+      this.frame = (Mav2CommonEnum.MavFrame)buffer[offset + 34];
+      this.current = buffer[offset + 35];
+      this.autocontinue = buffer[offset + 36];
+      this.missionType = (Mav2CommonEnum.MavMissionType)buffer[offset + 37];
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public int Serialize(byte[] buffer, int index)
     {
-      return 0;
+      System.BitConverter.GetBytes(this.param1).CopyTo(buffer, index);
+      System.BitConverter.GetBytes(this.param2).CopyTo(buffer, index + 4);
+      System.BitConverter.GetBytes(this.param3).CopyTo(buffer, index + 8);
+      System.BitConverter.GetBytes(this.param4).CopyTo(buffer, index + 12);
+      System.BitConverter.GetBytes(this.x).CopyTo(buffer, index + 16);
+      System.BitConverter.GetBytes(this.y).CopyTo(buffer, index + 20);
+      System.BitConverter.GetBytes(this.z).CopyTo(buffer, index + 24);
+      System.BitConverter.GetBytes(this.seq).CopyTo(buffer, index + 28);
+      System.BitConverter.GetBytes((ushort)this.command).CopyTo(buffer, index + 30);
+      buffer[index + 32] = this.targetSystem;
+      buffer[index + 33] = this.targetComponent;
+      buffer[index + 34] = (byte)this.frame;
+      buffer[index + 35] = this.current;
+      buffer[index + 36] = this.autocontinue;
+      buffer[index + 37] = (byte)this.missionType;
+      return 38;
     }
 
     public float Param1
     {
       [MethodImpl(MethodImplOptions.NoInlining)] get
       {
-        return 0;
+        return this.param1;
       }
       [MethodImpl(MethodImplOptions.NoInlining)] set
       {
+          this.param1 = value;
       }
     }
 
@@ -68,10 +104,11 @@ public class MissionItemIntPayload : IPayload
     {
       [MethodImpl(MethodImplOptions.NoInlining)] get
       {
-        return 0;
+        return this.param2;
       }
       [MethodImpl(MethodImplOptions.NoInlining)] set
       {
+          this.param2 = value;
       }
     }
 
@@ -79,10 +116,11 @@ public class MissionItemIntPayload : IPayload
     {
       [MethodImpl(MethodImplOptions.NoInlining)] get
       {
-        return 0;
+        return this.param3;
       }
       [MethodImpl(MethodImplOptions.NoInlining)] set
       {
+          this.param3 = value;
       }
     }
 
@@ -90,10 +128,11 @@ public class MissionItemIntPayload : IPayload
     {
       [MethodImpl(MethodImplOptions.NoInlining)] get
       {
-        return 0;
+        return this.param4;
       }
       [MethodImpl(MethodImplOptions.NoInlining)] set
       {
+          this.param4 = value;
       }
     }
 
@@ -101,10 +140,11 @@ public class MissionItemIntPayload : IPayload
     {
       [MethodImpl(MethodImplOptions.NoInlining)] get
       {
-        return 0;
+        return this.x;
       }
       [MethodImpl(MethodImplOptions.NoInlining)] set
       {
+          this.x = value;
       }
     }
 
@@ -112,10 +152,11 @@ public class MissionItemIntPayload : IPayload
     {
       [MethodImpl(MethodImplOptions.NoInlining)] get
       {
-        return 0;
+        return this.y;
       }
       [MethodImpl(MethodImplOptions.NoInlining)] set
       {
+          this.y = value;
       }
     }
 
@@ -123,10 +164,11 @@ public class MissionItemIntPayload : IPayload
     {
       [MethodImpl(MethodImplOptions.NoInlining)] get
       {
-        return 0;
+        return this.z;
       }
       [MethodImpl(MethodImplOptions.NoInlining)] set
       {
+          this.z = value;
       }
     }
 
@@ -134,10 +176,11 @@ public class MissionItemIntPayload : IPayload
     {
       [MethodImpl(MethodImplOptions.NoInlining)] get
       {
-        return 0;
+        return this.seq;
       }
       [MethodImpl(MethodImplOptions.NoInlining)] set
       {
+          this.seq = value;
       }
     }
 
@@ -145,10 +188,11 @@ public class MissionItemIntPayload : IPayload
     {
       [MethodImpl(MethodImplOptions.NoInlining)] get
       {
-        return default(Mav2CommonEnum.MavCmd);
+        return this.command;
       }
       [MethodImpl(MethodImplOptions.NoInlining)] set
       {
+          this.command = value;
       }
     }
 
@@ -156,10 +200,11 @@ public class MissionItemIntPayload : IPayload
     {
       [MethodImpl(MethodImplOptions.NoInlining)] get
       {
-        return 0;
+        return this.targetSystem;
       }
       [MethodImpl(MethodImplOptions.NoInlining)] set
       {
+          this.targetSystem = value;
       }
     }
 
@@ -167,10 +212,11 @@ public class MissionItemIntPayload : IPayload
     {
       [MethodImpl(MethodImplOptions.NoInlining)] get
       {
-        return 0;
+        return this.targetComponent;
       }
       [MethodImpl(MethodImplOptions.NoInlining)] set
       {
+          this.targetComponent = value;
       }
     }
 
@@ -178,10 +224,11 @@ public class MissionItemIntPayload : IPayload
     {
       [MethodImpl(MethodImplOptions.NoInlining)] get
       {
-        return default(Mav2CommonEnum.MavFrame);
+        return this.frame;
       }
       [MethodImpl(MethodImplOptions.NoInlining)] set
       {
+          this.frame = value;
       }
     }
 
@@ -189,10 +236,11 @@ public class MissionItemIntPayload : IPayload
     {
       [MethodImpl(MethodImplOptions.NoInlining)] get
       {
-        return 0;
+        return this.current;
       }
       [MethodImpl(MethodImplOptions.NoInlining)] set
       {
+          this.current = value;
       }
     }
 
@@ -200,10 +248,11 @@ public class MissionItemIntPayload : IPayload
     {
       [MethodImpl(MethodImplOptions.NoInlining)] get
       {
-        return 0;
+        return this.autocontinue;
       }
       [MethodImpl(MethodImplOptions.NoInlining)] set
       {
+          this.autocontinue = value;
       }
     }
 
@@ -211,10 +260,11 @@ public class MissionItemIntPayload : IPayload
     {
       [MethodImpl(MethodImplOptions.NoInlining)] get
       {
-        return default(Mav2CommonEnum.MavMissionType);
+        return this.missionType;
       }
       [MethodImpl(MethodImplOptions.NoInlining)] set
       {
+          this.missionType = value;
       }
     }
 }

@@ -9,7 +9,7 @@ namespace CameraControl
     ///  (see MAV_MSG_ID_ODOMETRY).<para></para>
     /// 
     /// UDP Serialized Size: 232,
-    /// UART Serialized Size: 227,
+    /// UART Serialized Size: 230,
     /// 
     /// This packet's CrcExtra is 91.
     /// 
@@ -91,10 +91,10 @@ namespace CameraControl
         /// <summary>
         /// Max byte size of this packet's payload.
         /// </summary>
-        public byte GetMaxByteSize() { return 227; }
+        public byte GetMaxByteSize() { return 230; }
 
         /// <summary>
-        /// Deserialize fields from a 227 byte payload.
+        /// Deserialize fields from a 230 byte payload.
         /// </summary>
         public void Deserialize(byte[] buffer, int offset, int payloadSize)
         {
@@ -112,8 +112,8 @@ namespace CameraControl
             Yawspeed = BitConverter.ToSingle(buffer, offset + 56);
             // The frame bytes are cast without checking, so values with no named MavFrame member
             // pass through unchanged.
-            FrameId = (Mav2CommonEnum.MavFrame)buffer[offset + 216];
-            ChildFrameId = (Mav2CommonEnum.MavFrame)buffer[offset + 217];
+            FrameId = (Mav2CommonEnum.MavFrame)buffer[offset + 228];
+            ChildFrameId = (Mav2CommonEnum.MavFrame)buffer[offset + 229];
             // A 218-byte payload returns here, so Q and PoseCovariance keep the values they
             // already held.
             if(payloadSize == 218)
@@ -124,10 +124,14 @@ namespace CameraControl
             // This reads 21 floats of 4 bytes, covering bytes 60-143.
             for (var i = 0; i < 21; i++)
                 PoseCovariance[i] = BitConverter.ToSingle(buffer, offset + 60 + (i * 4));
+
+            // The velocity covariance follows, 21 floats covering bytes 144-227.
+            for (var i = 0; i < 21; i++)
+                VelocityCovariance[i] = BitConverter.ToSingle(buffer, offset + 144 + (i * 4));
         }
 
         /// <summary>
-        /// Serialize fields into a 227 byte payload.
+        /// Serialize fields into a 230 byte payload.
         /// </summary>
         public int Serialize(byte[] buffer, int index)
         {
@@ -150,10 +154,13 @@ namespace CameraControl
             for (var i = 0; i < PoseCovariance.Length; i++)
                 BitConverter.GetBytes(PoseCovariance[i]).CopyTo(buffer, index + 60 + i * 4);
 
-            buffer[index + 216] = (byte)FrameId;
-            buffer[index + 217] = (byte)ChildFrameId;
-            // 216 plus the two frame bytes gives 218 bytes written.
-            return 218;
+            for (var i = 0; i < VelocityCovariance.Length; i++)
+                BitConverter.GetBytes(VelocityCovariance[i]).CopyTo(buffer, index + 144 + i * 4);
+
+            buffer[index + 228] = (byte)FrameId;
+            buffer[index + 229] = (byte)ChildFrameId;
+            // 228 plus the two frame bytes gives 230 bytes written.
+            return 230;
         }
 
         /// <summary>

@@ -39,6 +39,18 @@ namespace CameraControl
         /// <param name="payloadSize">size of MAVLink payload, typically found in header.</param>
         public void Deserialize(byte[] buffer, int offset, int payloadSize)
         {
+            this.m_TimeUsec = BitConverter.ToUInt64(buffer, offset);
+            this.m_IntegrationTimeUs = BitConverter.ToUInt32(buffer, offset + 8);
+            this.m_IntegratedX = BitConverter.ToSingle(buffer, offset + 12);
+            this.m_IntegratedY = BitConverter.ToSingle(buffer, offset + 16);
+            this.m_IntegratedXgyro = BitConverter.ToSingle(buffer, offset + 20);
+            this.m_IntegratedYgyro = BitConverter.ToSingle(buffer, offset + 24);
+            this.m_IntegratedZgyro = BitConverter.ToSingle(buffer, offset + 28);
+            this.m_TimeDeltaDistanceUs = BitConverter.ToUInt32(buffer, offset + 32);
+            this.m_Distance = BitConverter.ToSingle(buffer, offset + 36);
+            this.m_Temperature = BitConverter.ToInt16(buffer, offset + 40);
+            this.m_SensorId = buffer[offset + 42];
+            this.m_Quality = buffer[offset + 43];
         }
 
 
@@ -51,7 +63,19 @@ namespace CameraControl
         /// <returns>size of the actual data, between payload min and max length.</returns>
         public int Serialize( byte[] buffer,  int index)
         {
-            return 0;
+            BitConverter.GetBytes(this.m_TimeUsec).CopyTo(buffer, index);
+            BitConverter.GetBytes(this.m_IntegrationTimeUs).CopyTo(buffer, index + 8);
+            BitConverter.GetBytes(this.m_IntegratedX).CopyTo(buffer, index + 12);
+            BitConverter.GetBytes(this.m_IntegratedY).CopyTo(buffer, index + 16);
+            BitConverter.GetBytes(this.m_IntegratedXgyro).CopyTo(buffer, index + 20);
+            BitConverter.GetBytes(this.m_IntegratedYgyro).CopyTo(buffer, index + 24);
+            BitConverter.GetBytes(this.m_IntegratedZgyro).CopyTo(buffer, index + 28);
+            BitConverter.GetBytes(this.m_TimeDeltaDistanceUs).CopyTo(buffer, index + 32);
+            BitConverter.GetBytes(this.m_Distance).CopyTo(buffer, index + 36);
+            BitConverter.GetBytes(this.m_Temperature).CopyTo(buffer, index + 40);
+            buffer[index + 42] = this.m_SensorId;
+            buffer[index + 43] = this.m_Quality;
+            return 44;
         }
 
         #region Auto-Generated Members

@@ -27,28 +27,50 @@ namespace CameraControl
         [MethodImpl(MethodImplOptions.NoInlining)]
         
         public byte GetMaxByteSize()
-        
         {
-            
-            
-            // Serialize also returns 53, so change the two together or buffer sizing and the
+            // Serialize also returns 51, so change the two together or buffer sizing and the
             // reported write count will disagree.
-            return 53;
-            
+            return 51;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         
         public void Deserialize(byte[] buffer, int offset, int payloadSize)
-        
         {
+            this._mTimeBootMs = System.BitConverter.ToUInt32(buffer, offset);
+            this._mLatInt = System.BitConverter.ToInt32(buffer, offset + 4);
+            this._mLonInt = System.BitConverter.ToInt32(buffer, offset + 8);
+            this._mAlt = System.BitConverter.ToSingle(buffer, offset + 12);
+            this._mVx = System.BitConverter.ToSingle(buffer, offset + 16);
+            this._mVy = System.BitConverter.ToSingle(buffer, offset + 20);
+            this._mVz = System.BitConverter.ToSingle(buffer, offset + 24);
+            this._mAfx = System.BitConverter.ToSingle(buffer, offset + 28);
+            this._mAfy = System.BitConverter.ToSingle(buffer, offset + 32);
+            this._mAfz = System.BitConverter.ToSingle(buffer, offset + 36);
+            this._mYaw = System.BitConverter.ToSingle(buffer, offset + 40);
+            this._mYawRate = System.BitConverter.ToSingle(buffer, offset + 44);
+            this._mTypeMask = (PositionTargetTypemask)System.BitConverter.ToUInt16(buffer, offset + 48);
+            this._mCoordinateFrame = (MavFrame)buffer[offset + 50];
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         
         public int Serialize(byte[] buffer, int index)
-
         {
-            return 53;
+            System.BitConverter.GetBytes(this._mTimeBootMs).CopyTo(buffer, index);
+            System.BitConverter.GetBytes(this._mLatInt).CopyTo(buffer, index + 4);
+            System.BitConverter.GetBytes(this._mLonInt).CopyTo(buffer, index + 8);
+            System.BitConverter.GetBytes(this._mAlt).CopyTo(buffer, index + 12);
+            System.BitConverter.GetBytes(this._mVx).CopyTo(buffer, index + 16);
+            System.BitConverter.GetBytes(this._mVy).CopyTo(buffer, index + 20);
+            System.BitConverter.GetBytes(this._mVz).CopyTo(buffer, index + 24);
+            System.BitConverter.GetBytes(this._mAfx).CopyTo(buffer, index + 28);
+            System.BitConverter.GetBytes(this._mAfy).CopyTo(buffer, index + 32);
+            System.BitConverter.GetBytes(this._mAfz).CopyTo(buffer, index + 36);
+            System.BitConverter.GetBytes(this._mYaw).CopyTo(buffer, index + 40);
+            System.BitConverter.GetBytes(this._mYawRate).CopyTo(buffer, index + 44);
+            System.BitConverter.GetBytes((ushort)this._mTypeMask).CopyTo(buffer, index + 48);
+            buffer[index + 50] = (byte)this._mCoordinateFrame;
+            return 51;
         }
 
         /// <summary>

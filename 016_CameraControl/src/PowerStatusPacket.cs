@@ -33,7 +33,7 @@ namespace CameraControl
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override byte GetCrcEtra()
         {
-            return 54;
+            return 203;
         }
 
         /// <summary>

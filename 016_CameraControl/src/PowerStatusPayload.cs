@@ -26,11 +26,6 @@ namespace CameraControl
         {
             int actualIdx;
             int actualOffset;
-            Vcc = buffer.ByteArrayToStructure<ushort>(offset);
-            Vservo = buffer.ByteArrayToStructure<ushort>(offset + 2);
-            // Flags travel as a 16-bit bitmap; the cast keeps every bit, so combined or unnamed
-            // bits survive in the enum value.
-            Flags = (MavPowerStatus)buffer.ByteArrayToStructure<ushort>(offset + 4);
             actualOffset = 6;
             if (actualOffset + offset > buffer.Length)
             {
@@ -40,12 +35,20 @@ namespace CameraControl
                 buffer = destinationArray;
                 offset = 0;
             }
+            Vcc = buffer.ByteArrayToStructure<ushort>(offset);
+            Vservo = buffer.ByteArrayToStructure<ushort>(offset + 2);
+            // Flags travel as a 16-bit bitmap; the cast keeps every bit, so combined or unnamed
+            // bits survive in the enum value.
+            Flags = (MavPowerStatus)buffer.ByteArrayToStructure<ushort>(offset + 4);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int Serialize(byte[] buffer, int index)
         {
-            return index;
+            BitConverter.GetBytes(Vcc).CopyTo(buffer, index);
+            BitConverter.GetBytes(Vservo).CopyTo(buffer, index + 2);
+            BitConverter.GetBytes((ushort)Flags).CopyTo(buffer, index + 4);
+            return 6;
         }
 
         /// <summary>

@@ -35,11 +35,51 @@ namespace CameraControl
 
         public void Deserialize(byte[] buffer, int offset, int payloadSize)
         {
+            this.Chan1Raw = System.BitConverter.ToUInt16(buffer, offset);
+            this.Chan2Raw = System.BitConverter.ToUInt16(buffer, offset + 2);
+            this.Chan3Raw = System.BitConverter.ToUInt16(buffer, offset + 4);
+            this.Chan4Raw = System.BitConverter.ToUInt16(buffer, offset + 6);
+            this.Chan5Raw = System.BitConverter.ToUInt16(buffer, offset + 8);
+            this.Chan6Raw = System.BitConverter.ToUInt16(buffer, offset + 10);
+            this.Chan7Raw = System.BitConverter.ToUInt16(buffer, offset + 12);
+            this.Chan8Raw = System.BitConverter.ToUInt16(buffer, offset + 14);
+            this.TargetSystem = buffer[offset + 16];
+            this.TargetComponent = buffer[offset + 17];
+            this.Chan9Raw = System.BitConverter.ToUInt16(buffer, offset + 18);
+            this.Chan10Raw = System.BitConverter.ToUInt16(buffer, offset + 20);
+            this.Chan11Raw = System.BitConverter.ToUInt16(buffer, offset + 22);
+            this.Chan12Raw = System.BitConverter.ToUInt16(buffer, offset + 24);
+            this.Chan13Raw = System.BitConverter.ToUInt16(buffer, offset + 26);
+            this.Chan14Raw = System.BitConverter.ToUInt16(buffer, offset + 28);
+            this.Chan15Raw = System.BitConverter.ToUInt16(buffer, offset + 30);
+            this.Chan16Raw = System.BitConverter.ToUInt16(buffer, offset + 32);
+            this.Chan17Raw = System.BitConverter.ToUInt16(buffer, offset + 34);
+            this.Chan18Raw = System.BitConverter.ToUInt16(buffer, offset + 36);
         }
 
         public int Serialize(byte[] buffer, int index)
         {
-            return index;
+            System.BitConverter.GetBytes(this.Chan1Raw).CopyTo(buffer, index);
+            System.BitConverter.GetBytes(this.Chan2Raw).CopyTo(buffer, index + 2);
+            System.BitConverter.GetBytes(this.Chan3Raw).CopyTo(buffer, index + 4);
+            System.BitConverter.GetBytes(this.Chan4Raw).CopyTo(buffer, index + 6);
+            System.BitConverter.GetBytes(this.Chan5Raw).CopyTo(buffer, index + 8);
+            System.BitConverter.GetBytes(this.Chan6Raw).CopyTo(buffer, index + 10);
+            System.BitConverter.GetBytes(this.Chan7Raw).CopyTo(buffer, index + 12);
+            System.BitConverter.GetBytes(this.Chan8Raw).CopyTo(buffer, index + 14);
+            buffer[index + 16] = this.TargetSystem;
+            buffer[index + 17] = this.TargetComponent;
+            System.BitConverter.GetBytes(this.Chan9Raw).CopyTo(buffer, index + 18);
+            System.BitConverter.GetBytes(this.Chan10Raw).CopyTo(buffer, index + 20);
+            System.BitConverter.GetBytes(this.Chan11Raw).CopyTo(buffer, index + 22);
+            System.BitConverter.GetBytes(this.Chan12Raw).CopyTo(buffer, index + 24);
+            System.BitConverter.GetBytes(this.Chan13Raw).CopyTo(buffer, index + 26);
+            System.BitConverter.GetBytes(this.Chan14Raw).CopyTo(buffer, index + 28);
+            System.BitConverter.GetBytes(this.Chan15Raw).CopyTo(buffer, index + 30);
+            System.BitConverter.GetBytes(this.Chan16Raw).CopyTo(buffer, index + 32);
+            System.BitConverter.GetBytes(this.Chan17Raw).CopyTo(buffer, index + 34);
+            System.BitConverter.GetBytes(this.Chan18Raw).CopyTo(buffer, index + 36);
+            return 38;
         }
 
         /// <summary>

@@ -69,27 +69,70 @@ namespace CameraControl
         /// </summary>
         public byte GetMaxByteSize()
         {
-            return 0;
+            return 42;
         }
 
         public void Deserialize(byte[] buffer, int offset, int payloadSize)
         {
+            this.timeBootMs = System.BitConverter.ToUInt32(buffer, offset);
+            this.chan1Raw = System.BitConverter.ToUInt16(buffer, offset + 4);
+            this.chan2Raw = System.BitConverter.ToUInt16(buffer, offset + 6);
+            this.chan3Raw = System.BitConverter.ToUInt16(buffer, offset + 8);
+            this.chan4Raw = System.BitConverter.ToUInt16(buffer, offset + 10);
+            this.chan5Raw = System.BitConverter.ToUInt16(buffer, offset + 12);
+            this.chan6Raw = System.BitConverter.ToUInt16(buffer, offset + 14);
+            this.chan7Raw = System.BitConverter.ToUInt16(buffer, offset + 16);
+            this.chan8Raw = System.BitConverter.ToUInt16(buffer, offset + 18);
+            this.chan9Raw = System.BitConverter.ToUInt16(buffer, offset + 20);
+            this.chan10Raw = System.BitConverter.ToUInt16(buffer, offset + 22);
+            this.chan11Raw = System.BitConverter.ToUInt16(buffer, offset + 24);
+            this.chan12Raw = System.BitConverter.ToUInt16(buffer, offset + 26);
+            this.chan13Raw = System.BitConverter.ToUInt16(buffer, offset + 28);
+            this.chan14Raw = System.BitConverter.ToUInt16(buffer, offset + 30);
+            this.chan15Raw = System.BitConverter.ToUInt16(buffer, offset + 32);
+            this.chan16Raw = System.BitConverter.ToUInt16(buffer, offset + 34);
+            this.chan17Raw = System.BitConverter.ToUInt16(buffer, offset + 36);
+            this.chan18Raw = System.BitConverter.ToUInt16(buffer, offset + 38);
+            this.chancount = buffer[offset + 40];
+            this.rssi = buffer[offset + 41];
         }
 
         public int Serialize(byte[] buffer, int index)
         {
-            return 0;
+            System.BitConverter.GetBytes(this.timeBootMs).CopyTo(buffer, index);
+            System.BitConverter.GetBytes(this.chan1Raw).CopyTo(buffer, index + 4);
+            System.BitConverter.GetBytes(this.chan2Raw).CopyTo(buffer, index + 6);
+            System.BitConverter.GetBytes(this.chan3Raw).CopyTo(buffer, index + 8);
+            System.BitConverter.GetBytes(this.chan4Raw).CopyTo(buffer, index + 10);
+            System.BitConverter.GetBytes(this.chan5Raw).CopyTo(buffer, index + 12);
+            System.BitConverter.GetBytes(this.chan6Raw).CopyTo(buffer, index + 14);
+            System.BitConverter.GetBytes(this.chan7Raw).CopyTo(buffer, index + 16);
+            System.BitConverter.GetBytes(this.chan8Raw).CopyTo(buffer, index + 18);
+            System.BitConverter.GetBytes(this.chan9Raw).CopyTo(buffer, index + 20);
+            System.BitConverter.GetBytes(this.chan10Raw).CopyTo(buffer, index + 22);
+            System.BitConverter.GetBytes(this.chan11Raw).CopyTo(buffer, index + 24);
+            System.BitConverter.GetBytes(this.chan12Raw).CopyTo(buffer, index + 26);
+            System.BitConverter.GetBytes(this.chan13Raw).CopyTo(buffer, index + 28);
+            System.BitConverter.GetBytes(this.chan14Raw).CopyTo(buffer, index + 30);
+            System.BitConverter.GetBytes(this.chan15Raw).CopyTo(buffer, index + 32);
+            System.BitConverter.GetBytes(this.chan16Raw).CopyTo(buffer, index + 34);
+            System.BitConverter.GetBytes(this.chan17Raw).CopyTo(buffer, index + 36);
+            System.BitConverter.GetBytes(this.chan18Raw).CopyTo(buffer, index + 38);
+            buffer[index + 40] = this.chancount;
+            buffer[index + 41] = this.rssi;
+            return 42;
         }
 
         public uint TimeBootMs
         {
             get
             {
-                return 0;
+                return this.timeBootMs;
             }
 
             set
             {
+                this.timeBootMs = value;
             }
         }
 
@@ -97,11 +140,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.chan1Raw;
             }
 
             set
             {
+                this.chan1Raw = value;
             }
         }
 
@@ -109,11 +153,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.chan2Raw;
             }
 
             set
             {
+                this.chan2Raw = value;
             }
         }
 
@@ -121,11 +166,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.chan3Raw;
             }
 
             set
             {
+                this.chan3Raw = value;
             }
         }
 
@@ -133,11 +179,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.chan4Raw;
             }
 
             set
             {
+                this.chan4Raw = value;
             }
         }
 
@@ -145,11 +192,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.chan5Raw;
             }
 
             set
             {
+                this.chan5Raw = value;
             }
         }
 
@@ -157,11 +205,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.chan6Raw;
             }
 
             set
             {
+                this.chan6Raw = value;
             }
         }
 
@@ -169,11 +218,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.chan7Raw;
             }
 
             set
             {
+                this.chan7Raw = value;
             }
         }
 
@@ -181,11 +231,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.chan8Raw;
             }
 
             set
             {
+                this.chan8Raw = value;
             }
         }
 
@@ -193,11 +244,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.chan9Raw;
             }
 
             set
             {
+                this.chan9Raw = value;
             }
         }
 
@@ -205,11 +257,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.chan10Raw;
             }
 
             set
             {
+                this.chan10Raw = value;
             }
         }
 
@@ -217,11 +270,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.chan11Raw;
             }
 
             set
             {
+                this.chan11Raw = value;
             }
         }
 
@@ -229,11 +283,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.chan12Raw;
             }
 
             set
             {
+                this.chan12Raw = value;
             }
         }
 
@@ -241,11 +296,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.chan13Raw;
             }
 
             set
             {
+                this.chan13Raw = value;
             }
         }
 
@@ -253,11 +309,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.chan14Raw;
             }
 
             set
             {
+                this.chan14Raw = value;
             }
         }
 
@@ -265,11 +322,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.chan15Raw;
             }
 
             set
             {
+                this.chan15Raw = value;
             }
         }
 
@@ -277,11 +335,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.chan16Raw;
             }
 
             set
             {
+                this.chan16Raw = value;
             }
         }
 
@@ -289,11 +348,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.chan17Raw;
             }
 
             set
             {
+                this.chan17Raw = value;
             }
         }
 
@@ -301,11 +361,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.chan18Raw;
             }
 
             set
             {
+                this.chan18Raw = value;
             }
         }
 
@@ -313,11 +374,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.chancount;
             }
 
             set
             {
+                this.chancount = value;
             }
         }
 
@@ -325,11 +387,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.rssi;
             }
 
             set
             {
+                this.rssi = value;
             }
         }
 

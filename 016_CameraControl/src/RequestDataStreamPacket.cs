@@ -16,13 +16,13 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return PacketMessageId;
             }
         }
 
         public override byte GetCrcEtra()
         {
-            return 0;
+            return 148;
         }
 
         /// <summary>
@@ -32,11 +32,12 @@ namespace CameraControl
         {
             get
             {
-                return null;
+                return this.payload;
             }
 
             set
             {
+                this.payload = value;
             }
         }
 
@@ -44,7 +45,7 @@ namespace CameraControl
         {
             get
             {
-                return null;
+                return "REQUEST_DATA_STREAM";
             }
         }
 

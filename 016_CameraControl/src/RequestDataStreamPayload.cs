@@ -26,27 +26,38 @@ namespace CameraControl
 
         public byte GetMaxByteSize()
         {
-            return 0;
+            return 6;
         }
 
         public void Deserialize(byte[] buffer, int offset, int payloadSize)
         {
+            this.reqMessageRate = System.BitConverter.ToUInt16(buffer, offset);
+            this.targetSystem = buffer[offset + 2];
+            this.targetComponent = buffer[offset + 3];
+            this.reqStreamId = buffer[offset + 4];
+            this.startStop = buffer[offset + 5];
         }
 
         public int Serialize(byte[] buffer, int index)
         {
-            return 0;
+            System.BitConverter.GetBytes(this.reqMessageRate).CopyTo(buffer, index);
+            buffer[index + 2] = this.targetSystem;
+            buffer[index + 3] = this.targetComponent;
+            buffer[index + 4] = this.reqStreamId;
+            buffer[index + 5] = this.startStop;
+            return 6;
         }
 
         public ushort ReqMessageRate
         {
             get
             {
-                return 0;
+                return this.reqMessageRate;
             }
 
             set
             {
+                this.reqMessageRate = value;
             }
         }
 
@@ -54,11 +65,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.targetSystem;
             }
 
             set
             {
+                this.targetSystem = value;
             }
         }
 
@@ -66,11 +78,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.targetComponent;
             }
 
             set
             {
+                this.targetComponent = value;
             }
         }
 
@@ -78,11 +91,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.reqStreamId;
             }
 
             set
             {
+                this.reqStreamId = value;
             }
         }
 
@@ -90,11 +104,12 @@ namespace CameraControl
         {
             get
             {
-                return 0;
+                return this.startStop;
             }
 
             set
             {
+                this.startStop = value;
             }
         }
 

@@ -1,11 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 
-using Galdalor.MeasureNet.ArduPilot.MessageDefinitions;
-using Galdalor.MeasureNet.ArduPilot.ComponentMeta;
-using Galdalor.MeasureNet.DataLink;
-using Galdalor.MeasureNet.DataLink.Formatting;
-using Galdalor.MeasureNet.ArduPilot.Util;
 
 namespace CameraControl
 {

@@ -1,4 +1,3 @@
-using Component.Mavlink.Packets;
 
 namespace CameraControl
 {

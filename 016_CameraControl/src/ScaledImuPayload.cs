@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Component.Mavlink.Packets;
 
 namespace CameraControl
 {

@@ -34,7 +34,7 @@ namespace CameraControl
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override byte GetCrcEtra()
         {
-            return 38;
+            return 220;
         }
 
         /// <summary>

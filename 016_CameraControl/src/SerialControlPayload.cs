@@ -44,12 +44,11 @@ namespace CameraControl
             buffer[index++] = (byte)this.device;
             buffer[index++] = (byte)this.flags;
             buffer[index++] = this.count;
-            // The data area always takes 70 bytes whatever count holds, so the returned index is
-            // index + 79.
+            // The data area always takes 70 bytes whatever count holds, so 79 bytes are written.
             this.data.Resize(70).CopyTo(buffer, index);
             index += 70;
 
-            return index;
+            return GetMaxByteSize();
         }
 
         public uint Baudrate { get => this.baudrate; set => this.baudrate = value; }

@@ -30,7 +30,7 @@ namespace CameraControl
         {
             // This byte is mixed into the checksum and must match the value the other end uses for
             // message 261.
-            return 163;
+            return 179;
         }
 
         private StorageInformationPayload _Payload;

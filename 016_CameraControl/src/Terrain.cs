@@ -10,46 +10,54 @@ namespace CameraControl
         private ulong mask;
         public ulong Mask
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get { return default; }
-            [MethodImpl(MethodImplOptions.NoInlining)] set { }
+            [MethodImpl(MethodImplOptions.NoInlining)] get { return this.mask; }
+            [MethodImpl(MethodImplOptions.NoInlining)] set { this.mask = value; }
         }
 
         private int lat;
         public int Lat
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get { return default; }
-            [MethodImpl(MethodImplOptions.NoInlining)] set { }
+            [MethodImpl(MethodImplOptions.NoInlining)] get { return this.lat; }
+            [MethodImpl(MethodImplOptions.NoInlining)] set { this.lat = value; }
         }
 
         private int lon;
         public int Lon
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get { return default; }
-            [MethodImpl(MethodImplOptions.NoInlining)] set { }
+            [MethodImpl(MethodImplOptions.NoInlining)] get { return this.lon; }
+            [MethodImpl(MethodImplOptions.NoInlining)] set { this.lon = value; }
         }
 
         private ushort gridSpacing;
         public ushort GridSpacing
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get { return default; }
-            [MethodImpl(MethodImplOptions.NoInlining)] set { }
+            [MethodImpl(MethodImplOptions.NoInlining)] get { return this.gridSpacing; }
+            [MethodImpl(MethodImplOptions.NoInlining)] set { this.gridSpacing = value; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public byte GetMaxByteSize()
         {
-            return default;
+            return 18;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Deserialize(byte[] buffer, int offset, int payloadSize)
         {
+            this.mask = System.BitConverter.ToUInt64(buffer, offset);
+            this.lat = System.BitConverter.ToInt32(buffer, offset + 8);
+            this.lon = System.BitConverter.ToInt32(buffer, offset + 12);
+            this.gridSpacing = System.BitConverter.ToUInt16(buffer, offset + 16);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int Serialize(byte[] buffer, int index)
         {
-            return default;
+            System.BitConverter.GetBytes(this.mask).CopyTo(buffer, index);
+            System.BitConverter.GetBytes(this.lat).CopyTo(buffer, index + 8);
+            System.BitConverter.GetBytes(this.lon).CopyTo(buffer, index + 12);
+            System.BitConverter.GetBytes(this.gridSpacing).CopyTo(buffer, index + 16);
+            return 18;
         }
     }
 
@@ -63,54 +71,71 @@ namespace CameraControl
         private int lat;
         public int Lat
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get { return default; }
-            [MethodImpl(MethodImplOptions.NoInlining)] set { }
+            [MethodImpl(MethodImplOptions.NoInlining)] get { return this.lat; }
+            [MethodImpl(MethodImplOptions.NoInlining)] set { this.lat = value; }
         }
         private int lon;
         public int Lon
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get { return default; }
-            [MethodImpl(MethodImplOptions.NoInlining)] set { }
+            [MethodImpl(MethodImplOptions.NoInlining)] get { return this.lon; }
+            [MethodImpl(MethodImplOptions.NoInlining)] set { this.lon = value; }
         }
         private ushort gridSpacing;
         public ushort GridSpacing
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get { return default; }
-            [MethodImpl(MethodImplOptions.NoInlining)] set { }
+            [MethodImpl(MethodImplOptions.NoInlining)] get { return this.gridSpacing; }
+            [MethodImpl(MethodImplOptions.NoInlining)] set { this.gridSpacing = value; }
         }
         private short[] data;
         public short[] Data
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get { return default; }
-            [MethodImpl(MethodImplOptions.NoInlining)] set { }
+            [MethodImpl(MethodImplOptions.NoInlining)] get { return this.data; }
+            [MethodImpl(MethodImplOptions.NoInlining)] set { this.data = value; }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public byte GetDataMaxItemsCount()
         {
-            return default;
+            return 16;
         }
         private byte gridbit;
         public byte Gridbit
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get { return default; }
-            [MethodImpl(MethodImplOptions.NoInlining)] set { }
+            [MethodImpl(MethodImplOptions.NoInlining)] get { return this.gridbit; }
+            [MethodImpl(MethodImplOptions.NoInlining)] set { this.gridbit = value; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public byte GetMaxByteSize()
         {
-            return default;
+            return 43;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Deserialize(byte[] buffer, int offset, int payloadSize)
         {
+            this.lat = System.BitConverter.ToInt32(buffer, offset);
+            this.lon = System.BitConverter.ToInt32(buffer, offset + 4);
+            this.gridSpacing = System.BitConverter.ToUInt16(buffer, offset + 8);
+            this.data = new short[GetDataMaxItemsCount()];
+            for (var i = 0; i < this.data.Length; i++)
+            {
+                this.data[i] = System.BitConverter.ToInt16(buffer, offset + 10 + 2 * i);
+            }
+            this.gridbit = buffer[offset + 42];
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int Serialize(byte[] buffer, int index)
         {
-            return default;
+            System.BitConverter.GetBytes(this.lat).CopyTo(buffer, index);
+            System.BitConverter.GetBytes(this.lon).CopyTo(buffer, index + 4);
+            System.BitConverter.GetBytes(this.gridSpacing).CopyTo(buffer, index + 8);
+            for (var i = 0; i < GetDataMaxItemsCount(); i++)
+            {
+                System.BitConverter.GetBytes(this.data != null && i < this.data.Length ? this.data[i] : (short)0).CopyTo(buffer, index + 10 + 2 * i);
+            }
+            buffer[index + 42] = this.gridbit;
+            return 43;
         }
     }
 
@@ -130,24 +155,24 @@ namespace CameraControl
 
         public override int MessageId
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get { return default; }
+            [MethodImpl(MethodImplOptions.NoInlining)] get { return PacketMessageId; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override byte GetCrcEtra()
         {
-            return default;
+            return 229;
         }
 
         public override TerrainDataPayload Payload
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get { return default; }
-            [MethodImpl(MethodImplOptions.NoInlining)] set { }
+            [MethodImpl(MethodImplOptions.NoInlining)] get { return this.payload; }
+            [MethodImpl(MethodImplOptions.NoInlining)] set { this.payload = value; }
         }
 
         public override string Name
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get { return default; }
+            [MethodImpl(MethodImplOptions.NoInlining)] get { return "TERRAIN_DATA"; }
         }
     }
 
@@ -161,32 +186,36 @@ namespace CameraControl
         private int lat;
         public int Lat
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get { return default; }
-            [MethodImpl(MethodImplOptions.NoInlining)] set { }
+            [MethodImpl(MethodImplOptions.NoInlining)] get { return this.lat; }
+            [MethodImpl(MethodImplOptions.NoInlining)] set { this.lat = value; }
         }
 
         private int lon;
         public int Lon
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get { return default; }
-            [MethodImpl(MethodImplOptions.NoInlining)] set { }
+            [MethodImpl(MethodImplOptions.NoInlining)] get { return this.lon; }
+            [MethodImpl(MethodImplOptions.NoInlining)] set { this.lon = value; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public byte GetMaxByteSize()
         {
-            return default;
+            return 8;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Deserialize(byte[] buffer, int offset, int payloadSize)
         {
+            this.lat = System.BitConverter.ToInt32(buffer, offset);
+            this.lon = System.BitConverter.ToInt32(buffer, offset + 4);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int Serialize(byte[] buffer, int index)
         {
-            return default;
+            System.BitConverter.GetBytes(this.lat).CopyTo(buffer, index);
+            System.BitConverter.GetBytes(this.lon).CopyTo(buffer, index + 4);
+            return 8;
         }
     }
 
@@ -202,24 +231,24 @@ namespace CameraControl
 
         public override int MessageId
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get { return default; }
+            [MethodImpl(MethodImplOptions.NoInlining)] get { return PacketMessageId; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override byte GetCrcEtra()
         {
-            return default;
+            return 203;
         }
 
         public override TerrainCheckPayload Payload
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get { return default; }
-            [MethodImpl(MethodImplOptions.NoInlining)] set { }
+            [MethodImpl(MethodImplOptions.NoInlining)] get { return this.payload; }
+            [MethodImpl(MethodImplOptions.NoInlining)] set { this.payload = value; }
         }
 
         public override string Name
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get { return default; }
+            [MethodImpl(MethodImplOptions.NoInlining)] get { return "TERRAIN_CHECK"; }
         }
     }
 
@@ -240,18 +269,32 @@ namespace CameraControl
         [MethodImpl(MethodImplOptions.NoInlining)]
         public byte GetMaxByteSize()
         {
-            return default;
+            return 22;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Deserialize(byte[] buffer, int offset, int payloadSize)
         {
+            this.Lat = System.BitConverter.ToInt32(buffer, offset);
+            this.Lon = System.BitConverter.ToInt32(buffer, offset + 4);
+            this.TerrainHeight = System.BitConverter.ToSingle(buffer, offset + 8);
+            this.CurrentHeight = System.BitConverter.ToSingle(buffer, offset + 12);
+            this.Spacing = System.BitConverter.ToUInt16(buffer, offset + 16);
+            this.Pending = System.BitConverter.ToUInt16(buffer, offset + 18);
+            this.Loaded = System.BitConverter.ToUInt16(buffer, offset + 20);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int Serialize(byte[] buffer, int index)
         {
-            return default;
+            System.BitConverter.GetBytes(this.Lat).CopyTo(buffer, index);
+            System.BitConverter.GetBytes(this.Lon).CopyTo(buffer, index + 4);
+            System.BitConverter.GetBytes(this.TerrainHeight).CopyTo(buffer, index + 8);
+            System.BitConverter.GetBytes(this.CurrentHeight).CopyTo(buffer, index + 12);
+            System.BitConverter.GetBytes(this.Spacing).CopyTo(buffer, index + 16);
+            System.BitConverter.GetBytes(this.Pending).CopyTo(buffer, index + 18);
+            System.BitConverter.GetBytes(this.Loaded).CopyTo(buffer, index + 20);
+            return 22;
         }
     }
 
@@ -267,24 +310,24 @@ namespace CameraControl
 
         public override int MessageId
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get { return default; }
+            [MethodImpl(MethodImplOptions.NoInlining)] get { return PacketMessageId; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override byte GetCrcEtra()
         {
-            return default;
+            return 1;
         }
 
         public override TerrainReportPayload Payload
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get { return default; }
-            [MethodImpl(MethodImplOptions.NoInlining)] set { }
+            [MethodImpl(MethodImplOptions.NoInlining)] get { return this.payload; }
+            [MethodImpl(MethodImplOptions.NoInlining)] set { this.payload = value; }
         }
 
         public override string Name
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get { return default; }
+            [MethodImpl(MethodImplOptions.NoInlining)] get { return "TERRAIN_REPORT"; }
         }
     }
     #endregion

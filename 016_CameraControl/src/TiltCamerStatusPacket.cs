@@ -31,5 +31,17 @@ namespace CameraControl
         }
 
         public override string Name => "Tilt_camer_statue";
+
+        public byte ArrStateNum => payLoad.ArrStateNum;
+
+        public byte ArrStateByAttitude => payLoad.ArrStateByAttitude;
+
+        public byte TsStateByAttitude => payLoad.TsStateByAttitude;
+
+        public short ZStateByAttitude => payLoad.ZStateByAttitude;
+
+        public ushort PressingState => payLoad.PressingState;
+
+        public byte DarkDetection => payLoad.DarkDetection;
     }
 }

@@ -13,9 +13,9 @@ namespace CameraControl
         /// </summary>
         private TimesyncPayload payload = new TimesyncPayload();
 
-        public override int MessageId => 0;
+        public override int MessageId => PacketMessageId;
 
-        public override byte GetCrcEtra() => 0;
+        public override byte GetCrcEtra() => 34;
 
         public override TimesyncPayload Payload
         {
@@ -29,6 +29,6 @@ namespace CameraControl
             }
         }
 
-        public override string Name => null;
+        public override string Name => "TIMESYNC";
     }
 }

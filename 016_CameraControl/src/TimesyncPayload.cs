@@ -10,13 +10,20 @@ namespace CameraControl
 
         private long ts1;
 
-        public byte GetMaxByteSize() => 0;
+        public byte GetMaxByteSize() => 16;
 
         public void Deserialize(byte[] buffer, int offset, int payloadSize)
         {
+            this.tc1 = System.BitConverter.ToInt64(buffer, offset);
+            this.ts1 = System.BitConverter.ToInt64(buffer, offset + 8);
         }
 
-        public int Serialize(byte[] buffer, int index) => 0;
+        public int Serialize(byte[] buffer, int index)
+        {
+            System.BitConverter.GetBytes(this.tc1).CopyTo(buffer, index);
+            System.BitConverter.GetBytes(this.ts1).CopyTo(buffer, index + 8);
+            return 16;
+        }
 
         public long Tc1
         {

@@ -73,17 +73,18 @@ namespace CameraControl
 
         public byte GetMaxByteSize()
         {
-            return 85;
+            return 96;
         }
 
         public void Deserialize(byte[] buffer, int offset, int payloadSize)
         {
             // 8 bytes of height, six 4-byte floats and the 64-byte id make 96 bytes. Shorter
-            // payloads are zero-padded, so a 32-byte payload gives an all-zero id.
-            if (payloadSize < 96)
+            // payloads are zero-padded, so a 32-byte payload gives an all-zero id. The payload is
+            // copied to the start of a new buffer unless it already starts at 0.
+            if (payloadSize < 96 || offset != 0)
             {
                 var newBuffer = new byte[96];
-                Array.Copy(buffer, offset, newBuffer, 0, payloadSize);
+                Array.Copy(buffer, offset, newBuffer, 0, Math.Min(payloadSize, 96));
                 buffer = newBuffer;
             }
             height = BitConverter.ToUInt64(buffer, 0);
@@ -113,7 +114,7 @@ namespace CameraControl
             BitConverter.GetBytes(velocityY).CopyTo(buffer, index + 24);
             BitConverter.GetBytes(velocityZ).CopyTo(buffer, index + 28);
             Array.Copy(id, 0, buffer, index + 32, 64);
-            return 84;
+            return 96;
         }
 
         #region Properties

@@ -22,14 +22,14 @@ public class VfrHudPacket : PacketV2<VfrHudPayload>
     {
       [MethodImpl(MethodImplOptions.NoInlining)] get
         {
-            return 0;
+            return PacketMessageId;
         }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override byte GetCrcEtra()
     {
-      return 0;
+      return 20;
     }
 
     public override VfrHudPayload Payload

@@ -29,7 +29,7 @@ public class VfrHudPayload : IPayload
     public byte GetMaxByteSize()
     {
       // The byte return type caps the reported size at 255.
-      return 0;
+      return 20;
     }
 
     /// <summary>
@@ -38,6 +38,12 @@ public class VfrHudPayload : IPayload
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Deserialize(byte[] buffer, int offset, int payloadSize)
     {
+      this.airspeed = System.BitConverter.ToSingle(buffer, offset);
+      this.groundspeed = System.BitConverter.ToSingle(buffer, offset + 4);
+      this.alt = System.BitConverter.ToSingle(buffer, offset + 8);
+      this.climb = System.BitConverter.ToSingle(buffer, offset + 12);
+      this.heading = System.BitConverter.ToInt16(buffer, offset + 16);
+      this.throttle = System.BitConverter.ToUInt16(buffer, offset + 18);
     }
 
     /// <summary>
@@ -46,18 +52,25 @@ public class VfrHudPayload : IPayload
     [MethodImpl(MethodImplOptions.NoInlining)]
     public int Serialize(byte[] buffer, int index)
     {
-      return 0;
+      System.BitConverter.GetBytes(this.airspeed).CopyTo(buffer, index);
+      System.BitConverter.GetBytes(this.groundspeed).CopyTo(buffer, index + 4);
+      System.BitConverter.GetBytes(this.alt).CopyTo(buffer, index + 8);
+      System.BitConverter.GetBytes(this.climb).CopyTo(buffer, index + 12);
+      System.BitConverter.GetBytes(this.heading).CopyTo(buffer, index + 16);
+      System.BitConverter.GetBytes(this.throttle).CopyTo(buffer, index + 18);
+      return 20;
     }
 
     public float Airspeed
     {
         [MethodImpl(MethodImplOptions.NoInlining)]get
         {
-            return 0;
+            return this.airspeed;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]set
         {
+            this.airspeed = value;
         }
     }
 
@@ -65,12 +78,13 @@ public class VfrHudPayload : IPayload
     {
         [MethodImpl(MethodImplOptions.NoInlining)]get
         {
-            return 0;
+            return this.groundspeed;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
 		set
         {
+            this.groundspeed = value;
         }
     }
 
@@ -78,12 +92,13 @@ public class VfrHudPayload : IPayload
     {
         [MethodImpl(MethodImplOptions.NoInlining)]get
         {
-            return 0;
+            return this.alt;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
 		set
         {
+            this.alt = value;
         }
     }
 
@@ -91,11 +106,12 @@ public class VfrHudPayload : IPayload
     {
         [MethodImpl(MethodImplOptions.NoInlining)]get
         {
-            return 0;
+            return this.climb;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]set
         {
+            this.climb = value;
         }
     }
 
@@ -103,11 +119,12 @@ public class VfrHudPayload : IPayload
     {
         [MethodImpl(MethodImplOptions.NoInlining)]get
         {
-            return 0;
+            return this.heading;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]set
         {
+            this.heading = value;
         }
     }
 
@@ -115,12 +132,13 @@ public class VfrHudPayload : IPayload
     {
         [MethodImpl(MethodImplOptions.NoInlining)]get
         {
-            return 0;
+            return this.throttle;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
 		set
         {
+            this.throttle = value;
         }
     }
 }

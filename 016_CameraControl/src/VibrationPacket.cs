@@ -23,19 +23,19 @@ namespace CameraControl
     public override int MessageId
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        get;
+        get { return PacketMessageId; }
     }
 
     public override string Name
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        get;
+        get { return "VIBRATION"; }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override byte GetCrcEtra()
     {
-        return 0;
+        return 90;
     }
 }
 }

@@ -82,18 +82,32 @@ public uint Clipping2
 [MethodImpl(MethodImplOptions.NoInlining)]
 public byte GetMaxByteSize()
 {
-    return 0;
+    return 32;
 }
 
 [MethodImpl(MethodImplOptions.NoInlining)]
 public void Deserialize(byte[] buffer, int offset, int payloadSize)
 {
+    this.TimeUsec = System.BitConverter.ToUInt64(buffer, offset);
+    this.VibrationX = System.BitConverter.ToSingle(buffer, offset + 8);
+    this.VibrationY = System.BitConverter.ToSingle(buffer, offset + 12);
+    this.VibrationZ = System.BitConverter.ToSingle(buffer, offset + 16);
+    this.Clipping0 = System.BitConverter.ToUInt32(buffer, offset + 20);
+    this.Clipping1 = System.BitConverter.ToUInt32(buffer, offset + 24);
+    this.Clipping2 = System.BitConverter.ToUInt32(buffer, offset + 28);
 }
 
 [MethodImpl(MethodImplOptions.NoInlining)]
 public int Serialize(byte[] buffer, int index)
 {
-    return 0;
+    System.BitConverter.GetBytes(this.TimeUsec).CopyTo(buffer, index);
+    System.BitConverter.GetBytes(this.VibrationX).CopyTo(buffer, index + 8);
+    System.BitConverter.GetBytes(this.VibrationY).CopyTo(buffer, index + 12);
+    System.BitConverter.GetBytes(this.VibrationZ).CopyTo(buffer, index + 16);
+    System.BitConverter.GetBytes(this.Clipping0).CopyTo(buffer, index + 20);
+    System.BitConverter.GetBytes(this.Clipping1).CopyTo(buffer, index + 24);
+    System.BitConverter.GetBytes(this.Clipping2).CopyTo(buffer, index + 28);
+    return 32;
 }
 }
 }

@@ -42,8 +42,8 @@ namespace CameraControl
             BitConverter.GetBytes(_roll).CopyTo(buffer, index + 20);
             BitConverter.GetBytes(_pitch).CopyTo(buffer, index + 24);
             BitConverter.GetBytes(_yaw).CopyTo(buffer, index + 28);
-            // 32 is 8 + 6 × 4 field bytes; 1440 is 360 covariance floats × 4 bytes.
-            return 32 + 1440;
+            // 32 is 8 + 6 × 4 field bytes; the covariance is not written.
+            return 32;
         }
 
         public ulong Usec { get => _usec; set => _usec = value; }

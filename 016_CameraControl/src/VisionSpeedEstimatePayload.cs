@@ -29,8 +29,8 @@ namespace CameraControl
             BitConverter.GetBytes(_x).CopyTo(buffer, index + 8);
             BitConverter.GetBytes(_y).CopyTo(buffer, index + 12);
             BitConverter.GetBytes(_z).CopyTo(buffer, index + 16);
-            // 20 is 8 + 3 × 4 field bytes; 36 is the nine covariance floats at 4 bytes each.
-            return 20 + 36;
+            // 20 is 8 + 3 × 4 field bytes; the covariance is not written.
+            return 20;
         }
 
         public ulong Usec { get => _usec; set => _usec = value; }

@@ -121,6 +121,17 @@ namespace Component.UAV
         public MarkAdmin BuildMarkAdmin { get; } = new MarkAdmin(nameof(BuildMarkAdmin));
 
         /// <summary>
+        /// Kind of the value that changed last; PROPERTY_DISTANCE_TO_HOME after each position.
+        /// </summary>
+        public MavlinkTypeEnum _PropertyType { get; private set; }
+
+        /// <summary>
+        /// Straight distance (m, altitude included) from the first position received, home, to
+        /// the last one.
+        /// </summary>
+        public double PropertyDistanceToHome { get; private set; }
+
+        /// <summary>
         /// Applies a parsed telemetry record: position (EStd1) and state (EStd3).
         /// </summary>
         protected virtual void OnTelemetry(TlmRcrd rcrd)
@@ -129,6 +140,8 @@ namespace Component.UAV
             {
                 UAVSts.LocPos = pos;
                 UAVSts.OriPos.Add(pos);
+                PropertyDistanceToHome = Fun.GetDist(UAVSts.OriPos[0], pos);
+                _PropertyType = MavlinkTypeEnum.PROPERTY_DISTANCE_TO_HOME;
                 SetProperty("Pos", pos);
                 OnPropertyChanged(nameof(UAVSts));
             }

@@ -489,6 +489,23 @@ namespace Component.UObj
 
         public byte ObjId => TypeId;
 
+        /// <summary>
+        /// Whether a field of the object is read through a bit mask, so that registering it takes a
+        /// read command after its id. None of the object types here has one.
+        /// </summary>
+        public virtual bool HasBitMask => false;
+
+        private static readonly Lazy<UObjAdmin> CommonTable = new Lazy<UObjAdmin>(() => UObjAdmin.Create(UAVTYPE.RESERVE, false));
+
+        /// <summary>
+        /// The object a field id belongs to, in the table of the common object types; null when no
+        /// common object has that type and instance.
+        /// </summary>
+        public static UObjBase GetPath(uint fieldId)
+        {
+            return CommonTable.Value.GetUObj(UObjAdmin.TypeId(fieldId), UObjAdmin.InstId(fieldId));
+        }
+
         public bool IsReadOnly => ReadOnly;
 
         public byte MemberAmount { get; set; }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Component.GIS;
 using Component.UObj;
 using Component.UAV;
@@ -27,6 +28,10 @@ namespace Component.Survey
         public PlanRegion(string name) : base(name)
         {
         }
+        /// <summary>
+        /// The stripes of the region, taken from its tasks.
+        /// </summary>
+        public List<PlanStripe> Stripes => Tasks?.OfType<PlanStripe>().ToList();
         public PlanTask Find(AbsPos pos) 
         {
             return null;

@@ -22,6 +22,11 @@ namespace Component.Survey
         public PlanStripe(string name) : base(name) { }
 
         /// <summary>
+        /// The tasks scheduled on the stripe.
+        /// </summary>
+        public List<PlanTask> SchdTask => Tasks;
+
+        /// <summary>
         /// 调度区: the stripes scheduled within this one, taken from its tasks.
         /// </summary>
         public IEnumerable<PlanStripe> Airs => Tasks?.OfType<PlanStripe>() ?? Enumerable.Empty<PlanStripe>();

@@ -305,6 +305,35 @@ namespace Component.Survey
         public List<UTMPos> CoverPoly => TaskLines.SelectMany(sl => new[] { sl.StartPos.GetUTMPos(), sl.EndPos.GetUTMPos() }).ToList();
 
         /// <summary>
+        /// Outline of the area the task covers: the convex hull of its lines' end points,
+        /// counter-clockwise in longitude and latitude; empty without lines.
+        /// </summary>
+        public List<AbsPos> TskArea
+        {
+            get
+            {
+                var pts = (TaskLines ?? new List<TaskLine>()).SelectMany(l => new[] { l.StartPos, l.EndPos })
+                    .OrderBy(p => p.Lng).ThenBy(p => p.Lat).ToList();
+                if (pts.Count < 3)
+                    return pts;
+                double Cross(AbsPos o, AbsPos a, AbsPos b) => (a.Lng - o.Lng) * (b.Lat - o.Lat) - (a.Lat - o.Lat) * (b.Lng - o.Lng);
+                var hull = new List<AbsPos>();
+                foreach (var pass in new[] { pts, Enumerable.Reverse(pts).ToList() })
+                {
+                    var start = hull.Count;
+                    foreach (var p in pass)
+                    {
+                        while (hull.Count >= start + 2 && Cross(hull[hull.Count - 2], hull[hull.Count - 1], p) <= 0)
+                            hull.RemoveAt(hull.Count - 1);
+                        hull.Add(p);
+                    }
+                    hull.RemoveAt(hull.Count - 1);
+                }
+                return hull;
+            }
+        }
+
+        /// <summary>
         /// Centroid of all line endpoints, placed in the first line's zone at its altitude.
         /// </summary>
         public AbsPos LabPos => CoverPoly.ToArray().CtxtPoint3D().ToUTM(TaskLines[0].Zone).ToAbsPos(TaskLines[0].Alt);

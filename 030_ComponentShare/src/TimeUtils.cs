@@ -5,5 +5,9 @@ namespace Component.Share
     /// </summary>
     public static class TimeUtils
     {
+        /// <summary>
+        /// The local time now as yyyyMMddHHmmss, the stamp file names carry.
+        /// </summary>
+        public static string GetNowTimeString() => System.DateTime.Now.ToString("yyyyMMddHHmmss");
     }
 }

@@ -120,6 +120,9 @@ namespace GMap.NET.WindowsPresentation
             set => centerCross.Visibility = value ? Visibility.Visible : Visibility.Collapsed;
         }
 
+        /// <summary>Whether dragging with DragButton pans the map.</summary>
+        public bool CanDragMap { get; set; } = true;
+
         /// <summary>The mouse button that pans the map.</summary>
         public MouseButton DragButton { get; set; } = MouseButton.Left;
 
@@ -236,10 +239,15 @@ namespace GMap.NET.WindowsPresentation
         private void CenterPixel(out double x, out double y) =>
             MapProvider.Projection.FromLatLngToPixel(position, zoom, out x, out y);
 
+        /// <summary>Raised on the second press of a double click, as a Control raises it.</summary>
+        public event MouseButtonEventHandler MouseDoubleClick;
+
         protected override void OnMouseDown(MouseButtonEventArgs e)
         {
             base.OnMouseDown(e);
-            if (e.Handled || e.ChangedButton != DragButton)
+            if (e.ClickCount == 2)
+                MouseDoubleClick?.Invoke(this, e);
+            if (e.Handled || !CanDragMap || e.ChangedButton != DragButton)
                 return;
             dragging = true;
             dragStart = e.GetPosition(this);

@@ -28,7 +28,8 @@ namespace HostShare.Cloud
 
         private void BtnDownload_OnClick(object sender, RoutedEventArgs e)
         {
-            Download(((Button)sender).Tag);
+            // The row button's Tag is its DataRowView; Download takes a list of rows.
+            Download(new[] { ((DataRowView)((Button)sender).Tag).Row });
         }
 
         private void BtnDownloadAll_OnClick(object sender, RoutedEventArgs e)
@@ -141,6 +142,8 @@ namespace HostShare.Cloud
 
         private void WinFirmware_OnLoaded(object sender, RoutedEventArgs e)
         {
+            // The opener hands the firmware rows in DtFirmware.
+            DataGrid.ItemsSource = DtFirmware?.DefaultView;
         }
 
         private void WinFirmware_OnClosing(object sender, CancelEventArgs e)

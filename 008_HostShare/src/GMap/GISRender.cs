@@ -55,7 +55,7 @@ namespace HostShare.GMap
 
         public static AbsPos ToAbsPos(PointLatLng p)
         {
-            return new AbsPos(p.Lat, p.Lng);
+            return new AbsPos(p.Lng, p.Lat);
         }
 
         public static List<AbsPos> ToAbsPos(List<PointLatLng> pts)
@@ -63,7 +63,7 @@ namespace HostShare.GMap
             var npts = new List<AbsPos>();
             foreach (var p in pts)
             {
-                npts.Add(new AbsPos(p.Lat, p.Lng));
+                npts.Add(new AbsPos(p.Lng, p.Lat));
             }
 
             return npts;

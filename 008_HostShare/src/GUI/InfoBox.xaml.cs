@@ -3,6 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
+using App = System.Windows.Application;
 
 namespace HostShare.GUI {
     /// <summary>
@@ -11,7 +12,7 @@ namespace HostShare.GUI {
     public partial class InfoBox : MetroWindow {
         /// <summary>
         /// Button handlers set this before closing. Closing from the title bar leaves it at the
-        /// enum's default value.
+        /// enum's default value, None.
         /// </summary>
         private InfoBoxResult _diaResult;
         readonly private static Brush DefForeColor = new SolidColorBrush(Color.FromArgb(0xFF, 0x01, 0xFF, 0xFF));
@@ -33,6 +34,43 @@ namespace HostShare.GUI {
         public InfoBox() {
             InitializeComponent();
         }
+
+        /// <summary>
+        /// A Yes/No box over the main window; ShowDialog returns the answer.
+        /// </summary>
+        public InfoBox(int level, string text) : this() {
+            Level = level;
+            LabInfo.Content = Title = "MESSAGE FOR USER";
+            LabInfo.Foreground = DefForeColor;
+            TextInfo.Text = text;
+            Background = BkColorInfo;
+            BtnCancel.Visibility = Visibility.Collapsed;
+            Owner = App.Current.MainWindow;
+            WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            Topmost = true;
+        }
+
+        public new InfoBoxResult ShowDialog() {
+            base.ShowDialog();
+            return _diaResult;
+        }
+
+        public static void Show(string text) => Info(text);
+
+        public static void Show(Window owner, string text) => Info(text);
+
+        public static void ShowDialog(string text) => Info(text);
+
+        public static InfoBoxResult Show(string text, InfoBoxButtons buttons) {
+            if (buttons == InfoBoxButtons.YesNo)
+                return YesNo(text);
+            if (buttons == InfoBoxButtons.YesNoCancel)
+                return YesNoCancel(text);
+            Info(text);
+            return InfoBoxResult.OK;
+        }
+
+        public static InfoBoxResult OpenInfoBox(string caption, string text) => YesNo(text, caption);
         /// <summary>
         /// Each helper builds a box and shows it modally on the UI thread. Invoke blocks a
         /// background caller until the user closes the box.

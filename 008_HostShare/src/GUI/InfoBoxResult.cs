@@ -10,10 +10,16 @@ namespace HostShare.GUI
 	public enum InfoBoxResult
 	{
 		/// <summary>
-		/// Yes is 0, so an unassigned InfoBoxResult field reads as Yes rather than Cancel.
+		/// None is 0, so a box closed from the title bar, with no button clicked, reads as None.
 		/// </summary>
+		None,
 		Yes,
 		No,
-		Cancel
+		Cancel,
+		OK,
+		/// <summary>
+		/// 取消操作（MessageBoxSecond 的取消结果）
+		/// </summary>
+		操作失败
 	}
 }

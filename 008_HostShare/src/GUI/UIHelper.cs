@@ -155,7 +155,7 @@ namespace HostShare.GUI
         /// <returns></returns>
         public static bool InDesignMode(DependencyObject obj)
         {
-            return true;
+            return System.ComponentModel.DesignerProperties.GetIsInDesignMode(obj);
         }
 
         //Function to draw arc
@@ -268,6 +268,14 @@ namespace HostShare.GUI
             target.Freeze();
 
             return target;
+        }
+
+        /// <summary>
+        /// 程序集中的图片资源，如 "Planner;component/Resources/logo.png"
+        /// </summary>
+        public static BitmapImage GetImageResource(string path)
+        {
+            return new BitmapImage(new Uri("pack://application:,,,/" + path));
         }
 
         /// <summary>

@@ -5,16 +5,6 @@ using MessageBoxOptions = System.Windows.MessageBoxOptions;
 
 namespace HostShare.GUI
 {
-    public enum InfoBoxResult
-    {
-        /// <summary>
-        /// OK is the zero value, so a box closed without any button click reports OK.
-        /// </summary>
-        OK,
-        No,
-        Cancel
-    }
-
     public partial class WarnInfoBox : MetroWindow
     {
         public static readonly Brush BkColorInfo;

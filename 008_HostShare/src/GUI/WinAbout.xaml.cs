@@ -40,7 +40,7 @@ public partial class WinAbout : MetroWindow
     /// </summary>
     private void BtnAuth_OnClick(object sender, RoutedEventArgs e)
     {
-        var win = new WinAuthMgr();
+        var win = new WinAuth();
         win.Owner = this;
         win.ShowDialog();
     }
@@ -183,5 +183,6 @@ public partial class WinAbout : MetroWindow
     /// </summary>
     private void BtnSetModel_OnClick(object sender, RoutedEventArgs e)
     {
+        new HostShare.UAV.SetUavModel(HostShare.UAV.UAVAdmin.CurUav?.UavType ?? _mUavtype) { Owner = this }.ShowDialog();
     }
 }

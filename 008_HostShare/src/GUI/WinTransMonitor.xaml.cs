@@ -10,7 +10,16 @@ namespace HostShare.GUI
 {
 	public partial class WinTransMonitor : Window
 	{
-		private readonly TransactBase _mTransact = null;
+		private TransactBase _mTransact = null;
+
+		/// <summary>
+		/// The shared monitor: UAVUtil hands it each item's transactions through the handlers
+		/// below.
+		/// </summary>
+		public WinTransMonitor()
+		{
+			InitializeComponent();
+		}
 
 		/// <summary>
 		/// transact must be non-null; handlers attach here, before the window is shown.
@@ -53,7 +62,7 @@ namespace HostShare.GUI
 			Dispatcher.BeginInvoke(new EventHandler((object a, EventArgs b) =>
 			{
 				Status code = state.State;
-				if (code == Status.SUCCESS)
+				if (code == Status.Success)
 				{
 					if (state.Type == TransType.SEND)
 					{
@@ -64,15 +73,14 @@ namespace HostShare.GUI
 						LabInfo.Content = $"  Receiving is finished!";
 					}
 				}
-				else if (code == Status.EXCEPTION)
+				else if (code == Status.RspErr)
 				{
 					LabInfo.Content = $"  Transacting Exception with code: {code}!";
 				}
 				Tracker.WriteTrace(state);
 
-				// Setting DialogResult closes the window, but it only works when the window was
-				// opened with ShowDialog; otherwise WPF throws.
-				this.DialogResult = false;				// 会自动Close窗体
+				// Hidden, not closed: the shared monitor is shown again for the next transaction.
+				Hide();
 			}), DispatcherPriority.Input, null);
 
 			// Unsubscribes after the final message, so later events from the transact no longer
@@ -115,9 +123,35 @@ namespace HostShare.GUI
 			}), DispatcherPriority.Input, null);
 		}
 
+		public void OnTransactStart(UAVItem sender, TransactBase trans)
+		{
+			_mTransact = trans;
+			Dispatcher.BeginInvoke(new Action(Show));
+		}
+
+		public void OnTransactful(UAVItem sender, TransactBase trans)
+		{
+			OnStepMsg(trans);
+		}
+
+		public void OnTransactEnd(UAVItem sender, TransactBase trans)
+		{
+			OnDoneMsg(trans);
+		}
+
+		public void OnTMUsrTlmSend(UAVItem sender, FCUsrTlmData data)
+		{
+			Dispatcher.BeginInvoke(new Action(() => TextInfo.Text = $"UsrTlm send: {BitConverter.ToString(data.Data)}"));
+		}
+
+		public void OnTMUsrTlmRecv(UAVItem sender, FCUsrTlmData data)
+		{
+			Dispatcher.BeginInvoke(new Action(() => TextInfo.Text = $"UsrTlm recv {data.Time:HH:mm:ss}: {BitConverter.ToString(data.Data)}"));
+		}
+
 		private void BtnCancel_Click(object sender, RoutedEventArgs e)
 		{
-			_mTransact.Cancel();
+			_mTransact?.Cancel();
 		}
 	}
 }

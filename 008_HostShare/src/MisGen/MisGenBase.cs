@@ -7,7 +7,7 @@ using Component.UAV;
 
 namespace HostShare.MisGen
 {
-    using cLatLng = GMap.NET.PointLatLng;
+    using cLatLng = global::GMap.NET.PointLatLng;
     using CmdList = List<TaskCmd>;
 
     /// <summary>

@@ -1,4 +1,3 @@
-using HostShare.Component;
 using System;
 using System.Linq;
 using System.Management;

@@ -114,9 +114,9 @@ namespace HostShare.Service {
         /// <returns></returns>
         private Feature CreateMark(List<Component.GIS.AbsPos> absPos) {
             var track = new SharpKml.Dom.GX.Track();
-            // Each position becomes one vertex with its altitude taken from relativelyAlt. An
+            // Each position becomes one vertex with its altitude taken from Alt. An
             // empty list gives a LineString with no coordinates.
-            absPos.Select(s => new Vector { Latitude = s.lat, Longitude = s.lng, Altitude = s.relativelyAlt })
+            absPos.Select(s => new Vector { Latitude = s.Lat, Longitude = s.Lng, Altitude = s.Alt })
                 .ToList().ForEach(f => track.AddCoordinate(f));
 
             return CreateMark(new List<SharpKml.Dom.GX.Track> { track });
@@ -175,7 +175,7 @@ namespace HostShare.Service {
                 OuterBoundary = new OuterBoundary {
                     LinearRing = new LinearRing() {
                         Coordinates = new CoordinateCollection(
-                            task.TskArea.Select(s => new Vector { Latitude = s.lat, Longitude = s.lng, Altitude = 1000 }))
+                            task.TskArea.Select(s => new Vector { Latitude = s.Lat, Longitude = s.Lng, Altitude = 1000 }))
                     }
                 }
             };
@@ -189,7 +189,7 @@ namespace HostShare.Service {
                 return null;
 
             return absPos.Select(s => new SharpKml.Dom.Point() {
-                Coordinate = new Vector() { Latitude = s.lat, Longitude = s.lng, Altitude = s.relativelyAlt }
+                Coordinate = new Vector() { Latitude = s.Lat, Longitude = s.Lng, Altitude = s.Alt }
             }).ToList();
         }
 

@@ -39,6 +39,7 @@ namespace HostShare.Service {
             // Only the top level of the folder is searched. A missing folder throws.
             DirectoryInfo di = new DirectoryInfo(path);
             FileInfo[] fia = di.GetFiles();
+            List<string> found = new List<string>();
 
             Func<string, string, Type> loading = (plugPath, plugName) => {
                 byte[] bt = File.ReadAllBytes(plugPath);
@@ -80,14 +81,22 @@ namespace HostShare.Service {
                                 // Each scan creates new instances, so scanning the same folder
                                 // twice adds duplicates to the shared list.
                                 PlugInsList.Add(idll);
+                                found.Add(fn.Name);
                             }
                         }
                     }
                 }
             }
 
-            // Always null. Results are delivered through LoadingEvent and PlugInsList.
-            return null;
+            // The names of the files whose plug-in was loaded; the plug-ins are in PlugInsList.
+            return found.ToArray();
+        }
+
+        /// <summary>
+        /// 搜索路径下匹配的文件名（如 "*.exe"），由宿主自行加载
+        /// </summary>
+        public static string[] Find(string path, string pattern) {
+            return new DirectoryInfo(path).GetFiles(pattern).Select(f => f.Name).ToArray();
         }
 
 

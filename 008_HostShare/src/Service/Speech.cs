@@ -6,8 +6,8 @@ using System.Runtime.CompilerServices;
 namespace HostShare.Service
 {
     /// <summary>
-    /// One static instance is created lazily when voice is enabled. Until then the static members
-    /// do nothing.
+    /// One static instance is created lazily while voice is enabled. While it is off the static
+    /// members do nothing.
     /// </summary>
     public class Speech : IDisposable
     {
@@ -49,7 +49,10 @@ namespace HostShare.Service
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                // Ready needs an instance, its synthesizer and the saved enabled flag.
+                // Ready needs an instance, its synthesizer and the saved enabled flag. The instance
+                // is made on first use when the saved setting has voice on.
+                if (_mInstance == null && IsEnabled)
+                    _mInstance = new Speech();
                 if (_mInstance == null || _mInstance._mSpeechWin == null)
                     return false;
                 return IsEnabled;

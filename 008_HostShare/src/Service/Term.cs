@@ -5,6 +5,9 @@ namespace HostShare.Service
 {
     public static partial class Term
     {
+        public delegate void MsgOutHandler(string msg, bool newline);
+        public delegate void TipMsgHandler(string msg, int level);
+
         /// <summary>
         /// Handlers get each message with its newline flag or tip level. With no subscribers every
         /// call does nothing.

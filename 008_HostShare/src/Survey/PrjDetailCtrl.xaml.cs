@@ -29,27 +29,26 @@ namespace HostShare.Survey
             dt.Columns.Add("类型", typeof(string));
             dt.Columns.Add("起始时间", typeof(string));
 
-            foreach (PlanRegion r in prjItem.RegionList)
+            foreach (PlanRegion r in prjItem.Regions)
             {
                 // Times are stored as fixed-width "yyyy/MM/dd HH:mm:ss" text, so sorting this
                 // column as text keeps chronological order.
-                dt.Rows.Add(r.Name, "区域", r.StartTime.ToString("yyyy/MM/dd HH:mm:ss"));
+                dt.Rows.Add(r.Name, "区域", r.CreateTime.ToString("yyyy/MM/dd HH:mm:ss"));
             }
 
-            foreach (PlanStripe s in prjItem.StripeList)
+            foreach (PlanStripe s in prjItem.Stripes)
             {
-                dt.Rows.Add(s.Name, "条带", s.StartTime.ToString("yyyy/MM/dd HH:mm:ss"));
+                dt.Rows.Add(s.Name, "条带", s.CreateTime.ToString("yyyy/MM/dd HH:mm:ss"));
             }
 
-            foreach (PlanFreeLine f in prjItem.FreeLineList)
+            foreach (PlanFreeLine f in prjItem.FreeLines)
             {
-                dt.Rows.Add(f.Name, "自由线", f.StartTime.ToString("yyyy/MM/dd HH:mm:ss"));
+                dt.Rows.Add(f.Name, "自由线", f.CreateTime.ToString("yyyy/MM/dd HH:mm:ss"));
             }
 
-            foreach (PlanCombine c in prjItem.CombineList)
+            foreach (PlanCombine c in prjItem.Combine)
             {
-                // Combined plans show NextTime() rather than a StartTime.
-                dt.Rows.Add(c.Name, "综合", c.NextTime().ToString("yyyy/MM/dd HH:mm:ss"));
+                dt.Rows.Add(c.Name, "综合", c.CreateTime.ToString("yyyy/MM/dd HH:mm:ss"));
             }
 
             GridPrDetail.ItemsSource = dt.DefaultView;

@@ -24,10 +24,12 @@ namespace HostShare.Survey
 
         private void OnPrjItemDoubleClick(object sender, RoutedEventArgs e)
         {
+            _mPrjItemDoubleClick?.Invoke(this, ItemName);
         }
 
         private void OnPrjItemClick(object sender, RoutedEventArgs e)
         {
+            _mPrjItemClick?.Invoke(this, ItemName);
         }
 
         /// <summary>
@@ -54,7 +56,9 @@ namespace HostShare.Survey
         public PrjItemCtrl(Component.Survey.PrjItem item)
         {
             _mPrjItem = item;
+            _mItemName = item.Name;
             InitializeComponent();
+            LabPrjName.Text = _mItemName;
             // These handlers must be attached after InitializeComponent, because LabPrjName is
             // only assigned by that call.
             LabPrjName.PreviewKeyDown += OnPreviewKeyDown;

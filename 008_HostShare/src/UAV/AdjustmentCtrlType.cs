@@ -15,6 +15,13 @@ namespace HostShare.UAV
 		CtrlEast,
 		CtrlWest,
 		CtrlUp,
-		CtrlDown
+		CtrlDown,
+		Idle = Default,
+		North = CtrlNorth,
+		South = CtrlSourth,
+		East = CtrlEast,
+		West = CtrlWest,
+		Up = CtrlUp,
+		Down = CtrlDown
 	}
 }

@@ -1,6 +1,5 @@
 using Component.TPLinkNS;
 using Component.UAV;
-using MirrorLang;
 using System;
 using System.Windows.Threading;
 
@@ -79,7 +78,7 @@ namespace HostShare.UAV
                 byteArray.Add(0xE2);
                 byteArray.Add((byte)0x02);
 
-                _mAItem.OutLink.Send(byteArray.Data, 0, byteArray.WPtr);
+                _mAItem.DataLink.Send(byteArray.Data, 0, byteArray.WPtr);
 
                 RetryCnt += 5;
                 _mLinkKeepTmr.Interval = TimeSpan.FromSeconds(RetryCnt);

@@ -3,6 +3,7 @@ using Component.TPLinkNS;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 
 namespace HostShare.UAV
@@ -84,7 +85,8 @@ namespace HostShare.UAV
 				}
 				TlmRcrd tlmRcrd2 = new TlmRcrd();
 				tlmRcrd2.Params = new string[array3.Length];
-				tlmRcrd2.Type = tlmRcrd.TlmType;
+				tlmRcrd2.TlmType = tlmRcrd.TlmType;
+				tlmRcrd2.Value = StdTlmDef.Parse(tlmRcrd);
 				tlmRcrd2.Utc = tlmRcrd.Utc;
 				// Scales by 0.001, so 1500 becomes 1.5.
 				tlmRcrd2.RealTime = 0.001 * (double)tlmRcrd.Time;
@@ -94,6 +96,89 @@ namespace HostShare.UAV
 				}
 				Data.Add(tlmRcrd2);
 			}
+		}
+
+		/// <summary>
+		/// Loads the file and puts the cursor before its first record.
+		/// </summary>
+		public void LoadFile(string path)
+		{
+			Load(path);
+			_mCursor = -1;
+			CurrentTlm = null;
+		}
+
+		/// <summary>
+		/// The record the cursor is on; null before the first step.
+		/// </summary>
+		public TlmRcrd CurrentTlm { get; private set; }
+
+		/// <summary>
+		/// Number of aircraft data records, the steps the cursor can stand on.
+		/// </summary>
+		public int MaxCount => Of(StdTlmDef.UavDataDef).Count;
+
+		private int _mCursor = -1;
+
+		/// <summary>
+		/// Moves the cursor step records (back when negative) among the records of these types and
+		/// returns the record it lands on. A step past either end moves nothing and returns null.
+		/// </summary>
+		public TlmRcrd TlmTlm(LinkDef.TlmType[] def, int step)
+		{
+			var list = Of(def);
+			var index = _mCursor + step;
+			if (index < 0 || index >= list.Count)
+				return null;
+			_mCursor = index;
+			return CurrentTlm = list[index];
+		}
+
+		/// <summary>
+		/// Moves the cursor n records forward, stopping at the last one, and returns that record;
+		/// null when no record is left.
+		/// </summary>
+		public TlmRcrd NextTlm(LinkDef.TlmType[] def, int n)
+		{
+			var list = Of(def);
+			if (_mCursor >= list.Count - 1)
+				return null;
+			return TlmTlm(def, Math.Min(n, list.Count - 1 - _mCursor));
+		}
+
+		/// <summary>
+		/// The index-th record of these types, without moving the cursor; null when there is none.
+		/// </summary>
+		public TlmRcrd QueryTlm(LinkDef.TlmType[] def, int index)
+		{
+			var list = Of(def);
+			return index >= 0 && index < list.Count ? list[index] : null;
+		}
+
+		/// <summary>
+		/// The values of the first work status record (EStd0), a whole number as int and any other
+		/// value as text; empty when the file holds none.
+		/// </summary>
+		public Dictionary<string, object> FirstStatus()
+		{
+			var status = new Dictionary<string, object>();
+			var first = QueryTlm(new[] { LinkDef.TlmType.EStd0 }, 0);
+			if (first == null)
+				return status;
+			foreach (var param in first.Params)
+			{
+				var i = param.IndexOf('=');
+				if (i <= 0)
+					continue;
+				var value = param.Substring(i + 1);
+				status[param.Substring(0, i)] = int.TryParse(value, out var number) ? (object)number : value;
+			}
+			return status;
+		}
+
+		private List<TlmRcrd> Of(LinkDef.TlmType[] def)
+		{
+			return Data == null ? new List<TlmRcrd>() : Data.Where(r => def.Contains(r.TlmType)).ToList();
 		}
 
 		/// <summary>

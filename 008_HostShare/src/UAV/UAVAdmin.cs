@@ -1,23 +1,14 @@
 using System.Windows;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using Component.UObj;
 using Component.Transact;
 using Component.UAV;
-using Component.FlightPlanning;
 using Component.GIS;
-using Component.GIS.Helper;
-using Component.Property;
-using Component.Property.EntityPropertys;
-using Component.Property.EntityPropertys.Regular;
 using Component.Share;
 
-using UPropertyAttachEvent = Component.Property.Dynamic.PropertyAttach.UPropertyAttachEvent;
-using UPropertyAttach = Component.Property.Dynamic.PropertyAttach.UPropertyAttach;
-using UProperty = Component.Property.Dynamic.Property.UProperty;
-
 using UAVTYPE = Component.UObj.UAVTYPE;
-using MAV_CMD = Component.UAV.MAV_CMD;
 
 
 
@@ -51,60 +42,178 @@ namespace HostShare.UAV
             _mUavMarkAdmin = MarkAdmin.FindMarkAdmin("无人机");
         }
 
+        /// <summary>
+        /// Builds the fleet from the configuration and selects its first drone. A second call keeps
+        /// the fleet that is there.
+        /// </summary>
         public static void Init()
         {
+            if (_theInst != null)
+                return;
+            _theInst = new UAVAdmin();
+            _theInst.LoadCfg();
+            Select(0);
         }
 
         public static void DeInit(bool saveCfg = true)
         {
+            if (_theInst == null)
+                return;
+            if (saveCfg)
+                SaveCfg();
+            StopTransactEngine();
+            foreach (var item in _theInst._mUavList)
+                item.BeginDisConnect();
+            _theInst._mUavMarkAdmin.Clear();
+            _theInst = null;
+            _curUav = null;
         }
 
+        /// <summary>
+        /// One drone per configured entry; the host needs a current drone from the start, so an
+        /// empty configuration gives one default drone.
+        /// </summary>
         private void LoadCfg()
         {
+            foreach (var cfg in HostConfig.Config.UAVs)
+            {
+                var item = new UAVItem(cfg.Name) { UavType = cfg.Type };
+                try
+                {
+                    if (!string.IsNullOrEmpty(cfg.ConnName))
+                        item.Property<string>("CommDesc").Value = cfg.ConnName;
+                }
+                catch (System.Exception)
+                {
+                    // A descriptor no link can be made from leaves the drone without one until the
+                    // host sets a valid one; the program still starts.
+                }
+                Add(item);
+            }
+            if (_mUavList.Count == 0)
+                Add(new UAVItem());
         }
 
+        /// <summary>
+        /// Writes every drone back with its type and, once one is set, its last link descriptor.
+        /// </summary>
         public static void SaveCfg()
         {
+            if (_theInst == null)
+                return;
+            foreach (var item in _theInst._mUavList)
+            {
+                var cfg = HostConfig.Config.UAVs.FirstOrDefault(u => u.Name == item.Name);
+                if (cfg == null)
+                    HostConfig.Config.UAVs.Add(cfg = new UAVConfig { Name = item.Name });
+                cfg.Type = item.UavType;
+                if (!string.IsNullOrEmpty(item.Property<string>("CommDesc").Value))
+                    cfg.ConnName = item.Property<string>("CommDesc").Value;
+            }
+            HostConfig.Config.Save();
         }
 
+        /// <summary>
+        /// The named values the host watches: the operating state follows the link and the
+        /// transactions, and the link keeper runs while the drone is connected.
+        /// </summary>
         private static void RegProperty(object aItem)
         {
+            var item = (UAVItem)aItem;
+            var operState = item.Property<UavOperState>("UavOperState");
+            operState.Value = UavOperState.DisConnected;
+            item.Property<bool>("LiteMode");
+            item.Property<LinkKeep>("LinkKeep").Value = new LinkKeep(item);
+            item.Property<bool>("Connected").Changed += (p, connected) =>
+            {
+                var linkKeep = item.Property<LinkKeep>("LinkKeep").Value;
+                if (connected)
+                {
+                    linkKeep?.Start();
+                    UavEvent.OnConnectionListChanged(item.DataLink);
+                }
+                else
+                    linkKeep?.Stop();
+                operState.Value = connected ? UavOperState.Connected : UavOperState.DisConnected;
+                return true;
+            };
+            item.Property<bool>("Replay").Changed += (p, replay) =>
+            {
+                operState.Value = replay ? UavOperState.Replaying : UavOperState.DisConnected;
+                return true;
+            };
+            item.EvTransactBegin += (sender, trans) => operState.Value = UavOperState.Transacting;
+            item.EvTransactEnd += (sender, trans) =>
+                operState.Value = sender.IsConnected ? UavOperState.Connected : UavOperState.DisConnected;
+            item.Property<AbsPos>("Pos").Changed += (p, pos) =>
+            {
+                var mark = GetMarkItem(item);
+                if (mark != null)
+                {
+                    mark.Pos = pos;
+                    UavMarkAdmin.NotifyMarkChanged(item, mark);
+                }
+                return true;
+            };
         }
 
         private void Add(UAVItem aItem)
         {
+            RegProperty(aItem);
+            _mUavList.Add(aItem);
+            _mUavMarkAdmin.Add(new MarkItem(_mUavMarkAdmin) { Name = aItem.Name, Tag = aItem });
         }
 
+        /// <summary>
+        /// The drone's mark in the drone marker group, or null for a drone that is not in the fleet.
+        /// </summary>
         internal static MarkItem GetMarkItem(object aItem)
         {
-            return null;
+            return UavMarkAdmin?.MarkList.FirstOrDefault(m => m.Tag == aItem);
         }
 
         internal static MarkAdmin UavMarkAdmin
         {
-            get { return null; }
+            get { return _theInst?._mUavMarkAdmin; }
         }
 
 
         private static void UnSelect(object aItem)
         {
+            var mark = GetMarkItem(aItem);
+            if (mark != null)
+                mark.IsSelected = false;
         }
 
         public static void Select(UAVItem aItem)
         {
+            UnSelect(_curUav);
+            CurUav = aItem;
+            var mark = GetMarkItem(aItem);
+            if (mark != null)
+                mark.IsSelected = true;
+            UavSelected?.Invoke(aItem);
         }
 
         public static void DownloadPos(UAVItem aItem)
         {
+            DownloadPosEvent?.Invoke(aItem);
         }
 
         public static void MsgFirError(string info)
         {
+            FirmwareError?.Invoke(info);
         }
 
+        /// <summary>
+        /// An index outside the fleet selects nothing and returns null.
+        /// </summary>
         public static UAVItem Select(int index)
         {
-            return null;
+            if (index < 0 || index >= (UavList?.Count ?? 0))
+                return null;
+            Select(UavList[index]);
+            return CurUav;
         }
 
         public static UAVItem Select(string name)
@@ -112,7 +221,10 @@ namespace HostShare.UAV
             // A null name returns null without any lookup.
             if (name == null)
                 return null;
-            return null;
+            var item = Find(name);
+            if (item != null)
+                Select(item);
+            return item;
         }
 
         public static UAVItem Find(string name)
@@ -120,14 +232,22 @@ namespace HostShare.UAV
             if (name == null)
                 return null;
 
-            return null;
+            return UavList?.FirstOrDefault(u => u.Name == name);
+        }
+
+        /// <summary>
+        /// The drone that already holds a fence with this id, or null when none does.
+        /// </summary>
+        public static UAVItem FindById(string id)
+        {
+            return UavList?.FirstOrDefault(u => u.PolyFence.FenceItems.Any(f => f.FenceName == id));
         }
 
         public static UAVItem CurUav
         {
-            get { return null; }
+            get { return _curUav; }
             // Private setter: only this class can change the current drone.
-            private set { }
+            private set { _curUav = value; }
         }
 
         /// <summary>
@@ -135,7 +255,7 @@ namespace HostShare.UAV
         /// </summary>
         public static ReadOnlyCollection<UAVItem> UavList
         {
-            get { return null; }
+            get { return _theInst?._mUavList.AsReadOnly(); }
         }
 
         public delegate void UavSelectHandle(UAVItem uav);
@@ -150,8 +270,13 @@ namespace HostShare.UAV
         public delegate void FirmwareHandle(string info);
         public static event FirmwareHandle FirmwareError;
 
+        /// <summary>
+        /// Cancels the transaction each drone is running.
+        /// </summary>
         internal static void StopTransactEngine()
         {
+            foreach (var item in _theInst._mUavList)
+                item.TransactMgr.Current?.Cancel();
         }
 
 

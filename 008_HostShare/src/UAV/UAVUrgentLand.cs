@@ -2,10 +2,6 @@ using System.Windows;
 using Component.UAV;
 using Component.Transact;
 using Component.GIS;
-using Component.GIS.Helper;
-using Component.Property;
-using Component.Property.EntityPropertys;
-using Component.Property.EntityPropertys.Regular;
 
 namespace HostShare.UAV
 {
@@ -18,26 +14,37 @@ namespace HostShare.UAV
 
         private static bool __IsEnabled;
 
+        private static AbsPos __LandPos;
+
         public static AbsPos FixedLandPos
         {
-            get { return null; }
-            set { }
+            get { return __LandPos; }
+            set { __LandPos = value; }
         }
 
         public static bool IsEnabled
         {
-            get { return true;  }
-            set { }
+            get { return __IsEnabled;  }
+            set { __IsEnabled = value; }
         }
 
+        /// <summary>
+        /// True while no fixed landing point is in use, so an emergency landing goes home.
+        /// </summary>
         public static bool IsLandHome
         {
-            get { return true; }
-            set { }
+            get { return !__FixedLandPos; }
+            set { __FixedLandPos = !value; }
         }
 
+        /// <summary>
+        /// Uses pos as the landing point and sends it to the current drone.
+        /// </summary>
         public static void FixedLand(AbsPos pos)
         {
+            FixedLandPos = pos;
+            __FixedLandPos = true;
+            UAVUtil.SetLandPos(pos);
         }
 
         private static void OnTranSetMission(object sender)

@@ -4,7 +4,9 @@ namespace HostShare.UAV
     using Component.Transact;
     using Component.UAV;
     using Component.UObj;
+    using Component.Share;
     using HostShare.GUI;
+    using HostShare.Service;
     using System;
     using System.Collections.Generic;
     using System.IO;
@@ -15,7 +17,7 @@ namespace HostShare.UAV
         /// <summary>
         /// One monitor is shared by every item, since Connect attaches it to each one.
         /// </summary>
-        public static WinTransMonitor TransMonitor = new WinTransMonitor();
+        public static WinTransMonitor TransMonitor => TransMonitorHolder.Monitor;
 
         public delegate bool UavModelHandle(UAVItem.PrepareMode mode);
         public static event UavModelHandle SetUavMode = null;
@@ -23,13 +25,13 @@ namespace HostShare.UAV
         {
             // The mode event fires before the item is set up, and its return value is not used.
             if (SetUavMode != null) SetUavMode(isHilMode ? UAVItem.PrepareMode.HIL : UAVItem.PrepareMode.REAL);
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             aItem.HilMode = isHilMode;
         }
 
         public static void DoArm(UAVItem aItem = null, TransactBase.TransactMsgHandler handler = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             var trans = aItem.NewTransactArm(true);
             // A null handler is accepted here and in the other commands, because adding null to an
             // event changes nothing.
@@ -39,7 +41,7 @@ namespace HostShare.UAV
 
         public static void DoDisArm(UAVItem aItem = null, TransactBase.TransactMsgHandler handler = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             var trans = aItem.NewTransactArm(false);
             trans.EvTransactMsg += handler;
             aItem.BeginTransact(trans);
@@ -48,7 +50,7 @@ namespace HostShare.UAV
         /// <summary>takeoff</summary>
         public static void DoTakeOff(UAVItem aItem = null, TransactBase.TransactMsgHandler handler = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             // Takeoff altitude is UsrCmd.Alt divided by 10, while DoGUIDE writes AltC at ten times
             // its unit count.
             var trans = aItem.NewTransactTakeoff(aItem.UsrCmd.Alt/10, aItem.UsrCmd.Speed);
@@ -58,13 +60,13 @@ namespace HostShare.UAV
 
         public static void SetFakeGps(bool fakeGps, UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             aItem.FakeGps = fakeGps;
         }
 
         public static bool SetDescentPos(AbsPos loc, float radius, UAVItem aItem = null, TransactBase.TransactMsgHandler handler = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
 
             var trans = aItem.NewTransactReadField(UavFieldMeta.CurLLA.FieldID);
             // The variable is declared before it is assigned so the lambda can unsubscribe itself,
@@ -76,7 +78,7 @@ namespace HostShare.UAV
                 localTrans.EvTransactDone -= onTransReadDescentAlt;
                 if (localTrans.TransactSucc == false)
                 {
-                    AppLog.Write(LogLevel.ERROR, "读取安全高度失败");
+                    LogHelper.WriteLog(LogHelper.LogType.Error, "读取安全高度失败");
                     return;
                 }
             });
@@ -89,7 +91,7 @@ namespace HostShare.UAV
 
         public static bool PrepareLink(UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             // This returns false when measuring finds no link, and true only when a current link
             // has been set.
             if (AppLinkMgr.Instance.FPLinks.Measure() == null)
@@ -101,13 +103,13 @@ namespace HostShare.UAV
 
         public static bool QuickConnect(UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
 
             // Measuring is paused while CurLink is chosen from the configured addresses and
             // restarted before connecting. If neither the addresses nor a measurement yield a
             // link, it returns false and measuring stays stopped.
             AppLinkMgr.Instance.FPLinks.StopMeasure();
-            var link = FPLink.Find(new List<string>() { AppCfg.Instance.DevLinkIP, AppCfg.Instance.SimuLinkIP });
+            var link = FPLink.Find(new List<string>() { ConfigurationManager.DevLinkIP, ConfigurationManager.SimuLinkIP });
             if (link != null)
             {
                 AppLinkMgr.Instance.FPLinks.CurLink = link; 
@@ -126,13 +128,13 @@ namespace HostShare.UAV
 
         public static bool Connect(UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             // PrepareLink's result is not used; Link is checked again instead.
             if (aItem.Link == null)
                 PrepareLink(aItem);
             if (aItem.Link == null)
             {
-                AppLog.Write(LogLevel.ERROR, $"UAV[{aItem.Name}]：未连接到飞控分站,无法连接到飞控");
+                LogHelper.WriteLog(LogHelper.LogType.Error, $"UAV[{aItem.Name}]：未连接到飞控分站,无法连接到飞控");
                 return false;
             }
 
@@ -153,12 +155,13 @@ namespace HostShare.UAV
             aItem.UsrTlmData = new FCUsrTlmData();
             aItem.TransactMgr.EvTransactModeEvt += new Transactor.TransactModeEvtHandler((obj, evt)=> {
                 if (evt == TransactModeEvt.PushedInHIL)
-                    AppLog.Write(LogLevel.WARN, $"UAV[{aItem.Name}]：通联已接通，此时不允许执行事务");
+                    LogHelper.WriteLog(LogHelper.LogType.Warn, $"UAV[{aItem.Name}]：通联已接通，此时不允许执行事务");
                 else if (evt == TransactModeEvt.PushedInREAL)
-                    AppLog.Write(LogLevel.WARN, $"UAV[{aItem.Name}]：通联已接通，此时允许执行事务");
+                    LogHelper.WriteLog(LogHelper.LogType.Warn, $"UAV[{aItem.Name}]：通联已接通，此时允许执行事务");
                 else
-                    AppLog.Write(LogLevel.WARN, $"UAV[{aItem.Name}]：事务超时");
+                    LogHelper.WriteLog(LogHelper.LogType.Warn, $"UAV[{aItem.Name}]：事务超时");
             });
+            aItem.Property<UavOperState>("UavOperState").Value = UavOperState.Connecting;
             aItem.BeginConnect();
 
             // True means the connection was started. Success or failure arrives later through
@@ -168,31 +171,33 @@ namespace HostShare.UAV
 
         private static void OnConnectFail(object sender)
         {
-            AppLog.Write(LogLevel.ERROR, $"UAV[{((UAVItem)sender).Name}]：连接失败");
+            LogHelper.WriteLog(LogHelper.LogType.Error, $"UAV[{((UAVItem)sender).Name}]：连接失败");
+            ((UAVItem)sender).Property<UavOperState>("UavOperState").Value = UavOperState.DisConnected;
         }
 
         private static void OnConnectDone(object sender)
         {
-            AppLog.Write(LogLevel.DEBUG, $"UAV[{((UAVItem)sender).Name}]：连接成功");
+            LogHelper.WriteLog(LogHelper.LogType.Debug, $"UAV[{((UAVItem)sender).Name}]：连接成功");
         }
 
         public static void DisConnect(UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             // Only a connected item is disconnected; otherwise the state change is logged and
             // nothing is sent.
-            if (!UAVItem.IsConnected(aItem))
+            if (!aItem.IsConnected)
             {
-                AppLog.Write(LogLevel.ERROR, "UAV连接状态发生变化");
+                LogHelper.WriteLog(LogHelper.LogType.Error, "UAV连接状态发生变化");
                 return;
             }
+            aItem.Property<UavOperState>("UavOperState").Value = UavOperState.Cancelling;
             aItem.BeginDisConnect();
             
         }
 
         public static void Save2Flash(TransactBase.TransactMsgHandler handler = null, UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             var trans = aItem.NewTransactSave2Flash();
             trans.EvTransactMsg += handler;
             aItem.BeginTransact(trans);
@@ -200,7 +205,7 @@ namespace HostShare.UAV
 
         public static void SetSetting(string settingFile, TransactBase.TransactMsgHandler handler = null, UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             var trans = aItem.NewTransactSetSetting(settingFile);
             trans.EvTransactMsg += handler;
             aItem.BeginTransact(trans);
@@ -208,7 +213,7 @@ namespace HostShare.UAV
 
         public static void GetSetting(string settingFile, TransactBase.TransactMsgHandler handler = null, UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             var trans = aItem.NewTransactGetSetting(settingFile);
             trans.EvTransactMsg += handler;
             aItem.BeginTransact(trans);
@@ -216,7 +221,7 @@ namespace HostShare.UAV
 
         public static void DoCamTest(TransactBase.TransactMsgHandler handler = null, UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             var transCamTest = aItem.NewTransactCamTest();
             transCamTest.EvTransactMsg += handler;
             aItem.BeginTransact(transCamTest);
@@ -224,7 +229,7 @@ namespace HostShare.UAV
 
         public static bool DoRTL(AbsPos pos, TransactBase.TransactMsgHandler handler = null, UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
 
             // 500 m is expressed in latitude units and truncated, and the result must stay within
             // 65535 to fit the ushort; a 0.01 m unit would give 50000. DoGUIDE multiplies it back
@@ -237,7 +242,7 @@ namespace HostShare.UAV
 
         public static bool QuitGUIDE(TransactBase.TransactMsgHandler handler = null, UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             // DoGUIDE sends AsType 1 and this sends AsType 0, with the other fields as last left
             // in UsrCmd.
             aItem.UsrCmd.AsType = 0;
@@ -249,7 +254,7 @@ namespace HostShare.UAV
 
         public static bool DoGUIDE(double lat, double lng, double relAlt, uint radius = 0, TransactBase.TransactMsgHandler handler = null, UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
 
             // Altitude is truncated to whole units, and FI gets units times the unit size back.
             // With a 0.1 m unit, 12.34 m becomes 123 units and then 12.3 m. relAlt should be zero
@@ -260,7 +265,7 @@ namespace HostShare.UAV
             // neither to FI nor to the aircraft.
             if (handler == null)
             {
-                AppLog.Write(LogLevel.ERROR, "GUIDE 的回调未初始化");
+                LogHelper.WriteLog(LogHelper.LogType.Error, "GUIDE 的回调未初始化");
                 return false;
             }
 
@@ -283,7 +288,7 @@ namespace HostShare.UAV
 
             {
                 usrReq.LatC = (int)(lat / GIS_Const.UNITS_PER_DEGREE_LAT);
-                usrReq.LngC = (int)(lng / GIS_Const.UNITS_PER_DEGREE_LAT);
+                usrReq.LngC = (int)(lng / GIS_Const.UNITS_PER_DEGREE_LNG);
                 // AltC carries ten per altitude unit, and DoTakeOff divides UsrCmd.Alt by the same
                 // factor of 10.
                 usrReq.AltC = alt*10;
@@ -301,7 +306,7 @@ namespace HostShare.UAV
 
         public static void SetLandPos(AbsPos pos, TransactBase.TransactMsgHandler handler = null, UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             var usrReq = aItem.UsrCmd;
             usrReq.LandLat = pos.Lat;
             usrReq.LandLng = pos.Lng;
@@ -312,7 +317,7 @@ namespace HostShare.UAV
 
         public static void StartPattern(byte ptnId, UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             var transStartPtn = aItem.NewTransactStartPtn(ptnId);
             
             aItem.BeginTransact(transStartPtn);
@@ -320,7 +325,7 @@ namespace HostShare.UAV
 
         public static void StopPattern(byte ptnId, UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             
             var transStopPtn = aItem.NewTransactStopPtn(ptnId);
             aItem.BeginTransact(transStopPtn);
@@ -328,7 +333,7 @@ namespace HostShare.UAV
 
         public static void UploadMission(string misFile, byte misId = 1, TransactBase.TransactMsgHandler handler = null, UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             var trans = aItem.NewTransactSetMission(misId, misFile);
             trans.EvTransactMsg += handler;
             trans.EvTransactDone += OnTransSetMission;
@@ -340,17 +345,17 @@ namespace HostShare.UAV
             var localTrans = (TransactSetMission)sender;
             if (localTrans.TransactSucc == false)
             {
-                AppLog.Write(LogLevel.ERROR, $"上传任务失败，请重新上传");
+                LogHelper.WriteLog(LogHelper.LogType.Error, $"上传任务失败，请重新上传");
             }
             else
             {
-                AppLog.Write(LogLevel.WARN, $"上传任务成功");
+                LogHelper.WriteLog(LogHelper.LogType.Warn, $"上传任务成功");
             }
         }
 
         public static void DownloadMission(TransactBase.TransactMsgHandler handler = null, UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
 
             // The log directory is created before the request so the done handler can write the
             // mission file into it.
@@ -373,13 +378,13 @@ namespace HostShare.UAV
                 localTrans.EvTransactDone -= OnTransGetMission;
                 if (localTrans.TransactSucc == false)
                 {
-                    AppLog.Write(LogLevel.ERROR, $"下载任务失败，请重新下载");
+                    LogHelper.WriteLog(LogHelper.LogType.Error, $"下载任务失败，请重新下载");
                 }
                 else
                 {
-                    AppLog.Write(LogLevel.WARN, $"下载任务成功");
+                    LogHelper.WriteLog(LogHelper.LogType.Warn, $"下载任务成功");
                     // The timestamp in the name gives each download its own file.
-                    string path = Path.Combine(App.Instance.GetProjectLogPath(), String.Format("downloadMis_{0}.mFile", TimeUtil.GetNowTimeString()));
+                    string path = Path.Combine(App.Instance.GetProjectLogPath(), String.Format("downloadMis_{0}.mFile", TimeUtils.GetNowTimeString()));
                     var inStream = localTrans.misDat.ToArray();
 
                     // The pointer is read through a lambda, so its value at conversion time is
@@ -399,7 +404,7 @@ namespace HostShare.UAV
 
         public static bool ReadField(uint[] fieldId, TransactBase.TransactMsgHandler handler = null, UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             var transactReadField = aItem.NewTransactReadField(fieldId);
             transactReadField.EvTransactMsg += handler;
             aItem.BeginTransact(transactReadField);
@@ -413,7 +418,7 @@ namespace HostShare.UAV
 
         public static bool WriteField(uint[] fieldId, object[] fieldVal, bool save2Flash = false, TransactBase.TransactMsgHandler handler = null, UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             var transactWriteField = aItem.NewTransactWriteField(fieldId, fieldVal, save2Flash);
             transactWriteField.EvTransactMsg += handler;
             aItem.BeginTransact(transactWriteField);
@@ -422,7 +427,7 @@ namespace HostShare.UAV
 
         public static bool ReadUObj(IEnumerable<string> uobjNm, TransactBase.TransactMsgHandler handler = null, UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             var transactReadUObj = aItem.NewTransactReadUObj(uobjNm);
             transactReadUObj.EvTransactMsg += handler;
             aItem.BeginTransact(transactReadUObj);
@@ -431,7 +436,7 @@ namespace HostShare.UAV
 
         public static bool ReadUObj(IEnumerable<UObjBase> uobj, TransactBase.TransactMsgHandler handler = null, UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             var transactReadUObj = aItem.NewTransactReadUObj(uobj);
             transactReadUObj.EvTransactMsg += handler;
             aItem.BeginTransact(transactReadUObj);
@@ -440,7 +445,7 @@ namespace HostShare.UAV
 
         public static bool WriteUObj(IEnumerable<UObjBase> uobj, bool save2Flash, TransactBase.TransactMsgHandler handler = null, UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             var transactWriteUObj = aItem.NewTransactWriteUObj(uobj, save2Flash);
             transactWriteUObj.EvTransactMsg += handler;
             aItem.BeginTransact(transactWriteUObj);
@@ -449,7 +454,7 @@ namespace HostShare.UAV
 
         public static bool ReadPosMeta(TransactBase.TransactMsgHandler handler = null, UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             var trans = aItem.NewTransactReadLogMeta(departPosLog);
             trans.EvTransactMsg += handler;
             aItem.BeginTransact(trans);
@@ -458,14 +463,14 @@ namespace HostShare.UAV
 
         public static bool ReadPosData(string logPath, LogMeta meta, TransactBase.TransactMsgHandler handler = null, UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             var trans = aItem.NewTransactReadLogData(departPosLog, meta);
             trans.EvTransactMsg += handler;
             // The file is written in the done handler, using the logPath captured from the call.
             trans.EvTransactDone += (sender) =>
             {
                 #region 尝试下载
-                var localTrans = (TransactReadLogData)sender;
+                var localTrans = (TransactGetLogData)sender;
                 ApplyResource(() =>
                 {
                     UavPosLogToFileReq toFileReq = new UavPosLogToFileReq()
@@ -474,10 +479,10 @@ namespace HostShare.UAV
                         PosGps = localTrans.GetPosDat(),
                         Refer = App.Instance.FP.VFC(),
                         PosGpsTime = localTrans.GetPosDatTime(),
-                        TblFile = AppCfg.Instance.PosDataTbl,                                          
+                        TblFile = ConfigurationManager.PosDataTbl,                                          
                     };
                     App.Instance.Util.UavPosLogToFile(toFileReq);
-                    AppLog.Write(LogLevel.WARN, $"位置数据下载完成，文件存储于: {logPath}");
+                    LogHelper.WriteLog(LogHelper.LogType.Warn, $"位置数据下载完成，文件存储于: {logPath}");
                 });
                 #endregion
             };
@@ -491,7 +496,7 @@ namespace HostShare.UAV
 
         public static bool ReadBinLogMeta(TransactBase.TransactMsgHandler handler = null, UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             var transLogMeta = aItem.NewTransactReadLogMeta(downloadLog);
             transLogMeta.EvTransactMsg += handler;
             aItem.BeginTransact(transLogMeta);
@@ -500,13 +505,13 @@ namespace HostShare.UAV
 
         public static bool ReadBinLogData(string logPath, LogMeta meta, TransactBase.TransactMsgHandler handler = null, UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             var transLogData = aItem.NewTransactReadLogData(downloadLog, meta);
             transLogData.EvTransactMsg += handler;
             transLogData.EvTransactDone += (sender) =>
             {
                 #region 尝试下载
-                var localTrans = (TransactReadLogData)sender;
+                var localTrans = (TransactGetLogData)sender;
                 ApplyResource(() =>
                 {
                     UavBinLogToFileReq toFileReq = new UavBinLogToFileReq()
@@ -514,10 +519,10 @@ namespace HostShare.UAV
                         Path = logPath,
                         FileDescV4 = localTrans.GetBinLogDat(),
                         Refer = App.Instance.FP.VFC(),
-                        TblFile = AppCfg.Instance.BinLogTbl,
+                        TblFile = ConfigurationManager.BinLogTbl,
                     };
                     App.Instance.Util.UavBinLogToFile(toFileReq);
-                    AppLog.Write(LogLevel.WARN, $"飞行数据下载完成，文件存储于: {logPath}");
+                    LogHelper.WriteLog(LogHelper.LogType.Warn, $"飞行数据下载完成，文件存储于: {logPath}");
                 });
                 #endregion
             };
@@ -531,7 +536,7 @@ namespace HostShare.UAV
 
         public static bool SetMSCMode(TransactBase.TransactMsgHandler handler = null, UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             var trans = aItem.NewTransactSetMSCMode();
             trans.EvTransactMsg += handler;
             aItem.BeginTransact(trans);
@@ -545,7 +550,7 @@ namespace HostShare.UAV
 
         public static bool UnRegUsrTlm(UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             // Only the local config is cleared; no request is sent to the flight controller.
             aItem.UsrTlmCfg = null;
             return true;
@@ -553,7 +558,7 @@ namespace HostShare.UAV
 
         public static bool RegUsrTlm(List<UObjBase> uobjs, int periodHz, UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             var fieldIds = new HashSet<uint>();
             foreach (var uobj in uobjs)
             {
@@ -586,7 +591,7 @@ namespace HostShare.UAV
         /// </summary>
         public static bool RegUsrTlm(uint[] fieldIds, int periodHz, UAVItem aItem = null)
         {
-            InnerInit(aItem);
+            InnerInit(ref aItem);
             int maxCnt = (int)(FCUsrTlmData.LEN / 4);
             if (fieldIds.Length > maxCnt)
                 return false;
@@ -595,7 +600,7 @@ namespace HostShare.UAV
                 if (fieldIds.Length != 0)
                     return false;
             }
-            else if (UAVItem.IsConnected(aItem) == false)
+            else if (aItem.IsConnected == false)
             {
                 return false;
             }
@@ -610,9 +615,9 @@ namespace HostShare.UAV
                     return false;
             }
             var transUsrTlm = aItem.NewTransactUsrTelem(aItem.UsrTlmCfg);
-            transUsrTlm.EvTransactMsg += (sender, msg) => 
+            transUsrTlm.EvTransactMsg += sender => 
             {
-                AppLog.Write(LogLevel.DEBUG, "注册遥测..." + aItem.UsrTlmCfg);
+                LogHelper.WriteLog(LogHelper.LogType.Debug, "注册遥测..." + aItem.UsrTlmCfg);
                 aItem.UsrTlmData = transUsrTlm.UsrTlm;
             };
             transUsrTlm.EvTransactDone += sender =>
@@ -631,16 +636,16 @@ namespace HostShare.UAV
                             case TransactModeEvt.PushedInREAL://push error
                                 {
                                     if (aItem.UsrTlmCfg.Hz == 0)
-                                        AppLog.Write(LogLevel.DEBUG, "反注册遥测失败" + aItem.UsrTlmCfg);
+                                        LogHelper.WriteLog(LogHelper.LogType.Debug, "反注册遥测失败" + aItem.UsrTlmCfg);
                                     else
-                                        AppLog.Write(LogLevel.DEBUG, "注册遥测失败" + aItem.UsrTlmCfg);
+                                        LogHelper.WriteLog(LogHelper.LogType.Debug, "注册遥测失败" + aItem.UsrTlmCfg);
                                     break;
                                 }
                             case TransactModeEvt.PushedInHIL:
-                                AppLog.Write(LogLevel.DEBUG, "此时不能注册遥测" + aItem.UsrTlmCfg);
+                                LogHelper.WriteLog(LogHelper.LogType.Debug, "此时不能注册遥测" + aItem.UsrTlmCfg);
                                 break;
                             case TransactModeEvt.Timeout:
-                                AppLog.Write(LogLevel.DEBUG, "注册遥测超时" + aItem.UsrTlmCfg);
+                                LogHelper.WriteLog(LogHelper.LogType.Debug, "注册遥测超时" + aItem.UsrTlmCfg);
                                 break;
                             default :break;
                         }
@@ -650,7 +655,7 @@ namespace HostShare.UAV
                     if (aItem.SetUsrTlmCfg(aItem.UsrTlmCfg.Hz == 0 ? null : aItem.UsrTlmCfg) == false)
                     {
                         aItem.UsrTlmCfg = null;
-                        AppLog.Write(LogLevel.DEBUG, "事务已完成但设置通联器失败" + aItem.UsrTlmCfg);
+                        LogHelper.WriteLog(LogHelper.LogType.Debug, "事务已完成但设置通联器失败" + aItem.UsrTlmCfg);
                     }
                 });
             };

@@ -1,10 +1,5 @@
-using Component.Event;
-using Component.Log;
-using Component.TPLink;
 using Component.UAV;
-using HostShare.DataManager;
-using HostShare.ProtocolPackage;
-using MainUI.Tool;
+using HostShare.Service;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
@@ -99,7 +94,7 @@ namespace HostShare.UAV
 
         public void PauseLand(bool isPause)
         {
-            $"Sdk暫停降落{ isPause }".LogError();
+            LogHelper.WriteLog(LogHelper.LogType.Error, $"Sdk暫停降落{ isPause }");
             // Only stores the flag; the log line is written on every call, including calls that
             // leave the flag as it was.
             if (isPause != IsPauseLand)
@@ -184,7 +179,7 @@ namespace HostShare.UAV
             // One value per line with CRLF, so [3, 4] is written as "3\r\n4"; an empty list writes
             // an empty string.
             msg = string.Join("\r\n", msgArr);
-            Logging.Write("DisplacementLogPath", msg);
+            LogHelper.WriteLog(LogHelper.LogType.Info, msg);
         }
 
         private void AccountDis(AdjustmentCtrlType type)

@@ -16,6 +16,12 @@ namespace HostShare.UAV
 		ReCnnt,
 		Cnnted,
 		Armed,
-		TakeOff
+		TakeOff,
+		Cancelling,
+		Transacting,
+		Replaying,
+		DisConnected = DisCnnt,
+		Connecting = Cnnting,
+		Connected = Cnnted
 	}
 }

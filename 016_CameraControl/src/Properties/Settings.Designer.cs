@@ -10,5 +10,24 @@ namespace CameraControl.Properties
                 return defaultInstance;
             }
         }
+        
+        /// <summary>
+        ///   The camera pod's address (CameraControl.exe.config can point it at another machine).
+        /// </summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("192.168.2.202")]
+        public string CameraIp {
+            get {
+                return ((string)(this["CameraIp"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("2020")]
+        public int CameraPort {
+            get {
+                return ((int)(this["CameraPort"]));
+            }
+        }
     }
 }

@@ -1,11 +1,10 @@
-using G21.NCC.Lib;
 using HostShare.Cloud.DataModel;
-using KernelsIO.AsyncClient;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -14,6 +13,11 @@ namespace HostShare.Cloud.Common
     public static partial class GeneralMethod
     {
         private static readonly string _mAesKey = "<AES-KEY>";
+        /// <summary>
+        /// 当前登录用户及其令牌
+        /// </summary>
+        private static User user;
+        private static string token;
         public static event ChangeLoginHandle ChangeLoginEvent;
         /// <summary>
         /// 获取当前连接的Cloud的地址
@@ -30,7 +34,7 @@ namespace HostShare.Cloud.Common
         public static string GetImgCaptcha()
         {
             ValidCode validCode = new ValidCode(160, 50);
-            Stream stream = validCode.CreateCheckCodeImage(validCode.CheckCode);
+            Stream stream = validCode.CreateCheckCodeImage(RadomString.Instacnce.Create(ENStringType.Alphanumeric, 4));
             byte[] byts = new byte[stream.Length];
             lock (stream)
             {
@@ -92,6 +96,19 @@ namespace HostShare.Cloud.Common
             return true;
         }
       
+        /// <summary>
+        /// 以JSON提交到云服务，应答按 ResponseResult 解析
+        /// </summary>
+        public static ResponseResult SendPost(string url, object body)
+        {
+            using (var cli = new HttpClient())
+            {
+                var content = new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json");
+                var resp = cli.PostAsync(url, content).Result;
+                return JsonConvert.DeserializeObject<ResponseResult>(resp.Content.ReadAsStringAsync().Result) ?? new ResponseResult();
+            }
+        }
+
         public delegate void ChangeLoginHandle();
         /// <summary>
         /// 当切换账号时调用

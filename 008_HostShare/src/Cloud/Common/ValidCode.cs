@@ -37,11 +37,6 @@ namespace HostShare.Cloud.Common
             double PI = Math.PI;
             double PI2 = Math.PI * 2;
 
-            // 将位图背景填充为白色
-            Graphics graph = Graphics.FromImage(srcBmp);
-            graph.FillRectangle(new SolidBrush(Color.White), 0, 0, srcBmp.Width, srcBmp.Height);
-            graph.Dispose();
-
             Bitmap destBmp = new Bitmap(srcBmp.Width, srcBmp.Height);
 
             // 将波形根据X或者Y轴方向偏移
@@ -83,16 +78,6 @@ namespace HostShare.Cloud.Common
                 }
             }
 
-            // 绘制并扭曲文本  这里可以不用理会，原本的文字图像处理时，将由蓝绿色变为黑色，但是波动叠加还是有相同颜色的地方，所以就需要重新用白色覆盖，然后再绘制黑色的文字，更清晰
-            Graphics newGraph = Graphics.FromImage(destBmp);
-            newGraph.FillRectangle(new SolidBrush(Color.White), 0, 0, srcBmp.Width, srcBmp.Height);
-            graph.Dispose();
-            SolidBrush sBrush = new SolidBrush(Color.Black);
-            Font font = new Font("Arial", 28, (FontStyle.Bold));
-            newGraph.DrawString("2018", font, sBrush, -4, -5);
-            font.Dispose();
-            newGraph.Dispose();
-            sBrush.Dispose();
             return destBmp;
         }
         #endregion
@@ -189,17 +174,17 @@ namespace HostShare.Cloud.Common
                 {//判断当前方向判断函数，不同的参数正负，可以产生不同的倾斜
                     if ((rand.Next() % 5 + 1) % 2 == 0)
                     {
-                        mat.RotateAt(rand.Next(28) * (float)(rand.Next() & 1 | -1), new PointF((float)(i * BASE_HEIGHT + (BASE_HEIGHT / 2)), (float)(checkCodeImage.Height / 2)));//将字符图片倾斜
+                        mat.RotateAt(rand.Next(28) * (float)(rand.Next() & 1 | -1), new PointF((float)(i * FONT_WIDTH + (FONT_WIDTH / 2)), (float)(checkCodeImage.Height / 2)));//将字符图片倾斜
                         dynGraph.Transform = mat;  //将倾斜放到图片见整个转换当中
                         //为了实现对此的偏移在做这个变换 即2次变换
-                        mat.RotateAt(-1 * (float)(rand.Next() & 1 | -1), new PointF((float)(i * BASE_HEIGHT + (BASE_HEIGHT / 2)), (float)(checkCodeImage.Height / 2)));  //实现倾斜变回来
+                        mat.RotateAt(-1 * (float)(rand.Next() & 1 | -1), new PointF((float)(i * FONT_WIDTH + (FONT_WIDTH / 2)), (float)(checkCodeImage.Height / 2)));  //实现倾斜变回来
                     }
 
                     //创建笔刷，设定颜色
                     using (SolidBrush brushDrawstring = new SolidBrush(GetRandColor(0x33, 0x99)))
                     {
                         //将每个单字符都画到x --> i*每个字符的长度位移的（横着绘制） y---> checkCodeImage.Height / 4  是为了让文字中间有一点空 不占满整行
-                        dynGraph.DrawString(checkCode.Substring(i, 1), stringFont, brushDrawstring, i * BASE_HEIGHT, checkCodeImage.Height / 4);  //BASE_HEIGHT处理为了采用更多的空间
+                        dynGraph.DrawString(checkCode.Substring(i, 1), stringFont, brushDrawstring, i * FONT_WIDTH, checkCodeImage.Height / 4);  //按每个字符的宽度排开
                     }
                 }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
@@ -26,66 +27,134 @@ namespace HostShare.GMap.MapTools
         protected GMapOverlay Overlay;
         private MsgHandler to;
 
+        /// <summary>
+        /// The map the tool is applied to; TtBase is the same map when it is the tools' map.
+        /// </summary>
+        protected GMapControl ctrl;
+        protected TtBase TtBase => ctrl as TtBase;
+
+        /// <summary>
+        /// True from Apply until the tool completes; GeoChange is set once the tool has changed a
+        /// position.
+        /// </summary>
+        public bool IsEnabled { get; set; }
+        public bool GeoChange { get; set; }
+
+        public BaseTool() { }
+
+        public BaseTool(GMapControl ctrl)
+        {
+            this.ctrl = ctrl;
+        }
+
         public event MsgHandler ExitEvent
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            add { }
+            add { to += value; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            remove { }
+            remove { to -= value; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public virtual void Apply(GMapControl ctrl) { }
+        public virtual void Apply(GMapControl ctrl)
+        {
+            this.ctrl = ctrl;
+            IsEnabled = true;
+        }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public virtual void UnApply() { }
+        public virtual void UnApply() { IsEnabled = false; }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void Complete() { }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Exit() { }
+        public void Exit()
+        {
+            UnApply();
+            to?.Invoke(this, null);
+        }
+
+        /// <summary>
+        /// Removes what the tool put on the map: its overlay's content and the markers it tagged.
+        /// </summary>
+        public virtual void Clear()
+        {
+            Overlay?.Clear();
+            if (ctrl == null)
+                return;
+            foreach (var m in ctrl.Markers.Where(m => m.Tag == this).ToList())
+                ctrl.Markers.Remove(m);
+        }
+
+        /// <summary>
+        /// The text shown for the mouse position, e.g. "30.1234567, 120.1234567".
+        /// </summary>
+        public virtual string SetMousePos(PointLatLng pos)
+        {
+            return $"{pos.Lat:F7}, {pos.Lng:F7}";
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetInfo(GMapPolygon poly)
         {
             Debug.Assert(poly != null);
-            return null;
+            return $"面积: {Area(poly):F1} m²";
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetInfo(GMapRoute route)
         {
             Debug.Assert(route != null);
-            return null;
+            return $"距离: {Distance(route):F1} m";
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static double[] GetHgtData(GMapPolygon poly)
         {
-            return null;
+            return GetPolyHgtData(poly.Points.Select(p => p.Pos()).ToList());
         }
+        /// <summary>
+        /// Ground heights (m) at the corners, or null outside the terrain tiles.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static double[] GetPolyHgtData(List<AbsPos> points)
         {
-            return null;
+            return Component.Survey.SysCfg.Srvs.PlanService.GetElevation(points.ToArray());
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static double[] GetHgtData(GMapRoute route)
         {
-            return null;
+            return GetRouteHgtData(route.Points.Select(p => p.Pos()).ToList());
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static double[] GetRouteHgtData(List<AbsPos> points)
         {
-            return null;
+            return Component.Survey.SysCfg.Srvs.PlanService.GetElevation(points.ToArray());
         }
+        /// <summary>
+        /// Area in m², from the corners in UTM (shoelace formula).
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static double Area(GMapPolygon poly)
         {
             Debug.Assert(poly != null);
-            return 0;
+            var pts = poly.Points.Select(i => i.Pos().UTM()).ToList();
+            double sum = 0;
+            for (int i = 0; i < pts.Count; i++)
+            {
+                var a = pts[i];
+                var b = pts[(i + 1) % pts.Count];
+                sum += a.Easting * b.Northing - b.Easting * a.Northing;
+            }
+            return Math.Abs(sum) / 2;
         } 
+        /// <summary>
+        /// Length of the route in metres along the great circles.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static double Distance(GMapRoute route)
         {
             Debug.Assert(route != null);
-            return 0;
+            double km = 0;
+            for (int i = 1; i < route.Points.Count; i++)
+                km += global::GMap.NET.Projections.MercatorProjection.Instance.GetDistance(route.Points[i - 1], route.Points[i]);
+            return km * 1000;
         } 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void ZoomAndCenter(GMapControl ctrl, string overlayNm)
@@ -139,19 +208,19 @@ namespace HostShare.GMap.MapTools
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool IsInNoFlyZone(GMapMarker marker)
         {
-            bool result = true;
+            bool result = IsInNoFlyZone(marker.Position);
             return result;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool IsInNoFlyZone(PointLatLng hitPoint)
         {
-            bool result = true;
+            bool result = NoFlyZoneAdmin.IsInNoFlyZone(hitPoint.Pos());
             return result;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool IsInNoFlyZone(List<AbsPos> line)
         {
-            bool result = true;
+            bool result = NoFlyZoneAdmin.IsInNoFlyZone(line);
             return result;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -159,12 +228,14 @@ namespace HostShare.GMap.MapTools
         {
             // Points go through the same UTM conversion and are then checked by the AbsPos
             // overload.
-            List<AbsPos> line = hitPoints.Select(i => i.Pos().UTM()).ToList();
+            List<AbsPos> line = hitPoints.Select(i => (AbsPos)i.Pos().UTM()).ToList();
             return IsInNoFlyZone(line);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ShowNoFlyZone(bool show, bool canHit = true)
         {
+            // The zones are drawn by the map's no-fly layer; the tool only switches it.
+            NoFlyZoneAdmin.IsVisible = show;
         } 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool IsSelfCross(GMapPolygon poly)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
+using HostShare.Service;
 
 namespace HostShare.GMap.MapTools
 {
@@ -15,6 +16,9 @@ namespace HostShare.GMap.MapTools
         public override void Apply(global::GMap.NET.WindowsPresentation.GMapControl ctrl)
         {
             base.Apply(ctrl);
+            // The measured line: one point per click.
+            _mTipRoute = new global::GMap.NET.WindowsPresentation.GMapRoute(new List<global::GMap.NET.PointLatLng>()) { Shape = new System.Windows.Shapes.Path { Stroke = new SolidColorBrush(Colors.Gold), StrokeThickness = 2 } };
+            TtBase.MapRoutes.Add(_mTipRoute);
             TtBase.MouseDoubleClick += OnMapMouseDoubleClick;
             TtBase.PreviewMouseLeftButtonDown += OnMapLeftButtonDown;
             TtBase.PreviewMouseLeftButtonUp += OnMapLeftButtonUp;
@@ -58,7 +62,7 @@ namespace HostShare.GMap.MapTools
             else if (e.ChangedButton == MouseButton.Right)
             {
                 var markers = TtBase.GetMarkerUnderPoint(e.GetPosition(TtBase));
-                if (markers.Shape is RulerTip && markers.Tag != null)
+                if (markers?.Shape is RulerTip && markers.Tag != null)
                 {
                     e.Handled = true;
                     TtBase.IsDragMap = true;
@@ -78,7 +82,7 @@ namespace HostShare.GMap.MapTools
 
                 // 如果选择了已有节点
                 var markers = TtBase.GetMarkerUnderPoint(e.GetPosition(TtBase));
-                if (markers.Shape is RulerTip && markers.Tag != null)
+                if (markers?.Shape is RulerTip && markers.Tag != null)
                 {
                     GeoChange = true;
                     e.Handled = true;
@@ -124,6 +128,17 @@ namespace HostShare.GMap.MapTools
         private void OnMapLeftButtonUp(object sender, MouseEventArgs e)
         {
 
+        }
+
+        /// <summary>
+        /// Removes the measurement: the ruler points and both lines.
+        /// </summary>
+        public override void Clear()
+        {
+            base.Clear();
+            TtBase.MapRoutes.Remove(_mAllRoute);
+            _mTipRoute?.Points.Clear();
+            _mTipRoute?.RegenerateShape(ctrl);
         }
 
         private void OnMapMouseMove(object sender, MouseEventArgs e)

@@ -9,6 +9,7 @@ namespace HostShare.GMap.MapUtils
     {
         public static PrjItem PlanCurItem;
         public static PrjItem GisCurItem;
+        public static GMapControl MapCtrol;
         /// <summary>
         /// 初始化地图操作控制器
         /// </summary>

@@ -12,149 +12,102 @@ namespace HostShare.GMap.Markers
 	/// </summary>
 	public class GMarkerDot : GMapMarker, IAppearance
 	{
+		/// <summary>
+		/// A dot of the given size at the position; its look follows the properties below.
+		/// </summary>
+		public GMarkerDot(PointLatLng pos, Size sz) : base(pos)
+		{
+			Shape = new GMarkerDotElement(this, sz);
+		}
+
+		private GMarkerDotElement Dot => Shape as GMarkerDotElement;
+
+		private Brush _mForeground;
+
 		public Brush Foreground
 		{
-			// NoInlining stops the runtime from inlining an accessor, so each one remains a
-			// separate call.
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get
-			{
-				return null;
-			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			set
-			{
-			}
+			get => _mForeground;
+			set { _mForeground = value; Dot?.SetForeground(value); }
 		}
+
+		private Brush _mBackground;
 
 		public Brush Background
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get
-			{
-				return null;
-			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			set
-			{
-			}
+			get => _mBackground;
+			set { _mBackground = value; Dot?.SetBackground(value); }
 		}
+
+		private Brush _mHoverForeground;
 
 		public Brush HoverForeground
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get
-			{
-				return null;
-			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			set
-			{
-			}
+			get => _mHoverForeground;
+			set { _mHoverForeground = value; }
 		}
+
+		private Brush _mHoverBackground;
 
 		public Brush HoverBackground
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get
-			{
-				return null;
-			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			set
-			{
-			}
+			get => _mHoverBackground;
+			set { _mHoverBackground = value; }
 		}
+
+		private Brush _mStroke;
 
 		public Brush Stroke
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get
-			{
-				return null;
-			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			set
-			{
-			}
+			get => _mStroke;
+			set { _mStroke = value; Dot?.SetStroke(value); }
 		}
+
+		private string _mContentText;
 
 		public string ContentText
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get
-			{
-				return null;
-			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			set
-			{
-			}
+			get => _mContentText;
+			set { _mContentText = value; Dot?.SetText(value); }
 		}
+
+		private double _mTextFontSize;
 
 		public double TextFontSize
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get
-			{
-				return default(double);
-			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			set
-			{
-			}
+			get => _mTextFontSize;
+			set { _mTextFontSize = value; Dot?.SetTextFontSize(value); }
 		}
+
+		private double _mStrokeThickness;
 
 		public double StrokeThickness
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get
-			{
-				return default(double);
-			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			set
-			{
-			}
+			get => _mStrokeThickness;
+			set { _mStrokeThickness = value; Dot?.SetStrokeThickness(value); }
 		}
+
+		private PenLineJoin _mStrokeLineJoin;
 
 		public PenLineJoin StrokeLineJoin
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get
-			{
-				return default(PenLineJoin);
-			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			set
-			{
-			}
+			get => _mStrokeLineJoin;
+			set { _mStrokeLineJoin = value; if (Dot != null) Dot.Ell.StrokeLineJoin = value; }
 		}
+
+		private PenLineCap _mStrokeStartLineCap;
 
 		public PenLineCap StrokeStartLineCap
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get
-			{
-				return default(PenLineCap);
-			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			set
-			{
-			}
+			get => _mStrokeStartLineCap;
+			set { _mStrokeStartLineCap = value; if (Dot != null) Dot.Ell.StrokeStartLineCap = value; }
 		}
+
+		private PenLineCap _mStrokeEndLineCap;
 
 		public PenLineCap StrokeEndLineCap
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get
-			{
-				return default(PenLineCap);
-			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			set
-			{
-			}
+			get => _mStrokeEndLineCap;
+			set { _mStrokeEndLineCap = value; if (Dot != null) Dot.Ell.StrokeEndLineCap = value; }
 		}
 	}
 }

@@ -38,17 +38,17 @@ namespace HostShare.GMap.Markers
 
         private void OnMouseLeftButtonDown (object sender, MouseButtonEventArgs e)
         {
-            
+            MarkerDrag.Down (this, e);
         }
 
         private void OnMouseLeftButtonUp (object sender, MouseButtonEventArgs e)
         {
-           
+            MarkerDrag.Up (this, e);
         }
 
         private void OnMouseMove (object sender, MouseEventArgs e)
         {
-           
+            MarkerDrag.Move (this, Owner, e);
         }
 
         #region - publish-
@@ -90,14 +90,23 @@ namespace HostShare.GMap.Markers
 
         #region — override —
 
+        /// <summary>
+        /// Leaving restores the marker's own fill; entering shows its hover fill, where it has one.
+        /// </summary>
         private void OnMouseLeave (object sender, MouseEventArgs e)
         {
-            
+            var a = (IAppearance)Owner;
+            SetForeground (a.Background ?? a.Foreground);
+            Lab.ClearValue (TextBlock.ForegroundProperty);
         }
 
         private void OnMouseEnter (object sender, MouseEventArgs e)
         {
-           
+            var a = (IAppearance)Owner;
+            if (a.HoverBackground != null)
+                SetBackground (a.HoverBackground);
+            if (a.HoverForeground != null)
+                Lab.Foreground = a.HoverForeground;
         }
 
         #endregion

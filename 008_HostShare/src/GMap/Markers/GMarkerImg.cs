@@ -13,17 +13,22 @@ namespace HostShare.GMap.Markers
 	/// </summary>
 	public class GMarkerImg : GMapMarker, IAppearance
 	{
+		/// <summary>
+		/// An image of the given size at the position.
+		/// </summary>
+		public GMarkerImg(PointLatLng pos, Size sz) : base(pos)
+		{
+			Shape = new GMarkerImgElement(this, sz);
+		}
+
+		private GMarkerImgElement Img => Shape as GMarkerImgElement;
+
+		private string _mDescription;
+
 		public string Description
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get
-			{
-				return null;
-			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			set
-			{
-			}
+			get => _mDescription;
+			set { _mDescription = value; if (Img != null) Img.ToolTip = value; }
 		}
 
 		/// <summary>
@@ -32,149 +37,95 @@ namespace HostShare.GMap.Markers
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SetImage(ImageSource sr)
 		{
+			Img?.SetImage(sr);
 		}
+
+		private int _mSpin;
 
 		public int Spin
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get
-			{
-				return default(int);
-			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			set
-			{
-			}
+			get => _mSpin;
+			set { _mSpin = value; Img?.SetSpin(value); }
 		}
+
+		private Brush _mForeground;
 
 		public Brush Foreground
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get
-			{
-				return null;
-			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			set
-			{
-			}
+			get => _mForeground;
+			set { _mForeground = value; }
 		}
+
+		private Brush _mBackground;
 
 		public Brush Background
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get
-			{
-				return null;
-			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			set
-			{
-			}
+			get => _mBackground;
+			set { _mBackground = value; }
 		}
+
+		private Brush _mHoverForeground;
 
 		public Brush HoverForeground
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get
-			{
-				return null;
-			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			set
-			{
-			}
+			get => _mHoverForeground;
+			set { _mHoverForeground = value; }
 		}
+
+		private Brush _mHoverBackground;
 
 		public Brush HoverBackground
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get
-			{
-				return null;
-			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			set
-			{
-			}
+			get => _mHoverBackground;
+			set { _mHoverBackground = value; }
 		}
+
+		private string _mContentText;
 
 		public string ContentText
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get
-			{
-				return null;
-			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			set
-			{
-			}
+			get => _mContentText;
+			set { _mContentText = value; }
 		}
+
+		private Brush _mStroke;
 
 		public Brush Stroke
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get
-			{
-				return null;
-			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			set
-			{
-			}
+			get => _mStroke;
+			set { _mStroke = value; }
 		}
+
+		private double _mStrokeThickness;
 
 		public double StrokeThickness
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get
-			{
-				return default(double);
-			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			set
-			{
-			}
+			get => _mStrokeThickness;
+			set { _mStrokeThickness = value; }
 		}
+
+		private PenLineJoin _mStrokeLineJoin;
 
 		public PenLineJoin StrokeLineJoin
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get
-			{
-				return default(PenLineJoin);
-			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			set
-			{
-			}
+			get => _mStrokeLineJoin;
+			set { _mStrokeLineJoin = value; }
 		}
+
+		private PenLineCap _mStrokeStartLineCap;
 
 		public PenLineCap StrokeStartLineCap
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get
-			{
-				return default(PenLineCap);
-			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			set
-			{
-			}
+			get => _mStrokeStartLineCap;
+			set { _mStrokeStartLineCap = value; }
 		}
+
+		private PenLineCap _mStrokeEndLineCap;
 
 		public PenLineCap StrokeEndLineCap
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get
-			{
-				return default(PenLineCap);
-			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			set
-			{
-			}
+			get => _mStrokeEndLineCap;
+			set { _mStrokeEndLineCap = value; }
 		}
 	}
 }

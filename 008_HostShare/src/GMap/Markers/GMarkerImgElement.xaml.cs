@@ -42,21 +42,23 @@ namespace HostShare.GMap.Markers
 
         public void SetSpin (int angle)
         {
-          
+            // Turned about the image's centre, clockwise in degrees.
+            mImg.RenderTransform = new RotateTransform (angle, mImg.Width / 2, mImg.Height / 2);
         }
 
         private void OnMouseLeftButtonDown (object sender, MouseButtonEventArgs e)
         {
+            MarkerDrag.Down (this, e);
         }
 
         private void OnMouseLeftButtonUp (object sender, MouseButtonEventArgs e)
         {
-           
+            MarkerDrag.Up (this, e);
         }
 
         private void OnMouseMove (object sender, MouseEventArgs e)
         {
-           
+            MarkerDrag.Move (this, Owner, e);
         }
 
 

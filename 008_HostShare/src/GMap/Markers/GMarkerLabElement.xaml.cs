@@ -59,17 +59,17 @@ namespace HostShare.GMap.Markers
 
         private void OnMouseLeftButtonDown (object sender, MouseButtonEventArgs e)
         {
-           
+            MarkerDrag.Down (this, e);
         }
 
         private void OnMouseLeftButtonUp (object sender, MouseButtonEventArgs e)
         {
-           
+            MarkerDrag.Up (this, e);
         }
 
         private void OnMouseMove (object sender, MouseEventArgs e)
         {
-            
+            MarkerDrag.Move (this, Owner, e);
         }
 
         #region — override —

@@ -1,0 +1,9 @@
+namespace HostShare.Cloud.Common
+{
+    public enum ENStringType
+    {
+        Numeric,
+        Letter,
+        Alphanumeric
+    }
+}

@@ -1,0 +1,9 @@
+namespace HostShare.GUI
+{
+	public enum InfoBoxButtons
+	{
+		OK,
+		YesNo,
+		YesNoCancel
+	}
+}

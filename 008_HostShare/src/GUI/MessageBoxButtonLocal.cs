@@ -1,0 +1,8 @@
+namespace HostShare.GUI
+{
+	public enum MessageBoxButtonLocal
+	{
+		OK,
+		OKCancel
+	}
+}

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace CameraControl
+{
+  public partial class App : Application
+  {
+  }
+}
