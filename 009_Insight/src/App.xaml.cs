@@ -1,5 +1,6 @@
 using System.Windows;
 using Component.Share;
+using HostShare.UAV;
 
 
 namespace Insight
@@ -11,6 +12,8 @@ namespace Insight
     {
         private void App_OnStartup(object sender, StartupEventArgs e)
         {
+            // Run on its own, the inspector works on the fleet the host would load.
+            UAVAdmin.Init();
         }
 
         /// <summary>

@@ -9,6 +9,8 @@ namespace Insight
     /// </summary>
     public partial class ToolPanel : UserControl
     {
+        public System.Collections.Generic.List<WatchedItem> WatchList;
+
         public ToolPanel()
         {
 

@@ -10,9 +10,7 @@ using SciChart.Charting.Visuals.Axes;
 using Component.Transact;
 using SciChart.Charting;
 using SciChart.Charting.Common.Extensions;
-using SciChart.Charting.Model.ChartSeries;
 using SciChart.Charting.Visuals;
-using SciChart.Charting.Visuals.Axes.LabelProviders;
 using MahApps.Metro;
 
 namespace Insight

@@ -41,6 +41,10 @@ namespace Insight
             dt.Sort = _sIdxColName;
 
             GridCtrl.ItemsSource = dt;
+
+            UObjFilterCtrl.FilterEvent += OnFilter;
+            Facade.TransactMsg += OnTransactMsg;
+            InitGridCtrl();
         }
 
         private readonly DataTable _mUObjTable;
@@ -116,24 +120,23 @@ namespace Insight
             _mUObjTable.Clear();
             _mIsRending = true;
             
-            foreach (var uobj in Facade.UObjAdmin.UObjDic.Values)
+            foreach (var uobj in Facade.UObjAdmin.Objs)
             {
                 foreach (var item in uobj.Fields)
                 {
                     var field = (UObjField)item;
                     var fName = _sNameSpaceMapper.MapUObjField(field.Name, out var apiPrefix);
-                    var fAlias = uobj.Name + apiPrefix + "." + fName;
+                    var fAlias = uobj.UObjName + apiPrefix + "." + fName;
 
                     _mUObjTable.Rows.Add(field.Id, field.Name, field.Value, fAlias,
-                        field.Size, field.Offset, "未下载", field.RefUObj.Type, field.IsAlm, field.IsEdit);
+                        field.Size, field.Offset, "未下载");
                 }
 
+                uobj.UObjFieldChangedEvent -= OnFieldUploadEvent;
                 uobj.UObjFieldChangedEvent += OnFieldUploadEvent;
             }
             
             Render(Facade.UObjAdmin);
-
-            UObjFilterCtrl.FilterEvent += OnFilter;
 
             _mIsRending = false;
         }
@@ -157,7 +160,7 @@ namespace Insight
 
                 // A false return means the value does not fit the field. A warning is shown for
                 // each such row and the loop goes on.
-                if (UObjAdmin.SetUObj(field.Field<uint>(_sIdxColName), field.Field<double>(_sValColName)))
+                if (UObjAdmin.SetValue(field.Field<uint>(_sIdxColName), field.Field<double>(_sValColName)))
                     continue;
 
                 MessageBox.Show(@"数据长度过大，溢出！", @"上传数据", MessageBoxButton.OK, MessageBoxImage.Warning);
@@ -170,7 +173,7 @@ namespace Insight
         private void OnDownload_Click(object sender, RoutedEventArgs e)  //下载
         {
             // 通知更新界面
-            UpdateGrid(Facade.UObjAdmin.UObjDic.Values, OperateState.Downloading);
+            UpdateGrid(Facade.UObjAdmin.Objs, OperateState.Downloading);
 
             // 更新服务属性数据
             Facade.Download();
@@ -196,7 +199,7 @@ namespace Insight
             if (((ToggleButton)sender).IsChecked == true)
             {
                 // 通知更新界面
-                UpdateGrid(Facade.UObjAdmin.UObjDic.Values, OperateState.Downloading);
+                UpdateGrid(Facade.UObjAdmin.Objs, OperateState.Downloading);
 
                 sta = Facade.RunWatch();
             }
@@ -205,7 +208,7 @@ namespace Insight
                 sta = Facade.StopWatch();
             }
 
-            if (sta != Status.ALLOK)
+            if (sta != Status.Success)
                 MessageBox.Show(sta.Msg, (((ToggleButton)sender).IsChecked == true ? @"开始" : @"停止") + @"监视");
         }
 
@@ -214,8 +217,8 @@ namespace Insight
         }
 
         /// <summary>
-        /// Any finished get transaction marks its fields DownloadFail, and any set transaction
-        /// marks them UploadFail. Other transaction types throw.
+        /// A finished get transaction marks its fields DownloadOk or DownloadFail, and a set transaction
+        /// UploadOk or UploadFail. Other transaction types throw.
         /// </summary>
         private void OnTransactMsg(TransactBase sender)  // 事物执行结束通知
         {
@@ -224,12 +227,12 @@ namespace Insight
                 case null:
                     break;
 
-                case Component.Transact.TransactGetField getTrans: // 读取命令
+                case TransactReadField getTrans: // 读取命令
                 {
                     Dispatcher.Invoke(() =>
                     {
                         // 更新界面显示
-                        UpdateGrid(getTrans.Fields, OperateState.DownloadFail);
+                        UpdateGrid(getTrans.FieldIds, getTrans.TransactSucc ? OperateState.DownloadOk : OperateState.DownloadFail);
                     });
 
                     break;
@@ -239,7 +242,7 @@ namespace Insight
                     Dispatcher.Invoke(() =>
                     {
                         // 更新界面显示
-                        UpdateGrid(setTrans.Fields, OperateState.UploadFail);
+                        UpdateGrid(setTrans.FieldIds, setTrans.TransactSucc ? OperateState.UploadOk : OperateState.UploadFail);
                     });
 
                     break;
@@ -292,18 +295,16 @@ namespace Insight
                 foreach (var row in findRows)
                 {
                     var fId = row.Field<uint>(_sIdxColName);
-                    if (state == OperateState.DownloadFail || state == OperateState.UploadFail)
+                    if (state == OperateState.DownloadOk || state == OperateState.DownloadFail || state == OperateState.UploadFail)
                     {
-                        // On failure, the cell goes back to the value held by UObjAdmin, and any
-                        // edit is dropped.
-                        row.SetField(_sValColName, UObjAdmin.GetUObj(fId));
+                        // After a download or a failure, the cell shows the value held by UObjAdmin,
+                        // and any edit is dropped.
+                        row.SetField(_sValColName, UObjAdmin.GetValue(fId));
                         row.SetField(_sStateColName, State2Str(state));
                     }
                     else
                     {
                         row.SetField(_sStateColName, State2Str(state));
-
-                        state = OperateState.Modified;
                     }
                 }
 
@@ -333,9 +334,7 @@ namespace Insight
                     row.SetField(_sStateColName, State2Str(state));
 
                     if (state == OperateState.DownloadFail || state == OperateState.UploadFail)
-                        row.SetField(_sValColName, UObjAdmin.GetUObj(fieldId));
-                    else
-                        state = OperateState.Modified;
+                        row.SetField(_sValColName, UObjAdmin.GetValue(fieldId));
                 }
 
                 if (_mGridCtrlUpdateCount < Facade.UObjAdmin.Fields.Count)
@@ -350,7 +349,7 @@ namespace Insight
         {
             // Editing is cancelled only when the lookup succeeds and the field is not editable. If
             // the lookup fails, the edit is allowed.
-            if (UObjAdmin.GetFieldD(FocusedFieldId, out var field) == Status.ALLOK && !field.IsEdit)
+            if (UObjAdmin.GetFieldById(FocusedFieldId, out var field) && !field.IsEdit)
             {
                 LogHelper.Log(LogHelper.LogType.Information, @"变量不可编辑!", @"编辑数据");
                 e.Cancel = true;

@@ -1,4 +1,3 @@
-using Component.TPLink;
 using Component.UAV;
 using System.Windows;
 using System.Windows.Controls;

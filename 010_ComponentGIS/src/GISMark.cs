@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -250,6 +251,27 @@ namespace Component.GIS
                 MarkChangedMsg?.Invoke(this, new MarkEventArgs(this, markItem));
             }
         }
+
+        private readonly Dictionary<string, MarkAdmin> _mCollections = new Dictionary<string, MarkAdmin>();
+
+        /// <summary>
+        /// The admin's collection of marks of this name (e.g. one trace per aircraft type),
+        /// created empty on first use.
+        /// </summary>
+        public MarkAdmin Collection(string name)
+        {
+            lock (_mCollections)
+            {
+                if (!_mCollections.TryGetValue(name, out var collection))
+                    _mCollections[name] = collection = new MarkAdmin(name);
+                return collection;
+            }
+        }
+
+        /// <summary>
+        /// Further values that go with the marks, such as their "Style"; an absent key reads null.
+        /// </summary>
+        public Hashtable Etc { get; } = new Hashtable();
     }
 
     /// <summary>MarkItem admin events argument class. </summary>

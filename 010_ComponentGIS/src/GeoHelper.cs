@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace Component.GIS
 {
-    public static class GeoHelper
+    public static partial class GeoHelper
     {
         /// <summary>True when the file at path is there to be read.</summary>
         public static bool IsValiable(string path)

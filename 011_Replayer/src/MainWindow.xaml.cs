@@ -40,7 +40,7 @@ namespace Replayer
         #region 变量
 
         private TlmAdmin       _mTlmAdmin;
-        private readonly MarkAdmin       _mTlmTrace;
+        private readonly TlmTrace        _mTlmTrace = new TlmTrace();
         private int            _mCurStep;
         private int            _mPlaySpeed;
         private int            _mSlowLevel;
@@ -169,10 +169,9 @@ namespace Replayer
                 if (null != rcd)
                 {
                     Render(rcd);
-                    ShowUavTrace(rcd.DateTime);
+                    ShowUavTrace(rcd.Utc);
+                    _mCurStep--;
                 }
-
-                _mCurStep--;
 
                 ChangeLab();
                 // Index 0 is the first record, so stepping back further is disabled there.
@@ -186,10 +185,9 @@ namespace Replayer
                 if (null != rcd)
                 {
                     Render(rcd);
-                    ShowUavTrace(rcd.DateTime);
+                    ShowUavTrace(rcd.Utc);
+                    _mCurStep++;
                 }
-
-                _mCurStep++;
                 ChangeLab();
 
                 // MaxCount - 1 is the last record index, matching the slider's maximum.
@@ -206,7 +204,7 @@ namespace Replayer
             if (null != rcd)
             {
                 Render(rcd);
-                ShowUavTrace(rcd.DateTime);
+                ShowUavTrace(rcd.Utc);
             }
         }
 
@@ -217,7 +215,7 @@ namespace Replayer
             if (null != rcd)
             {
                 Render(rcd);
-                ShowUavTrace(rcd.DateTime);
+                ShowUavTrace(rcd.Utc);
             }
 
             _mCurStep += (_mSlowLevel + 1);
@@ -243,6 +241,12 @@ namespace Replayer
 
         private void Render(TlmRcrd rcrd)
         {
+            // The record is shown through the host's current aircraft, which replays while a record is shown.
+            var uav = UAVAdmin.CurUav;
+            if (uav == null) return;
+            var replay = uav.Property<bool>("Replay");
+            if (replay.Value != (rcrd != null)) replay.Value = rcrd != null;
+            if (rcrd?.Value is AbsPos pos) uav.Property<AbsPos>("Pos").Value = pos;
         }
 
         private void LoadFile(string fn)
@@ -257,6 +261,7 @@ namespace Replayer
             _mTlmProc = new TlmProc();
 
             _mTlmAdmin = _mTlmProc.TlmAdmin;
+            _mTlmTrace.TlmAdmin = _mTlmAdmin;
             _mTlmAdmin.LoadFile(fn);
 
             BtnPrev.IsEnabled = false;
@@ -280,11 +285,12 @@ namespace Replayer
             Slider.Value       = 0;
 
             // These handlers are added on each call to LoadFile.
-            Slider.DragStarted   += Slider_OnDragStarted;
-            Slider.DragCompleted += Slider_OnDragCompleted;
+            Slider.AddHandler(Thumb.DragStartedEvent, new DragStartedEventHandler(Slider_OnDragStarted));
+            Slider.AddHandler(Thumb.DragCompletedEvent, new DragCompletedEventHandler(Slider_OnDragCompleted));
             Slider.ValueChanged  += Slider_OnValueChanged;
 
-            _mCurStep = 0;
+            // The admin's cursor stands before the first record until a step is taken.
+            _mCurStep = -1;
 
 
             CurState = CtrlState.Open;
@@ -339,6 +345,7 @@ namespace Replayer
                     // 可暂停，可 以倍速查看，可快进或倒退以倍速查看，可停止
                     BtnPlay.IsEnabled  = true;
                     BtnPause.IsEnabled = false;
+                    BtnStop.IsEnabled  = true;
                     break;
                 }
                 case CtrlState.Stop:
@@ -380,8 +387,8 @@ namespace Replayer
             var collection     = _mTlmTrace.MarkAdmin.Collection(type.ToString());
             var markType       = collection.Etc["Style"] as Component.GIS.RenderProperty.Style;
 
-            // The trace is drawn from the record's time up to the current wall-clock time.
-            _mTlmTrace.PaintTlmTrace(lastTime, DateTime.Now, markType);
+            // The trace is drawn from the first record up to this record's time.
+            _mTlmTrace.PaintTlmTrace(DateTime.MinValue, lastTime, markType);
         }
 
         private int PlaySpeed
@@ -433,7 +440,7 @@ namespace Replayer
             if (null != rcd)
             {
                 Render(rcd);
-                ShowUavTrace(rcd.DateTime);
+                ShowUavTrace(rcd.Utc);
                 // The step, time and Prev/Next buttons change only when a record comes back.
                 _mCurStep = (int) Slider.Value;
                 _mTlmProc.CurTime = (_mCurStep * _mDataSpan.TotalSeconds).ToString("F2");
@@ -445,6 +452,11 @@ namespace Replayer
 
             CurState = CtrlState.Open;
             ChangeLab();
+        }
+
+        private void CbxSpeed_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            PlaySpeed = (int) CbxSpeed.SelectedItem;
         }
 
         private void Slider_OnValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)

@@ -27,6 +27,26 @@ namespace Component.UObj
         }
 
         public MemberVar Member = new MemberVar();
+
+        /// <summary>
+        /// Member's position and time in the units a position export writes: Lat and Lng in degrees
+        /// (Member holds 1e-7 degree), Height in metres (Member.Alt holds millimetres), UTC from TS
+        /// (milliseconds).
+        /// </summary>
+        public double Lat { get => Member.Lat / 1e7; set => Member.Lat = (int)Math.Round(value * 1e7); }
+        public double Lng { get => Member.Lng / 1e7; set => Member.Lng = (int)Math.Round(value * 1e7); }
+        public double Height { get => Member.Alt / 1000.0; set => Member.Alt = (int)Math.Round(value * 1000); }
+        public UtcTime UTC => new UtcTime { Int32Sec = (int)(Member.TS / 1000), NsSec = (int)(Member.TS % 1000) * 1000000 };
+
+        /// <summary>
+        /// A time as whole seconds and the nanoseconds past them.
+        /// </summary>
+        public struct UtcTime
+        {
+            public int Int32Sec;
+            public int NsSec;
+        }
+
         private void InitMetaData()
         {
             Meta = new MetaData();

@@ -1,7 +1,5 @@
 using System.Windows.Threading;
 using Component.Share;
-using Host;
-using Simulink.Messager;
 using System.Windows;
 
 namespace RTView

@@ -1,9 +1,7 @@
 using Component.Share;
 using Component.UAV;
-using Host;
 using System.Windows;
 using System.Windows.Controls;
-using Simulink.Messager;
 using System.Windows.Threading;
 
 namespace RTView

@@ -1,7 +1,11 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
 using System.Windows.Controls;
 using Component.Mission;
 using Component.UAV;
 using HostShare;
+using HostShare.UAV;
 
 namespace RTView
 {
@@ -17,6 +21,35 @@ namespace RTView
         public PTNView()
         {
             InitializeComponent();
+            _mButtons = CenterGrid.Children.OfType<Button>().ToArray();
+            _colorPtnExec = System.Windows.Media.Brushes.Green;
+            UAVAdmin.UavSelected += OnCurrentUavChanged;
+            OnCurrentUavChanged(UAVAdmin.CurUav);
+        }
+
+        private void OnCurrentUavChanged(UAVItem uav)
+        {
+            DetachUav();
+            _mAttachUav = uav;
+            AttachUav();
+        }
+
+        private void AttachUavEvent(UAVItem uav) => uav.PropertyChanged += OnUavPropertyChanged;
+
+        private void DetachUavEvent(UAVItem uav) => uav.PropertyChanged -= OnUavPropertyChanged;
+
+        /// <summary>
+        /// The aircraft raises its changes on the link's thread; the buttons change on the panel's.
+        /// </summary>
+        private void OnUavPropertyChanged(object sender, PropertyChangedEventArgs e) =>
+            Dispatcher.BeginInvoke((Action)(() => OnUavChanged(e.PropertyName)));
+
+        /// <summary>
+        /// Starts pattern ptnId on the aircraft; kind is the trigger's kind (3, a pattern, for every button).
+        /// </summary>
+        private static void setPtnTriggerType(UAVItem uav, int kind, int ptnId)
+        {
+            UAVUtil.StartPattern((byte)ptnId, uav);
         }
 
         /// <summary>
@@ -38,6 +71,7 @@ namespace RTView
             switch (name)
             {
                 case "SyncState":
+                case nameof(UAVItem.UAVSts):
                     UpPtnState();
                     break;
             }
@@ -58,17 +92,17 @@ namespace RTView
         private void UpPtnState()
         {
             // Without an aircraft or its state, the button colours stay as they are.
-            if (_mAttachUav == null || _mAttachUav.State == null)
+            if (_mAttachUav == null || _mAttachUav.UAVSts == null)
                 return;
-            int type = _mAttachUav.State.PtnTriggerType;
+            int type = _mAttachUav.UAVSts.PtnTriggerType;
 
             System.Diagnostics.Debug.WriteLine("+*_*+ trigger type = " + type);
 
-            // Only the button whose index equals the trigger type gets the running brush; a type
-            // outside 0..Length-1 leaves every button gray.
+            // Only the button of the running pattern (button i starts pattern i + 1) gets the
+            // running brush; a type outside 1..Length leaves every button gray.
             for (int i = 0; i < _mButtons.Length; i++)
             {
-                if (i == type)
+                if (i + 1 == type)
                     _mButtons[i].Background = _colorPtnExec;
                 else
                     _mButtons[i].Background = System.Windows.Media.Brushes.Gray;

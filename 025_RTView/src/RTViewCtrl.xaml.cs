@@ -33,6 +33,16 @@ namespace RTView
             AttachUavEvent(_mAttachUav);
         }
 
+        private void AttachUavEvent(UAVItem uav) => uav.PropertyChanged += OnUavPropertyChanged;
+
+        private void DetachUavEvent(UAVItem uav) => uav.PropertyChanged -= OnUavPropertyChanged;
+
+        /// <summary>
+        /// The aircraft raises its changes on the link's thread; the panel takes them on its own.
+        /// </summary>
+        private void OnUavPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e) =>
+            Dispatcher.BeginInvoke((System.Action)(() => OnPropertyChanged(e.PropertyName)));
+
         private void OnPropertyChanged(string name)
         {
             switch (name)

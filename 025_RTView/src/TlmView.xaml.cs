@@ -2,6 +2,7 @@ using Component.Share;
 using Component.TPLinkNS;
 using Component.UAV;
 using Component.UObj;
+using HostShare.UAV;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -33,7 +34,8 @@ namespace RTView
             };
             _mUiTimer.Tick += OnUiTimerTick;
             // Each change of the selected aircraft rebinds the panel.
-            UAVGroup.Instance.CurrentChanged += OnCurrentUavChanged;
+            UAVAdmin.UavSelected += OnCurrentUavChanged;
+            AttachUav();
         }
 
         /// <summary>
@@ -46,8 +48,8 @@ namespace RTView
             // Ticks keep firing while the panel is hidden or unbound; they do no work then.
             if (!IsVisible || _mAttachUav == null)
                 return;
-            // RESERVE items are read as Component.UAV.UAV; every other type is read as a TPLink.
-            if (_mAttachUav.EType == UAVTYPE.RESERVE)
+            // RESERVE items are read as Component.UAV.UAV; every other type is read from its link's status.
+            if (_mAttachUav.UavType == UAVTYPE.RESERVE)
             {
                 var uav = _mAttachUav as Component.UAV.UAV;
                 var posi = uav.Position;
@@ -56,7 +58,7 @@ namespace RTView
                 // D points down, so -D is height above the origin: D = -12.5 shows "12.5 m".
                 LabRelAlt.Text = (-posi.D).ToString() + " m";
                 LabGPSAlt.Text = uav.HomeAlt.ToString() + " m";
-                LabSpd.Text = Math.Sqrt(vel.X * vel.X + vel.Y * vel.Y).ToString();
+                LabSpd.Text = Math.Sqrt(vel.N * vel.N + vel.E * vel.E).ToString();
                 LabAltDot.Text = (-vel.D).ToString();
                 LabThr.Text = uav.Throttle.ToString() + "%";
                 LabPower.Text = uav.Battery.ToString() + "%";
@@ -74,17 +76,17 @@ namespace RTView
                         $"Roll: {roll.ToString("F2")}, Pitch: {pitch.ToString("F2")}, Heading: {hdg.ToString("F2")}\n" +
                         $"Lat: {uav.Latitude}, Lon: {uav.Longitude}\n" +
                         $"N: {Math.Round(posi.N, 3)}, E: {Math.Round(posi.E, 3)}, D: {Math.Round(posi.D, 3)}\n" +
-                        $"Vx: {vel.X.ToString("F3")}, Vy: {vel.Y.ToString("F3")}, Vd: {vel.D.ToString("F3")}, V:{(Math.Sqrt(vel.X * vel.X + vel.Y * vel.Y)).ToString("F3")}";
+                        $"Vx: {vel.N.ToString("F3")}, Vy: {vel.E.ToString("F3")}, Vd: {vel.D.ToString("F3")}, V:{(Math.Sqrt(vel.N * vel.N + vel.E * vel.E)).ToString("F3")}";
                 }
                 return;
             }
-            var msg = (_mAttachUav as TPLink)._LinkCtrl.Message;
+            var msg = _mAttachUav.DataLink?._LinkCtrl.Message ?? default(TPLINK_SYS_STATUS);
             LabThr.Text = msg.model_type.ToString();
             LabPower.Text = $"{(msg.power_mode== TPLINK_SYS_POWER_MODE.TPLINK_SYS_POWER_MODE_USB ? $"USB>{msg.mcu_input_current}mA": $"外接电源>{msg.mcu_input_current}mA")},";
             LabFlightMode.Text = msg.cur_flight_stage.ToString();
             LabGPS.Text = $"GPS:{msg.gps_state}<MAX98M,OFF{(msg.mcu_sleep_state==1?",Standby":"")}>SATNUM {msg.total_gnss_satnum}";
             LabAGL.Text = $"{msg.height_m}m";
-            LabTlmTxt.Text = $"Downlink RSSI: {msg.rssi}dBm, Error Rate: 0%\nDownlink SNR: 45dB, Fan1: 2250rpm, Fan2: 2240rpm\nIsf: 51a 59c, IBOS: 7[B]";
+            LabTlmTxt.Text = $"Downlink RSSI: {msg.rssi}dBm";
             if (msg.cur_flight_stage == Component.TPLinkNS.LinkDef.FlightStage.HANG)
             {
                 LabRelAlt.Text = $"0m>{msg.rel_height_m}m";
@@ -94,8 +96,8 @@ namespace RTView
             }
             else
             {
-                LabRelAlt.Text = $"{(float)msg.rel_height_m/msg.detection_interval_ms * 1000}m/s";
-                LabAltDot.Text = $"{msg.height_m}m";
+                LabRelAlt.Text = $"{msg.height_m}m";
+                LabAltDot.Text = $"{(float)msg.rel_height_m/msg.detection_interval_ms * 1000}m/s";
             }
             // rtc_time packs seven 3-bit colour indexes; field i (bits 3i to 3i+2) colours
             // CenterGrid child i + 7.
@@ -117,7 +119,7 @@ namespace RTView
             // screen.
             DetachUav(); // 解除上一次绑定
 
-            _mAttachUav = UAVGroup.Instance.Current;
+            _mAttachUav = UAVAdmin.CurUav;
             if (_mAttachUav != null)
             {
                 _mUiTimer.Start();
@@ -152,7 +154,7 @@ namespace RTView
         }
 
         /// <summary>
-        /// The argument is ignored; AttachUav rereads UAVGroup.Instance.Current.
+        /// The argument is ignored; AttachUav rereads UAVAdmin.CurUav.
         /// </summary>
         private void OnCurrentUavChanged(UAVItem e)
         {

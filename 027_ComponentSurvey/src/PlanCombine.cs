@@ -18,6 +18,15 @@ namespace Component.Survey
         [DataMember]
         public List<PlanFreeLine> FreeLines { get; set; }
 
+        /// <summary>
+        /// Number of the route set in its project, and the names of its tasks in flight order.
+        /// </summary>
+        [DataMember]
+        public int Id { get; set; }
+
+        [DataMember]
+        public string[] GroupIds { get; set; }
+
         public PlanCombine()
         { }
 

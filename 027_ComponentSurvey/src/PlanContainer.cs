@@ -7,7 +7,7 @@ using System.Runtime.Serialization;
 namespace Component.Survey
 {
     [DataContract]
-    public class PlanContainer : PlanTask
+    public partial class PlanContainer : PlanTask
     {
         [DataMember]
         public override string Name { get; set; }

@@ -13,7 +13,7 @@ namespace Component.Survey
     /// members such as UavType and IsVaildData are left out.
     /// </summary>
     [DataContract]
-    public class PlanSetting
+    public partial class PlanSetting
     {
         private double cz;
         private float da;

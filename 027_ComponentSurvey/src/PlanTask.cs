@@ -41,7 +41,7 @@ namespace Component.Survey
         /// <summary>
         /// Throws when Parent is null.
         /// </summary>
-        public PlanSetting Setting => Parent.Settings;
+        public PlanSetting Setting { get => Parent.Settings; set => Parent.Setting = value; }
         #endregion
 
         #region ClimbPos

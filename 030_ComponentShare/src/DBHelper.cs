@@ -94,6 +94,32 @@ namespace Component.Share
             sqliteCommand.ExecuteNonQuery();
         }
 
+        /// <summary>
+        /// Runs sql with its values bound as parameters (@name in the text) instead of pasted in;
+        /// errors propagate, as in ExecNonQuery.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static DataTable Query(string sql, params SQLiteParameter[] args)
+        {
+            if (!_hasInited)
+                Init();
+            var cmd = new SQLiteCommand(sql, DbCont);
+            cmd.Parameters.AddRange(args);
+            var dt = new DataTable();
+            new SQLiteDataAdapter(cmd).Fill(dt);
+            return dt;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static int ExecNonQuery(string sql, params SQLiteParameter[] args)
+        {
+            if (!_hasInited)
+                Init();
+            var cmd = new SQLiteCommand(sql, DbCont);
+            cmd.Parameters.AddRange(args);
+            return cmd.ExecuteNonQuery();
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static object ExecuteScalar(string sql)
         {

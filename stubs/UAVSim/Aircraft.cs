@@ -19,7 +19,7 @@ namespace UAVSim
     public class Aircraft : IDisposable
     {
         // Message bytes, sub-commands and answer codes of the link.
-        private const byte HeartBeat = 0x1A, Tlm = 0x20, UsrTlm = 0x21, Field = 0x30, UObj = 0x31, Cmd = 0x32,
+        private const byte HeartBeat = 0x1A, Tlm = 0x20, UsrTlm = 0x21, DataAp = 0x23, Field = 0x30, UObj = 0x31, Cmd = 0x32,
             UsrTlmReg = 0x33, Get = 0x40, Set = 0x41, Log = 0x42, PosList = 0x43;
         private const byte Ok = 0x00, Fail = 0x10;
         private const byte Read = 1, Write = 2;
@@ -54,6 +54,12 @@ namespace UAVSim
         }
 
         public int Port { get; }
+
+        /// <summary>The calibration board behind the link box (pass-through channel CalibBoard.Channel).</summary>
+        public CalibBoard Board { get; } = new CalibBoard();
+
+        /// <summary>The flight controller's bootloader (pass-through channel Bootloader.Channel).</summary>
+        public Bootloader Bootloader { get; } = new Bootloader();
 
         /// <summary>Milliseconds between telemetry records.</summary>
         public int TelemetryMs { get; } = 50;
@@ -143,6 +149,12 @@ namespace UAVSim
                 case HeartBeat:
                     HeartBeats++;
                     Send(HeartBeat, code);
+                    return;
+                case DataAp when code == CalibBoard.Channel && data.Length > 0:
+                    Send(DataAp, code, Board.Answer(data));
+                    return;
+                case DataAp when code == Bootloader.Channel && data.Length > 0:
+                    Send(DataAp, code, Bootloader.Answer(data));
                     return;
                 case Field:
                     var fields = code == Read ? ReadFields(data) : code == Write && WriteFields(data) ? new byte[0] : null;

@@ -70,14 +70,14 @@ namespace HostShare.UAV
         }
 
         /// <summary>
-        /// One drone per configured entry; the host needs a current drone from the start, so an
-        /// empty configuration gives one default drone.
+        /// One drone per configured entry, keeping its motion too (Component.UAV.UAV); the host needs
+        /// a current drone from the start, so an empty configuration gives one default drone.
         /// </summary>
         private void LoadCfg()
         {
             foreach (var cfg in HostConfig.Config.UAVs)
             {
-                var item = new UAVItem(cfg.Name) { UavType = cfg.Type };
+                var item = new Component.UAV.UAV(cfg.Name) { UavType = cfg.Type };
                 try
                 {
                     if (!string.IsNullOrEmpty(cfg.ConnName))
@@ -91,7 +91,7 @@ namespace HostShare.UAV
                 Add(item);
             }
             if (_mUavList.Count == 0)
-                Add(new UAVItem());
+                Add(new Component.UAV.UAV());
         }
 
         /// <summary>

@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Component.UAV;
+using Component.UObj;
+using HostShare;
+using HostShare.UAV;
+using UAVSim;
+using Xunit;
+
+namespace Insight.Tests
+{
+    public class InsightTests
+    {
+        private static void WaitFor(Func<bool> condition, int seconds = 5)
+        {
+            var until = DateTime.Now.AddSeconds(seconds);
+            while (!condition() && DateTime.Now < until) Thread.Sleep(10);
+            Assert.True(condition());
+        }
+
+        [Fact]
+        public void TheLimitAndTheFilterRuleChooseTheFieldsReadAndWritten()
+        {
+            var admin = UObjAdmin.Create(UAVTYPE.RESERVE, false);
+            // Objects whose type id no other object has, so their field ids are their own.
+            var own = admin.Objs.GroupBy(o => o.TypeId).Where(g => g.Count() == 1).Select(g => g.Single()).ToList();
+            var state = own.First(o => o.Attri.Cfg == UAttri.CfgType.READ_ONLY).Fields.Select(f => f.Id).ToArray();
+            var setting = own.First(o => o.Attri.Cfg == UAttri.CfgType.READ_WRITE).Fields.Select(f => f.Id).ToArray();
+            Assert.Equal(admin.Fields.Count, admin.FieldIds.Length);
+
+            admin.LimitFieldId(state.Concat(setting).ToArray(), null);
+            Assert.Equal(state.Concat(setting).OrderBy(id => id), admin.GetFieldIds(false, false).OrderBy(id => id));
+            admin.SetFilterRule(false, true);
+            Assert.Equal(setting.OrderBy(id => id), admin.FieldIds.OrderBy(id => id));
+
+            Assert.True(admin.GetFieldById(admin.GetFieldId("Lat"), out var lat));
+            Assert.Equal("Lat", lat.Name);
+        }
+
+        [Fact]
+        public void TheGridsFieldsGoUpAndAreWatchedThroughTheFacade()
+        {
+            var done = new List<TransactBase>();
+            TransactBase.TransactMsgHandler handler = trans => { lock (done) done.Add(trans); };
+            using (var aircraft = new Aircraft())
+            {
+                HostConfig.Config.UAVs.Clear();
+                HostConfig.Config.UAVs.Add(new UAVConfig { Name = "U1", Type = UAVTYPE.RESERVE, ConnName = $"13;127.0.0.1;{aircraft.Port};127.0.0.1;0;" });
+                UAVAdmin.Init();
+                Facade.TransactMsg += handler;
+                try
+                {
+                    var item = UAVAdmin.CurUav;
+                    item.BeginConnect();
+                    WaitFor(() => item.Property<UavOperState>("UavOperState").Value == UavOperState.Connected);
+                    var admin = Facade.UObjAdmin;
+                    var lat = UObjAdmin.FieldId(admin.GetUObj<UObjCamState>(), "Lat");
+                    admin.LimitFieldId(new[] { lat }, null);
+
+                    admin.SetValue(lat, 123.0);
+                    Facade.Upload();
+                    WaitFor(() => done.Count == 1);
+                    Assert.True(done[0].TransactSucc);
+                    Assert.Equal(123, aircraft.Objects.GetValue(lat));
+
+                    // Watching downloads again and again until it stops.
+                    aircraft.Objects.SetValue(lat, 456.0);
+                    Assert.Same(Status.Success, Facade.RunWatch());
+                    WaitFor(() => done.Count >= 3 && 456.Equals(admin.GetValue(lat)));
+                    Assert.Same(Status.Success, Facade.StopWatch());
+                    WaitFor(() => !item.IsTransacting());
+                    var count = done.Count;
+                    Thread.Sleep(1500);
+                    Assert.Equal(count, done.Count);
+                }
+                finally
+                {
+                    Facade.TransactMsg -= handler;
+                    Facade.StopWatch();
+                    UAVAdmin.DeInit(false);
+                }
+            }
+        }
+    }
+}
