@@ -30,11 +30,11 @@ namespace Launcher
 
         /// <summary>
         /// The window has no title bar, so a press anywhere drags it. DragMove works only while the
-        /// left button is down, so right-clicks return first.
+        /// left button is down, so other buttons return first.
         /// </summary>
         private void OnMouseDown(object sender, MouseButtonEventArgs e)
         {
-            if (e.ChangedButton == MouseButton.Right)
+            if (e.ChangedButton != MouseButton.Left)
                 return;
             DragMove();
         }
@@ -147,11 +147,13 @@ namespace Launcher
                 if (app != null)
                 {
                     // The window stays hidden while the tool runs. Exited fires on a worker
-                    // thread, so Show is marshalled through the Dispatcher.
+                    // thread, so Show is marshalled through the Dispatcher. A .bat ends at once,
+                    // so the program it starts (appName) is waited for too.
                     Hide();
                     app.EnableRaisingEvents = true;
                     app.Exited += (e, o) =>
                     {
+                        if (appName != null) UpdateHelper.WaitAppExit(appName);
                         HostShare.Service.LogHelper.WriteLog(HostShare.Service.LogHelper.LogType.INFO, "关闭：" + prgName);
                         Dispatcher?.Invoke(Show);
                     };

@@ -35,9 +35,10 @@ namespace Component.UAV
         public static UAVBase Copy(UAVBase uav)
         {
             var copy = new UAVBase { UavType = uav.UavType };
-            // Both tables are built the same way for one type, so their objects pair up by place.
-            for (var i = 0; i < uav.UObjAdmin.Objs.Count; i++)
-                copy.UObjAdmin.Objs[i].SetValue(uav.UObjAdmin.Objs[i]);
+            // Objects pair up by class and instance; instances added to the table since it was
+            // built are added to the copy too.
+            foreach (var uobj in uav.UObjAdmin.Objs)
+                copy.UObjAdmin.Instance(uobj.GetType(), uobj.InstId).SetValue(uobj);
             return copy;
         }
 

@@ -56,7 +56,7 @@ namespace Component.UObj
         /// <summary>
         /// Instance instId of an object class, added to the table on first use.
         /// </summary>
-        internal UObjBase Instance(Type type, int instId)
+        public UObjBase Instance(Type type, int instId)
         {
             lock (this)
             {

@@ -33,6 +33,31 @@ namespace Component.UObj
             /// while a copy of Member does not write back.
             /// </summary>
             public MemberVar Member;
+
+            /// <summary>
+            /// The waypoint of the pattern as a mission file gives it (not part of the link's
+            /// 6-byte record): position (degree, m), speed (m/s), pitch, speed ratio, ladder
+            /// distance, entry, loitering time and radius, heading, the immediate climb (height,
+            /// distance), hover, rotate and yaw.
+            /// </summary>
+            public double Lat { get; set; }
+            public double Lng { get; set; }
+            public double Alt { get; set; }
+            public double Speed { get; set; }
+            public double Pitch { get; set; }
+            public double Speed_ratio { get; set; }
+            public double Ladder_distance { get; set; }
+            public bool Entry { get; set; }
+            public double Loitering_time { get; set; }
+            public double Loitering_radius { get; set; }
+            public double Heading { get; set; }
+            public bool Immediately { get; set; }
+            public double Immediate_height { get; set; }
+            public double Immediate_distance { get; set; }
+            public double Hover { get; set; }
+            public double Rotate { get; set; }
+            public double Yaw { get; set; }
+
             [MethodImpl(MethodImplOptions.NoInlining)]
             private void InitMetaData()
             {

@@ -84,7 +84,7 @@ namespace Component.Survey
         public bool IsTerrainFollow { get => Owner.IsTerrainFollow; set => Owner.IsTerrainFollow = value; }
 
         /// <summary>
-        /// Pixel size of the camera (像元尺寸).
+        /// Sensor length along the track (mm) that the base angle AngleC is taken from.
         /// </summary>
         [DataMember] public double Px { get; set; }
         [DataMember] public double AngleC { get; set; }

@@ -43,11 +43,7 @@ namespace TurboGCS
 
             LogHelper.WriteLog(LogHelper.LogType.Info, "启动智能监控", null);
 
-            #region Catch UI thread ununprocess exception
-
-            DispatcherUnhandledException += OnDispatcherUnhandledException;
-
-            #endregion
+            // The UI thread's handler is attached in App.xaml.
 
             #region Catch worker thread ununprocess exception
 
@@ -61,16 +57,24 @@ namespace TurboGCS
             var result = Authorize.Verify(false);
             if (!result)
             {
+                // WinAuth is the only window: closing it must not end the app before the main
+                // window opens.
+                ShutdownMode = ShutdownMode.OnExplicitShutdown;
                 var winAuth = new WinAuth();
                 var isConfirmed = winAuth.ShowDialog();
                 // ShowDialog returns a nullable bool; only an explicit true retries verification,
                 // and cancel or close keeps result false.
                 if (isConfirmed != null && (bool) isConfirmed)
                     result = Authorize.Verify(false);
+                ShutdownMode = ShutdownMode.OnLastWindowClose;
             }
 
             // Without authorisation StartupUri is never set, so the main window does not open.
-            if (!result) return;
+            if (!result)
+            {
+                Shutdown();
+                return;
+            }
             UAVAdmin.Init();
             // Built from the base directory so the path does not depend on the working directory.
             Component.Share.Language.LanguageService.LoadXmlDefinition(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Languages\\Language.xml"));
@@ -81,7 +85,8 @@ namespace TurboGCS
 
         private void OnUnobservedTaskException(object sender, UnobservedTaskExceptionEventArgs e)
         {
-            InfoBox.Error(string.Format("捕获线程内未处理异常：{0}", e.Exception), "智能监控");
+            // Raised on the finalizer thread; the box is a WPF window, so it opens on the UI thread.
+            Dispatcher.BeginInvoke(new Action(() => InfoBox.Error(string.Format("捕获线程内未处理异常：{0}", e.Exception), "智能监控")));
             // Marked as observed so the runtime does not escalate the faulted task's exception.
             e.SetObserved();
         }

@@ -78,6 +78,7 @@ namespace TurboGCS
             dev.ChangedEvent += OnDevChangedEvent;
 
             UAVUtil.SetUavMode += SetUavMode;
+            PrjAdmin.SurveySelEvent += name => PlanUtil.CurSurvey = name;
         }
 
         #region ============== 设备监测 ==============
@@ -158,12 +159,19 @@ namespace TurboGCS
             _mAttachUav.Property<UavOperState>("UavOperState").Changed += OnPropertyChanged;
         }
 
+        // Changed runs before the value is stored, so the handler reads it once the setter has
+        // returned.
+        private bool OnPropertyChanged<T>(Property<T> sender, T val)
+        {
+            Dispatcher?.BeginInvoke(new Action(() => OnPropertyChanged(sender.Name)));
+            return true;
+        }
+
         private void OnPropertyChanged(string name)
         {
             if ("LiteMode" == name)
             {
                 var lite = _mAttachUav.Property<bool>("LiteMode").Value;
-                // Unlike the other branches this runs on the caller's thread without Dispatcher.
                 // Width 0 hides both right panels, and 260 matches the width in the XAML.
                 MainGrid.ColumnDefinitions[2].Width = new GridLength(lite ? 0 : 260);
                 return;
@@ -265,13 +273,14 @@ namespace TurboGCS
             }
         }
 
-        private void SetUavMode()
+        private bool SetUavMode(UAVItem.PrepareMode mode)
         {
             Dispatcher?.Invoke(() =>
             {
                 Window win = new SetUavModel(UAVAdmin.CurUav.UavType) {Owner = this, Topmost = true};
                 win.Show();
             });
+            return true;
         }
 
         #endregion
@@ -332,7 +341,7 @@ namespace TurboGCS
                     // upper-cased and the 4-character extension is dropped, so "tool.exe" (length
                     // 8) gives "T" + Substring(1, 3) "ool" + ".PlugIn" = "Tool.PlugIn". A name
                     // shorter than 5 characters throws, and the catch below skips it.
-                    string ns = pgName.Substring(0, 1).ToUpper() + pgName.Substring(1, pgName.Length - 5) + ".PlugIn";
+                    string ns = PlugInName.TypeName(pgName);
                     var typ = assembly.GetType(ns);
                     if (null == typ) continue;
 
@@ -459,7 +468,7 @@ namespace TurboGCS
         private void ShowFormPlugin(IPlugIn plugIn, object tag = null)
         {
             // 插件已经启动
-            var rect = TrayBar.mTrayList.Find(r => r.ToolTip == plugIn.Title);
+            var rect = TrayBar.mTrayList.Find(r => r.ToolTip as string == plugIn.Title);
             // The tray entry's Tag holds the already-open window, so a second start brings it back
             // instead of creating another instance.
             if (null != rect)
