@@ -12,18 +12,13 @@ using Microsoft.Win32;
 
 using MahApps.Metro.Controls;
 
-using HostShare.MsgHost;
-using Component.TPLink;
-using Component.State;
 using Component.Share;
 using Component.UObj;
 using BelreVo.Init;
-using ICSharpCode.AvalonEdit.Highlighting;
-using ICSharpCode.AvalonEdit.CodeCompletion;
 using Component.Mission;
-using Component.Lang;
 using Component.UAV;
 using Component.Mission.IO;
+using static MissionEditor.MissionTables;
 
 
 namespace MissionEditor
@@ -83,7 +78,6 @@ namespace MissionEditor
             try
             {
                 msg = JsonLoader.JsonToMsg<MsgMission>(json);
-                msg.Crc32 = 0x11223344;
             }
             catch (Exception ex)
             {
@@ -120,11 +114,30 @@ namespace MissionEditor
 
 
         /// <summary>
-        /// Saves the editor text over the current file, then compares it byte by byte with the
-        /// file's previous contents.
+        /// Compiles the editor text, saves it over the current file, then compares it byte by
+        /// byte with the file's previous contents, which are put back when they differ.
         /// </summary>
         private void BtnCmp_Click(object sender, RoutedEventArgs e)
         {
+            if (!File.Exists(CurFileName))
+            {
+                Print("文件不存在: " + CurFileName);
+                return;
+            }
+
+            Print("编译: " + CurFileName);
+            try
+            {
+                var mis = new UAVMisFile(-1, false, UProtocol.NetCode.NULL_CHAINCODE);
+                mis.CmpEvent += OnCmpEvent;
+                mis.LoadFromJson(EdtSrc.Text);
+            }
+            catch (Exception ex)
+            {
+                Msg.AppendText("\n编译失败! " + ex.Message);
+                return;
+            }
+
             var old = (byte[]) File.ReadAllBytes(CurFileName).Clone();
 
             MissionSave();
@@ -155,6 +168,7 @@ namespace MissionEditor
                     CurFileName,
                     default,
                     default));
+                File.WriteAllBytes(CurFileName, old);
                 isDif = true;
                 break;
             }
@@ -225,6 +239,7 @@ namespace MissionEditor
 
                     var tmpMsg = JsonLoader.JsonToMsg<MsgMission>(EdtSrc.Text);
                     var jsonTmp = JsonLoader.MsgToJson(tmpMsg);
+                    tobj.CmpEvent += OnCmpEvent;
                     tobj.LoadFromJson(jsonTmp);
 
                     tact = new TransactUpload(tobj);
@@ -245,13 +260,14 @@ namespace MissionEditor
 
                 // Download shows its own messages and returns early, so the generic
                 // success/failure line is printed only for upload.
-                tact.Complete += e =>
+                // DoneMsg comes on the link's thread, so the handler runs on the UI thread.
+                tact.DoneMsg += e => Dispatcher.Invoke(() =>
                 {
                     if (mode == TransMode.Download)
                     {
-                        if (e.IsErr)
+                        if (!e.TransactSucc)
                         {
-                            Print(string.Format("下载指令集失败! {0}", e.ErrMsg));
+                            Print(string.Format("下载指令集失败! {0}", e.RspError));
                             return;
                         }
                         else
@@ -283,19 +299,15 @@ namespace MissionEditor
                     }
 
 
-                    var str = (e.IsErr ? (strOper + ": failed") : (strOper + ": success"));
+                    var str = (!e.TransactSucc ? (strOper + ": failed") : (strOper + ": success"));
                     Print(str);
-                };
-
-                // The transaction is attached to tobj before the transfer starts.
-                tobj.SetTransact(tact);
-
-                tact.StartTrans(tobj);
+                });
             }
             catch (Exception ex)
             {
                 var str = string.Format("create transact failed! {0}", ex.Message);
                 Print(str);
+                return;
             }
 
             #endregion
@@ -307,15 +319,16 @@ namespace MissionEditor
             {
                 // Dispatcher.Invoke runs each update on the UI thread and blocks the raising
                 // thread until it finishes.
-                tact.CmdStart += sender => Dispatcher.Invoke(() =>
+                Dispatcher.Invoke(() =>
                 {
                     PrgBar.Value = 0;
                     PrgTxt.Text = "0%";
                 });
-                // The response code replaces the percentage text until the next progress event.
-                tact.CmdResp += sender => Dispatcher.Invoke(() => { PrgTxt.Text = sender.RespBulkCode.ToString(); });
-                tact.CmdProg += (sender, prog) =>
+                // The step text replaces the percentage text until the next progress event.
+                tact.StepMsg += sender => Dispatcher.Invoke(() => { PrgTxt.Text = sender.StepInfo; });
+                tact.EvTransactMsg += sender =>
                 {
+                    double prog = sender.Percent;
                     Dispatcher.Invoke(() =>
                     {
                         PrgBar.Value = prog;
@@ -325,7 +338,13 @@ namespace MissionEditor
                 };
 
                 // The bar is filled to its Maximum (100) whatever the last reported progress was.
-                tact.CmdEnd += e => { Dispatcher.Invoke(() => { PrgBar.Value = PrgBar.Maximum; }); };
+                tact.DoneMsg += e => { Dispatcher.Invoke(() => { PrgBar.Value = PrgBar.Maximum; }); };
+
+                // The transaction is attached to tobj, and every handler to it, before the
+                // transfer starts.
+                tobj.SetTransact(tact);
+
+                tact.AttachUav.BeginTransact(tact);
             }
             catch (Exception ex)
             {
@@ -358,104 +377,6 @@ namespace MissionEditor
         }
 
 
-        // 航迹点数据绑定表
-        private static DataTable GenPtnDt(IEnumerable<UObjFlyPTN> ptns)
-        {
-            DataTable dt = new DataTable("Pattern");
-            dt.Columns.Add("序号", typeof(int));
-            dt.Columns.Add("纬度(Lat)", typeof(string));
-            dt.Columns.Add("经度(Lng)", typeof(string));
-            dt.Columns.Add("海拔(Alt)", typeof(string));
-            dt.Columns.Add("速度(S)", typeof(string));
-
-            dt.Columns.Add("Pitch", typeof(string));
-            dt.Columns.Add("Speed_ratio", typeof(string));
-            dt.Columns.Add("Ladder_distance", typeof(string));
-            dt.Columns.Add("Entry", typeof(string));
-
-            dt.Columns.Add("Loitering_time", typeof(string));
-            dt.Columns.Add("Loitering_radius", typeof(string));
-            dt.Columns.Add("Heading", typeof(string));
-            dt.Columns.Add("Immediately", typeof(string));
-
-            dt.Columns.Add("Immediate_height", typeof(string));
-            dt.Columns.Add("Immediate_distance", typeof(string));
-            dt.Columns.Add("Hover", typeof(string));
-            dt.Columns.Add("Rotate", typeof(string));
-            dt.Columns.Add("Yaw", typeof(string));
-
-            int num = 0;
-            foreach (var p in ptns)
-            {
-                // pn follows the order the columns were added, so a new column must be added and
-                // filled at the same position.
-                var pn = 0;
-                DataRow dr = dt.NewRow();
-                // Row numbers are 0-based here: the first pattern gets 0, the second 1.
-                dr[pn++] = ++num - 1;
-
-                dr[pn++] = p.Lat.ToString();
-                dr[pn++] = p.Lng.ToString();
-                dr[pn++] = p.Alt.ToString();
-                dr[pn++] = p.Speed.ToString();
-
-                dr[pn++] = p.Pitch.ToString();
-                dr[pn++] = p.Speed_ratio.ToString();
-                dr[pn++] = p.Ladder_distance.ToString();
-                // Booleans are written as lowercase "true"/"false".
-                dr[pn++] = p.Entry ? "true" : "false";
-
-                dr[pn++] = p.Loitering_time.ToString();
-                dr[pn++] = p.Loitering_radius.ToString();
-                dr[pn++] = p.Heading.ToString();
-                dr[pn++] = p.Immediately ? "true" : "false";
-
-                dr[pn++] = p.Immediate_height.ToString();
-                dr[pn++] = p.Immediate_distance.ToString();
-                dr[pn++] = p.Hover.ToString();
-                dr[pn++] = p.Rotate.ToString();
-                dr[pn++] = p.Yaw.ToString();
-
-
-                dt.Rows.Add(dr);
-            }
-
-            return dt;
-        }
-
-
-        // 飞行指令
-        private static DataTable GenCmdDt(IEnumerable<FlyCmdItem> items)
-        {
-            DataTable dt = new DataTable("Command");
-            dt.Columns.Add("序号", typeof(int));
-            dt.Columns.Add("Number", typeof(int));
-            dt.Columns.Add("Name", typeof(string));
-            dt.Columns.Add("Comment", typeof(string));
-            dt.Columns.Add("Phase", typeof(string));
-            dt.Columns.Add("Actions", typeof(string));
-
-            // Command rows are numbered from 1, unlike the pattern table.
-            int num = 1;
-            foreach (var item in items)
-            {
-                DataRow dr = dt.NewRow();
-                // Actions are joined with " , "; an item with no actions gets an empty string.
-                var strs = item.Actions.Select(e => e.ToString()).ToList();
-                var act = string.Join(" , ", strs);
-                dr["序号"] = num++;
-                dr["Number"] = item.Number;
-                dr["Name"] = item.Name;
-                dr["Comment"] = item.Comment;
-                dr["Phase"] = item.Phase;
-                dr["Actions"] = act;
-                dt.Rows.Add(dr);
-            }
-
-            return dt;
-        }
-
-
         /// <summary>
         /// Shows per-item validation progress as "index+1: percent"; Index 0 at 50 shows "1:
         /// 50.0%".
@@ -463,6 +384,10 @@ namespace MissionEditor
         private void OnCmpEvent(CmpEventArgs e)
         {
             var msg = e.MsgText;
+
+            // The compiler's own messages are listed under the current one, by command.
+            if (e.Level <= CmpEventArgs.MsgType.Error)
+                Dispatcher.Invoke(() => Msg.AppendText(string.Format("\n{0}: {1}", e.Index + 1, msg)));
 
             if (e.Level == CmpEventArgs.MsgType.json_validate_start)
             {

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using HostShare.MsgHost;
 using Component.UAV;
 using Component.Mission;
 

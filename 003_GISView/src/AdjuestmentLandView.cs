@@ -22,7 +22,7 @@ namespace GISView
         /// <summary>
         /// 暂停命令
         /// </summary>
-        private readonly IsPauseCmd isPauseCmd;
+        private readonly ButtonStrCmd isPauseCmd;
         /// <summary>
         /// 属性变化事件
         /// </summary>
@@ -87,13 +87,14 @@ namespace GISView
             {
                 if (_muavAdjustmentLand == null)
                     return false;
-                // This reads the object's IsPause flag, not PauseStatus. The two are only
+                // This reads the object's IsPauseLand flag, not PauseStatus. The two are only
                 // reconciled in VerificationData.
-                return _muavAdjustmentLand.IsPause;
+                return _muavAdjustmentLand.IsPauseLand;
             }
 
             set
             {
+                _muavAdjustmentLand?.PauseLand(value);
             }
         }
 
@@ -147,7 +148,7 @@ namespace GISView
             //命令类
             mCmd = new ButtonStrCmd(sentJoyCmd, VerificationCmd);
             //暂停命令
-            isPauseCmd = new IsPauseCmd(SentPauseCmd, VerificationData);
+            isPauseCmd = new ButtonStrCmd(SentPauseCmd, VerificationData);
         }
 
         #endregion
@@ -155,14 +156,14 @@ namespace GISView
         #region MPrivate Method
         /// <summary>
         /// The message text is ignored. Only IsPauseLand is re-read, and its value comes from
-        /// IsPause rather than from msg.
+        /// the object's IsPauseLand rather than from msg.
         /// </summary>
-        private void _muavAdjustmentLand_PauseLandChage(string msg)
+        private void _muavAdjustmentLand_PauseLandChage(object sender, string msg)
         {
             this.PropertyChanged?.Invoke(null, new PropertyChangedEventArgs("IsPauseLand"));
         }
 
-        private void _muavAdjustmentLand_DisChange()
+        private void _muavAdjustmentLand_DisChange(object sender, UavAdjustmentLand.DisValueArgs e)
         {
             // These strings must match the property names exactly. A renamed property would stop
             // refreshing without any error.
@@ -192,6 +193,8 @@ namespace GISView
         /// </summary>
         private void SentPauseCmd(string obj)
         {
+            IsPauseLand = !IsPauseLand;
+            this.PropertyChanged?.Invoke(null, new PropertyChangedEventArgs("IsPauseLand"));
         }
 
         /// <summary>
@@ -226,6 +229,9 @@ namespace GISView
         /// </summary>
         private void sentJoyCmd(string para)
         {
+            // The parameter names the direction, e.g. "North"; an unknown name sends nothing.
+            if (System.Enum.TryParse(para, out AdjustmentCtrlType type))
+                _muavAdjustmentLand.SetJoy(type);
         }
         #endregion
     }

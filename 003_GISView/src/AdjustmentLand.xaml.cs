@@ -56,11 +56,34 @@ namespace GISView
 
         private void AdEnable_Checked(object sender, RoutedEventArgs e)
         {
+            if (adjuestmentLandView == null)
+                DataContext = adjuestmentLandView = new AdjuestmentLandView(uavAdjustmentLand);
+            BtnNorth.Command = adjuestmentLandView.Cmd;
+            BtnNorth.CommandParameter = nameof(AdjustmentCtrlType.North);
+            TogBtnHover.Command = adjuestmentLandView.PauseCmd;
+            SetKeyBidng(true);
         }
 
 
         private void SetKeyBidng(bool val)
         {
+            if (KeyBindings.Count == 0)
+            {
+                KeyBindings[nameof(AdjustmentCtrlType.North)] = keyW;
+                KeyBindings[nameof(AdjustmentCtrlType.South)] = keyS;
+                KeyBindings[nameof(AdjustmentCtrlType.West)] = keyA;
+                KeyBindings[nameof(AdjustmentCtrlType.East)] = keyD;
+                KeyBindings[nameof(AdjustmentCtrlType.Up)] = keyUp;
+                KeyBindings[nameof(AdjustmentCtrlType.Down)] = keyDown;
+                KeyBindings[nameof(AdjustmentCtrlType.Idle)] = keyEnter;
+            }
+            // Off (or before the view exists) every key is unbound; Space toggles the pause.
+            foreach (var kb in KeyBindings)
+            {
+                kb.Value.Command = val ? adjuestmentLandView?.Cmd : null;
+                kb.Value.CommandParameter = kb.Key;
+            }
+            keySpace.Command = val ? adjuestmentLandView?.PauseCmd : null;
         }
 
         /// <summary>

@@ -7,9 +7,9 @@ using Component.UAV;
 using Component.UObj;
 using GMap.NET;
 using HostShare;
+using HostShare.UAV;
 using HostShare.GUI;
 using MahApps.Metro.Controls;
-using Component.Share.Tools;
 
 namespace GISView
 {
@@ -58,7 +58,7 @@ namespace GISView
                     // matches, the current selection stays.
                     foreach (FenceItem t in CbxCFenceID.Items)
                     {
-                        if (t.Id != selId) continue;
+                        if (t.FenceId != selId) continue;
                         CbxCFenceID.SelectedItem = t;
                         break;
                     }

@@ -1,5 +1,4 @@
 using Component.Survey;
-using GISView.Model;
 using MahApps.Metro.Controls;
 using System.Windows;
 using System.Windows.Controls;

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using MahApps.Metro.Controls;
-using Component.TPLink;
 using Component.UAV;
 using HostShare.Service;
 using HostShare.GUI;

@@ -19,6 +19,8 @@ using SharpKml.Base;
 using SharpKml.Dom;
 using DataTable = System.Data.DataTable;
 using MessageBox = System.Windows.MessageBox;
+using static LogView.LogShare;
+using HelperForWin32;
 
 namespace LogView
 {
@@ -31,10 +33,29 @@ namespace LogView
         public MainWindow()
         {
             InitializeComponent();
+            // Status and progress events are raised from the conversion task, so each one is
+            // posted to the dispatcher before it touches the status box or progress bar.
+            CommonLogServer.Instance.LogStatus += s => Dispatcher.BeginInvoke(new UpdateLogStatus(LabStatus.AppendText), s);
+            CommonLogServer.Instance.LogProg += s => Dispatcher.BeginInvoke(new UpdateLogProgress(LogShare.UpdateLogPrg), s);
+            N.Interactive += OnInteractive;
         }
 
         private void MainWindow_OnLoaded(object sender, RoutedEventArgs e)
         {
+            mListView.ScanFiles();
+        }
+
+        /// <summary>
+        /// A log opened in the list is converted alone into the Log folder and shown.
+        /// </summary>
+        private void OnInteractive(object sender, InteractiveEvent e)
+        {
+            if (e.Name != InteractiveEvent.OPENED) return;
+            var path = (string)e.Target;
+            var dirNm = Path.GetFileNameWithoutExtension(path);
+            LogShare.ExecLogConvert(new[] { path }, null, null, SysShare.GetSubdir("Log"), false, dirNm);
+            OnConvertDone(dirNm);
+            OnLogLoadDone(path);
         }
 
         private void BtnConvert_Click(object sender, RoutedEventArgs e)
@@ -46,28 +67,34 @@ namespace LogView
             if (string.IsNullOrEmpty(st.OutPath))
                 return;
 
-            LabStatus.Text = "配置日志 - " + st.NcCfgPath;
+            LabStatus.Text = "配置日志 - " + st.NcCfgPath + Environment.NewLine;
+            // The NC config is the log config: its root element names the disk-log folder (Path).
+            if (File.Exists(st.NcCfgPath))
+            {
+                var cfg = new XmlDocument();
+                cfg.Load(st.NcCfgPath);
+                _mLogCfg = cfg.DocumentElement;
+            }
 
-            // Status and progress events are raised from the conversion task, so each one is
-            // posted to the dispatcher before it touches the status box or progress bar.
-            CommonLogServer.Instance.LogStatus += s => Dispatcher.BeginInvoke(new UpdateLogStatus(LabStatus.AppendText), s);
-            CommonLogServer.Instance.LogProg += s => Dispatcher.BeginInvoke(new UpdateLogProgress(LogShare.UpdateLogPrg), s);
             // The pattern yyyyMMdd_HHmmss gives a 15-character name that sorts by time. The same
             // name goes to the converter and to OnConvertDone.
             var dirNm = string.Format("{0:yyyyMMdd_HHmmss}", DateTime.Now);
             var task = System.Threading.Tasks.Task.Run(() => LogShare.ExecLogConvert(st.SelectRecv, st.NcCfgPath,
                             st.MapCfgPath, st.OutPath, true, dirNm));
-            // The continuation runs on the UI thread, so OnConvertDone can touch controls. Without
-            // options it runs even if the conversion task faulted.
-            task.ContinueWith(s => OnConvertDone(dirNm), System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
+            // The continuation runs on the UI thread, so OnConvertDone can touch controls. A failed
+            // conversion shows its error instead.
+            task.ContinueWith(s =>
+            {
+                if (s.IsFaulted) LabStatus.AppendText(s.Exception.GetBaseException().Message + Environment.NewLine);
+                else OnConvertDone(dirNm);
+            }, System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         private void OnConvertDone(string dirNm)
         {
             DataTable posDt = null;
-            // Positions are loaded only while the list view is hidden. Otherwise posDt stays null
-            // when passed to BindView.
-            if (mListView.Visibility != Visibility.Visible)
+            // Positions are loaded while the list view shows, as Export and Disk need it shown.
+            if (mListView.Visibility == Visibility.Visible)
             {
                 var w = new IdleWin("正在处理日志...");
                 w.Show();
@@ -75,9 +102,10 @@ namespace LogView
                 w.Close();
             }
 
-            // Without a cached table the previous position view, if any, is kept.
+            // Without a cached table the previous position view, if any, is kept. The position view
+            // takes the lower pane.
             if (CachedServer.Inst.CachedDt != null)
-                _mPosView = new LogPosView(CachedServer.Inst.CachedDt);
+                mGridView.Content = _mPosView = new LogPosView(CachedServer.Inst.CachedDt);
             mListView.BindView(dirNm, posDt);
         }
 
@@ -146,44 +174,6 @@ namespace LogView
             }
         }
 
-        private static void DumpToPos(IReadOnlyList<UObjCamState> posData, object fn)
-        {
-            using (var stream = new StreamWriter(fn.ToString()))
-            {
-                foreach (var row in posData)
-                    stream.WriteLine(
-                        $"{row.UTC.Int32Sec},{row.UTC.NsSec},AUTO,{row.Lng},{row.Lat},{row.Height}");
-            }
-        }
-
-        private static void DumpToKml(IReadOnlyList<UObjCamState> posData, object fn)
-        {
-            var serializer = new Serializer();
-            // ReSharper disable once RedundantNameQualifier
-            var kml = new SharpKml.Dom.Kml();
-
-            var docm = new Document
-            {
-                Name = Path.GetFileNameWithoutExtension(fn.ToString()),
-                Open = true
-            };
-
-            Array.ForEach(posData.ToArray(), pt => docm.AddFeature(new Placemark
-            {
-                Geometry = new SharpKml.Dom.Point {Coordinate = new SharpKml.Base.Vector(pt.Lat, pt.Lng, pt.Height)}
-            }));
-
-            kml.Feature = docm;
-
-            // Serializing before the file is opened means a serializer failure leaves any existing
-            // file untouched.
-            serializer.Serialize(kml);
-            using (var fw = new StreamWriter(fn.ToString(), false))
-            {
-                fw.Write(serializer.Xml);
-            }
-        }
-
         private void BtnDisk_Click(object sender, RoutedEventArgs routedEventArgs)
         {
             // Disk logs need a loaded log config and the list view showing.
@@ -217,6 +207,7 @@ namespace LogView
 
         private void MainWindow_OnClosed(object sender, EventArgs e)
         {
+            N.Interactive -= OnInteractive;
             LogTypeInfoSet.Inst.Save();
         }
     }

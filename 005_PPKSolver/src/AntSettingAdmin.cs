@@ -128,11 +128,8 @@ namespace PPKSolver
                 sr.Close();
             }
 
-            // Null entries go first because the sort comparer reads fields of every item.
+            // Null entries go first because the checks below read fields of every item.
             Items.RemoveAll(s => s == null);
-            // The key is |L1[0]+L1[1]+L2[0]+L2[1]|. For example, L1={0.1,-0.2} and L2={0.3,0} give
-            // 0.2, so that item comes before one whose key is 0.5.
-            Items.Sort((o1, o2) => (Math.Abs(o1.L1[0] + o1.L1[1] + o1.L2[0] + o1.L2[1])).CompareTo(Math.Abs(o2.L1[0] + o2.L1[1] + o2.L2[0] + o2.L2[1])));
 
             try
             {
@@ -140,9 +137,9 @@ namespace PPKSolver
                 for (int i = 0; i < Items.Count; i++)
                     if (Items[i] != null)
                         if (Items[i].L1 == null || Items[i].L2 == null)
-                            Items.RemoveAt(i);
+                            Items.RemoveAt(i--);
                         else if (Items[i].L1.Count() != 2 || Items[i].L2.Count() != 2)
-                            Items.RemoveAt(i);
+                            Items.RemoveAt(i--);
 
                 // When no item is left, the default preset is written and read back, overwriting
                 // the file.
@@ -204,6 +201,10 @@ namespace PPKSolver
 
             // Repeated because Items may have been replaced by a fresh deserialization above.
             Items.RemoveAll(s => s == null);
+            // Sorted once only valid items are left, because the comparer reads both values of L1 and L2.
+            // The key is |L1[0]+L1[1]+L2[0]+L2[1]|. For example, L1={0.1,-0.2} and L2={0.3,0} give
+            // 0.2, so that item comes before one whose key is 0.5.
+            Items.Sort((o1, o2) => (Math.Abs(o1.L1[0] + o1.L1[1] + o1.L2[0] + o1.L2[1])).CompareTo(Math.Abs(o2.L1[0] + o2.L1[1] + o2.L2[0] + o2.L2[1])));
         }
     }
 }

@@ -1,4 +1,3 @@
-using MahApps.Metro.IconPacks;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -7,8 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Component;
-using CoordLib;
-using static CoordLib.Coord;
 
 namespace PPKSolver
 {
@@ -124,10 +121,16 @@ namespace PPKSolver
         private void BtnBaseClear_Click(object sender, RoutedEventArgs e)
         {
             this.BaseList.Items.Clear();
+            // An empty snapshot is stored too, so reloading the project keeps the list cleared.
+            Int64 ver = ObjectStorage.GetInt64("BASE-VER") + 1;
+            ObjectStorage.Store("BASE-DATA" + ver.ToString(), new List<GnssFileItem>());
+            ObjectStorage.Store("BASE-VER", ver);
         }
 
+        /// <summary>Shows the base file's points.</summary>
         private void BaseList_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
+            SolverDataPubSub.Instance.SelectedGnssFileProjectTree?.Invoke(this.BaseList.SelectedItem as GnssFileItem);
         }
 
         #endregion
@@ -161,6 +164,9 @@ namespace PPKSolver
         private void BtnRoverClear_Click(object sender, RoutedEventArgs e)
         {
             this.RoverList.Items.Clear();
+            Int64 ver = ObjectStorage.GetInt64("ROVER-VER") + 1;
+            ObjectStorage.Store("ROVER-DATA" + ver.ToString(), new List<GnssFileItem>());
+            ObjectStorage.Store("ROVER-VER", ver);
         }
 
         private void BtnRoverDel_Click(object sender, RoutedEventArgs e)
@@ -168,8 +174,8 @@ namespace PPKSolver
             int idx = this.RoverList.SelectedIndex;
             if (idx < 0)
                 return;
+            // The item below the removed one moves up to idx, so idx selects it.
             this.RoverList.Items.RemoveAt(idx);
-            idx++;
             if (idx >= this.RoverList.Items.Count)
                 idx--;
             if (idx >= 0)
@@ -184,8 +190,13 @@ namespace PPKSolver
             ObjectStorage.Store("ROVER-VER", ver);
         }
 
+        /// <summary>Chooses the rover file to solve, against every base file listed, and shows its points.</summary>
         private void RoverList_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
+            var solverDataPubSub = SolverDataPubSub.Instance;
+            solverDataPubSub.BaseFiles = this.BaseList.Items.Cast<GnssFileItem>().ToList();
+            solverDataPubSub.SelectedRevFile = this.RoverList.SelectedItem as GnssFileItem;
+            solverDataPubSub.SelectedGnssFileProjectTree?.Invoke(solverDataPubSub.SelectedRevFile);
         }
 
         #endregion

@@ -35,7 +35,7 @@ namespace PPKSolver
         /// <returns>笔色</returns>
         internal static Brush GetPen(int code)
         {
-            return (4 & code) switch { 0 => Pen1, 1 => Pen2, 2 => Pen3, 4 => Pen4, _ => Pen5 };
+            return code switch { 0 => Pen1, 1 => Pen2, 2 => Pen3, 4 => Pen4, _ => Pen5 };
         }
     }
 }

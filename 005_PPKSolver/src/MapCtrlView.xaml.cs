@@ -6,16 +6,11 @@ using System.Windows.Input;
 using GMap.NET.WindowsPresentation;
 using GMap.NET.MapProviders;
 using GMap.NET.Projections;
-using HostShare.GMap.Overlays.WorkLayer;
-using HostShare.GMap.Tools;
-using HostShare.GMap.Overlays;
 using GMap.NET;
-using HostShare.Square;
 using MahApps.Metro.Controls;
 using System.Globalization;
 using InputLanguage = System.Windows.Forms.InputLanguage;
 using WindowsFormsSynchronizationContext = System.Windows.Forms.WindowsFormsSynchronizationContext;
-using HostShare.GMap.Sub;
 using HostShare.GMap.MapTools;
 using Component.Share;
 
@@ -36,6 +31,7 @@ namespace PPKSolver
 
         public void Init()
         {
+            _mMapCtrl = MapRenderer.MapCtrl = MapCtrl;
             _mMapCtrl.MouseMove += OnMapMouseMove;
         }
 

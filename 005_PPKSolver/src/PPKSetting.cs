@@ -56,6 +56,43 @@ namespace PPKSolver
         internal static string GeoPath = Path.Combine(ProjectApp.GeoCodePath, "GPS测量数据编码.csv");
         #endregion
 
+        #region ==========基站与解算设置（WinSetting）============
+
+        /// <summary>基站坐标：纬度/X、经度/Y、高程/Z，依坐标类型</summary>
+        [DataMember]
+        public double BasalLa { get; set; }
+
+        [DataMember]
+        public double BasalLo { get; set; }
+
+        [DataMember]
+        public double BasalHe { get; set; }
+
+        /// <summary>测量高</summary>
+        [DataMember]
+        public float MeasHigh { get; set; }
+
+        [DataMember]
+        public string UavType { get; set; }
+
+        /// <summary>实测地高</summary>
+        [DataMember]
+        public string RealHeight { get; set; }
+
+        /// <summary>解算间隔</summary>
+        [DataMember]
+        public int IntervalTime { get; set; }
+
+        [DataMember]
+        public Constellation Constellation { get; set; } = new Constellation();
+
+        /// <summary>Keeps the settings in the open project.</summary>
+        public void SaveConfig()
+        {
+            ObjectStorage.Store(PrjItem.SettingKey, this);
+        }
+        #endregion
+
         /// <summary>
         /// Uses the project datum, or the application datum if that is null. It is read at
         /// construction and not serialized.

@@ -21,9 +21,10 @@ namespace PPKSolver
         public BitmapImage Logo => (BitmapImage)ProjectApp.GetResources(5);
         public string HotKey => null;
         /// <summary>
-        /// The status bar view is created once, when this plug-in instance is constructed.
+        /// No panel: the host lists the plug-in under Tools and starts PPKSolver.exe from there. The
+        /// status bar view is the program's own (MainWindow).
         /// </summary>
-        public UserControl Ctrl { get; } = new StatusBarView();
+        public UserControl Ctrl => null;
         public bool NeedAdmin => true;
         public object Tag { get; set; }
         #endregion

@@ -1,4 +1,3 @@
-using HostShare.Comm;
 using System;
 using System.Linq;
 using System.Collections.Generic;

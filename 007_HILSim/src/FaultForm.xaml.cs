@@ -10,10 +10,17 @@ namespace HILSim
         public FaultForm()
         {
             InitializeComponent();
+            BtnSetVolt.Content = Properties.Resources.FAILURE;
         }
 
+        /// <summary>
+        /// A voltage (V) in the box makes the autopilot see that battery voltage; an empty or
+        /// unreadable box takes the fault back.
+        /// </summary>
         private void BtnSetVolt_OnClick(object sender, RoutedEventArgs e)
         {
+            SimData.IsBatFail = float.TryParse(TextVolt.Text, out var volt);
+            SimData.FaultVolt = volt;
         }
 
         /// <summary>

@@ -4,9 +4,12 @@ using System.Windows.Media.Imaging;
 
 namespace HILSim
 {
+    /// <summary>
+    /// Listed under the host's Tools menu (no panel), which opens HILSim.MainWindow.
+    /// </summary>
     public class PlugIn : IPlugIn
     {
-        public string Title { get; }
+        public string Title { get; } = "半物理仿真";
         public BitmapImage Logo { get; }
         public string HotKey { get; }
         public UserControl Ctrl { get; }

@@ -1,6 +1,7 @@
 using Component.Comm;
 using Component.Share;
 using System;
+using System.Diagnostics;
 using System.Windows;
 
 namespace HILSim
@@ -10,7 +11,7 @@ namespace HILSim
     /// </summary>
     internal abstract class SimBase : IDisposable
     {
-        public static object DefaultComm;
+        public static CommAdapter DefaultComm;
 
         public delegate void RcvSimPacketHandler(object sender, double dt);
 
@@ -32,9 +33,9 @@ namespace HILSim
         /// Each instance takes the value of DefaultComm when it is constructed, so later changes to
         /// DefaultComm do not reach existing instances.
         /// </summary>
-        protected object Comm = DefaultComm;
+        protected CommAdapter Comm = DefaultComm;
 
-        protected object HiPerfTmr;
+        protected Stopwatch HiPerfTmr;
 
         protected virtual void NotifyRcvSimPacket(double dt)
         {

@@ -61,6 +61,11 @@ namespace HILSim
         public static bool IsGPSFail { get; set; }
         public static bool IsGPSLost { get; set; }
         public static bool IsBatFail { get; set; }
+
+        /// <summary>
+        /// Battery voltage (V) the autopilot is given while IsBatFail is set.
+        /// </summary>
+        public static float FaultVolt { get; set; }
     }
 
     #endregion

@@ -1,3 +1,7 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 using Component.Share;
 
 namespace HILSim
@@ -76,14 +80,60 @@ namespace HILSim
             set => _homeAlt = value;
         }
 
-        internal static void Load()
-        { }
+        /// <summary>
+        /// The settings file beside the program: one "Name=Value" line per setting.
+        /// </summary>
+        internal static string FileName => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "HILSim.cfg");
 
+        /// <summary>
+        /// Reads the settings file; without one, every setting takes its default.
+        /// </summary>
+        internal static void Load()
+        {
+            SetDefault();
+            if (!File.Exists(FileName)) return;
+            var values = File.ReadAllLines(FileName).Select(l => l.Split(new[] { '=' }, 2)).Where(p => p.Length == 2)
+                .ToDictionary(p => p[0].Trim(), p => p[1].Trim());
+            string v;
+            if (values.TryGetValue(nameof(SimType), out v)) _simType = int.Parse(v, CultureInfo.InvariantCulture);
+            if (values.TryGetValue(nameof(HilComDesc), out v)) _hilComDesc = v;
+            if (values.TryGetValue(nameof(AeroSimComDesc), out v)) _aeroSimComDesc = v;
+            if (values.TryGetValue(nameof(XPlaneComDesc), out v)) _xPlaneComDesc = v;
+            if (values.TryGetValue(nameof(JsbSimComDesc), out v)) _jsbSimComDesc = v;
+            if (values.TryGetValue(nameof(FgComDesc), out v)) _fgComDesc = v;
+            if (values.TryGetValue(nameof(HomeLng), out v)) _homeLng = double.Parse(v, CultureInfo.InvariantCulture);
+            if (values.TryGetValue(nameof(HomeLat), out v)) _homeLat = double.Parse(v, CultureInfo.InvariantCulture);
+            if (values.TryGetValue(nameof(HomeAlt), out v)) _homeAlt = double.Parse(v, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// AeroSIM-RC's plug-in on this machine (UDP, it sends to port 9001 and listens on 9002).
+        /// </summary>
         private static void SetDefault()
         {
+            _simType = 0;
+            _hilComDesc = "";
+            _aeroSimComDesc = "13;127.0.0.1;9002;127.0.0.1;9001;";
+            _xPlaneComDesc = "";
+            _jsbSimComDesc = "";
+            _fgComDesc = "";
+            _homeLng = _homeLat = _homeAlt = 0;
         }
 
         internal static void Save()
-        { }
+        {
+            File.WriteAllLines(FileName, new[]
+            {
+                $"{nameof(SimType)}={_simType.ToString(CultureInfo.InvariantCulture)}",
+                $"{nameof(HilComDesc)}={_hilComDesc}",
+                $"{nameof(AeroSimComDesc)}={_aeroSimComDesc}",
+                $"{nameof(XPlaneComDesc)}={_xPlaneComDesc}",
+                $"{nameof(JsbSimComDesc)}={_jsbSimComDesc}",
+                $"{nameof(FgComDesc)}={_fgComDesc}",
+                $"{nameof(HomeLng)}={_homeLng.ToString("R", CultureInfo.InvariantCulture)}",
+                $"{nameof(HomeLat)}={_homeLat.ToString("R", CultureInfo.InvariantCulture)}",
+                $"{nameof(HomeAlt)}={_homeAlt.ToString("R", CultureInfo.InvariantCulture)}"
+            });
+        }
     }
 }

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
+using Component.TPLinkNS;
 
 
 //*********************************************************************
@@ -166,5 +168,93 @@ namespace HILSim
         /// Position Z in meters.
         /// </summary>
         public float PosZ;
+    }
+
+    /// <summary>
+    /// Packs the simulator's state for the autopilot: GPS, sensor and attitude packs (ZPack layouts),
+    /// each sent over the aircraft's link as pass-through data (DATA_AP) on its channel, and reads
+    /// the autopilot's outputs back. A lost GPS sends no GPS pack, a failed one a pack without
+    /// satellites; a battery fault adds a pack with the fault voltage (float, V).
+    /// </summary>
+    internal static class ZPackParser
+    {
+        public const byte ChGps = 0x10, ChSensor = 0x11, ChApv = 0x12, ChBat = 0x13, ChOutput = 0x14;
+
+        public static List<KeyValuePair<byte, byte[]>> Pack(SimData d)
+        {
+            var packs = new List<KeyValuePair<byte, byte[]>>();
+            if (!SimData.IsGPSLost)
+                packs.Add(new KeyValuePair<byte, byte[]>(ChGps, GetBytes(new ZPackGPS
+                {
+                    Lng = (int)Math.Round(d.Lng * 10000000.0),
+                    Lat = (int)Math.Round(d.Lat * 10000000.0),
+                    Alt = (int)Math.Round(d.Alt * 1000.0),
+                    VelN = (short)Math.Round(d.SpeedN * 100),
+                    VelE = (short)Math.Round(d.SpeedE * 100),
+                    VelD = (short)Math.Round(-d.SpeedU * 100),
+                    Hdg = (ushort)d.Hdg,
+                    SatCnt = SimData.IsGPSFail ? 0 : 12,
+                    DOP = (byte)(SimData.IsGPSFail ? 250 : 10)
+                })));
+            packs.Add(new KeyValuePair<byte, byte[]>(ChSensor, GetBytes(new ZPackSensor
+            {
+                GyroX = (float)(d.GyroX * 180 / Math.PI),
+                GyroY = (float)(d.GyroY * 180 / Math.PI),
+                GyroZ = (float)(d.GyroZ * 180 / Math.PI),
+                AccelX = d.AccelX,
+                AccelY = d.AccelY,
+                AccelZ = d.AccelZ,
+                Airspd = (ushort)Math.Round(d.Airspeed),
+                AGL = (ushort)Math.Round(Math.Max(0, d.AGL))
+            })));
+            packs.Add(new KeyValuePair<byte, byte[]>(ChApv, GetBytes(new ZPackAPV
+            {
+                Roll = d.Roll,
+                Pitch = d.Pitch,
+                Yaw = d.Hdg,
+                VelX = d.SpeedN,
+                VelY = d.SpeedE,
+                VelZ = d.SpeedU,
+                PosX = d.PosX,
+                PosY = d.PosY,
+                PosZ = d.PosZ
+            })));
+            if (SimData.IsBatFail)
+                packs.Add(new KeyValuePair<byte, byte[]>(ChBat, BitConverter.GetBytes(SimData.FaultVolt)));
+            return packs;
+        }
+
+        public static void Send(TPLink link, SimData d)
+        {
+            foreach (var pack in Pack(d)) link.SendDataAP(pack.Key, pack.Value, pack.Value.Length);
+        }
+
+        /// <summary>
+        /// Takes the autopilot's outputs from a link packet (message, code, length, data): eight
+        /// PWM values (uint16), armed and flight mode bytes. Outputs overridden by hand stay.
+        /// </summary>
+        public static bool Parse(byte[] packet, int len, SimData d)
+        {
+            if (len < 3 + 18 || packet[0] != (byte)MESSAGE.DATA_AP || packet[1] != ChOutput) return false;
+            if (!d.OutputOverride || d.OutputCh == null)
+                d.OutputCh = Enumerable.Range(0, 8).Select(i => (int)BitConverter.ToUInt16(packet, 3 + 2 * i)).ToArray();
+            d.ActLocked = (byte)(packet[3 + 16] == 0 ? 1 : 0);
+            return true;
+        }
+
+        public static byte[] GetBytes<T>(T pack) where T : struct
+        {
+            var bytes = new byte[Marshal.SizeOf(typeof(T))];
+            var handle = GCHandle.Alloc(bytes, GCHandleType.Pinned);
+            try
+            {
+                Marshal.StructureToPtr(pack, handle.AddrOfPinnedObject(), false);
+            }
+            finally
+            {
+                handle.Free();
+            }
+            return bytes;
+        }
     }
 }

@@ -14,9 +14,7 @@ using Component.TPLinkNS;
 using System.IO;
 using MahApps.Metro.Controls;
 using HostShare.Service;
-using HostShare.GDIP;
 using HostShare.UAV;
-using Component.UavNs;
 using Component.GIS;
 
 namespace RTKBase
@@ -51,6 +49,9 @@ namespace RTKBase
         public MainWindow()
         {
             InitializeComponent();
+            // The aircraft's link, which the corrections are relayed to (HostProxy.EndPoint).
+            _mTcpIp = GlobalUtil.ReadIni("网络", "ip", "127.0.0.1", @"config/setting.ini");
+            _mTcpPort = I.Str(GlobalUtil.ReadIni("网络", "port", "28107", @"config/setting.ini"));
             _mCommTimer = new System.Timers.Timer(500);
             _mCommTimer.Elapsed += OnCommTimerElapsed;
             _mWaitTimer = new System.Timers.Timer(1000);
@@ -81,6 +82,10 @@ namespace RTKBase
                         _mIpEndPoint = new IPEndPoint(IPAddress.Parse(_mTcpIp), _mTcpPort);
 
                     ChangeStatus(true);
+                    // Over TCP/IP or UDP the base is joined through its Wi-Fi; once joined, the NTRIP
+                    // stream starts (OnConnectComplete).
+                    if (CbxType.SelectedIndex != 0)
+                        new Thread(ConnectWifi) { IsBackground = true }.Start();
                 }
                 else
                     MessageBox.Show("连接通信失败。");
@@ -96,6 +101,9 @@ namespace RTKBase
         /// </summary>
         private void OnClosing(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            // The account is kept beside a fetched source table: the next start reads both.
+            if (File.Exists(ConstSet.SRC_TABLE))
+                SaveNtripUserInfo();
             DisConn();
             MainProxy.ClosePower();
         }
@@ -136,7 +144,7 @@ namespace RTKBase
             bool ret;
             if ((string)CbxType.SelectedItem == "UDP")
             {
-                _mTpLink = new TPLink((string)CbxSrvPort.SelectedValue, I.Str(CbxDstPort.SelectedValue));
+                _mTpLink = new TPLink((string)CbxSrvPort.SelectedValue, (string)CbxDstPort.SelectedValue);
                 ret = _mTpLink.Open();
             }
             else if ((string)CbxType.SelectedItem == "TCP/IP")
@@ -237,7 +245,7 @@ namespace RTKBase
                 // The SSID is written to the ini file only after a successful connection.
                 GlobalUtil.WriteIni("网络", "ssid", ssid, @"config/setting.ini");
                 List();
-                ConnectNtrip(TxtUserName.Text, TxtPassword.Text);
+                ConnectNtrip(Dispatcher.Invoke(() => TxtNtripUser.Text), Dispatcher.Invoke(() => TxtNtripPwd.Text));
             }
             else
             {
@@ -357,6 +365,7 @@ namespace RTKBase
 
             var bytes = tcpSocket.ReceiveBytes();
             SourceTable.ParseCaster(bytes, address, Convert.ToInt32(nuetPort));
+            CbxMountpoint.ItemsSource = SourceTable.Mounts;
             {
                 tcpSocket.Close();
                 BtnGetMount.Visibility = Visibility.Visible;
@@ -374,6 +383,8 @@ namespace RTKBase
                 var address = Dispatcher.Invoke(() => TxtAddress.Text);
                 var port = Dispatcher.Invoke(() => I.Str(CbxSrvPort.SelectedValue));
                 var sendStr = SendMsg();
+                // Over UDP the link to the base is no socket, so the caster gets one of its own.
+                _mSocket ??= new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
                 // The caster socket connects with a 5000 ms timeout. On failure the type falls
                 // back to COM, the labels are greyed and LED 1 is set.
@@ -571,6 +582,14 @@ namespace RTKBase
         #endregion
 
         #region 自定义方法
+        /// <summary>
+        /// 请求的挂载点
+        /// </summary>
+        private string SendMsg()
+        {
+            return Dispatcher.Invoke(() => CbxMountpoint.SelectedValue as string ?? CbxMountpoint.Text) ?? string.Empty;
+        }
+
         /// <summary>
         /// 切换连接方式前的校验
         /// </summary>

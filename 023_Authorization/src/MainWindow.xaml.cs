@@ -31,6 +31,8 @@ namespace Authorization
         public MainWindow()
         {
             this.InitializeComponent();
+            // Loaded by the host as its plug-in, the tool works on the host's link.
+            this._mPluginCnt = HostShare.Service.PluginService.PlugInsList.OfType<PlugIn>().Count();
 
             var pc = new PromptBox(this, this);
             Host.PromptProc = pc.Prompt;
@@ -50,9 +52,10 @@ namespace Authorization
                 this._mLink = c.MTPLink;
                 if (null == this._mLink)
                 {
-                    // Closing the connect dialog without a link ends the process before AutoUpdate
+                    // Closing the connect dialog without a link closes this window before AutoUpdate
                     // or any device callback is set up.
-                    Environment.Exit(0);
+                    this.Close();
+                    return;
                 }
 
                 Host.AutoUpdate(this._mLink);
@@ -123,8 +126,8 @@ namespace Authorization
 
         private void BtnApplyOnClick(object sender, RoutedEventArgs e)
         {
-            this.BtnReadChipIdOnClick(sender, e);
-            this.BtnSaveChipIdOnClick(sender, e);
+            // The export waits for the read to come back.
+            this.GetUObj(() => this.BtnSaveChipIdOnClick(sender, e));
         }
         
         private void BtnObtainOnClick(object sender, RoutedEventArgs e)
@@ -167,7 +170,7 @@ namespace Authorization
         {
             // Only successful transactions update the chip id, and the text boxes keep their
             // earlier value otherwise.
-            var isOk = Equals(StatusStyle.Success, sender.Status.Style);
+            var isOk = Equals(StatusStyle.Success, sender.CurStatus.Style);
             if (!isOk)
             {
                 return;
@@ -179,9 +182,15 @@ namespace Authorization
                 return;
             }
 
-            // First throws if no object has the CateUav category, so the chip id is taken from the
-            // first drone entry only.
-            this._mUid = state.UObjDic.First(e => acState.CateUav == e.Value.CateIndex).Value.Uid;
+            // The chip id is taken from the first drone entry only; with none the boxes keep their
+            // value.
+            var uav = state.UObjDic.FirstOrDefault(e => acState.CateUav == e.Value.CateIndex).Value;
+            if (null == uav)
+            {
+                return;
+            }
+
+            this._mUid = uav.Uid;
             this.LabInfo.Text = this._mUid;
             this.TextChipId.Text = this._mUid;
         }

@@ -16,6 +16,13 @@ namespace Calibrator
         public BatCalibView()
         {
             InitializeComponent();
+            // Only a shown view answers the board's replies.
+            Loaded += (s, e) =>
+            {
+                Cmd.TransactEnd += OnTransactEnd;
+                Read(this);
+            };
+            Unloaded += (s, e) => Cmd.TransactEnd -= OnTransactEnd;
         }
 
         #region private data

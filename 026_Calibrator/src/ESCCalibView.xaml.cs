@@ -21,6 +21,12 @@ namespace Calibrator
         public ESCCalibView()
         {
             InitializeComponent();
+            // Only a shown view answers the board's replies.
+            Loaded += (s, e) =>
+            {
+                Cmd.TransactEnd += OnTransactEnd;
+            };
+            Unloaded += (s, e) => Cmd.TransactEnd -= OnTransactEnd;
         }
 
         #region PC command

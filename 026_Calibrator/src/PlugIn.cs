@@ -7,9 +7,12 @@ using HostShare.Service;
 
 namespace Calibrator
 {
+  /// <summary>
+  /// Listed under the host's Tools menu (no panel), which opens Calibrator.MainWindow.
+  /// </summary>
   public class PlugIn : IPlugIn
   {
-    public string Title { get { return null; } }
+    public string Title { get { return "校准"; } }
     public BitmapImage Logo { get { return null; } }
     public string HotKey { get { return null; } }
     public UserControl Ctrl { get { return null; } }

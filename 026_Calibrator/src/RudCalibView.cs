@@ -7,10 +7,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Text.RegularExpressions;
 using Calibrator.Common;
-using Calibrator.IniFile;
-using Calibrator.Model;
-using Component.TPLink;
 using Component.UObj;
+using HostShare.UAV.Usr;
 
 
 namespace Calibrator
@@ -134,6 +132,11 @@ namespace Calibrator
         public RudCalibView()
         {
             InitializeComponent();
+            _mUobjName = new List<string>();
+            _mSettings = new string[16, 3];
+            _mListIndex = new List<int>();
+            _mServoSettings = new List<ServoSetting>();
+            DataGrid.ItemsSource = _mServoSettings;
         }
 
         /// <summary>
@@ -198,6 +201,10 @@ namespace Calibrator
             if (tr == null)
                 return;
             _mUObjBases = tr.BindUobjs;
+            if (!Cmd.Enable) return;
+            var trans = Cmd.Uav.NewTransactReadUObj(_mUObjBases);
+            trans.DoneMsg += OnReadUobjs;
+            Cmd.Uav.BeginTransact(trans);
         }
 
         /// <summary>
@@ -218,6 +225,14 @@ namespace Calibrator
             _mListIndex = tr.ListIBind;
 
             _mUObjBases = tr.BindUobjs;
+            if (!Cmd.Enable) return;
+            // The grid's values go into the objects before they are written.
+            foreach (var row in _mServoSettings)
+                if (_mUObjBases[int.Parse(row.No) - 1] is UObjServoSetting servo)
+                    servo.Member = new UObjServoSetting.MemberVar { Init = row.Init, Max = row.Max, Trim = row.Trim, Min = row.Min };
+            var trans = Cmd.Uav.NewTransactWriteUObj(_mListIndex.Select(i => _mUObjBases[i]), true);
+            trans.DoneMsg += OnWriteUobjs;
+            Cmd.Uav.BeginTransact(trans);
         }
 
         /// <summary>
@@ -231,8 +246,8 @@ namespace Calibrator
 
             // Names not in _mUobjName are ignored. IndexOf returns the first match, so duplicate
             // names all map to the same _mSettings row.
-            var index = sender.BindUobj.Where(uobj => _mUobjName.Contains(uobj.UobjName))
-                .Select(uobj => _mUobjName.IndexOf(uobj.UobjName)).ToList();
+            var index = ((TransactWriteUObj)sender).UObjs.Where(uobj => _mUobjName.Contains(uobj.UObjName))
+                .Select(uobj => _mUobjName.IndexOf(uobj.UObjName)).ToList();
 
             string[] setting =  { DateTime.Now.ToString("MM-dd HH:mm:ss"), string.Format("Finish!\t\t{0}", DateTime.Now) };
 
@@ -255,8 +270,18 @@ namespace Calibrator
             if (_mUobjName == null || _mSettings == null)
                 return;
 
-            var index = sender.BindUobj.Where(uobj => _mUobjName.Contains(uobj.UobjName))
-                .Select(uobj => _mUobjName.IndexOf(uobj.UobjName)).ToList();
+            var index = ((TransactReadUObj)sender).UObjs.Where(uobj => _mUobjName.Contains(uobj.UObjName))
+                .Select(uobj => _mUobjName.IndexOf(uobj.UObjName)).ToList();
+
+            // The objects read show in the grid, one row each.
+            Dispatcher.Invoke(() =>
+            {
+                _mServoSettings.Clear();
+                _mServoSettings.AddRange(_mUObjBases.Select((uobj, i) => uobj is UObjServoSetting servo
+                    ? new ServoSetting { No = $"{i + 1}", Name = uobj.UObjName, Init = servo.Member.Init, Max = servo.Member.Max, Trim = servo.Member.Trim, Min = servo.Member.Min }
+                    : null).Where(row => row != null));
+                DataGrid.Items.Refresh();
+            });
 
             var str = new []{DateTime.Now.ToString("yyyyMMdd_HHmm")};
 

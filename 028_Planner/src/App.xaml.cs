@@ -46,6 +46,8 @@ namespace Planner
                 return;
             }
 
+            StartArgs.Current = StartArgs.Parse(e.Args);
+
             WndStart ws = cfg.GenSet;
 
             ws.SlideShow(cfg.StartPic);

@@ -46,10 +46,12 @@ namespace Planner
         #region 외부에서 호출하는 함수들............
         public static void Select(object container)
         {
+            ContainerSelectEvent?.Invoke(container);
         }
 
         public static void Select(object combine, object task)
         {
+            CombineSelectEvent?.Invoke(combine, task);
         }
 
         /// <summary>
@@ -58,6 +60,7 @@ namespace Planner
         /// </summary>
         public static void Select(object task, bool showSetting)
         {
+            TaskSelectEvent?.Invoke(task, showSetting);
         }
 
         public static void Delete()

@@ -3,6 +3,7 @@ using System.Windows.Media.Imaging;
 using System.Windows.Controls;
 using HostShare;
 using HostShare.Service;
+using Component.Share.Language;
 
 
 namespace Planner
@@ -16,12 +17,12 @@ namespace Planner
         /// <summary>
         /// 插件的名称
         /// </summary>
-        public string Title => T.GetResStr("@Planner.Resources.PluginResources");
+        public string Title => TR.Str("Planner.Text");
 
         /// <summary>
         /// 插件的图标
         /// </summary>
-        public BitmapImage Logo => HostShare.Service.UIHelper.GetImageResource("Planner;component/Resources/logo.png");
+        public BitmapImage Logo => HostShare.GUI.UIHelper.GetImageResource("Planner;component/Resources/logo.png");
         #endregion
 
         #region 系统集成
@@ -33,10 +34,10 @@ namespace Planner
         public string HotKey => "";
 
         /// <summary>
-        /// Created once per plug-in instance. Every read returns this same control, so any state it
-        /// holds lasts as long as the plug-in object.
+        /// None: the planner runs as its own program (Planner.exe, with its TaskPlanControl), which
+        /// the host starts from its Tools menu.
         /// </summary>
-        public UserControl Ctrl { get; } = new TaskPlanControl();
+        public UserControl Ctrl => null;
 
         /// <summary>
         /// 运行需要管理员权限

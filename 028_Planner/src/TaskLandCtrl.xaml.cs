@@ -7,6 +7,8 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using HostShare;
+using HostShare.Service;
+using Planner.MapTools;
 
 namespace Planner
 {
@@ -23,6 +25,12 @@ namespace Planner
             // it is subscribed.
             TaskPlanControl.TaskSelectEvent += OnTaskSelectEvent;
             TaskPlanControl.CombineSelectEvent += OnCombineSelectEvent;
+            // A point picked on the map goes into the number boxes, which pass it on.
+            SetLandPosTool.ChangeNumEvent += (lat, lng) =>
+            {
+                NumLat.Value = lat;
+                NumLng.Value = lng;
+            };
         }
         #endregion
 
@@ -67,7 +75,7 @@ namespace Planner
             _mIsChanged = false;
 
             #region 设置起飞点
-            StartPos pos = t.StartPos;
+            StartPos pos = t.Setting.StarPos;
             // This reads _mCurTask, not t. It fills and locks the boxes for presets and clears
             // them for Edit.
             OnChangeBtnLandPosEvent();
@@ -76,12 +84,12 @@ namespace Planner
             {
                 CheckedStartPos(pos);
             }
-            // A missing point defaults to the home position, but only when a platform and home
-            // info exist. Otherwise StartPosPoint stays null.
-            if (t.StartPosPoint == null && CurrentEnv.CurPlatform != null && CurStatus.Home != null && CurStatus.Home.BaseInfo != null)
+            // A missing point defaults to the aircraft's position the host started the planner
+            // with, when it gave one. Otherwise LandPos stays null.
+            if (t.LandPos == null && StartArgs.Current.Pos != null)
             {
-                // Coordinate takes longitude first, then latitude.
-                t.StartPosPoint = new Coordinate(CurStatus.Home.BaseInfo.Info.Lng, CurStatus.Home.BaseInfo.Info.Lat);
+                // AbsPos takes longitude first, then latitude.
+                t.LandPos = new AbsPos(StartArgs.Current.Pos.Lng, StartArgs.Current.Pos.Lat);
             }
             ShowStartPosLat(t);
             #endregion
@@ -102,7 +110,7 @@ namespace Planner
                 NumLng.Text = "";
                 return;
             }
-            if (_mCurTask.StartPos != StartPos.Edit)
+            if (_mCurTask.Setting.StarPos != StartPos.Edit)
             {
                 ShowStartPosLat(_mCurTask);
             }
@@ -113,7 +121,7 @@ namespace Planner
             }
             // The boxes are editable only for custom coordinates. Preset points are shown
             // read-only.
-            NumLat.IsEnabled = _mCurTask.StartPos == StartPos.Edit;
+            NumLat.IsEnabled = _mCurTask.Setting.StarPos == StartPos.Edit;
             NumLng.IsEnabled = NumLat.IsEnabled;
         }
 
@@ -127,14 +135,14 @@ namespace Planner
             }
             // Nothing is written once a change is already marked, or when the custom point already
             // equals the new position.
-            if (_mIsChanged || (_mCurTask.StartPos == StartPos.Edit && _mCurTask.StartPosPoint?.Lat == curPos.Lat && _mCurTask.StartPosPoint?.Lng == curPos.Lng))
+            if (_mIsChanged || (_mCurTask.Setting.StarPos == StartPos.Edit && _mCurTask.LandPos?.Lat == curPos.Lat && _mCurTask.LandPos?.Lng == curPos.Lng))
             {
                 return;
             }
-            if (_mCurTask.StartPosPoint == null)
-                _mCurTask.StartPosPoint = new Coordinate(NumLng.Value ?? 0, NumLat.Value ?? 0);
-            _mCurTask.StartPosPoint.Lng = NumLng.Value ?? 0;
-            _mCurTask.StartPosPoint.Lat = NumLat.Value ?? 0;
+            if (_mCurTask.LandPos == null)
+                _mCurTask.LandPos = new AbsPos(NumLng.Value ?? 0, NumLat.Value ?? 0);
+            _mCurTask.LandPos.Lng = NumLng.Value ?? 0;
+            _mCurTask.LandPos.Lat = NumLat.Value ?? 0;
             _mIsChanged = true;
         }
         #endregion
@@ -202,21 +210,21 @@ namespace Planner
                     TaskPlanControl.GridMapCtrl.StartSelectionLand();
                     break;
                 case StartPos.A: //航线边上
-                    // Each preset replaces StartPosPoint with a point taken from the route
+                    // Each preset replaces LandPos with a point taken from the route
                     // boundary at the time of the click.
-                    _mCurTask.StartPosPoint =
+                    _mCurTask.LandPos =
                         TaskPlanControl.GridMapCtrl.Routes.shape.GetBoundaryPoints().StartPosA;
                     break;
                 case StartPos.B: //航线边下
-                    _mCurTask.StartPosPoint =
+                    _mCurTask.LandPos =
                         TaskPlanControl.GridMapCtrl.Routes.shape.GetBoundaryPoints().StartPosB;
                     break;
                 case StartPos.C: //航线边左
-                    _mCurTask.StartPosPoint =
+                    _mCurTask.LandPos =
                         TaskPlanControl.GridMapCtrl.Routes.shape.GetBoundaryPoints().StartPosC;
                     break;
                 case StartPos.D: //航线边右
-                    _mCurTask.StartPosPoint =
+                    _mCurTask.LandPos =
                         TaskPlanControl.GridMapCtrl.Routes.shape.GetBoundaryPoints().StartPosD;
                     break;
             }
@@ -232,7 +240,7 @@ namespace Planner
                     {
                         // This must come before OnChangeBtnLandPosEvent, which reads StartPos to
                         // fill and lock the boxes.
-                        _mCurTask.StartPos = curPos;
+                        _mCurTask.Setting.StarPos = curPos;
                         OnChangeBtnLandPosEvent();
                         //显示起飞点的界面
                         ShowStartPosLat(_mCurTask);
@@ -285,10 +293,37 @@ namespace Planner
                 // Differences no larger than Consts.C_EPS are ignored, and null counts as 0.
                 if (Math.Abs((num.Value ?? 0) - (e.OldValue ?? 0)) > Consts.C_EPS)
                 {
-                    // PointLatLng takes latitude first, which is the opposite order to Coordinate.
+                    // PointLatLng takes latitude first, which is the opposite order to AbsPos.
                     OnChangeNumLandPosEvent(new PointLatLng(NumLat.Value ?? 0, NumLng.Value ?? 0));
                 }
             }
+        }
+        #endregion
+
+        #region Task
+        /// <summary>
+        /// Makes t the task whose take-off point this panel sets.
+        /// </summary>
+        public void TaskChanged(PlanTask t)
+        {
+            _mCurTask = t;
+            GridLand.IsEnabled = t != null;
+            OnTaskSelectEvent(t, true);
+        }
+
+        /// <summary>
+        /// Shows the task's take-off point in the number boxes (empty without one).
+        /// </summary>
+        private void ShowStartPosLat(PlanTask t)
+        {
+            NumLat.Value = t?.LandPos?.Lat;
+            NumLng.Value = t?.LandPos?.Lng;
+        }
+
+        private void Warning(string msg, Exception ex)
+        {
+            LogHelper.WriteLog(LogHelper.LogType.Warn, msg, ex);
+            UiHelper.ShowWarning(msg);
         }
         #endregion
     }

@@ -1,6 +1,6 @@
 using Component.Survey;
 using HostShare;
-using Planner.Utils;
+using HostShare.UAV;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -15,6 +15,8 @@ namespace Planner
         public TaskPanel()
         {
             InitializeComponent();
+            TaskPlanControl.TaskSelectEvent += OnTaskSelectEvent;
+            TaskPlanControl.ContainerSelectEvent += OnContainerSelectEvent;
             TaskSettingCtrl.HideTaskSettingWhenCmtAction = (status) =>
             {
                 if (status == "切换任务")
@@ -23,6 +25,11 @@ namespace Planner
                 }
             };
         }
+
+        /// <summary>
+        /// Whether the host's current aircraft is flying (none in a planner started on its own).
+        /// </summary>
+        private static bool IsInMission => UAVAdmin.CurUav?.Property<UavOperState>(nameof(UavOperState)).Value == UavOperState.TakeOff;
 
         /// <summary>
         /// 属性查看
@@ -52,12 +59,12 @@ namespace Planner
                         TabItemLand.IsEnabled = false;
                         // The tab is only switched when the settings were hidden or a mission is
                         // running; otherwise the current tab stays.
-                        if (TaskSettingCtrl.Visibility != Visibility.Visible || UAV.GetController().IsInMission)
+                        if (TaskSettingCtrl.Visibility != Visibility.Visible || IsInMission)
                         {
                             var tabIdx = MainTab.SelectedIndex;
                             // While a mission is running, a flight task always forces the
                             // parameter tab, whichever tab was open.
-                            if (tabIdx == 1 || UAV.GetController().IsInMission)
+                            if (tabIdx == 1 || IsInMission)
                             {
                                 this.OnTabBtnClick(BtnPara, new RoutedEventArgs());
                             }

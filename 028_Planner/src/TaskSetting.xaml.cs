@@ -12,14 +12,12 @@ using Component.UAV;
 using System.ComponentModel;
 using Component.Share;
 
-using Component.GIS.Helper;
 using Component.GIS;
 using SharpKml.Dom;
 using SharpKml.Engine;
 using Vector = SharpKml.Base.Vector;
 using HostShare.Service;
 
-using Component.Save;
 using Component.UObj;
 using System.Windows.Media;
 using Planner.Command;
@@ -379,7 +377,7 @@ namespace Planner
         private void InitUuid()
         {
             _mTaskUUID = new List<string>();
-            var tasks = _mPlanTask.BelongArea.Tasks;
+            var tasks = _mPlanTask.Parent.Tasks;
             string uuid = tasks.Find(t => t.UUID != _mPlanTask.UUID)?.UUID;
             if (null == uuid)
             {
@@ -456,6 +454,17 @@ namespace Planner
             }
 
             _mPlanTask.Setting = setting;
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(null));
+        }
+
+        /// <summary>
+        /// Puts earlier settings back on the task (undo), rebuilds its route and refreshes the form.
+        /// </summary>
+        internal void Restore(PlanSetting setting)
+        {
+            _mPlanTask.Setting = setting;
+            _mPlanTask.GenTask();
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(null));
         }
 
         private void ReGenTask(string para)
@@ -478,13 +487,13 @@ namespace Planner
 
                 // 检查区域
                 string taskName = "";
-                if (!_mPlanTask.Container.IsCheck())
+                if (!_mPlanTask.Parent.IsCheck())
                 {
                     catchMessage += "\n";
                     catchMessage += $"任务区{_mPlanTask.Number} 不合要求!";
                 }
                 else if (_mPlanTask.Setting.OtherSet.HadCombine &&
-                    !CheckCombine(_mPlanTask.Container, out taskName))
+                    !CheckCombine(_mPlanTask.Parent, out taskName))
                 {
                     catchMessage += "\n";
                     catchMessage += $"任务区{_mPlanTask.Number} 不能拼接!";
@@ -529,16 +538,16 @@ namespace Planner
         /// </summary>
         private bool CheckCombine(PlanContainer newArea, out string taskName)
         {
-            var tasks = _mPlanTask.BelongArea.Tasks.FindAll(t => _mTaskUUID.Contains(t.UUID));
+            var tasks = _mPlanTask.Parent.Tasks.FindAll(t => _mTaskUUID.Contains(t.UUID));
 
-            var combine = GeoHelper.JoinRectToRect(tasks.First().Container, newArea,
+            var combine = GeoHelper.JoinRectToRect(tasks.First().Parent.Nodes, newArea.Nodes,
                 _mPlanTask.Setting.OtherSet.ConvertCrsId);
 
             var result = combine != null;
 
             if (null != combine)
             {
-                Sql.AddNewCombinePlanTask(tasks, combine, _mPlanTask.BelongArea.UUID);
+                Sql.AddNewCombinePlanTask(tasks, combine, _mPlanTask.Parent.UUID);
             }
 
             // Numbers are joined without a separator, so tasks 1 and 2 give "12".
@@ -584,9 +593,9 @@ namespace Planner
             get
             {
                 // This always returns null, so bindings show no error. It also sets the flag
-                // ReGenTask checks, which is true only when the column name starts with a digit.
+                // ReGenTask checks, which is false only when the column name starts with a digit.
                 // An empty column name throws.
-                _mIsValidData = Char.IsDigit(columnName[0]);
+                _mIsValidData = !Char.IsDigit(columnName[0]);
                 return null;
             }
         }
@@ -599,7 +608,7 @@ namespace Planner
 
         private DataTable LineInfoDt()
         {
-            UavHelper.GetItemByUuid(_mPlanTask.UavUUID, out var uObj);
+            UavHelper.GetItemByUuid(_mPlanTask.Setting.TaskSet.UavIndex, out var uObj);
             // Both aircraft kinds share one line-info builder. Any other object type, or none,
             // yields null.
             switch (uObj)
@@ -645,14 +654,14 @@ namespace Planner
                 return false;
             }
 
-            if (_mPlanTask.StartPoint == null)
+            if (_mPlanTask.StartPos == null)
             {
                 UiHelper.ShowMessageBox("未指定起始点");
                 return false;
             }
 
             // An end point is required only when tasks are jointed.
-            if (_mPlanTask.Setting.TaskSet.IsTaskJointed && _mPlanTask.EndPoint == null)
+            if (_mPlanTask.Setting.TaskSet.IsTaskJointed && _mPlanTask.EndPos == null)
             {
                 UiHelper.ShowMessageBox("未指定结束点");
                 return false;
@@ -666,7 +675,7 @@ namespace Planner
         /// flight altitude plus the start elevation. The second is the pose path, drawn at that
         /// same altitude.
         /// </summary>
-        private void ExportKml(StartPos startPos)
+        public void ExportKml(AbsPos startPos)
         {
             // 创建垂线坐标集合
             CoordinateCollection lineCoord = new CoordinateCollection();
@@ -677,23 +686,17 @@ namespace Planner
                 ? _mPlanTask.Setting.TaskSet.MaxAltitude
                 : _mPlanTask.Setting.TaskSet.MinAltitude;
 
-            lineCoord.Add(new Vector(startPos.Lat, startPos.Lon, altitude + startPos.Msl));
+            lineCoord.Add(new Vector(startPos.Lat, startPos.Lon, altitude + startPos.Alt));
 
             // 创建多边形轨迹线，根据位姿设置点的坐标
             CoordinateCollection polyLinearRing = new CoordinateCollection();
-
-            // The start line is already built at this point. Zeroing Lat and Lon makes the pose
-            // offsets below add nothing, and the StartPoint description then reads 0, 0 and the
-            // elevation.
-            startPos.Lat = startPos.Lon = 0;
 
             foreach (var posList in _mPlanTask.Poses)
             {
                 foreach (var fi in posList)
                 {
                     polyLinearRing.Add(
-                        new Vector(fi.Lat + startPos.Lat, fi.Lon + startPos.Lon, altitude
-                                                                                 + startPos.Msl));
+                        new Vector(fi.Lat, fi.Lon, altitude + startPos.Alt));
                 }
             }
 
@@ -714,7 +717,7 @@ namespace Planner
                         Name = "StartPoint",
                         Description = new Description
                         {
-                            Text = $"{startPos.Lat}, {startPos.Lon}, {startPos.Msl}"
+                            Text = $"{startPos.Lat}, {startPos.Lon}, {startPos.Alt}"
                         }
                     });
             kmlDoc.AddFeature(
@@ -759,5 +762,49 @@ namespace Planner
 
         #endregion
 
+    }
+
+    /// <summary>
+    /// TaskSetting.xaml: the parameter form of the selected task, over a TaskSettingView.
+    /// </summary>
+    public partial class TaskSetting : UserControl
+    {
+        public TaskSetting()
+        {
+            InitializeComponent();
+        }
+
+        public PlanTask Task { get; private set; }
+
+        public void TaskChanged(PlanTask task, bool isFlight, bool showSetting)
+        {
+            Task = task;
+            try
+            {
+                CbxUav.ItemsSource = Sql.GetUavs().DefaultView;
+                DataContext = task == null ? null : new TaskSettingView(task);
+            }
+            catch (Exception e)
+            {
+                DataContext = null;
+                LogHelper.WriteLog(LogHelper.LogType.Warn, "任务参数读取失败", e);
+                UiHelper.ShowWarning("任务参数读取失败：" + e.Message);
+            }
+        }
+
+        private void OnUavChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (CbxUav.SelectedIndex >= 0)
+                CbxCamera.ItemsSource = Sql.GetCameras(CbxUav.SelectedIndex).DefaultView;
+        }
+
+        private void OnExportKml(object sender, RoutedEventArgs e)
+        {
+            if (DataContext is TaskSettingView view && (Task.LandPos ?? Task.StartPos?.SurfacePos) is AbsPos start)
+            {
+                view.ExportKml(start);
+                UiHelper.ShowMessageBox($"已导出：{System.IO.Path.Combine(PathHelper.TempGpsFolder, Task.Number + ".kml")}");
+            }
+        }
     }
 }

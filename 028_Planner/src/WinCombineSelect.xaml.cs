@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;
 using Component.Survey;
-using Component.TPLink;
 using Component.UAV;
 using MahApps.Metro.Controls;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Component.GIS;
 using Component.Survey;
-using Component.TPLink;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
@@ -37,13 +36,13 @@ namespace Planner
         public void Render(PlanCombine pc)
         {
             PlanCombine = pc;
-            TextName.Text = pc.CombineName;
+            TextName.Text = pc.Name;
             _mIsChanged = false;
 
 
-            // Tasks appear in the enumeration order of PlanDb.TaskGroup, not in the order stored
-            // in GroupIds; ids with no matching group are dropped.
-            var vs = Welkin.PlanDb.TaskGroup.Where(e => pc.GroupIds.Contains(e.Value.Id)).Select(e => e.Value);
+            // Tasks appear in the order stored in GroupIds; ids with no matching group are dropped.
+            var vs = Welkin.PlanDb.TaskGroup.Where(e => pc.GroupIds.Contains(e.Value.Name)).Select(e => e.Value)
+                .OrderBy(t => Array.IndexOf(pc.GroupIds, t.Name));
 
 
 
@@ -80,7 +79,7 @@ namespace Planner
                 {
                     // The name is copied to PlanCombine only when the last character passes;
                     // Confirm copies it again in every branch.
-                    PlanCombine.CombineName = TextName.Text;
+                    PlanCombine.Name = TextName.Text;
                 }
             }
         }
@@ -92,6 +91,7 @@ namespace Planner
             else if (sender.Equals(BtnMoveDown)) MoveDown();
             else if (sender.Equals(BtnMoveBottom)) MoveBottom();
             else if (sender.Equals(BtnConfirm)) Confirm();
+            else if (sender.Equals(BtnCheck)) CheckVoyage();
         }
 
         private void Confirm()
@@ -105,7 +105,7 @@ namespace Planner
 
             if (_mCreateMode || _mIsChanged)
             {
-                var combine = Welkin.PlanDb.PlanCombine.Where(e => e.Value.CombineName == TextName.Text).Select(e => e.Key).ToList();
+                var combine = Welkin.PlanDb.PlanCombine.Where(e => e.Value.Name == TextName.Text).Select(e => e.Key).ToList();
                 if (combine.Count > 0)
                 {
                     ToolTips.Helper.ShowTips($"名称为《{TextName.Text}》的航线集已存在，请修改名称！", TextName);
@@ -114,7 +114,7 @@ namespace Planner
 
 
                 var taskNames = ListTask.Items;
-                var names = taskNames.Cast<PlanTask>().Select(e => e.Id).ToList();
+                var names = taskNames.Cast<PlanTask>().Select(e => e.Name).ToList();
                 if (names.Distinct().Count() != names.Count)
                 {
                     WindowMessage.ShowMessage("提示", "添加的任务重复！");
@@ -127,7 +127,7 @@ namespace Planner
                     return;
                 }
 
-                PlanCombine.CombineName = TextName.Text;
+                PlanCombine.Name = TextName.Text;
                 PlanCombine.GroupIds = names.ToArray();
 
                 // Next Id is the largest key plus one, or 0 for an empty store; keys {0, 3, 7}
@@ -138,8 +138,8 @@ namespace Planner
             }
             else
             {
-                PlanCombine.CombineName = TextName.Text;
-                PlanCombine.GroupIds = ListTask.Items.Cast<PlanTask>().Select(e => e.Id).ToArray();
+                PlanCombine.Name = TextName.Text;
+                PlanCombine.GroupIds = ListTask.Items.Cast<PlanTask>().Select(e => e.Name).ToArray();
 
                 int id = PlanCombine.Id;
                 // If the Id is not in the store, nothing is written, yet the dialog still closes
@@ -160,7 +160,9 @@ namespace Planner
                                       .Equals(0);
             if (continuous) return;
 
-            foreach (PlanTask var in ListTask.SelectedItems.Cast<PlanTask>().ToList().OrderBy(h => ListTask.Items.IndexOf(h)).ToArray())
+            // Walking from the bottom up, each item goes in ahead of the ones already moved, so the
+            // selected items keep their order at the top.
+            foreach (PlanTask var in ListTask.SelectedItems.Cast<PlanTask>().ToList().OrderByDescending(h => ListTask.Items.IndexOf(h)).ToArray())
             {
                 int idx = ListTask.Items.IndexOf(var);
                 if (idx == 0) return;
@@ -221,8 +223,10 @@ namespace Planner
                                       .Equals(ListTask.Items.Count - 1);
             if (continuous) return;
 
+            // Walking from the top down, each item is appended after the ones already moved, so the
+            // selected items keep their order at the bottom.
             foreach (PlanTask var in ListTask.SelectedItems.Cast<PlanTask>().ToList()
-                                             .OrderByDescending(h => ListTask.Items.IndexOf(h)).ToArray())
+                                             .OrderBy(h => ListTask.Items.IndexOf(h)).ToArray())
             {
                 int idx = ListTask.Items.IndexOf(var);
                 if (idx == ListTask.Items.Count - 1) return;
@@ -248,14 +252,13 @@ namespace Planner
                 for (int idx = 0; idx < trajectory.Length - 1; idx++)
                 {
                     bool isClosed = true;
-                    // Last with a predicate throws unless the task has at least one Jump command.
-                    // That Jump is used only when the task has no other kind of command.
-                    TaskCmd last = trajectory[idx].Cmds.Last(e => e.Action == CmdAction.Jump);
-                    last = trajectory[idx].Cmds.LastOrDefault(e => e.Action != CmdAction.Jump) ?? last;
+                    // The last Jump command is used only when the task has no other kind of command.
+                    TaskCmd last = trajectory[idx].GetTaskCmds().LastOrDefault(e => e.Action == CmdAction.Jump);
+                    last = trajectory[idx].GetTaskCmds().LastOrDefault(e => e.Action != CmdAction.Jump) ?? last;
                     // A task ending in Photo is treated as ending at AbsPos.Zero.
-                    AbsPos lastPos = last.Action == CmdAction.Photo ? AbsPos.Zero : ((GisPos) last.Data).ToAbsPos();
+                    AbsPos lastPos = last.Action == CmdAction.Photo ? AbsPos.Zero : last.Pos;
 
-                    var nextCmds = trajectory[idx + 1].Cmds.ToList();
+                    var nextCmds = trajectory[idx + 1].GetTaskCmds();
                     // At most five leading commands of the next task are tried. Reaching a Photo,
                     // or running out of commands, before a matching altitude marks the pair as not
                     // closed.
@@ -266,7 +269,7 @@ namespace Planner
                         {
                             if (next.Action != CmdAction.Photo)
                             {
-                                var absPos = ((GisPos)next.Data).ToAbsPos();
+                                var absPos = next.Pos;
                                 if (lastPos.Alt == absPos.Alt) break;
                             }
                             else
@@ -276,7 +279,7 @@ namespace Planner
                             }
                         }
 
-                        nextCmds.RemoveAt(0);
+                        nextCmds.RemoveAt(next == null ? 0 : nextCmds.IndexOf(next));
                         if (nextCmds.Count == 0)
                         {
                             isClosed = false;

@@ -1,22 +1,13 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using GISView.MapElements;
 using System.Runtime.CompilerServices;
 
 using GMap.NET;
 using GMap.NET.WindowsPresentation;
 using HostShare.GMap.MapTools;
-using GISView.MapElements.Markers;
-using ComLib;
 
-using Common;
-using Common.GMap.Loader;
-using Common.GMap.Updater;
-using Common.GMap.MapTools;
 using System.Windows.Resources;
-using GMap.NET.WindowsPresentation.Element;
-using GISView.MapElements.Planning;
 using Component.Survey;
 
 namespace GISView.MapTools {

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Data;
 
 using System.Windows;
 using System.Windows.Controls;
@@ -20,6 +21,18 @@ namespace LogView.SubView
         }
 
         bool _mIsRending;
+
+        /// <summary>
+        /// Names of the log viewer's settings, read through N.Setting. (Nested here: a class
+        /// LogView.LogView would hide the namespace LogView from the generated XAML code.)
+        /// </summary>
+        static class LogView
+        {
+            /// <summary>
+            /// The folder whose *.TLog and *.lDR files the list shows.
+            /// </summary>
+            internal const string LOG_PATH = "LogPath";
+        }
 
         internal void OnLoadDone(object sender)
         {
@@ -41,13 +54,29 @@ namespace LogView.SubView
 
         internal void ScanFiles(string logPath)
         {
-            // Extensions match case-sensitively as substrings of the list. ToArray scans once, so
-            // the ListBox never re-reads the folder when it enumerates.
+            // Extensions match case-sensitively and whole, so a file without extension is left
+            // out. ToArray scans once, so the ListBox never re-reads the folder when it enumerates.
             this.ListLogFiles.ItemsSource = (from FileInfo file in RgxFileScanner.Scan(logPath)
-                                             where file.Extension == null ||
-                                                     "|.TLog|.lDR".Contains(file.Extension)
+                                             where "|.TLog|.lDR|".Contains("|" + file.Extension + "|")
                                              orderby file.Name descending
                                              select file).ToArray();
+        }
+
+        /// <summary>
+        /// Lists the positions of the converted log dirNm by time.
+        /// </summary>
+        internal void BindView(string dirNm, DataTable posDt)
+        {
+            this.ToolTip = dirNm;
+            this.ListLogFiles.DisplayMemberPath = "Utc";
+            this.ListLogFiles.ItemsSource = posDt?.DefaultView;
+        }
+
+        internal void ClearData()
+        {
+            this.ToolTip = null;
+            this.ListLogFiles.DisplayMemberPath = null;
+            this.ListLogFiles.ItemsSource = null;
         }
     }
 }

@@ -8,7 +8,6 @@ using LogView.Entity;
 using SciChart.Charting.ChartModifiers;
 using SciChart.Charting.Common.Extensions;
 using SciChart.Charting.Model.DataSeries;
-using SciChart.Charting.Visuals.Annotations;
 using SciChart.Charting.Visuals.Axes;
 using SciChart.Charting.Visuals.Events;
 using SciChart.Charting.Visuals.PointMarkers;
@@ -16,7 +15,7 @@ using SciChart.Charting.Visuals.RenderableSeries;
 using SciChart.Data.Model;
 using SciChart.Data.Numerics;
 using BELVADEX.Shared.Util.Wpf;
-using BELVADEX.Shared.Util.UI;
+using static LogView.SubView.LogPlotUtil;
 
 namespace LogView.SubView
 {
@@ -47,19 +46,6 @@ namespace LogView.SubView
             if (row == null) return;
             // Rows without a timestamp do not move the chart.
             if (row.Ts != null) mChart.ScrollToXPosition((double)row.Ts);
-        }
-
-        static string GetSeriesName(object name, out int colIndex)
-        {
-            // Splits "name#3" into "name" and column 3; with no '#', the column is 0. The text
-            // after '#' must parse as an int or this throws.
-            var s = name.ToString().Split(new[] { '#' }, StringSplitOptions.RemoveEmptyEntries);
-            colIndex = 0;
-            if (s.Length == 2)
-            {
-                colIndex = int.Parse(s[1]);
-            }
-            return s[0];
         }
 
         void OnFieldClear(object sender, string name)
@@ -179,32 +165,25 @@ namespace LogView.SubView
         {
             var start = XAxis.VisibleRange.Min.ToDateTime();
             var stop = XAxis.VisibleRange.Max.ToDateTime();
-            var span = stop - start;
-            // A span of one second or less is widened by half a second on each side instead of
-            // being aligned to steps.
-            if (span.TotalSeconds <= 1)
-            {
-                start = start.AddSeconds(-0.5);
-                stop = stop.AddSeconds(0.5);
-            }
-            else
-            {
-                // The step is chosen so the span gives at most about 20 steps. For example, 95 s
-                // gives floor(95/20) + 1 = 5 s.
-                var dsec = Math.Floor(span.TotalSeconds / 20) + 1;
-                var dt = new DateTime((long)(Math.Floor(start.TimeOfDay.TotalSeconds / dsec) * dsec * TimeSpan.TicksPerSecond))
-                    .Date.Add(SystemParams.MLogTimeBase);
-                start = dt;
-                var span2 = stop - dt;
-                dsec = Math.Floor(span2.TotalSeconds / 20) + 1;
-                dt = new DateTime((long)(Math.Floor(span2.TotalSeconds / dsec) * dsec * TimeSpan.TicksPerSecond)).Date
-                       .Add(SystemParams.MLogTimeBase)
-                       .AddSeconds(dsec) +
-                   (dt.TimeOfDay.Milliseconds > 0 ? new TimeSpan(1, 0, 0, 0) : TimeSpan.Zero);
-                stop = dt;
-            }
+            AlignRange(ref start, ref stop);
             // The range is passed as seconds measured from _mFirstTime.
             QtLogselectedRange((start - _mFirstTime).TotalSeconds, (stop - _mFirstTime).TotalSeconds);
+        }
+
+        /// <summary>
+        /// Shows the seconds from startSec to stopSec of the log on the axis the series are drawn
+        /// on.
+        /// </summary>
+        void QtLogselectedRange(double startSec, double stopSec)
+        {
+            var axis = mChart.XAxes.FirstOrDefault(a => a.Id == "Top");
+            if (axis != null) axis.VisibleRange = new DoubleRange(startSec, stopSec);
+        }
+
+        internal void ClearData()
+        {
+            foreach (var s in mChart.RenderableSeries) s.DataSeries.Dispose();
+            mChart.RenderableSeries.Clear();
         }
 
         void ChangeLegend()

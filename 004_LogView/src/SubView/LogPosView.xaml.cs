@@ -2,11 +2,7 @@ using System;
 using System.Data;
 using HostShare;
 using System.Windows;
-using MahApps.Metro.IconPacks;
-using LogView.Pages;
 using System.Windows.Controls;
-using UAV.GIS.OSM;
-using TPLink;
 
 namespace LogView.SubView
 {
@@ -30,6 +26,20 @@ namespace LogView.SubView
             {
                 System.Diagnostics.Debug.WriteLine(ex.StackTrace);
             }
+        }
+
+        /// <summary>
+        /// Shows the positions of a converted log.
+        /// </summary>
+        public LogPosView(DataTable posData) : this()
+        {
+            _mPosData = posData;
+            MapControl.Bind(posData);
+        }
+
+        internal void ClearData()
+        {
+            Clear();
         }
 
         internal void OnLoadDone(object sender)

@@ -1,5 +1,4 @@
 using System.Windows;
-using HILSim.Comm;
 
 
 namespace HILSim.SubView
@@ -16,6 +15,13 @@ namespace HILSim.SubView
         }
         public void Render(SimData simData)
         {
+            // Angles come in radians; shown in degrees, with the rate of each axis beside it.
+            TextRoll.Text = $"{simData.Roll * 180 / System.Math.PI:F2}";
+            TextPitch.Text = $"{simData.Pitch * 180 / System.Math.PI:F2}";
+            TextYaw.Text = $"{simData.Yaw * 180 / System.Math.PI:F2}";
+            TextRollDot.Text = $"{simData.GyroX:F2}";
+            TextPitchDot.Text = $"{simData.GyroY:F2}";
+            TextYawDot.Text = $"{simData.GyroZ:F2}";
         }
     }
 }

@@ -1,4 +1,3 @@
-using HILSim.Comm;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -20,6 +19,12 @@ namespace HILSim.SubView
         /// </summary>
         private void OnBtnClick(object sender, RoutedEventArgs e)
         {
+            if (SimData != null) SimData.FlightMode = byte.Parse($"{((RadioButton)sender).Content}");
         }
+
+        /// <summary>
+        /// The data whose flight mode the buttons set.
+        /// </summary>
+        internal SimData SimData { get; set; }
     }
 }

@@ -1,5 +1,4 @@
 using System.Windows;
-using HILSim.Comm;
 
 
 namespace HILSim.SubView
@@ -16,6 +15,11 @@ namespace HILSim.SubView
         }
         internal void Render(SimData simData)
         {
+            TextHomeLng.Text = $"{simData.HomeLng:F7}";
+            TextHomeLat.Text = $"{simData.HomeLat:F7}";
+            TextInitPosX.Text = $"{simData.InitPosX:F2}";
+            TextInitPosY.Text = $"{simData.InitPosY:F2}";
+            TextInitPosZ.Text = $"{simData.InitPosZ:F2}";
         }
     }
 }

@@ -1,5 +1,4 @@
 using System.Windows;
-using HILSim.Comm;
 
 
 namespace HILSim.SubView
@@ -16,6 +15,14 @@ namespace HILSim.SubView
         }
         internal void Render(SimData simData)
         {
+            TextLng.Text = $"{simData.Lng:F7}";
+            TextLat.Text = $"{simData.Lat:F7}";
+            TextAlt.Text = $"{simData.Alt:F2}";
+            TextHeading.Text = $"{simData.Hdg:F1}";
+            TextAGL.Text = $"{simData.AGL:F2}";
+            TextPosX.Text = $"{simData.PosX:F2}";
+            TextPosY.Text = $"{simData.PosY:F2}";
+            TextPosZ.Text = $"{simData.PosZ:F2}";
         }
     }
 }

@@ -1,5 +1,4 @@
 using System.Windows;
-using HILSim.Comm;
 
 
 namespace HILSim.SubView
@@ -16,6 +15,14 @@ namespace HILSim.SubView
         }
         public void Render(SimData simData)
         {
+            TextXAcc.Text = $"{simData.AccelX:F3}";
+            TextYAcc.Text = $"{simData.AccelY:F3}";
+            TextZAcc.Text = $"{simData.AccelZ:F3}";
+            TextXGyro.Text = $"{simData.GyroX:F3}";
+            TextYGyro.Text = $"{simData.GyroY:F3}";
+            TextZGyro.Text = $"{simData.GyroZ:F3}";
+            TextSPressure.Text = $"{simData.SPress:F1}";
+            TextDPressure.Text = $"{simData.DPress:F1}";
         }
     }
 }

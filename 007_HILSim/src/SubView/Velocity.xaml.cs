@@ -1,5 +1,4 @@
 using System.Windows;
-using HILSim.Comm;
 
 
 namespace HILSim.SubView
@@ -16,6 +15,14 @@ namespace HILSim.SubView
         }
         public void Render(SimData simData)
         {
+            TextVelN.Text = $"{simData.SpeedN:F2}";
+            TextVelE.Text = $"{simData.SpeedE:F2}";
+            TextVelU.Text = $"{simData.SpeedU:F2}";
+            TextGrdSpd.Text = $"{simData.GrdSpeed:F2}";
+            TextWindVelX.Text = $"{simData.WindVelX:F2}";
+            TextWindVelY.Text = $"{simData.WindVelY:F2}";
+            TextWindVelZ.Text = $"{simData.WindVelZ:F2}";
+            TextAirSpd.Text = $"{simData.Airspeed:F2}";
         }
     }
 }

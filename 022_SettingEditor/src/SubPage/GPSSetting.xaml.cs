@@ -5,7 +5,6 @@ using Component.UObj;
 using Component.UAV;
 using System.ComponentModel;
 
-using Component.UAV.Mixer;
 
 namespace SettingEditor.SubPage
 {
@@ -31,6 +30,9 @@ namespace SettingEditor.SubPage
         {
             // Port list layout: index 0 is NONE, 1 to 8 are UART1 to UART8, and 9 to 12 are USB1
             // to USB4. That makes 13 entries, with USB1 at index 9.
+            foreach (var cbx in new[] { CbxPortNum, CbxBaudRate, CbxParity, CbxDataBit, CbxStopBit, CbxType,
+                         CbxPortNum2, CbxBaudRate2, CbxParity2, CbxDataBit2, CbxStopBit2, CbxType2 })
+                cbx.Items.Clear();
             CbxPortNum.Items.Add("NONE");
             for (int i = 1; i <= 8;i++)
                 CbxPortNum.Items.Add(string.Format("UART{0}",i));
@@ -95,8 +97,6 @@ namespace SettingEditor.SubPage
             CbxType2.Items.Add(SettingTable.GetName(SettingTable.CateGPSType, (int)Component.UAV.Sensor.GPS.MODEL.NOVATEL));
 
 
-            // Items are appended and never cleared. Each call adds another full set, so this
-            // should run only once per page instance.
             IsRendering = true;
             // Rendering reads from UAVBase.Copy of the working UAV, while UpdateSetting writes to
             // ConfigDockPage.WorkingUAV itself.
@@ -109,9 +109,42 @@ namespace SettingEditor.SubPage
         public void UpdateSetting()
         {
             UAVBase UAV = ConfigDockPage.WorkingUAV;
-            UObj Obj = UAVBase.AssistedDO(UAV).GPS;
+            UObjGPSSetting Obj = UAVBase.AssistedDO(UAV).GPS;
             // Backup2UAV writes the control values straight into the working UAV's GPS object.
             Backup2UAV(Obj);
+        }
+
+        /// <summary>
+        /// Shows the receiver's setting in the first group; each list's index is the setting's code.
+        /// </summary>
+        private void Bind2UI(UObjGPSSetting gps)
+        {
+            CbxPortNum.SelectedIndex = gps.Member.PortNum;
+            CbxBaudRate.SelectedIndex = gps.Member.BaudRate;
+            CbxParity.SelectedIndex = gps.Member.Parity;
+            CbxDataBit.SelectedIndex = gps.Member.DataBit;
+            CbxStopBit.SelectedIndex = gps.Member.StopBit;
+            CbxType.SelectedIndex = gps.Member.Type;
+            EdtYawOft.Text = $"{gps.Member.YawOft}";
+            EdtOftX.Text = $"{gps.Member.OftX}";
+            EdtOftY.Text = $"{gps.Member.OftY}";
+            EdtOftZ.Text = $"{gps.Member.OftZ}";
+            GrpBoxGPS1.IsEnabled = !IsReadOnly;
+            GrpBoxGPS2.IsEnabled = false;
+        }
+
+        private void Backup2UAV(UObjGPSSetting gps)
+        {
+            gps.Member.PortNum = (byte)CbxPortNum.SelectedIndex;
+            gps.Member.BaudRate = (byte)CbxBaudRate.SelectedIndex;
+            gps.Member.Parity = (byte)CbxParity.SelectedIndex;
+            gps.Member.DataBit = (byte)CbxDataBit.SelectedIndex;
+            gps.Member.StopBit = (byte)CbxStopBit.SelectedIndex;
+            gps.Member.Type = (byte)CbxType.SelectedIndex;
+            gps.Member.YawOft = short.Parse(EdtYawOft.Text);
+            gps.Member.OftX = short.Parse(EdtOftX.Text);
+            gps.Member.OftY = short.Parse(EdtOftY.Text);
+            gps.Member.OftZ = short.Parse(EdtOftZ.Text);
         }
     }
 }

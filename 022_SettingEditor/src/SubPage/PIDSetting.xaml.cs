@@ -3,8 +3,6 @@ using System.Windows.Controls;
 
 using Component.UObj;
 using Component.UAV;
-using Component.UAV.Mixer;
-using Component.UAV.Controller;
 
 namespace SettingEditor.SubPage
 {
@@ -30,14 +28,14 @@ namespace SettingEditor.SubPage
             this.mPIDView.init();
 
             // The groups start collapsed and are only ever made visible here, never collapsed
-            // again. Fixed wing and VTOL show FwStab and L1Ctrl, RESERVE shows McStab and
-            // TecsCtrl, and any other type shows none.
-            if(UAV.UAVType==UAVTYPE.FIXEDWING|| UAV.UAVType == UAVTYPE.VTOL)
+            // again. Fixed wing and VTOL show FwStab and L1Ctrl, multirotor and VTOL show McStab
+            // and TecsCtrl, and any other type shows none.
+            if(UAV.UavType==UAVTYPE.FIXEDWING|| UAV.UavType == UAVTYPE.VTOL)
             {
                 this.GrpFwStab.Visibility = Visibility.Visible;
                 this.GrpL1Ctrl.Visibility = Visibility.Visible;
             }
-            if(UAV.UAVType==UAVTYPE.RESERVE)
+            if(UAV.UavType==UAVTYPE.MULTIROTOR|| UAV.UavType == UAVTYPE.VTOL)
             {
                 this.GrpMcStab.Visibility = Visibility.Visible;
                 this.GrpTecsCtrl.Visibility = Visibility.Visible;

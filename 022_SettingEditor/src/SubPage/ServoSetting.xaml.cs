@@ -3,7 +3,6 @@ using System.Windows.Controls;
 
 using Component.UObj;
 using Component.UAV;
-using Component.UAV.Mixer;
 using Component.Share;
 
 namespace SettingEditor.SubPage
@@ -41,6 +40,17 @@ namespace SettingEditor.SubPage
             // Backup2UAV receives the working UAV itself, so its changes go directly into
             // ConfigDockPage.WorkingUAV.
             Backup2UAV(UAV);
+        }
+
+        private void Bind2UI(UAVBase uav)
+        {
+            uav.UObjAdmin.IsReadOnly = IsReadOnly;
+            mServoView.Render(uav.UObjAdmin);
+        }
+
+        private void Backup2UAV(UAVBase uav)
+        {
+            mServoView.Update(uav.UObjAdmin);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Component.UObj;
@@ -19,8 +20,39 @@ namespace SettingEditor.UserCtrl
 
         internal IBasePage OwnerPage { get; set; }
 
+        /// <summary>
+        /// The aircraft whose loops the list offers (set before init).
+        /// </summary>
+        public Component.UAV.UAVBase UAV { get; set; }
+
+        /// <summary>
+        /// Lists the PID loops of the aircraft's type and shows the first.
+        /// </summary>
+        public void init()
+        {
+            CbxPidLoop.DisplayMemberPath = "Value";
+            CbxPidLoop.SelectedValuePath = "Key";
+            CbxPidLoop.ItemsSource = Enumerable.Range(0, 32).Select(i => new { Key = i, Value = UAV.UObjAdmin.GetPidLoopInfo(i)?.Name })
+                .TakeWhile(loop => loop.Value != null).ToList();
+            Render(UAV.UObjAdmin);
+        }
+
+        /// <summary>
+        /// Writes the shown loop's boxes into the aircraft's objects.
+        /// </summary>
+        public void Commit(Component.UAV.UAVBase uav)
+        {
+            Update(uav.UObjAdmin);
+        }
+
         public void Update(UObjAdmin admin)
         {
+            if (CbxPidLoop.SelectedValue == null) return;
+            admin.SetPidLoopInfo((int)CbxPidLoop.SelectedValue, new PidLoopInfo
+            {
+                Kp = float.Parse(EdtKp.Text), Ki = float.Parse(EdtKi.Text), Kd = float.Parse(EdtKd.Text), Kff = float.Parse(EdtKff.Text),
+                Cutoff = float.Parse(EdtCutoff.Text), ILimit = float.Parse(EdtILimit.Text), Max = float.Parse(EdtMax.Text), Min = float.Parse(EdtMin.Text)
+            });
         }
 
         public void Render(UObjAdmin admin)
@@ -38,8 +70,9 @@ namespace SettingEditor.UserCtrl
 
         private void ShowData()
         {
-            // The combo items must be UAVTYPE values, or this cast throws.
-            var avType = (UAVTYPE) CbxPidLoop.SelectedValue;
+            // The combo's value is the loop number.
+            if (CbxPidLoop.SelectedValue == null) return;
+            var avType = (int) CbxPidLoop.SelectedValue;
 
             var info = _mAdmin.GetPidLoopInfo(avType);
             // On a null result, the boxes keep showing the previous loop's values.

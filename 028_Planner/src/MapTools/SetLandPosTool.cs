@@ -1,11 +1,6 @@
 using GMap.NET;
 using GMap.NET.WindowsPresentation;
-using Planner.Builder;
-using Planner.Model;
-using Planner.Services;
-using Planner.SubCanvas;
 using HostShare.GMap.MapTools;
-using HostShare.GMap.MapObject;
 using Component.GIS;
 using System;
 using System.Windows;

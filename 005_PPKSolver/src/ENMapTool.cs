@@ -1,0 +1,9 @@
+namespace PPKSolver
+{
+    /// <summary>The map's tools.</summary>
+    public enum ENMapTool
+    {
+        eRuler,
+        eCoordTransfer
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace HILSim
+{
+  public partial class App : Application
+  {
+  }
+}

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace SettingEditor
+{
+  public partial class App : Application
+  {
+  }
+}

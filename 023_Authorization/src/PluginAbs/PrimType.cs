@@ -1,0 +1,8 @@
+namespace PluginAbs
+{
+    public enum PrimType
+    {
+        String,
+        DateTime
+    }
+}

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace PluginAbs
+{
+    public class TargetParaList : List<TargetPara>
+    {
+    }
+}

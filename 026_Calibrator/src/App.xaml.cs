@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace Calibrator
+{
+  public partial class App : Application
+  {
+  }
+}
