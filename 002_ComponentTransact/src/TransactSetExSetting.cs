@@ -1,7 +1,6 @@
-using System;
-using System.Linq;
-using Component.TPLinkNS;
+using Component.UObj;
 using Component.UAV;
+using Component.ULink;
 
 namespace Component.Transact
 {
@@ -10,37 +9,56 @@ namespace Component.Transact
         public TransactSetExSetting(UAVItem aItem) : base(aItem, aItem.DataLink)
         {
             Name = "设置参数";
-            Timeout = 1000;
             MaxRetryCnt = 3;
             TransKind = TransType.SEND;
-            StepTab = () => { Step0(false); return StepInfo; };
         }
 
-        private int id;
-        private int val;
+        protected override object Decode(byte[] answer) => SetParamPacket.Decode(answer);
 
         void Step0(bool bRetry)
         {
-            // The id is the setting's field id (ExtSetting.Id); the value takes that field's size.
-            byte[] value = AttachUav.UObjAdmin.FieldVal2Bytes((uint)id, val)
-                ?? throw new ArgumentException($"未知字段0x{id:X8}.");
-            byte[] pkt = BitConverter.GetBytes(id).Concat(new[] { (byte)value.Length }).Concat(value).ToArray();
+            this.GetInputParam(out int id,out int val);
 
-            this.SendRequest(MESSAGE.FIELD, (byte)LinkDef.SubFieldCmd.Write, pkt, Step0, Step1, "failed");
+            SetParamPacket pkt = new SetParamPacket();
+
+            // The id is cut to 16 bits, so 70000 is sent as 4464.
+            pkt.id = (ushort)id;
+            pkt.value = val;
+
+            this.TryAccessUAV(pkt.Encode(), TIMEOUT);
+            Step1(false);
         }
 
-        void Step1(byte[] pktr)
+        void Step1(bool bRetry)
         {
-            this.NotifySuccess();
+
+            SetParamPacket pktr =  this.Response as SetParamPacket;
+            // With no reply, a first attempt saves the stack so it can be retried, and a retry
+            // that still fails reports false and "failed".
+            if (null != pktr)
+            {
+                this.PostResult(true);
+                this.Stop();
+            }
+            else
+            {
+                if (!bRetry)
+                {
+                    this.SaveStack();
+                }
+                else
+                {
+                    this.PopStack();
+                    this.PostResult(false);
+                    this.PostResult("failed");
+                    this.Stop();
+                }
+            }
         }
 
-        /// <summary>
-        /// Sets what the transaction writes; BeginTransact then runs it.
-        /// </summary>
         public void SetSetting(int id,int val)
         {
-            this.id = id;
-            this.val = val;
+            this.InvokeMethod(Step0, id,val);
         }
     }
 }

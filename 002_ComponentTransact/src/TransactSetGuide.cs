@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Component.TPLinkNS;
+using Component.UObj;
 using Component.UAV;
+using Component.Share;
+using Component.ULink;
 
 namespace Component.Transact
 {
@@ -11,50 +13,224 @@ namespace Component.Transact
         public TransactSetGuide(UAVItem aItem) : base(aItem, aItem.DataLink)
         {
             Name = "引导";
-            Timeout = 1000;
-            MaxRetryCnt = 3;
+            MaxRetryCnt = 1;
             TransKind = TransType.SEND;
-            StepTab = () => { Step0(false); return StepInfo; };
         }
 
-        private double lat, lng, relAlt;
-        private bool isQuit;
-        private uint radius;
-
-        /// <summary>
-        /// Sets the target (degree, m above home, radius in m) or, with isQuit, the end of the
-        /// guide; BeginTransact then runs it.
-        /// </summary>
         public void SetPara(double lat, double lng, double relAlt, bool isQuit, uint radius = 0)
         {
-            this.lat = lat;
-            this.lng = lng;
-            this.relAlt = relAlt;
-            this.isQuit = isQuit;
-            this.radius = radius;
+            // The default radius of 0 is used only by SendFieldSet. The step methods read just the
+            // first four inputs.
+            this.InvokeMethod(Step0, lat, lng, relAlt, isQuit, radius);
         }
-
         /// <summary>
-        /// Latitude, longitude, altitude, radius and start or stop go in one guide command, with
-        /// the operator's speed (UsrCmd.Speed).
+        /// Latitude, longitude and altitude are written as three separate TransactSetField calls.
+        /// Each call starts only after the previous one reports success, and the first failure
+        /// stops the chain.
         /// </summary>
         void Step0(bool bRetry)
         {
-            this.SendFieldSet(bRetry);
+            this.SaveStack();
+            this.PushStack(Step1);
+            this.GetInputParam(out double lat, out double lng, out double relAlt, out bool isQuit);
+
+            // Each chained write sends one field, while SendFieldSet sends all five in one packet.
+            TransactSetField tsf = new Transact.TransactSetField()
+            {
+                DestNodeId = this.DestNodeType,
+                Field = (uint)GsGuideInfo.commandTarLat,
+                Value = lat
+            };
+
+            // The handler pops the stack saved at the start of this step in both branches, before
+            // continuing or stopping.
+            tsf.Result += (code, para0, para1, para2) =>
+                {
+                    if (code)
+                    {
+                        this.PopStack();
+                        this.JumpStep(this.Step2);
+                    }
+                    else
+                    {
+                        this.PopStack();
+                        this.PostResult(false);
+                        this.PostResult("设置失败");
+                        this.Stop();
+                    }
+                };
+
+            // The Result handler is attached before starting, so a result that arrives quickly is
+            // still caught.
+            tsf.StartAsync();
         }
 
-        void SendFieldSet(bool bRetry)
+        void Step1(bool bRetry)
         {
-            List<byte> ps = new List<byte>();
+            if ((bool)this.Pop())
+            {
+                this.PostResult(true);
+                this.Stop();
+            }
+            else
+            {
+                this.PopStack();
+                this.PostResult(false);
+                this.PostResult("设置失败");
+                this.Stop();
+            }
+        }
 
-            ps.AddRange(BitConverter.GetBytes((int)Math.Round(lat * 1e7)));     //lat
-            ps.AddRange(BitConverter.GetBytes((int)Math.Round(lng * 1e7)));     //lng
-            ps.AddRange(BitConverter.GetBytes((uint)Math.Round(relAlt * 100))); // alt
-            ps.AddRange(BitConverter.GetBytes(radius));                         //guideRadius
-            ps.Add(isQuit ? (byte)0 : (byte)1);   //portocol前端发送时将1作为开始跟踪0为停止跟踪
-            ps.AddRange(BitConverter.GetBytes(AttachUav.UsrCmd.Speed));
+        void Step2(bool bRetry)
+        {
+            this.SaveStack();
+            this.PushStack(Step3);
+            this.GetInputParam(out double lat, out double lng, out double relAlt, out bool isQuit);
 
-            this.SendRequest(MESSAGE.CMD, (byte)LinkDef.SubCmd.Guide, ps.ToArray(), SendFieldSet, rsp => this.NotifySuccess(), "设置失败");
+            TransactSetField tsf = new Transact.TransactSetField()
+            {
+                DestNodeId = this.DestNodeType,
+                Field = (uint)GsGuideInfo.commandTarLng,
+                Value = lng
+            };
+
+            tsf.Result += (code, para0, para1, para2) =>
+            {
+                if (code)
+                {
+                    this.PopStack();
+                    this.JumpStep(this.Step4);
+                }
+                else
+                {
+                    this.PopStack();
+                    this.PostResult(false);
+                    this.PostResult("设置失败");
+                    this.Stop();
+                }
+            };
+
+            tsf.StartAsync();
+        }
+
+        void Step3(bool bRetry)
+        {
+            if ((bool)this.Pop())
+            {
+                this.PostResult(true);
+                this.Stop();
+            }
+            else
+            {
+                this.PopStack();
+                this.PostResult(false);
+                this.PostResult("设置失败");
+                this.Stop();
+            }
+        }
+
+        void Step4(bool bRetry)
+        {
+            this.SaveStack();
+            // This pushes Step3 like Step2 does, so longitude and altitude share the same
+            // follow-up step.
+            this.PushStack(Step3);
+            this.GetInputParam(out double lat, out double lng, out double relAlt,out bool isQuit);
+
+            TransactSetField tsf = new Transact.TransactSetField()
+            {
+                DestNodeId = this.DestNodeType,
+                Field = (uint)GsGuideInfo.commandAlt,
+                Value = relAlt
+            };
+
+            tsf.Result += (code, para0, para1, para2) =>
+            {
+                // Altitude is the last write in the chain, so its success completes the whole
+                // transaction.
+                if (code)
+                {
+                    this.PopStack();
+                    this.PostResult(true);
+                    this.Stop();
+                }
+                else
+                {
+                    this.PopStack();
+                    this.PostResult(false);
+                    this.PostResult("设置失败");
+                    this.Stop();
+                }
+            };
+
+            tsf.StartAsync();
+        }
+
+        void SendFieldSet()
+        {
+            List<FieldSet> ps = new List<FieldSet>();
+
+            // This step reads five inputs, including the radius that the step methods leave
+            // unread.
+            this.GetInputParam(out double lat, out double lng, out double relAlt, out bool isQuit,out uint radius);
+
+            try
+            {
+                // Every entry has extra set to 0, so none of them carry the 0x1000 bit that
+                // TransactSetField always sets.
+                FieldSet p1 = new FieldSet() //lat
+                {
+                    id = (uint)GsGuideInfo.commandTarLat,
+                    value = lat,
+                    extra = 0
+                };
+                ps.Add(p1);
+
+                FieldSet p2 = new FieldSet() //lng
+                {
+                    id = (uint)GsGuideInfo.commandTarLng,
+                    value = lng,
+                    extra = 0
+                };
+                ps.Add(p2);
+
+                FieldSet p3 = new FieldSet() // alt
+                {
+                    id = (uint)GsGuideInfo.commandAlt,
+                    value = relAlt,
+                    extra = 0
+                };
+                ps.Add(p3);
+
+                FieldSet p4 = new FieldSet() //isquit
+                {
+                    id = (uint)GsGuideInfo.doGuide,
+                    value = isQuit? (byte)0 : (byte)1,   //portocol前端发送时将1作为开始跟踪0为停止跟踪
+                    extra = 0
+                };
+                ps.Add(p4);
+
+                FieldSet p5 = new FieldSet() //guideRadius
+                {
+                    id = (uint)GsGuideInfo.guideRadius,
+                    value = radius,
+                    extra = 0
+                };
+                ps.Add(p5);
+
+                FieldSetPacket fs = new FieldSetPacket();
+
+                fs.Sets = ps.ToArray();
+
+                this.TryAccessUAV(fs.Pack,TIMEOUT);
+
+            }
+            catch (Exception e)
+            {
+                this.PostResult(false);
+                this.PostResult(e.Message);
+                this.Stop();
+            }
         }
     }
 }

@@ -1,47 +1,105 @@
 using System;
 using System.Linq;
-using Component.TPLinkNS;
 using Component.UAV;
+using Component.UObj;
+using Component.Share;
+using Component.Mission;
 using Component.GIS;
 using System.Runtime.CompilerServices;
 
 namespace Component.Transact
 {
     /// <summary>
-    /// Sends the aircraft back to a return point; an aircraft on the ground refuses.
+    /// Sets a return-to-home point: sends the setup request, then the mission summary of a drone
+    /// already holding a matching return request, then the field set once the matched drones
+    /// finish.
     /// </summary>
     public class TransactSetRTL : TransactBase
     {
         public TransactSetRTL(UAVItem aItem) : base(aItem, aItem.DataLink)
         {
             Name = "返航";
-            Timeout = 1000;
-            MaxRetryCnt = 3;
             TransKind = TransType.SEND;
-            StepTab = () => { Step0(false); return StepInfo; };
         }
 
-        private AbsPos Pos;
-
-        /// <summary>
-        /// Sets the return point; BeginTransact then runs the transaction.
-        /// </summary>
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public void SetPara(AbsPos pos)
         {
-            // Step0 reads the point back from this entry, so it has to be stored before the steps
+            // Step1 reads the point back from this entry, so it has to be stored before the steps
             // start.
-            Pos = pos;
+            base.FileDirectory.Var("Pos", pos);
+            base.FilePath = "TransactSetRTL";
+            base.BindPrefix = "TransactSetRTL";
+            this.BeginSetFunctionStatus(() =>
+            {
+                this.m_nStep = 0;
+                this.ExecNextStep(true);
+            });
         }
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void Step0(bool bRetry)
         {
-            var pos = Pos;
+            this.SendTransactCmd(
+                new Message_SetRTL_0_REQ()
+                {
+                }, 60, 3);
+        }
+        [MethodImplAttribute(MethodImplOptions.NoInlining)]
+        private void Step1(bool bRetry)
+        {
+            var pos = (AbsPos)this.FileDirectory.Var("Pos").AsObj;
 
-            // Latitude, then longitude, in 1e-7 degree; the aircraft keeps its height.
-            this.SendRequest(MESSAGE.CMD, (byte)LinkDef.SubCmd.Rtl,
-                BitConverter.GetBytes((int)Math.Round(pos.Lat * 1e7)).Concat(BitConverter.GetBytes((int)Math.Round(pos.Lng * 1e7))).ToArray(),
-                Step0, rsp => this.NotifySuccess(), "控制身份可能发生过变更，或者没有找到符合条件的无人机");
+            // Matches only drones whose requested return-to-launch point equals this one exactly:
+            // longitude in IntentParam6, latitude in IntentParam5, height in IntentParam7.
+            ObjList = this.m_CmdTarget.UObjDB.GetUObjByFields(
+                new NameValueArray()
+                {
+                    new NameValue("UAVTYPE", UAVTYPE.Drone),
+                    new NameValue("Intent", (byte)eIntent.ReturnToLaunch),
+                    new NameValue("IntentStatus", (byte)eIntentStatus.Requested),
+                    new NameValue("IntentParam6", pos.LLA.Lon),
+                    new NameValue("IntentParam5", pos.LLA.Lat),
+                    new NameValue("IntentParam7", pos.LLA.Height),
+                    new NameValue("OwnerKey", this.m_CmdTarget.OpKey)
+                },
+                bMixIP: true);
+            // Only the first matched drone's mission summary is sent; no match ends the
+            // transaction as failed.
+            MissionSummary_Cmd cmd = ObjList.Cast<IUObj_Drone>().Select(x => x.D_MissionSummary).FirstOrDefault();
+            if (cmd == null)
+            {
+                this.Exception = new TransactException((int)eExceptionCode.Transact, "控制身份可能发生过变更，或者没有找到符合条件的无人机");
+                this.EndSetFunctionStatus(false);
+                return;
+            }
+            cmd.timeFlySec = 1000000;
+            this.SendTransactCmd(cmd, 90, 3);
+        }
+        [MethodImplAttribute(MethodImplOptions.NoInlining)]
+        private void Step2(bool bRetry)
+        {
+            // An empty ObjList passes at once; otherwise this sleeps 500 ms and returns until
+            // every drone reports Finished.
+            if (!ObjList.All(x => ((IUObj_Drone)x).D_OpStatus.Status == OpStatus.eStatus.Finished))
+            {
+                System.Threading.Thread.Sleep(500);
+                return;
+            }
+
+            this.RetromitTotalCmd_Append(new Message_SetRTL_1_REQ()
+            {
+
+            });
+
+            this.SendFieldSet();
+        }
+        [MethodImplAttribute(MethodImplOptions.NoInlining)]
+        private void SendFieldSet()
+        {
+            this.SendTransactCmd(this.RetromitTotalCmd, 30, 3, 3, () =>
+            {
+                return this.SendEchoMsg();
+            });
         }
     }
 }

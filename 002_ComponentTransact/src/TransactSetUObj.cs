@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Component.TPLinkNS;
 using Component.UAV;
 using Component.UObj;
+using Component.Share;
+using Component.Mission;
+using Component.GIS;
 using System.Runtime.CompilerServices;
 
 namespace Component.Transact
@@ -13,22 +15,19 @@ namespace Component.Transact
         public TransactSetUObj(UAVItem aItem) : base(aItem, aItem.DataLink)
         {
             Name = "写入对象";
-            Timeout = 1000;
-            MaxRetryCnt = 3;
             TransKind = TransType.SEND;
-            StepTab = () => { Step0(false); return StepInfo; };
         }
 
         /// <summary>
-        /// Read in Step1 after the changed objects are written; when true, a save to the flash
+        /// Read in Step1 after the cached data is written; when true, a ControlSave request
         /// follows.
         /// </summary>
         public Boolean Save2Flash
         {
             [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            get;
+            get { return (Boolean)base.FileDirectory.Var("_Save").AsObj; }
             [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            set;
+            set { base.FileDirectory.Var("_Save", value); }
         }
 
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
@@ -37,121 +36,194 @@ namespace Component.Transact
             this.SetUObj(new List<UObjBase>() { uobj });
         }
         /// <summary>
-        /// Sets the objects to write; BeginTransact then runs the transaction. At least one
-        /// object is required.
+        /// All objects must share one UAVTYPE or this throws; at least one object is required,
+        /// since _uobjs[0] is read.
         /// </summary>
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public void SetUObj(IEnumerable<UObjBase> uobjs)
         {
-            _uobjs = uobjs.ToArray();
+            if (uobjs.Any(x => (UAVTYPE)x.FieldsTable["UAVTYPE"].AsObj != (UAVTYPE)uobjs.First().FieldsTable["UAVTYPE"].AsObj))
+            {
+                throw new TransactException((int)Share.eExceptionCode.Illegal, "缓存数据只支持相同类型UObj");
+            }
+            UObjBase[] _uobjs = uobjs.ToArray();
+
+            base.FileDirectory.Var("UObjs", _uobjs);
+            base.FilePath = "TransactSetUObj" + ((UAVTYPE)_uobjs[0].FieldsTable["UAVTYPE"].AsObj).ToString().Substring(0, 2);
+
+            base.FilePath = "TransactSetUObj";
+            base.BindPrefix = "TransactSetUObj";
+            this.BeginSetUObjStatus(() =>
+            {
+                this.m_nStep = 0;
+                this.ExecNextStep(true);
+            });
         }
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public UObjBase GetUObj(String name, int instId)
         {
-            // Returns the first object with this name and instance, or null if there is none.
-            return _uobjs.FirstOrDefault(x => x.UObjName == name && x.InstId == instId);
+            UObjBase[] _uobjs = (UObjBase[])base.FileDirectory.Var("UObjs").AsObj;
+            // Returns the first object with this _Name and _InstId, or null if there is none.
+            return _uobjs.FirstOrDefault(x => x.FieldsTable["_Name"].AsString == name && x.FieldsTable["_InstId"].AsInt == instId);
         }
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public UObjBase[] GetUObj()
         {
+            UObjBase[] _uobjs = (UObjBase[])base.FileDirectory.Var("UObjs").AsObj;
             return _uobjs;
         }
-
-        private UObjBase[] _uobjs;
-        private readonly List<byte[]> OnBoard = new List<byte[]>();
-        private List<UObjBase> send;
-
-        /// <summary>
-        /// An object as it travels: type id, instance (uint16), then its members in id order.
-        /// </summary>
-        public static byte[] Pack(UObjBase uobj)
-        {
-            byte[] data = new[] { uobj.TypeId }.Concat(BitConverter.GetBytes(uobj.InstId)).Concat(new byte[uobj.Size]).ToArray();
-            int offset = 3;
-            for (byte memId = 0; memId < uobj.Meta.MemCnt; memId++)
-            {
-                uobj.GetValue(memId, data, offset);
-                offset += uobj.Meta.MemSize[memId];
-            }
-            return data;
-        }
-
-        /// <summary>
-        /// Reads what the aircraft holds of each object, one after another.
-        /// </summary>
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void Step0(bool bRetry)
         {
-            UObjBase uobj = _uobjs[OnBoard.Count];
-            base.SendRequest(MESSAGE.UOBJ, (byte)LinkDef.SubUObjCmd.Read, Pack(uobj).Take(3).ToArray(), Step0, rsp =>
-            {
-                OnBoard.Add(rsp);
-                if (OnBoard.Count < _uobjs.Length)
-                    Step0(false);
-                else
-                    Step1(false);
-            }, "读取对象失败");
+            this.RetromitTotalCmd_Set(0);
+            base.SendTransactCmd(this.RetromitTotalCmd, 60, 3);
         }
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void Step1(bool bRetry)
         {
-            // Only objects that differ from what the aircraft holds are written; if the input
-            // holds the same object twice, it is written once.
-            List<UObjBase> uobjbaseList = _uobjs.Where((x, i) => !Pack(x).SequenceEqual(OnBoard[i])).Distinct().ToList();
-
-            // When there is nothing to write, the transaction ends without sending.
-            if (!uobjbaseList.Any())
+            UObjBase[] _uobjs = (UObjBase[])base.FileDirectory.Var("UObjs").AsObj;
+            // Refuses the whole batch if any object was not set by CS (key-point objects are
+            // exempt) or has outlived ExpirationSec.
+            if (_uobjs.Any(x => !(x.SetByCS || x is IUObj_Scout32KeyPoint) ||
+                x.CTimeSpan > x.ExpirationSec))
             {
-                StepInfo = "无需写入";
-                NotifySuccess();
+                this.Exception = new TransactException((int)eExceptionCode.Transact, "存在过期数据或者Server写入数据");
+                this.EndSetUObjStatus(false);
                 return;
             }
 
-            send = new List<UObjBase>();
-            int nCC = 0;
-            while (true)
-            {
-                if (uobjbaseList.Count <= 0) break;
-                var _uobj = uobjbaseList[0];
-                uobjbaseList.RemoveAt(0);
-                List<UObjBase> RetromitTotalCmd = new List<UObjBase>() { _uobj };
-                foreach (var _uobj2 in uobjbaseList)
+            ObjList = this.m_CmdTarget.UObjDB.GetUObjByFields(
+                new NameValueArray()
                 {
-                    RetromitTotalCmd.Add(_uobj2);
+                    new NameValue("UAVTYPE", (UAVTYPE)_uobjs[0].FieldsTable["UAVTYPE"].AsObj),
+                    new NameValue("OwnerKey", this.m_CmdTarget.OpKey),
+                },
+                bMixIP: true);
+
+            // Keeps only owned objects of this type that carry _Name and _InstId and match a
+            // supplied object on both.
+            ObjList = ObjList.Where(x => x.FieldsTable.ContainsKey("_Name") && x.FieldsTable.ContainsKey("_InstId") &&
+                _uobjs.Any(y => y.FieldsTable["_Name"].AsString == x.FieldsTable["_Name"].AsString &&
+                y.FieldsTable["_InstId"].AsInt == x.FieldsTable["_InstId"].AsInt)).ToList();
+            
+            List<UObjBase> uobjbaseList = new List<UObjBase>();
+            foreach (var uobj_old in ObjList)
+            {
+                // If the input holds duplicate _Name/_InstId pairs, the last supplied object is
+                // used.
+                UObjBase uobj = _uobjs.LastOrDefault(x => x.FieldsTable["_Name"].AsString == uobj_old.FieldsTable["_Name"].AsString &&
+                    x.FieldsTable["_InstId"].AsInt == uobj_old.FieldsTable["_InstId"].AsInt);
+                if (uobj is IUObj_Scout32DroneRID)
+                {
+                    byte[] id = ((byte[])uobj.FieldsTable["id"].AsObj);
+                    // A drone RID whose id is all zero bytes is left out of the write.
+                    if (!id.Any(x => x != 0))
+                    {
+                        continue;
+                    }
                 }
-                send.AddRange(RetromitTotalCmd.Where(x => !send.Contains(x)));
-                nCC++;
-                // At most five rounds; the first already takes every object.
-                if (nCC >= 5) break;
+                uobjbaseList.Add(uobj_old.UObjDiff(uobj));
             }
-
-            Step2(false);
-        }
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
-        private void Step2(bool bRetry)
-        {
-            if (part < send.Count)
+            // When there is nothing to write, the transaction ends with a "no write needed"
+            // exception instead of sending.
+            if (!uobjbaseList.Any())
             {
-                base.SendRequest(MESSAGE.UOBJ, (byte)LinkDef.SubUObjCmd.Write, Pack(send[part]), Step2, rsp =>
+                this.Exception = new TransactException((int)eExceptionCode.Transact, (int)eOpCode.UObjDBSet, (int)eState.ReadFlash, "无需写入");
+                EndSetUObjStatus();
+                return;
+            }
+            int _step = 0;
+            System.Action<bool> _setAction1 = (b) =>
+            {
+                // Diffs with no set field are dropped before sending.
+                uobjbaseList = uobjbaseList.Where(x => x.FieldsTable.Any(y => y.Value.IsSet)).ToList();
+                int nCC = 0;
+                while (true)
                 {
-                    Percent = ++part * 100 / send.Count;
-                    Step2(false);
-                }, "写入对象失败");
-            }
-            else if (this.Save2Flash)
-            {
-                base.SendRequest(MESSAGE.CMD, (byte)LinkDef.SubCmd.Save2Flash, null, Step2, rsp =>
-                {
-                    StepInfo = "已保存";
-                    NotifySuccess();
-                }, "保存参数失败");
-            }
-            else
-            {
-                NotifySuccess();
-            }
-        }
+                    if (uobjbaseList.Count <= 0) break;
+                    var _uobj = uobjbaseList[0];
+                    uobjbaseList.RemoveAt(0);
+                    this.RetromitTotalCmd_Set(_uobj, 0);
+                    foreach (var _uobj2 in uobjbaseList)
+                    {
+                        this.RetromitTotalCmd_Append(_uobj2, 1);
+                    }
+                    this.SendEchoCmd(30);
+                    nCC++;
+                    // At most five objects are sent per call; the rest remain in uobjbaseList.
+                    if (nCC >= 5) break;
+                }
 
-        private int part;
+                if (this.Save2Flash)
+                {
+                    this.SendTransactCmd(new UAV.MessageObj()
+                    {
+                        MsgMethod = (byte)eMsgMethod.Req,
+                        MsgType = (byte)eMsgType.Control,
+                        MsgClass = (byte)eMsgClass.Control,
+                        MsgId = (byte)eMsgId.ControlSave,
+                    }, 10, 3);
+                }
+                // Switches _execFunc to its echo branch for the next round.
+                _step = 1;
+                ExecNextStep(true);
+            };
+
+            System.Action<bool> _setAction2 = (b) =>
+            {
+                var _cmd = this.SendEchoMsg();
+                if (_cmd != null)
+                {
+                    this.SendEchoCmd(3);
+                }
+            };
+            Func<bool> _execFunc = () =>
+            {
+                if (_step == 0)
+                {
+                    this.SendTransactCmd(this.RetromitTotalCmd_Split, 30, 3, 3, (bCheckOnly) =>
+                    {
+                        // When bCheckOnly is false and the method name does not begin with "<",
+                        // the action runs here and null is returned; otherwise the action itself
+                        // is handed back.
+                        if ((!(dynamic)bCheckOnly) && !_setAction1.Method.Name.StartsWith("<"))
+                        {
+                            _setAction1((dynamic)bCheckOnly);
+                            return null;
+                        }
+                        return _setAction1;
+                    },
+                    (bCheckOnly) =>
+                    {
+                        if ((!(dynamic)bCheckOnly) && !_setAction2.Method.Name.StartsWith("<"))
+                        {
+                            _setAction2((dynamic)bCheckOnly);
+                            return null;
+                        }
+                        return _setAction2;
+                    });
+                    // Numbers the split commands from 100000 upward; the filter below accepts only
+                    // replies whose UniqueId is above 100000.
+                    int nn = 100000;
+                    foreach (var _cmd in this.RetromitTotalCmdList)
+                    {
+                        _cmd.Cmd.UniqueId = nn;
+                        nn++;
+                    }
+                    return true;
+                }
+                else
+                {
+                    this.SendEchoCmd();
+                    return true;
+                }
+            };
+            Func<PackageBase, bool> _pkgFilterAction = (recvCmd) =>
+            {
+                if (recvCmd.Cmd.UniqueId > 100000) return true;
+                return false;
+            };
+            this.WaitEchoCmd(this.RetromitTotalCmd.Cmd, 10, 3, _execFunc, _pkgFilterAction);
+        }
     }
 }

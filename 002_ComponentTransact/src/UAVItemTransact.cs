@@ -9,14 +9,15 @@ namespace Component.UAV
     public static class UAVItemTransact
     {
         /// <summary>
-        /// Climb to alt (m above home) at speed.
+        /// Clears the armed aircraft on the ground for takeoff; it climbs to its own takeoff
+        /// altitude (alt and speed are kept on the transaction, not sent).
         /// </summary>
         public static TransactTakeoff NewTransactTakeoff(this UAVItem aItem, float alt, float speed) =>
             new TransactTakeoff(aItem, alt, speed);
 
         /// <summary>
-        /// Uploads the bytes of misFile as the mission. The link holds one mission, so misId is
-        /// not sent.
+        /// Uploads the command frames of misFile (36 bytes each) as the mission and starts it. The
+        /// link holds one mission, so misId is not sent.
         /// </summary>
         public static TransactSetMission NewTransactSetMission(this UAVItem aItem, byte misId, string misFile) =>
             new TransactSetMission(aItem, misFile);
@@ -34,8 +35,8 @@ namespace Component.UAV
             new TransactSetSetting(aItem, settingFile);
 
         /// <summary>
-        /// Guides to LatC/LngC (1e-7 degree), AltC (cm above home) and RadiusC (m), or ends the
-        /// guide when AsType is 0.
+        /// Guides the aircraft in flight to LatC/LngC (1e-7 degree) and AltC (cm above home): the
+        /// three fields of the guide target are written in turn.
         /// </summary>
         public static TransactSetGuide NewTransactGUIDE(this UAVItem aItem, UsrCmd usrCmd)
         {
@@ -51,8 +52,8 @@ namespace Component.UAV
             new TransactGetLogMeta(aItem, name);
 
         /// <summary>
-        /// Reads the metadata of the log at meta.Addr again into LogPool; name names the
-        /// transaction.
+        /// Reads the metadata of the log at meta.Addr again into LogPool (read it with
+        /// LogPool.GetLogMeta(meta)); name names the transaction.
         /// </summary>
         public static TransactGetLogData NewTransactReadLogData(this UAVItem aItem, string name, LogMeta meta) =>
             new TransactGetLogData(aItem, name, meta);

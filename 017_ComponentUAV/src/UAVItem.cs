@@ -99,6 +99,12 @@ namespace Component.UAV
 
         protected void OnPropertyChanged(string name) => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
 
+        /// <summary>
+        /// Tells the listeners that a state object (Mission, CFence, PolyFence, Misc) was changed
+        /// from outside the telemetry, e.g. by a mission download.
+        /// </summary>
+        public void NotifyStateChanged(string name) => OnPropertyChanged(name);
+
         #endregion
 
         #region ---Telemetry state---

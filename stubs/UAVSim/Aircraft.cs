@@ -1,8 +1,10 @@
 // Stand-in for the aircraft: a flight controller behind its link box, which cannot be had here.
 // It listens on a loopback UDP port and speaks the link's frames (F5 F5, message, code, length,
-// data), keeps a field table (the object table of its type), a mission and a flight log list,
-// answers heartbeat, field, object, command, user telemetry, mission, log and position list requests from what
-// it holds and receives, and pushes telemetry records of its state to the last station heard.
+// data), keeps a field table (the object table of its type, with a drone object for the
+// operator's server), parameters, a guide target, a mission and a flight log list, answers
+// heartbeat, field, parameter, object, command, user telemetry, mission, log, position list and
+// flight controller message requests from what it holds and receives, and pushes telemetry
+// records of its state to the last station heard.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -26,6 +28,13 @@ namespace UAVSim
         private const byte Arm = 1, Disarm = 2, Takeoff = 3, Guide = 4, Rtl = 5, LandPos = 6, StartPtn = 7,
             StopPtn = 8, Save2Flash = 9, CamTest = 10, MscMode = 11;
         private const int MaxData = 253, MissionPart = 240, LogMetaSize = 17;
+        // Field requests: set a parameter, set fields; command: start the mission; the flight
+        // controller's messages come on pass-through channel MsgChannel.
+        private const byte SetParam = 3, FieldSet = 4, StartMission = 12, MsgChannel = 0x01, More = 0x01;
+        // The mission stream of a download: its head, and the head of each 36-byte waypoint frame.
+        private const int StreamHead = 42, ItemHead = 20, Frame = 36;
+        // Field ids of the guide target (type 0xE1): latitude, longitude, altitude.
+        private const uint GuideLat = 0xE1000000, GuideLng = 0xE1010000, GuideAlt = 0xE1020000;
 
         private readonly UdpClient _mSocket;
         private readonly Thread _mRxThread;
@@ -37,6 +46,8 @@ namespace UAVSim
         private int _mUsrTlmHz;
         private DateTime _mUsrTlmLast;
         private bool _mStopped;
+        private readonly List<Tuple<int, int>> _mDumpParts = new List<Tuple<int, int>>();
+        private readonly Dictionary<uint, double> _mGuide = new Dictionary<uint, double>();
 
         /// <summary>
         /// Starts listening on a free loopback port, at the given position (degree, m).
@@ -44,6 +55,11 @@ namespace UAVSim
         public Aircraft(UAVTYPE type = UAVTYPE.RESERVE, double lat = 30.0, double lng = 120.0, double alt = 10.0)
         {
             Objects = UObjAdmin.Create(type, false);
+            Drone = new Drone();
+            Drone.Member.SN = 1;
+            Drone.Member.State = 1;
+            Drone.Member.OpStatus = Drone.Finished;
+            Objects.UpdateUObj(Drone);
             Home = new[] { lat, lng, alt };
             Position = (double[])Home.Clone();
             _mSocket = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
@@ -65,6 +81,17 @@ namespace UAVSim
         public int TelemetryMs { get; } = 50;
 
         public UObjAdmin Objects { get; }
+
+        /// <summary>The drone object: serial number, authorization state, what it asks for.</summary>
+        public Drone Drone { get; }
+
+        /// <summary>Parameters set by id.</summary>
+        public Dictionary<ushort, int> Params { get; } = new Dictionary<ushort, int>();
+
+        /// <summary>The altitude (m above home) it climbs to when cleared for takeoff.</summary>
+        public double TakeoffAlt { get; set; } = 20;
+
+        public bool MissionStarted { get; private set; }
 
         public double[] Home { get; }
 
@@ -156,13 +183,24 @@ namespace UAVSim
                 case DataAp when code == Bootloader.Channel && data.Length > 0:
                     Send(DataAp, code, Bootloader.Answer(data));
                     return;
+                case DataAp when code == MsgChannel && data.Length >= 4:
+                    Send(DataAp, code, new byte[] { 1, data[1], data[2], data[3], Message(data[2], data[3], Tlv(data.Skip(4).ToArray())) ? Ok : Fail });
+                    return;
+                case Field when code == SetParam && data.Length == 6:
+                    Params[BitConverter.ToUInt16(data, 0)] = BitConverter.ToInt32(data, 2);
+                    Send(Field, Ok, data);
+                    return;
+                case Field when code == FieldSet:
+                    Send(Field, SetFields(data) ? Ok : Fail, data);
+                    return;
                 case Field:
                     var fields = code == Read ? ReadFields(data) : code == Write && WriteFields(data) ? new byte[0] : null;
                     Send(Field, fields == null ? Fail : Ok, fields);
                     return;
                 case UObj:
                     var obj = data.Length >= 3 ? Objects.GetUObj(data[0], BitConverter.ToUInt16(data, 1)) : null;
-                    var objBytes = obj == null ? null : code == Read ? data.Take(3).Concat(Members(obj)).ToArray()
+                    var members = obj != null && code == Read ? Members(obj) : null;
+                    var objBytes = obj == null ? null : code == Read ? members == null ? null : data.Take(3).Concat(members).ToArray()
                         : code == Write && data.Length == 3 + obj.Size && SetMembers(obj, data) ? new byte[0] : null;
                     Send(UObj, objBytes == null ? Fail : Ok, objBytes);
                     return;
@@ -183,19 +221,38 @@ namespace UAVSim
                     {
                         Mission = _mMissionIn;
                         MissionVersion++;
+                        Drone.Member.MisVer = (uint)MissionVersion;
                     }
                     Send(Set, Ok);
                     return;
-                case Get when code == 1 && data.Length == 1:
-                    var parts = Math.Max(1, (Mission.Length + MissionPart - 1) / MissionPart);
-                    if (data[0] >= parts) { Send(Get, Fail); return; }
-                    Send(Get, Ok, new[] { data[0], (byte)parts }.Concat(Mission.Skip(data[0] * MissionPart).Take(MissionPart)).ToArray());
+                case Set when code == 1 && data.Length >= 2 && data[1] == 0:
+                    // A blank chunk of a download: part data[0] of the mission stream, as long as
+                    // the blank, cut after the parts before it.
+                    if (data[0] != _mDumpParts.Count) { Send(Set, Fail); return; }
+                    _mDumpParts.Add(Tuple.Create(_mDumpParts.Sum(p => p.Item2), data.Length - 1));
+                    Send(Set, Ok);
+                    return;
+                case Get when code == 1 && data.Length == 1 && data[0] == 0:
+                    // A download opens: the head of the stream, MORE when there is a mission.
+                    _mDumpParts.Clear();
+                    Send(Get, Mission.Length >= Frame ? More : Ok, new byte[2].Concat(Stream().Take(StreamHead)).ToArray());
+                    return;
+                case Get when code == 1 && data.Length == 1 && data[0] == 3:
+                    // The cut parts, each answered with its index as code, then offset and bytes.
+                    if (_mDumpParts.Count == 0) { Send(Get, 0x40); return; }
+                    var stream = Stream();
+                    for (var i = 0; i < _mDumpParts.Count; i++)
+                        Send(Get, (byte)i, BitConverter.GetBytes((ushort)_mDumpParts[i].Item1).Concat(stream.Skip(_mDumpParts[i].Item1).Take(_mDumpParts[i].Item2)).ToArray());
                     return;
                 case Log when code == 1:
-                    Send(Log, Ok, BitConverter.GetBytes((ushort)Logs.Count));
+                    // MORE while a log is being recorded.
+                    Send(Log, Armed ? More : Ok, BitConverter.GetBytes((ushort)Logs.Count));
                     return;
-                case Log when code == 2 && data.Length == 2:
-                    var first = BitConverter.ToUInt16(data, 0);
+                case Log when code == 2 && data.Length >= 12:
+                    // The records from the log at the address the request ends with (0: the first).
+                    var addr = BitConverter.ToUInt32(data, data.Length - 4);
+                    var first = addr == 0 ? 0 : Enumerable.Range(0, Logs.Count).FirstOrDefault(i => (uint)(i << 16) == addr);
+                    if (addr != 0 && first == 0) { Send(Log, Fail); return; }
                     Send(Log, Ok, Logs.Skip(first).Take(MaxData / LogMetaSize).SelectMany((log, i) => LogMeta(first + i, log)).ToArray());
                     return;
                 case PosList when code == 1:
@@ -237,14 +294,24 @@ namespace UAVSim
             return true;
         }
 
+        /// <summary>
+        /// The members of an object; null (refused) for one whose own codec writes past them.
+        /// </summary>
         private static byte[] Members(UObjBase obj)
         {
             var bytes = new byte[obj.Size];
             var offset = 0;
-            for (byte memId = 0; memId < obj.Meta.MemCnt; memId++)
+            try
             {
-                obj.GetValue(memId, bytes, offset);
-                offset += obj.Meta.MemSize[memId];
+                for (byte memId = 0; memId < obj.Meta.MemCnt; memId++)
+                {
+                    obj.GetValue(memId, bytes, offset);
+                    offset += obj.Meta.MemSize[memId];
+                }
+            }
+            catch (Exception ex) when (ex is IndexOutOfRangeException || ex is ArgumentException)
+            {
+                return null;
             }
             return bytes;
         }
@@ -301,6 +368,101 @@ namespace UAVSim
                     return true;
                 case MscMode:
                     return !Armed;
+                case StartMission when data.Length == 1:
+                    return MissionStarted = Mission.Length > 0;
+                default:
+                    return false;
+            }
+        }
+
+        /// <summary>
+        /// The mission as a download streams it: head (waypoint count, 1 for whole 36-byte frames),
+        /// then per frame its head (index, frame size) and the frame.
+        /// </summary>
+        private byte[] Stream()
+        {
+            var count = Mission.Length / Frame;
+            var head = BitConverter.GetBytes((ushort)count).Concat(new byte[] { 1 }).Concat(new byte[StreamHead - 3]);
+            return head.Concat(Enumerable.Range(0, count).SelectMany(k => BitConverter.GetBytes((ushort)k).Concat(new byte[ItemHead - 3])
+                .Concat(new byte[] { Frame }).Concat(Mission.Skip(k * Frame).Take(Frame)))).ToArray();
+        }
+
+        /// <summary>
+        /// Field writes: id, value (double), extra (0x1000 saves to the flash). Writing the guide
+        /// altitude sends the aircraft in flight to the guide target.
+        /// </summary>
+        private bool SetFields(byte[] data)
+        {
+            var save = false;
+            for (var i = 0; i + 14 <= data.Length; i += 14)
+            {
+                var id = BitConverter.ToUInt32(data, i);
+                var value = BitConverter.ToDouble(data, i + 4);
+                save |= (BitConverter.ToUInt16(data, i + 12) & 0x1000) != 0;
+                if (id == GuideLat || id == GuideLng)
+                    _mGuide[id] = value;
+                else if (id == GuideAlt && Airborne && _mGuide.ContainsKey(GuideLat) && _mGuide.ContainsKey(GuideLng))
+                    Target = new[] { _mGuide[GuideLat], _mGuide[GuideLng], Home[2] + value };
+                else if (!Objects.IsValidFieldId(id) || !Objects.SetValue(id, value))
+                    return false;
+            }
+            if (save) FlashSaves++;
+            return true;
+        }
+
+        /// <summary>
+        /// TLV fields of a message: tag, length, value.
+        /// </summary>
+        private static Dictionary<byte, byte[]> Tlv(byte[] data)
+        {
+            var fields = new Dictionary<byte, byte[]>();
+            for (var i = 0; i + 2 <= data.Length && i + 2 + data[i + 1] <= data.Length; i += 2 + data[i + 1])
+                fields[data[i]] = data.Skip(i + 2).Take(data[i + 1]).ToArray();
+            return fields;
+        }
+
+        private static uint U32(Dictionary<byte, byte[]> fields, byte tag) => fields.TryGetValue(tag, out var v) && v.Length == 4 ? BitConverter.ToUInt32(v, 0) : 0;
+
+        private static byte U8(Dictionary<byte, byte[]> fields, byte tag) => fields.TryGetValue(tag, out var v) && v.Length == 1 ? v[0] : (byte)0;
+
+        /// <summary>
+        /// A flight controller message by class and id; true when it is carried out.
+        /// </summary>
+        private bool Message(byte cls, byte id, Dictionary<byte, byte[]> fields)
+        {
+            switch (cls << 8 | id)
+            {
+                case 1 << 8 | 0: // open the setting
+                    return !Airborne;
+                case 1 << 8 | 1: // insured flight time
+                    Drone.Member.InsureSec = U32(fields, 0);
+                    return true;
+                case 2 << 8 | 0: // may it be cleared for takeoff
+                    return Armed && !Airborne;
+                case 2 << 8 | 1: // cleared for takeoff (bAthr, timeLeftSec, state)
+                    if (U8(fields, 0) != 1 || U32(fields, 2) != Drone.Member.State || !Armed || Airborne) return false;
+                    Airborne = true;
+                    Target = new[] { Position[0], Position[1], Home[2] + TakeoffAlt };
+                    return true;
+                case 3 << 8 | 0: // ask to return to the return point
+                    if (!Airborne) return false;
+                    Drone.Member.Intent = Drone.ReturnToLaunch;
+                    Drone.Member.IntentStatus = Drone.Requested;
+                    Drone.Member.IntentParam5 = Home[0];
+                    Drone.Member.IntentParam6 = Home[1];
+                    Drone.Member.IntentParam7 = Home[2];
+                    return true;
+                case 3 << 8 | 1: // the return is granted
+                    if (!Airborne || Drone.Member.Intent != Drone.ReturnToLaunch || Drone.Member.IntentStatus != Drone.Requested) return false;
+                    Drone.Member.IntentStatus = Drone.Granted;
+                    Target = new[] { Drone.Member.IntentParam5, Drone.Member.IntentParam6, Position[2] };
+                    return true;
+                case 4 << 8 | 0: // mission summary (timeFlySec)
+                    Drone.Member.TimeFlySec = U32(fields, 0);
+                    return true;
+                case 12 << 8 | 1: // save to the flash
+                    FlashSaves++;
+                    return true;
                 default:
                     return false;
             }

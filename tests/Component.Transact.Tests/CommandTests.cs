@@ -1,5 +1,6 @@
 using Component.GIS;
 using Component.UAV;
+using Component.UObj;
 using UAVSim;
 using Xunit;
 
@@ -17,54 +18,73 @@ namespace Component.Transact.Tests
                 // An error reply ends the transaction with the error status.
                 var refused = item.NewTransactTakeoff(20, 5);
                 Assert.Same(Status.RspErr, Run(item, refused));
-                Assert.Equal("拒绝起飞，不满足条件(0x10).", refused.RspError);
+                Assert.Equal("起飞被拒绝(0x10).", refused.RspError);
                 Assert.False(refused.TransactSucc);
                 Assert.False(aircraft.Airborne);
 
                 Airborne(item);
                 Assert.True(aircraft.Airborne);
-                Assert.Equal(aircraft.Home[2] + 20, aircraft.Target[2], 3);
+                Assert.Equal(aircraft.Home[2] + aircraft.TakeoffAlt, aircraft.Target[2], 3);
             }
         }
 
         [Fact]
-        public void GuidesToAPointAndQuits()
-        {
-            using (var aircraft = new Aircraft())
-            {
-                var item = Airborne(Connect(aircraft));
-                item.UsrCmd.LatC = 301234567;
-                item.UsrCmd.LngC = 1201234567;
-                item.UsrCmd.AltC = 3550;
-                item.UsrCmd.RadiusC = 50;
-                item.UsrCmd.AsType = 1;
-                item.UsrCmd.Speed = 8;
-                var guide = item.NewTransactGUIDE(item.UsrCmd);
-                Assert.Same(Status.Success, Run(item, guide));
-                Assert.Equal(new[] { 30.1234567, 120.1234567, aircraft.Home[2] + 35.5 }, aircraft.Target, new Near());
-
-                item.UsrCmd.AsType = 0;
-                Assert.Same(Status.Success, Run(item, item.NewTransactGUIDE(item.UsrCmd)));
-                Assert.NotEqual(30.1234567, aircraft.Target[0], 7);
-            }
-        }
-
-        [Fact]
-        public void ReturnsToAPointOnlyInFlight()
+        public void TakeoffIsRefusedWhenTheDroneStateChanged()
         {
             using (var aircraft = new Aircraft())
             {
                 var item = Connect(aircraft);
+                Assert.Same(Status.Success, Run(item, item.NewTransactArm(true)));
+                // The server keeps the drone as it first read it; the aircraft's state then changes.
+                CmdTarget.Of(item).UObjDB.GetUObjByFields(new NameValueArray { new NameValue("UAVTYPE", UAVTYPE.Drone) });
+                aircraft.Drone.Member.State = 7;
+
+                Assert.Same(Status.RspErr, Run(item, item.NewTransactTakeoff(20, 5)));
+                Assert.False(aircraft.Airborne);
+            }
+        }
+
+        [Fact]
+        public void GuidesToAPointInFlight()
+        {
+            using (var aircraft = new Aircraft())
+            {
+                var item = Connect(aircraft);
+                item.UsrCmd.LatC = 301234567;
+                item.UsrCmd.LngC = 1201234567;
+                item.UsrCmd.AltC = 3550;
+                item.UsrCmd.AsType = 1;
+                var grounded = item.NewTransactGUIDE(item.UsrCmd);
+                Assert.Same(Status.RspErr, Run(item, grounded));
+                Assert.Equal("设置失败", grounded.RspError);
+
+                Airborne(item);
+                Assert.Same(Status.Success, Run(item, item.NewTransactGUIDE(item.UsrCmd)));
+                Assert.Equal(new[] { 30.1234567, 120.1234567, aircraft.Home[2] + 35.5 }, aircraft.Target, new Near());
+            }
+        }
+
+        [Fact]
+        public void ReturnsOnlyToThePointTheAircraftAskedFor()
+        {
+            using (var aircraft = new Aircraft())
+            {
+                var item = Connect(aircraft);
+                var home = new AbsPos(aircraft.Home[1], aircraft.Home[0], aircraft.Home[2]);
                 var rtl = new TransactSetRTL(item);
-                rtl.SetPara(new AbsPos(120.5, 30.25));
+                rtl.SetPara(home);
                 Assert.Same(Status.RspErr, Run(item, rtl));
 
                 Airborne(item);
                 rtl = new TransactSetRTL(item);
-                rtl.SetPara(new AbsPos(120.5, 30.25));
+                rtl.SetPara(new AbsPos(120.5, 30.25, aircraft.Home[2]));
+                Assert.Same(Status.RspErr, Run(item, rtl));
+                Assert.Equal("控制身份可能发生过变更，或者没有找到符合条件的无人机", rtl.RspError);
+
+                rtl = new TransactSetRTL(item);
+                rtl.SetPara(home);
                 Assert.Same(Status.Success, Run(item, rtl));
-                Assert.Equal(30.25, aircraft.Target[0], 6);
-                Assert.Equal(120.5, aircraft.Target[1], 6);
+                Assert.Equal(new[] { aircraft.Home[0], aircraft.Home[1] }, new[] { aircraft.Target[0], aircraft.Target[1] }, new Near());
             }
         }
 

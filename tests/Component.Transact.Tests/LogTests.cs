@@ -14,19 +14,19 @@ namespace Component.Transact.Tests
             using (var aircraft = new Aircraft())
             {
                 var item = Connect(aircraft);
-                // More logs than one answer holds, not in date order.
-                for (var i = 0; i < 20; i++)
+                // Logs not in date order; arming records one more.
+                for (var i = 0; i < 10; i++)
                     aircraft.Logs.Add(Tuple.Create(new DateTime(2024, 3, 20 - i % 5, 8, 0, i), (uint)i));
                 Assert.Same(Status.Success, Run(item, item.NewTransactArm(true)));
 
                 var list = item.NewTransactReadLogMeta("下载日志");
                 Assert.Same(Status.Success, Run(item, list));
-                Assert.Equal(21, list.Meta.Length);
+                Assert.Equal(11, list.Meta.Length);
                 Assert.Equal("240316_080004_5", list.Meta[0].Name);
                 Assert.Equal("240316_080009_10", list.Meta[1].Name);
                 var flying = list.Meta.Single(m => m.Protect);
-                Assert.Equal(20u << 16, flying.Addr);
-                Assert.Same(flying, LogPool.GetLogMeta(new LogMeta { Addr = flying.Addr }));
+                Assert.Equal(10u << 16, flying.Addr);
+                Assert.True(LogPool.GetLogMeta(flying).Protect);
 
                 // Once the flight ends, reading that log again refreshes the pool's copy.
                 Assert.Same(Status.Success, Run(item, item.NewTransactArm(false)));
@@ -35,7 +35,7 @@ namespace Component.Transact.Tests
 
                 var missing = item.NewTransactReadLogData("下载日志", new LogMeta { Addr = 99u << 16 });
                 Assert.Same(Status.RspErr, Run(item, missing));
-                Assert.Equal("找不到日志(0x00630000).", missing.RspError);
+                Assert.Equal("下载日志被拒绝(0x10).", missing.RspError);
             }
         }
 

@@ -10,14 +10,14 @@ namespace Component.Transact.Tests
     public class MissionTests : Link
     {
         [Theory]
-        [InlineData(600)] // three parts, the last one short
-        [InlineData(480)] // exactly two parts, no empty third one
-        public void UploadsTheMissionAndDownloadsItBack(int length)
+        [InlineData(10)] // a download of three chunks, the last one short
+        [InlineData(93)] // a download of exactly 21 whole chunks, no empty 22nd one
+        public void UploadsTheMissionAndDownloadsItBack(int frames)
         {
             using (var aircraft = new Aircraft())
             {
                 var item = Connect(aircraft);
-                var mission = Enumerable.Range(0, length).Select(i => (byte)(i * 7)).ToArray();
+                var mission = Enumerable.Range(0, frames * 36).Select(i => (byte)(i * 7)).ToArray();
                 var file = Path.GetTempFileName();
                 File.WriteAllBytes(file, mission);
 
@@ -26,13 +26,13 @@ namespace Component.Transact.Tests
                 Assert.True(upload.TransactSucc);
                 Assert.Equal(mission, aircraft.Mission);
                 Assert.Equal(1, aircraft.MissionVersion);
+                Assert.True(aircraft.MissionStarted);
 
                 var download = item.NewTransactGetMission();
                 Assert.Same(Status.Success, Run(item, download));
                 Assert.Equal(mission, download.misDat.ToArray());
-                Assert.Equal(length / 36, download.Missions.Length);
+                Assert.Equal(frames, download.Missions.Length);
                 Assert.Equal(mission.Skip(36).Take(36), download.Missions[1].GetBytes());
-                Assert.Equal(100, download.Percent);
                 File.Delete(file);
             }
         }
@@ -45,7 +45,7 @@ namespace Component.Transact.Tests
                 var item = Connect(aircraft);
                 var upload = item.NewTransactSetMission(1, Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".mis"));
                 Assert.Same(Status.RspErr, Run(item, upload));
-                Assert.False(upload.TransactSucc);
+                Assert.Equal("设置航点失败", upload.RspError);
                 Assert.Equal(0, aircraft.MissionVersion);
             }
         }

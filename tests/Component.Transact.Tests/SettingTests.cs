@@ -28,11 +28,11 @@ namespace Component.Transact.Tests
                 Assert.Equal((ushort)77, aircraft.Objects.GetValue(sn));
                 Assert.Equal(1, aircraft.FlashSaves);
 
-                // A field the item does not know ends the transaction before anything is sent.
+                // A field the aircraft does not hold is refused, and nothing is saved.
                 var unknown = new TransactSetField(item);
                 unknown.SetField(UObjAdmin.FieldId(250, 0, 0), 1);
                 Assert.Same(Status.RspErr, Run(item, unknown));
-                Assert.Equal("未知字段0xFA000000.", unknown.RspError);
+                Assert.Equal("failed", unknown.RspError);
                 Assert.Equal(1, aircraft.FlashSaves);
             }
         }
@@ -43,11 +43,11 @@ namespace Component.Transact.Tests
             using (var aircraft = new Aircraft())
             {
                 var item = Connect(aircraft);
-                var test = UObjAdmin.FieldId(item.UObjAdmin.GetUObj<UObjCamState>(), "Test");
                 var set = new TransactSetExSetting(item);
-                set.SetSetting((int)test, 5);
+                // The id goes as 16 bits.
+                set.SetSetting(70000, 5);
                 Assert.Same(Status.Success, Run(item, set));
-                Assert.Equal((byte)5, aircraft.Objects.GetValue(test));
+                Assert.Equal(5, aircraft.Params[4464]);
             }
         }
 
@@ -98,7 +98,8 @@ namespace Component.Transact.Tests
                     Assert.Equal(uobj.GetValue(0), aircraft.Objects.GetUObj(uobj.TypeId, uobj.InstId).GetValue(0));
                 Assert.Equal(1, aircraft.FlashSaves);
 
-                // Nothing differs now, so nothing is written or saved.
+                // The aircraft holds no object of this type, so there is nothing to write or save.
+                uobjs[1].TypeId = 250;
                 var again = new TransactSetUObj(item) { Save2Flash = true };
                 again.SetUObj(uobjs[1]);
                 Assert.Same(Status.Success, Run(item, again));

@@ -74,7 +74,10 @@ namespace Component.TPLinkNS
         }
 
         /// <summary>
-        /// Mission: data = part index (byte); answer = part index, part count (byte), part bytes.
+        /// Mission: data 0 opens a download; answer MORE when there is a mission, data offset 0
+        /// (uint16) and the head of the mission stream (Component.Mission.Plan.PlanParser). Data 3
+        /// has the parts cut by SubSetCmd blanks sent, each answer's code its index, data its offset
+        /// (uint16) and bytes; code 0x40 when none is cut.
         /// </summary>
         public enum SubGetCmd : byte
         {
@@ -83,6 +86,8 @@ namespace Component.TPLinkNS
 
         /// <summary>
         /// Mission: data = part index, part count (byte), part bytes; the last part completes it.
+        /// Data = part index and a blank (zeros) cuts that part of a download's stream, as long as
+        /// the blank.
         /// </summary>
         public enum SubSetCmd : byte
         {
@@ -95,8 +100,10 @@ namespace Component.TPLinkNS
         public const int MissionPart = 240;
 
         /// <summary>
-        /// ListRead: answer = log count (uint16). ReadAPI: data = first log (uint16); answer = the
-        /// LogMeta records (Component.UAV.LogMeta.table layout) that fit in one frame.
+        /// ListRead: answer = log count (uint16), code MORE while a log is recorded. ReadAPI: data =
+        /// (a flag byte and) the TLV of a SubData_LogMeta, ending with the address of the first log
+        /// (0: from the first); answer = the LogMeta records (Component.UAV.LogMeta.table layout)
+        /// from it that fit in one frame; an unknown address is refused.
         /// </summary>
         public enum SubLogCmd : byte
         {
@@ -122,7 +129,8 @@ namespace Component.TPLinkNS
             TAKEOFF = 1,
             CRUISE = 2,
             LAND = 3,
-            HANG = 4
+            HANG = 4,
+            REBACK = 5
         }
 
         [Flags]
