@@ -257,11 +257,11 @@ namespace DataAssistant
                 {
                     if (((Bitmap) dgv.Rows[i].Cells[0].Value) == Properties.Resources.Removable2)
                     {
-                        dgv.Rows[i].Cells[3].Value = "移除";
+                        dgv.Rows[i].Cells[2].Value = "移除";
                     }
                     else
                     {
-                        dgv.Rows[i].Cells[3].Value = "选择";
+                        dgv.Rows[i].Cells[2].Value = "选择";
                     }
                 }
             }

@@ -22,12 +22,7 @@ namespace DataAssistant
         private Dictionary<string, DriveInfo>   mAnchorPointDrive;
         private Dictionary<string, DriveInfoUC> mAnchorPointDriveUC;
 
-        /// <summary>
-        /// Keyed by drive letter, and holds the copy thread started last for that drive.
-        /// </summary>
-        private readonly Dictionary<string, Thread>  mCopySubThd;
-        private readonly Dictionary<string, int>     mCopyFileCnt;
-        private int                                  mFileSum;
+        private readonly MediaCopy                   mMediaCopy;
         private Thread                               mCheckCopyThread;
         private Thread                               mCheckDrive;
         private bool                                 mCheckNow;
@@ -39,12 +34,13 @@ namespace DataAssistant
             InitializeComponent();
             mAnchorPointDrive   = new Dictionary<string, DriveInfo>();
             mAnchorPointDriveUC = new Dictionary<string, DriveInfoUC>();
-            mCopySubThd         = new Dictionary<string, Thread>();
-            mCopyFileCnt        = new Dictionary<string, int>();
+            mMediaCopy          = new MediaCopy(ShowMessage);
         }
         private void MetroWindowLoaded(object sender, RoutedEventArgs e)
         {
             ShowMessage("資訊 : APP 啟動完成...");
+            // The save folder of the last run comes back from Setting.xml.
+            if (!string.IsNullOrEmpty(DASetting.LastFilePath)) TextSavePath.Text = DASetting.LastFilePath;
             // The check thread is created here but not started, so MetroWindowClosing always has
             // an instance to abort.
             mCheckCopyThread = new Thread(CheckCopy);
@@ -64,10 +60,10 @@ namespace DataAssistant
             // threads that are still sleeping or copying.
             mCheckNow         = false;
             mIsConnect        = false;
-            mCopySubThd.Clear();
-            mCopyFileCnt.Clear();
-            mCheckCopyThread.Abort();
-            mCheckDrive.Abort();
+            mMediaCopy.Stop();
+            // A thread that has ended or never started is left alone.
+            if (mCheckCopyThread.IsAlive) mCheckCopyThread.Abort();
+            if (mCheckDrive.IsAlive) mCheckDrive.Abort();
         }
         // #################################################################### Button
 
@@ -86,6 +82,31 @@ namespace DataAssistant
                     throw;
                 }
             }
+            // The removable drives are bound to the five slots in drive order; drives beyond
+            // them are left out.
+            mAnchorPointDrive.Clear();
+            mAnchorPointDriveUC.Clear();
+            DriveInfoUC[] slots = { DirverA, DirverB, DirverC, DirverD, DirverE };
+            foreach (DriveInfo drive in DriveInfo.GetDrives().Where(d => d.DriveType == DriveType.Removable).Take(slots.Length))
+            {
+                string letter = drive.Name.Substring(0, 1);
+                mAnchorPointDrive.Add(letter, drive);
+                mAnchorPointDriveUC.Add(letter, slots[mAnchorPointDriveUC.Count]);
+            }
+            for (int i = 0; i < slots.Length; i++)
+            {
+                slots[i].Drive = mAnchorPointDrive.Keys.ElementAtOrDefault(i);
+                slots[i].Default();
+            }
+            mLinkButtonOn = true;
+        }
+        /// <summary>
+        /// Picks the save folder on a drive (its Data folder) in the drive picker.
+        /// </summary>
+        private void TextSavePathOnDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            var form = new DiskSelectForm { Owner = this };
+            if (form.ShowDialog() == true) TextSavePath.Text = form.DirDisk[0];
         }
         private void BtnDisConnectOnClick(object sender, RoutedEventArgs e)
         {
@@ -101,6 +122,14 @@ namespace DataAssistant
                 MessageBox.Show("檔案儲存路徑有誤!", "錯誤啦@#&@!", MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
+            if (mIsCopying)
+            {
+                StopCopy();
+                mIsCopying = false;
+                BtnCopy.Content = "開始複製";
+                return;
+            }
+            DASetting.LastFilePath = oldTargetDir;
             // The folder name is a two-digit year, month and day, then hours-minutes-seconds
             // joined by hyphens, since colons are not allowed in Windows folder names. Two clicks
             // within the same second give the same name, and the check below rejects the second
@@ -121,93 +150,35 @@ namespace DataAssistant
                 ZDebug.Print(exception);
                 return;
             }
-            // mFileSum is rebuilt from zero for each run. The scan adds jpg and mp4 counts, and
-            // GetThisFolderFileList adds to it again from the copy threads.
-            mFileSum = 0;
-            if (mIsCopying)
-            {
-                StopCopy();
-                mIsCopying = false;
-                BtnCopy.Content = "開始複製";
-            }
-            else
-            {
-                ShowMessage("資訊 : 開始掃描路徑...");
-                foreach (KeyValuePair<string, DriveInfo> item in mAnchorPointDrive)
-                {
-                    if (!item.Value.IsReady) continue;
-                    // Drive keys are bare letters, so a key of "E" reads from E:\DCIM and writes
-                    // to a subfolder named E under savePath.
-                    string sSourceDir = $@"{item.Key}:\DCIM";
-                    string sTargetDir = Path.Combine(savePath, item.Key);
-                    // A drive with no DCIM folder, or one that cannot be listed, is skipped
-                    // without any message.
-                    try
-                    {
-                        DirectoryInfo di = new DirectoryInfo(sSourceDir);
-                        // Every folder named Camera at any depth under DCIM is picked up.
-                        foreach (string sDir in Directory.GetDirectories(sSourceDir, "Camera", SearchOption.AllDirectories))
-                        {
-                            DirectoryInfo cam = new DirectoryInfo(sDir);
-                            if (mCopyFileCnt.TryGetValue(sTargetDir, out int _))
-                                mCopyFileCnt[sTargetDir] = Directory.GetFiles(sDir, "*.jpg", SearchOption.AllDirectories).Length;
-                            else
-                                mCopyFileCnt.Add(sTargetDir, Directory.GetFiles(sDir, "*.jpg", SearchOption.AllDirectories).Length);
-                            this.mFileSum += Directory.GetFiles(sDir, "*.jpg", SearchOption.AllDirectories).Length;
-                            this.mFileSum += Directory.GetFiles(sDir, "*.mp4", SearchOption.AllDirectories).Length;
-                        }
-                    }
-                    catch { }
-                }
-                ShowMessage("資訊 : 開始複製相片檔案...");
-                foreach (KeyValuePair<string, DriveInfo> item in mAnchorPointDrive)
-                {
-                    if (!item.Value.IsReady) continue;
-                    string sSourceDir = $@"{item.Key}:\DCIM";
-                    string sTargetDir = Path.Combine(savePath, item.Key);
-                    try
-                    {
-                        DirectoryInfo di = new DirectoryInfo(sSourceDir);
-                        foreach (string sDir in Directory.GetDirectories(sSourceDir, "Camera", SearchOption.AllDirectories))
-                        {
-                            DirectoryInfo cam   = new DirectoryInfo(sDir);
-                            // The target folder takes the name of the Camera folder's parent, so
-                            // E:\DCIM\100ABC\Camera goes to savePath\E\100ABC.
-                            string        tgDir = $@"{sTargetDir}\{cam.Parent.Name}";
-                            // sDir and tgDir are declared inside the loop, and item is a foreach
-                            // variable, so each thread captures its own values rather than the
-                            // last ones.
-                            Thread        thd   = new Thread(() => { CopyFolderToThread(sDir, tgDir, item.Key); });
-                            if (mCopySubThd.TryGetValue(item.Key, out Thread pthd))
-                                mCopySubThd[item.Key] = thd;
-                            else
-                                mCopySubThd.Add(item.Key, thd);
-                            thd.Start();
-                        }
-                    }
-                    catch { }
-                }
-                // A new Thread is built for every copy run, because a Thread that has ended or
-                // been aborted cannot be started again.
-                mCheckCopyThread = new Thread(CheckCopy);
-                mCheckCopyThread.Start();
-                mIsCopying      = true;
-                BtnCopy.Content = "停止複製";
-            }
+            // Drive keys are bare letters, so a key of "E" reads from E:\DCIM and writes to a
+            // subfolder named E under savePath.
+            mMediaCopy.Start(mAnchorPointDrive.Where(item => item.Value.IsReady)
+                .ToDictionary(item => item.Key, item => item.Value.RootDirectory.FullName), savePath);
+            // A new Thread is built for every copy run, because a Thread that has ended or
+            // been aborted cannot be started again.
+            mCheckNow        = true;
+            mCheckCopyThread = new Thread(CheckCopy);
+            mCheckCopyThread.Start();
+            mIsCopying      = true;
+            BtnCopy.Content = "停止複製";
         }
         private void BtnRepairOnClick(object sender, RoutedEventArgs e)
         {
             DriverDisConnect();
             SearchOption searchOption;
-            new System.Windows.Forms.FolderBrowserDialog
+            var folderDialog = new System.Windows.Forms.FolderBrowserDialog
             {
                 Description         = "選取資料夾",
                 ShowNewFolderButton = true,
                 SelectedPath        = Directory.GetCurrentDirectory()
-            }.ShowDialog();
-            if (MessageBox.Show("是否包含子目錄?", "診斷提醒", MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
-                searchOption = SearchOption.AllDirectories;
-            else searchOption = SearchOption.TopDirectoryOnly;
+            };
+            if (folderDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            {
+                if (MessageBox.Show("是否包含子目錄?", "診斷提醒", MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
+                    searchOption = SearchOption.AllDirectories;
+                else searchOption = SearchOption.TopDirectoryOnly;
+                DiskRepair.DeleteRe(new List<string> { folderDialog.SelectedPath }, ShowMessage, searchOption);
+            }
 
             SetDriverDefault();
         }
@@ -286,9 +257,8 @@ namespace DataAssistant
                        //*************************************************************************************** repair Disk
                     double val       = 0.1;
                     if (okDiskCount == 0) val = 1.0;
-                    // This is double division, so an okDiskCount of 0 gives infinity instead of an
-                    // exception.
-                    double oneDiskValue = 1.0 / okDiskCount;
+                    // With no drive scanned OK, one drive's share is the whole bar.
+                    double oneDiskValue = 1.0 / Math.Max(okDiskCount, 1);
                     foreach (string diskDir in dirDisk)
                     {
                         repairDisk       = diskDir;
@@ -300,13 +270,13 @@ namespace DataAssistant
                         DirectoryInfo[] startDirs       = startFileSystem.GetDirectories("*.*", SearchOption.AllDirectories);
                         // DeleteRe gets every removable drive, not just repairDisk, so all of them
                         // are processed on each pass.
-                        DeleteRe(dirDisk);
-                        foreach (DirectoryInfo info in startDirs) DeleteRe(info.GetDirectories().Select(item => item.FullName).ToList());
+                        DiskRepair.DeleteRe(dirDisk, ShowMessage);
+                        foreach (DirectoryInfo info in startDirs) DiskRepair.DeleteRe(info.GetDirectories().Select(item => item.FullName).ToList(), ShowMessage);
                         ShowMessage($"資訊 : 開始修正檔案系統...\n檔案系統 : {repairDisk}...");
                         // Each file and each folder of this drive adds this share to val. With 200
                         // files and 2 drives that scanned OK, the share is 1/200/2 = 0.0025, so
                         // the files alone move the bar by 50 points.
-                        double check = 1.0 / startFiles.Length / okDiskCount;
+                        double check = 1.0 / Math.Max(startFiles.Length, 1) / Math.Max(okDiskCount, 1);
                         Application.Current.Dispatcher.Invoke(() =>
                         {
                             PBarStatus.Value = 0.0;
@@ -330,17 +300,11 @@ namespace DataAssistant
                                 string fn = $@"{file.DirectoryName}\{file.Name}";
                                 string nn = $@"{file.DirectoryName}\{file.Name.Trim()}";
                                 // When the trimmed name is taken, nothing is renamed. Instead
-                                // every file with this name in the drive's listing, and directly
-                                // under every listed folder, is deleted.
+                                // this file with the broken name is deleted.
                                 if (File.Exists(nn))
                                 {
                                     //******************* delete
-                                    foreach (FileInfo info in startFiles) if (file.Name == info.Name) info.Delete();
-                                    foreach (DirectoryInfo info in startDirs)
-                                    {
-                                        string tfn = $@"{info.FullName}\{file.Name}";
-                                        if (File.Exists(tfn)) File.Delete(tfn);
-                                    }
+                                    file.Delete();
                                 }
                                 else File.Move(fn, nn);
                             }
@@ -358,22 +322,15 @@ namespace DataAssistant
                                 string nn = $@"{dir.Parent?.FullName}\{dir.Name.Trim()}";
                                 if (Directory.Exists(nn))
                                 {
-                                    
-                                    foreach (DirectoryInfo info in startDirs) if (dir.Name == info.Name) info.Delete();
-                                    foreach (DirectoryInfo info in startDirs)
-                                    {
-                                        string tfn = $@"{info.FullName}\{dir.Name}";
-                                        DirectoryInfo tdir = new DirectoryInfo(tfn);
-                                        if (Directory.Exists(tfn)) tdir.Delete(true);
-                                    }
+                                    dir.Delete(true);
                                 }
                                 else Directory.Move(fn, nn);
                             }
                         }
-                        DeleteRe(dirDisk);
+                        DiskRepair.DeleteRe(dirDisk, ShowMessage);
                         ShowMessage($"確認 : 修復完成 {repairDisk}...");
                         val       = 0.1;
-                        oneDiskValue = 1.0 / okDiskCount;
+                        oneDiskValue = 1.0 / Math.Max(okDiskCount, 1);
                         ShowStatus(oneDiskValue, Visibility.Visible);
                         Application.Current.Dispatcher.Invoke(() =>
                         {
@@ -397,70 +354,6 @@ namespace DataAssistant
                 Refresh();
             }
         }
-        private void CopyFolderToThread(string directorySource, string directoryTarget, string anchorPoint)
-        {
-            List<FileInfo> fileList = GetThisFolderFileList(directorySource, directoryTarget);
-            int            fileCnt  = 0;
-            foreach (FileInfo fileInfo in fileList)
-            {
-                // Only the file name is used for the target, so files from nested folders all land
-                // directly in directoryTarget.
-                FileInfo  tgFile = new FileInfo($@"{directoryTarget}\{fileInfo.Name}");
-                DirectoryInfo td = new DirectoryInfo(directoryTarget);
-                if (!Directory.Exists(directoryTarget)) td.Create();
-                string nn = $@"{directoryTarget}\{fileInfo.Name}";
-                string nnn = nn.Trim();
-                if (fileInfo.Name.Substring(0, 1) == " ")
-                {
-                    ShowMessage($"目標檔名修正 : {nn} -> {nnn}...");
-                }
-                // && binds tighter than ||, so a file counts as done without copying when the
-                // target exists with the same length, or when the source is empty. A 0-byte source
-                // is never copied.
-                if (tgFile.Exists &&
-                    tgFile.Length == fileInfo.Length ||
-                    fileInfo.Length <= 0)
-                {
-                    fileCnt++;
-                    mCopyFileCnt[anchorPoint] = fileCnt;
-                    continue;
-                }
-                try
-                {
-                    // Overwrite is on, so an existing target with a different length is replaced.
-                    File.Copy(fileInfo.FullName, $@"{directoryTarget}\{fileInfo.Name}", true);
-                    ShowMessage($"資訊 : {fileInfo.Name} 複製成功...");
-                }
-                catch
-                {
-                    ShowMessage($"資訊 : {fileInfo.Name} 複製失敗...");
-                    // A failed file is not counted, so the drive's count stays below its total.
-                    continue;
-                }
-                fileCnt++;
-                mCopyFileCnt[anchorPoint] = fileCnt;
-            }
-        }
-        private List<FileInfo> GetThisFolderFileList(string folderPath, string tgPath)
-        {
-            DirectoryInfo directoryInfo = new DirectoryInfo(folderPath);
-            List<FileInfo> fileList     = new List<FileInfo>();
-            // Subfolders are listed first, each with a target path one level deeper, and then this
-            // folder's own files.
-            fileList.AddRange(directoryInfo.GetDirectories().SelectMany(item => GetThisFolderFileList(item.FullName, $@"{tgPath}\{item.Name}")).ToList());
-            fileList.AddRange(directoryInfo.GetFiles().ToList());
-            string nn = $@"{tgPath}";
-            string nnn = nn.Trim();
-            if (tgPath.Substring(0, 1) == " ")
-            {
-                ShowMessage($"目標目錄修正 : {nn} -> {nnn}...");
-            }
-            // Only files that are not yet at the target by name and are not empty count toward the
-            // total. Length is not compared here.
-            mFileSum += fileList.Count(item => !File.Exists($@"{tgPath}\{item.Name}") &&
-                                       item.Length > 0);
-            return fileList;
-        }
         private void CheckCopy()
         {
             mLinkButtonOn      = false;
@@ -471,29 +364,17 @@ namespace DataAssistant
                 foreach (KeyValuePair<string, DriveInfo> item in mAnchorPointDrive)
                 {
                     if (!item.Value.IsReady) continue;
-                    string sSourceDir = $@"{item.Key}:\DCIM";
-                    string sTargetDir = $@"{this.TextSavePath.Text}\資料專拿_{DateTime.Now:yyMMdd HH-mm-ss}\{item.Key}";
-                    try
-                    {
-                        DirectoryInfo di = new DirectoryInfo(sSourceDir);
-                        foreach (string sDir in Directory.GetDirectories(sSourceDir, "*.*", SearchOption.AllDirectories))
-                        {
-                            DirectoryInfo cam   = new DirectoryInfo(sDir);
-                            // Each count is divided by the overall total. With mFileSum at 100 and
-                            // counts of 60 and 40, the shares add up to 1.0.
-                            if (mCopyFileCnt.TryGetValue(sTargetDir, out int value))
-                                num += value * 1.0 / mFileSum;
-                        }
-                    }
-                    catch { }
+                    int copied = mMediaCopy.CopiedCount(item.Key);
                     foreach (KeyValuePair<string, DriveInfoUC> uc in mAnchorPointDriveUC)
                         if (uc.Key == item.Key)
                         {
-                            if      (mCopyFileCnt[sTargetDir] != 0 && mCopyFileCnt[sTargetDir] < mFileSum) uc.Value.connectedOn.Source = $"/path/地碟任務進行中.png";
-                            else if (mCopyFileCnt[sTargetDir] != 0 && mCopyFileCnt[sTargetDir] == mFileSum) uc.Value.connectedOn.Source = $"/path/地碟任務完成.png";
+                            if      (copied != 0 && copied < mMediaCopy.FileCount(item.Key)) uc.Value.connectedOn.Source = $"/path/地碟任務進行中.png";
+                            else if (copied != 0 && copied == mMediaCopy.FileCount(item.Key)) uc.Value.connectedOn.Source = $"/path/地碟任務完成.png";
                         }
                     connectNum++;
                 }
+                // The share of the files done on all drives, 1.0 once every file is copied.
+                num = mMediaCopy.Progress;
                 // The ratios are summed as doubles, so the total can miss 1 by a rounding error.
                 // The 0.0001 tolerance still treats that as complete.
                 if (Math.Abs(num - 1) < 0.0001)
@@ -525,115 +406,9 @@ namespace DataAssistant
         {
             if (mIsCopying)
             {
-                foreach (KeyValuePair<string, Thread> item in mCopySubThd)
-                {
-                    // The specific thread exceptions must come before Exception, or the compiler
-                    // rejects them as unreachable.
-                    try
-                    {
-                        item.Value.Abort();
-                    }
-                    catch (ThreadInterruptedException ie)
-                    {
-                        ShowMessage("資訊 : 複製遭中斷...");
-                        ZDebug.Print(ie);
-                    }
-                    catch (ThreadStateException te)
-                    {
-                        ShowMessage("錯誤 : 複製遭關閉中...");
-                        ZDebug.Print(te);
-                    }
-                    catch (ThreadStartException ts)
-                    {
-                        ShowMessage("資訊 : 複製遭停止中...");
-                        ZDebug.Print(ts);
-                    }
-                    catch (Exception ex)
-                    {
-                        ShowMessage("錯誤 : 複製執行緒停止失敗5...");
-                        ZDebug.Print(ex);
-                    }
-                }
-                // The dictionaries are cleared only after the loop, since changing a Dictionary
-                // while enumerating it throws InvalidOperationException.
-                mCopySubThd.Clear();
-                mCopyFileCnt.Clear();
+                mMediaCopy.Stop();
                 mIsCopying = false;
                 mCheckCopyThread.Abort();
-            }
-        }
-        /// <summary>
-        /// On each given root and every folder below it, renames names that end in a dot and names
-        /// that start with a space.
-        /// </summary>
-        private void DeleteRe(List<string> dirDisk)
-        {
-            foreach (string dirStr in dirDisk)
-            {
-                DirectoryInfo   thisDir = new DirectoryInfo(dirStr);
-                FileInfo[]      files   = thisDir.GetFiles("*.*", SearchOption.AllDirectories);
-                DirectoryInfo[] dirs    = thisDir.GetDirectories("*.*", SearchOption.AllDirectories);
-                foreach (FileInfo file in files)
-                {
-                    // Every dot in a trailing-dot name becomes an underscore, so "a.b." becomes
-                    // "a_b_".
-                    if (file.Extension == "" && file.Name.IndexOf('.') >= 0)
-                    {
-
-                        ShowMessage($"修正 : {file.Name} -> {file.Name.Replace('.', '_')}...");
-                        string fn = $@"{file.DirectoryName}\{file.Name}";
-                        string nn = $@"{file.DirectoryName}\{file.Name.Replace('.', '_')}";
-                        if (File.Exists(nn))
-                        {
-                            //******************* delete
-                            foreach (FileInfo info in files) if (file.Name == info.Name) info.Delete();
-                            foreach (DirectoryInfo info in dirs)
-                            {
-                                string tfn = $@"{info.FullName}\{file.Name}";
-                                if (File.Exists(tfn)) File.Delete(tfn);
-                            }
-                        }
-                        else File.Move(fn, nn);
-                    }
-                    if (file.Name.Substring(0, 1) == " ")
-                    {
-                        ShowMessage($"修正 : {file.Name} -> {file.Name.Trim()}...");
-                        string fn = $@"{file.DirectoryName}\{file.Name}";
-                        string nn = $@"{file.DirectoryName}\{file.Name.Trim()}";
-                        if (File.Exists(nn))
-                        {
-                            //******************* delete
-                            foreach (FileInfo info in files) if (file.Name == info.Name) info.Delete();
-                            foreach (DirectoryInfo info in dirs)
-                            {
-                                string tfn = $@"{info.FullName}\{file.Name}";
-                                if (File.Exists(tfn)) File.Delete(tfn);
-                            }
-                        }
-                        else File.Move(fn, nn);
-                    }
-                }
-                foreach (DirectoryInfo dir in dirs)
-                {
-                    // Folders that start with a space are trimmed without a status message.
-                    if (dir.Name.Substring(0, 1) == " ")
-                    {
-                        string fn = $@"{dir.Parent?.FullName}\{dir.Name}";
-                        string nn = $@"{dir.Parent?.FullName}\{dir.Name.Trim()}";
-                        if (Directory.Exists(nn))
-                        {
-                            
-                            foreach (DirectoryInfo info in dirs) if (dir.Name == info.Name) info.Delete();
-                            foreach (DirectoryInfo info in dirs)
-                            {
-                                string tfn = $@"{info.FullName}\{dir.Name}";
-                                DirectoryInfo tdir = new DirectoryInfo(tfn);
-                                if (Directory.Exists(tfn)) tdir.Delete(true);
-                            }
-                        }
-                        else Directory.Move(fn, nn);
-                    }
-                }
             }
         }
         #region " interface "
@@ -690,15 +465,14 @@ namespace DataAssistant
                             {
                                 case true:
                                 {
-                                    // This shows the free share, not the used share: 16 GB free of
-                                    // 64 GB shows 25.
-                                    uc.Value.Lab.Content = item.Value.TotalFreeSpace * 1.0 / item.Value.TotalSize * 100.0;
+                                    // The used share: 48 GB used of 64 GB shows 75.
+                                    uc.Value.Lab.Content = (item.Value.TotalSize - item.Value.TotalFreeSpace) * 1.0 / item.Value.TotalSize * 100.0;
                                     uc.Value.connectedOn.Source = $"/path/地碟任務執行完成.png";
                                     break;
                                 }
                                 default:
                                 {
-                                    if (mCopyFileCnt[$@"{this.TextSavePath.Text}\資料專拿_{DateTime.Now:yyMMdd HH-mm-ss}\{item.Key}"] != 0)
+                                    if (mMediaCopy.CopiedCount(item.Key) != 0)
                                         uc.Value.connectedOn.Source = $"/path/地碟任務執行完成.png";
                                     else uc.Value.connectedOn.Source = $"/path/地碟任務執行失敗.png";
                                     break;

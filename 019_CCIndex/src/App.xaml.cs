@@ -8,10 +8,11 @@ namespace CCIndex
     public partial class App
     {
         /// <summary>
-        /// Startup and Exit are wired in App.xaml and do nothing.
+        /// Startup opens the main window; Exit is wired in App.xaml and does nothing.
         /// </summary>
         private void App_OnStartup(object sender, StartupEventArgs e)
         {
+            new MainWindow().Show();
         }
 
         private void App_OnExit(object sender, ExitEventArgs e)

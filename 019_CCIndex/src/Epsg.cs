@@ -19,5 +19,10 @@ namespace CCIndex
         /// 投影分带数
         /// </summary>
         public int Pcs { get; set; }
+
+        /// <summary>
+        /// The code as a number.
+        /// </summary>
+        public int Num { get => int.Parse(Code); set => Code = value.ToString(); }
     }
 }

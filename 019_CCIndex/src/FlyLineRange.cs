@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CCEpsFormat.UtilTool;
 
 namespace CCIndex
 {
@@ -29,7 +28,7 @@ namespace CCIndex
 
             // Degrees per metre, taking 1852 m per arc minute. At latitude 0 this is 1/111120; at
             // 60° it doubles to 1/55560. PosPoint.Y must be latitude in degrees.
-            MToLng = 1.0 / (1852 * 60 * Math.Cos(PosPoint.Y / 180 * Math.PI));
+            MToLng = 1.0 / (1852 * 60 * Math.Cos(PosPoint.Lat / 180 * Math.PI));
             MToLat = 1.0 / (1852 * 60);
             RangeDistance = 1000;
         }
@@ -53,8 +52,8 @@ namespace CCIndex
             FlyLineDistance = mFlyLineDistance;
             List<PointD> mFlyLineRange = new List<PointD>();
 
-            // Left and right are the two perpendiculars to FlyAngle. The 1000 m X offset always
-            // goes along angle 0 (+X), whatever FlyAngle is.
+            // Left and right are the two perpendiculars to FlyAngle; the 1000 m offset goes along
+            // FlyAngle.
             double mOverlapX = 1000, mLeft = FlyAngle - 90, mRight = FlyAngle + 90;
 
             // Half the part of the 1000 m range left outside the strip, rounded up: spacing 300 or
@@ -63,15 +62,13 @@ namespace CCIndex
             double mOverlapY = (double)mOverlapY_int;
 
             PointD mLeftTopPoint = GetEndPointByTrigonometricToPd(mLeft, PosPoint, mOverlapY);
-            PointD mLeftTopPoint_ = GetEndPointByTrigonometricToPd(0, mLeftTopPoint, mOverlapX);
+            PointD mLeftTopPoint_ = GetEndPointByTrigonometricToPd(FlyAngle, mLeftTopPoint, mOverlapX);
             PointD mRightTopPoint = GetEndPointByTrigonometricToPd(mRight, PosPoint, mOverlapY);
-            PointD mRightTopPoint_ = GetEndPointByTrigonometricToPd(0, mRightTopPoint, mOverlapX);
-            // Bottom corners go mOverlapY + 1000 m out, then come back by the spacing; with
-            // spacing 300 they end 1050 m from PosPoint.
-            PointD mLeftBottomPoint = GetEndPointByTrigonometricToPd(mLeft, PosPoint, mOverlapY + mOverlapX);
-            PointD mLeftBottomPoint_ = GetEndPointByTrigonometricToPd(mRight, mLeftBottomPoint, FlyLineDistance);
-            PointD mRightBottomPoint = GetEndPointByTrigonometricToPd(mRight, PosPoint, mOverlapY + mOverlapX);
-            PointD mRightBottomPoint_ = GetEndPointByTrigonometricToPd(mLeft, mRightBottomPoint, FlyLineDistance);
+            PointD mRightTopPoint_ = GetEndPointByTrigonometricToPd(FlyAngle, mRightTopPoint, mOverlapX);
+            // The bottom corners are the two side points, so the range is a rectangle mOverlapY
+            // to either side and 1000 m along the line.
+            PointD mLeftBottomPoint_ = mLeftTopPoint;
+            PointD mRightBottomPoint_ = mRightTopPoint;
 
             mFlyLineRange.Add(mLeftTopPoint_);
             mFlyLineRange.Add(mRightTopPoint_);
@@ -97,7 +94,7 @@ namespace CCIndex
             double mDeltaXToLng = MToLng * distance * Math.Cos(angle / 180 * Math.PI); // X = R * cos (rad) + lng0
             double mDeltaYToLat = MToLat * distance * Math.Sin(angle / 180 * Math.PI); // Y = R * sin (rad) + lat0
 
-            return new PointD(mDeltaXToLng + startPoint.X, mDeltaYToLat + startPoint.Y);
+            return new PointD(mDeltaXToLng + startPoint.Lng, mDeltaYToLat + startPoint.Lat);
         }
     }
 }

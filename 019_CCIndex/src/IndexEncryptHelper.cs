@@ -65,7 +65,7 @@ namespace CCIndex
             RijndaelManaged rDel = new RijndaelManaged();
             rDel.Key = Convert.FromBase64String(SessionKey);
             rDel.Mode = CipherMode.ECB;  //对称解密所需模式
-            rDel.Padding = PaddingMode.None;
+            rDel.Padding = PaddingMode.PKCS7;
             rDel.BlockSize = 128;
             ICryptoTransform cTransform = rDel.CreateDecryptor();
             byte[] resultBytes = cTransform.TransformFinalBlock(toDecrypt, 0, toDecrypt.Length);

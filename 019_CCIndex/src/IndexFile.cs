@@ -1,10 +1,7 @@
-using CCEpsFormat.UtilTool;
-using LinearAlgebra;
 using System;
+using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Windows;
-using System.Windows.Forms.VisualStyles;
 
 namespace CCIndex
 {
@@ -126,5 +123,94 @@ namespace CCIndex
         public double Phi { get => phi; set => phi = value; }
 
         public double Kappa { get => kappa; set => kappa = value; }
+
+        // 影像整理（PagePhoto）
+        /// <summary>
+        /// The same as FilePath.
+        /// </summary>
+        public string Path { get => FilePath; set => FilePath = value; }
+
+        /// <summary>
+        /// 0 for the first photo of a pair, 1 for the second.
+        /// </summary>
+        public int Index { get; set; }
+
+        /// <summary>
+        /// Number of the pair in its folder.
+        /// </summary>
+        public int SmallIndex { get; set; }
+
+        /// <summary>
+        /// Position of the photo in its folder.
+        /// </summary>
+        public int ThisIndex { get; set; }
+
+        /// <summary>
+        /// A photo that does not count for the index (不计索引).
+        /// </summary>
+        public bool IsMainIndex { get; set; }
+
+        /// <summary>
+        /// The camera name the photo belongs to.
+        /// </summary>
+        public string ThisType { get; set; }
+
+        public string NewPath { get; set; }
+
+        public string NewName { get; set; }
+
+        public int NewIndex { get; set; }
+
+        /// <summary>
+        /// 校验码：MD5 of the file.
+        /// </summary>
+        public string CheckVal { get; set; }
+
+        /// <summary>
+        /// Rotation flags and camera of each turn ("R1H0", then the camera).
+        /// </summary>
+        public List<string> ZhuansIndex { get; set; } = new List<string>();
+
+        public int PosFileIndex { get; set; }
+
+        /// <summary>
+        /// The POS record paired with the photo, with its attitude.
+        /// </summary>
+        public PosInfo NewPos { get; set; }
+
+        public bool Isng { get; set; }
+
+        public bool Ischeck { get; set; }
+
+        // 航带索引（PageIndex）
+        public string Id { get; set; }
+
+        /// <summary>
+        /// 影像编号（文件名，不含扩展名）
+        /// </summary>
+        public string FileNo { get; set; }
+
+        public double OriginalCenterX { get; set; }
+
+        public double OriginalCenterY { get; set; }
+
+        public double MmCenterX { get; set; }
+
+        public double MmCenterY { get; set; }
+
+        public double MmCenterZ { get; set; }
+
+        public int CaptureOrder { get; set; }
+
+        public int Sort { get; set; }
+
+        /// <summary>
+        /// 速度（米/秒）
+        /// </summary>
+        public double Sd { get; set; }
+
+        public double Rx { get; set; }
+
+        public double Ry { get; set; }
     }
 }

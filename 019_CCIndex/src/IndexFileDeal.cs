@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
-using System.Windows.Shapes;
 using System.Xml;
 
 namespace CCIndex
@@ -151,9 +150,9 @@ namespace CCIndex
             try
             {
                 FileStream fs = new FileStream(path, FileMode.Open);
-                // The file is read as UTF-16 big-endian unless it starts with a byte order mark,
-                // which StreamReader detects and follows instead.
-                StreamReader r = new StreamReader(fs, Encoding.BigEndianUnicode);
+                // The file is read as UTF-8 unless it starts with another byte order mark, which
+                // StreamReader detects and follows instead.
+                StreamReader r = new StreamReader(fs, Encoding.UTF8);
                 string json = r.ReadToEnd();
                 fs.Close();
                 T obj = Newtonsoft.Json.JsonConvert.DeserializeObject<T>(json);
@@ -179,32 +178,32 @@ namespace CCIndex
             FileStream fs = new FileStream(saveFile, FileMode.Create);
             using (StreamWriter sw = new StreamWriter(fs))
             {
-                sw.Write("<?xml version=\"1.0\" encoding=\"utf-8\" standalone=\"no\"?>\n</n>");
-                sw.Write("\t<kml xmlns=\"http://www.opengis.net/kml/2.2\" xmlns:gx=\"http://www.google.com/kml/ext/2.2\" xmlns:kml=\"http://www.opengis.net/kml/2.2\" xmlns:atom=\"http://www.w3.org/2005/Atom\">\n</n>");
-                sw.Write("\t<Document id=\"kml.name\">\n</n>");
-                sw.Write("\t<name>CCIndex test1.kml</name>\n</n>");
-                sw.Write("\t<Style id=\"P_ICON_REDCIRCLE_16PX_\">\n</n>");
-                sw.Write("\t<IconStyle> \n</n>");
-                sw.Write("\t<scale>1</scale>\n</n>");
-                sw.Write("\t<Icon>\n</n>");
-                sw.Write("\t<href>tJIMAGE/POINTSTYLE/red_circle_16 px .png</href>\n</n>");
-                sw.Write("\t</Icon>\n</n>");
-                sw.Write("\t<hotSpot x=\"8\" y=\"8\" xunits=\"pixels\" yunits=\"pixels\"/>\n</n>");
-                sw.Write("\t</IconStyle>\n</n>");
-                sw.Write("\t</Style>\n</n>");
-                sw.Write("\t<Folder id=\"polyline fid=-1\">\n</n>");
-                sw.Write("\t<name>人工外截图外范围</name>\n</n>");
-                sw.Write("\t<Placemark id=\"ID_00000005\">\n</n>");
-                sw.Write("\t<name>New line</name>\n</n>");
-                sw.Write("\t<Style>\n</n>");
-                sw.Write("\t<LineStyle>\n</n>");
-                sw.Write("\t<color>ffe89a03</color>\n</n>");
-                sw.Write("\t<width>1</width>\n</n>");
-                sw.Write("\t</LineStyle>\n</n>");
-                sw.Write("\t</Style>\n</n>");
-                sw.Write("\t<LineString>\n</n>");
-                sw.Write("\t<tessellate>1</tessellate>\n</n>");
-                sw.Write("\t<altitudeMode>clampToGround</altitudeMode>\n</n>");
+                sw.Write("<?xml version=\"1.0\" encoding=\"utf-8\" standalone=\"no\"?>\n");
+                sw.Write("\t<kml xmlns=\"http://www.opengis.net/kml/2.2\" xmlns:gx=\"http://www.google.com/kml/ext/2.2\" xmlns:kml=\"http://www.opengis.net/kml/2.2\" xmlns:atom=\"http://www.w3.org/2005/Atom\">\n");
+                sw.Write("\t<Document id=\"kml.name\">\n");
+                sw.Write("\t<name>CCIndex test1.kml</name>\n");
+                sw.Write("\t<Style id=\"P_ICON_REDCIRCLE_16PX_\">\n");
+                sw.Write("\t<IconStyle> \n");
+                sw.Write("\t<scale>1</scale>\n");
+                sw.Write("\t<Icon>\n");
+                sw.Write("\t<href>tJIMAGE/POINTSTYLE/red_circle_16 px .png</href>\n");
+                sw.Write("\t</Icon>\n");
+                sw.Write("\t<hotSpot x=\"8\" y=\"8\" xunits=\"pixels\" yunits=\"pixels\"/>\n");
+                sw.Write("\t</IconStyle>\n");
+                sw.Write("\t</Style>\n");
+                sw.Write("\t<Folder id=\"polyline fid=-1\">\n");
+                sw.Write("\t<name>人工外截图外范围</name>\n");
+                sw.Write("\t<Placemark id=\"ID_00000005\">\n");
+                sw.Write("\t<name>New line</name>\n");
+                sw.Write("\t<Style>\n");
+                sw.Write("\t<LineStyle>\n");
+                sw.Write("\t<color>ffe89a03</color>\n");
+                sw.Write("\t<width>1</width>\n");
+                sw.Write("\t</LineStyle>\n");
+                sw.Write("\t</Style>\n");
+                sw.Write("\t<LineString>\n");
+                sw.Write("\t<tessellate>1</tessellate>\n");
+                sw.Write("\t<altitudeMode>clampToGround</altitudeMode>\n");
                 sw.Write("\t<coordinates> ");
                 // The line is not closed here. GetKmlData appends the first point again when it
                 // reads the file back.
@@ -212,15 +211,15 @@ namespace CCIndex
                 {
                     // KML expects longitude first. Altitude is fixed at 0, matching clampToGround.
                     // Numbers are written in the current culture's format.
-                    sw.Write(" " + t.CentreLongitude + "," + t.CentreLatitude + ",0\n");
+                    sw.Write(" " + t.Lng + "," + t.Lat + ",0\n");
                 }
-                sw.Write("\t</coordinates>\n</n>");
-                sw.Write("\t</LineString>\n</n>");
-                sw.Write("\t</Placemark>\n</n>");
-                sw.Write("\t</Folder>\n</n>");
+                sw.Write("\t</coordinates>\n");
+                sw.Write("\t</LineString>\n");
+                sw.Write("\t</Placemark>\n");
+                sw.Write("\t</Folder>\n");
                       
 
-                sw.Write("\t</Document>\n</n>");
+                sw.Write("\t</Document>\n");
                 sw.Write("\t</kml>");
                 
 
@@ -430,15 +429,15 @@ namespace CCIndex
             // NullReferenceException.
             var xn = xmlDocument.SelectSingleNode("//w:kml/w:Document/w:Folder/w:Placemark/w:LineString/w:coordinates", nsManager);
             var xnStr = (xn).InnerText;
-            string[] posXyList = xnStr.Split(new char[] {' ', '\n', ',','\r','\t' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] posXyList = xnStr.Split(new char[] {' ', '\n', '\r','\t' }, StringSplitOptions.RemoveEmptyEntries);
             List<PointD> points = new List<PointD>();
-            // Tokens are consumed two at a time as x,y. An odd token count throws
-            // IndexOutOfRangeException on posXyList[i + 1].
-            for (int i = 0; i < posXyList.Length; i += 2)
+            // Each tuple is lon,lat with an optional altitude, which is not kept.
+            foreach (string tuple in posXyList)
             {
+                string[] lonLat = tuple.Split(',');
                 // Parsed with the current culture, so the decimal separator in the file must match
                 // it.
-                points.Add(new PointD(double.Parse(posXyList[i]), double.Parse(posXyList[i + 1])));
+                points.Add(new PointD(double.Parse(lonLat[0]), double.Parse(lonLat[1])));
             }
             // Repeats the first point at the end to close the outline ring. Empty coordinates
             // throw here because points[0] does not exist.
@@ -470,9 +469,9 @@ namespace CCIndex
                 // ignored.
                 foreach (XmlNode di in nodes[0].ChildNodes)
                 {
-                    // Uses the children of a Photo element when one exists, otherwise the children
-                    // of an OImg element. Each child is then dispatched by its element name.
-                    XmlNodeList photoLock=di.SelectSingleNode("//Photo")==null? di.SelectSingleNode("//OImg").ChildNodes: di.SelectSingleNode("//Photo").ChildNodes;
+                    // The children of each Photo (or OImg) element of the group, each dispatched by
+                    // its element name.
+                    XmlNodeList photoLock=di.ChildNodes;
                     foreach (XmlNode imgP in photoLock)
                     {
                         PhotoOpk po = new PhotoOpk();
@@ -481,12 +480,12 @@ namespace CCIndex
                         {
                             img = imgP.NextSibling;
                             string path = photoP + img.InnerText + Extension;
-                            po.Omega = double.Parse(img.SelectSingleNode("//Omega").InnerText);
-                            po.Phi =  double.Parse(img.SelectSingleNode("//Phi").InnerText);
-                            po.kap =  double.Parse(img.SelectSingleNode("//Kappa").InnerText);
-                            po.X =  double.Parse(img.SelectSingleNode("//X").InnerText);
-                            po.Y =  double.Parse(img.SelectSingleNode("//Y").InnerText);
-                            po.Z =  double.Parse(img.SelectSingleNode("//Z").InnerText);
+                            po.Omega = double.Parse(di.SelectSingleNode(".//Omega").InnerText);
+                            po.Phi =  double.Parse(di.SelectSingleNode(".//Phi").InnerText);
+                            po.kap =  double.Parse(di.SelectSingleNode(".//Kappa").InnerText);
+                            po.X =  double.Parse(di.SelectSingleNode(".//X").InnerText);
+                            po.Y =  double.Parse(di.SelectSingleNode(".//Y").InnerText);
+                            po.Z =  double.Parse(di.SelectSingleNode(".//Z").InnerText);
                             // Several entries can share one photo path, so each path keys a list
                             // and new entries are appended in document order.
                             if (pl.ContainsKey(path))
@@ -582,7 +581,8 @@ namespace CCIndex
                         }
                         else
                         {
-                            return pl;
+                            // Other children of the photo are passed over.
+                            continue;
                         }
                        
                     }
@@ -619,7 +619,7 @@ namespace CCIndex
                 withOutPos = new List<int>();
                 foreach (XmlNode di in nodes[0].ChildNodes)
                 {
-                    foreach (XmlNode imgP in di.SelectSingleNode("//Photo").ChildNodes)
+                    foreach (XmlNode imgP in di.ChildNodes)
                     {
                         
                         if (imgP.Name == "ID")
@@ -632,12 +632,12 @@ namespace CCIndex
                             if (img.NextSibling.Name == "EO")
                             {
                                 img = img.NextSibling;
-                                po.Omega =double.Parse(img.SelectSingleNode("//Omega").InnerText);
-                                po.Phi = double.Parse(img.SelectSingleNode("//Phi").InnerText);
-                                po.kap = double.Parse(img.SelectSingleNode("//Kappa").InnerText);
-                                po.X = double.Parse(img.SelectSingleNode("//X").InnerText);
-                                po.Y = double.Parse(img.SelectSingleNode("//Y").InnerText);
-                                po.Z = double.Parse(img.SelectSingleNode("//Z").InnerText);
+                                po.Omega =double.Parse(di.SelectSingleNode(".//Omega").InnerText);
+                                po.Phi = double.Parse(di.SelectSingleNode(".//Phi").InnerText);
+                                po.kap = double.Parse(di.SelectSingleNode(".//Kappa").InnerText);
+                                po.X = double.Parse(di.SelectSingleNode(".//X").InnerText);
+                                po.Y = double.Parse(di.SelectSingleNode(".//Y").InnerText);
+                                po.Z = double.Parse(di.SelectSingleNode(".//Z").InnerText);
                             }
                             pl.Add(po);
                         }
@@ -670,18 +670,19 @@ namespace CCIndex
                             if (img.NextSibling.NextSibling.NextSibling.NextSibling.NextSibling.NextSibling.NextSibling.Name == "EO")
                             {
                                 img = img.NextSibling.NextSibling.NextSibling.NextSibling.NextSibling.NextSibling.NextSibling;
-                                po.Omega = double.Parse(img.SelectSingleNode("//Omega").InnerText);
-                                po.Phi = double.Parse(img.SelectSingleNode("//Phi").InnerText);
-                                po.kap = double.Parse(img.SelectSingleNode("//Kappa").InnerText);
-                                po.X = double.Parse(img.SelectSingleNode("//X").InnerText);
-                                po.Y = double.Parse(img.SelectSingleNode("//Y").InnerText);
-                                po.Z = double.Parse(img.SelectSingleNode("//Z").InnerText);
+                                po.Omega = double.Parse(di.SelectSingleNode(".//Omega").InnerText);
+                                po.Phi = double.Parse(di.SelectSingleNode(".//Phi").InnerText);
+                                po.kap = double.Parse(di.SelectSingleNode(".//Kappa").InnerText);
+                                po.X = double.Parse(di.SelectSingleNode(".//X").InnerText);
+                                po.Y = double.Parse(di.SelectSingleNode(".//Y").InnerText);
+                                po.Z = double.Parse(di.SelectSingleNode(".//Z").InnerText);
                             }
                             pl.Add(po);
                         }
                         else
                         {
-                            return pl;
+                            // Other children of the photo are passed over.
+                            continue;
                         }
                     }
                 }
@@ -712,18 +713,18 @@ namespace CCIndex
                 string index = xmlDocument.SelectSingleNode("//rootPath").InnerText;
                 foreach (XmlNode  di in nodes)
                 {
-                    string path = index + di.SelectSingleNode("//filename").InnerText;
+                    string path = index + di.SelectSingleNode("filename").InnerText;
                     PhotoOpk po = new PhotoOpk {PhotoName = path};
                     XmlNode img = di;
                     // The ?. does not make a node optional: double.Parse(null) throws
                     // ArgumentNullException, so every camera needs all six values.
-                    po.Omega = double.Parse(img.SelectSingleNode("//Omega")?.InnerText);
-                    po.Phi = double.Parse(img.SelectSingleNode("//Phi")?.InnerText);
-                    po.kap = double.Parse(img.SelectSingleNode("//Kappa")?.InnerText);
-                    po.X = double.Parse(img.SelectSingleNode("//X")?.InnerText);
-                    po.Y = double.Parse(img.SelectSingleNode("//Y")?.InnerText);
+                    po.Omega = double.Parse(img.SelectSingleNode("Omega")?.InnerText);
+                    po.Phi = double.Parse(img.SelectSingleNode("Phi")?.InnerText);
+                    po.kap = double.Parse(img.SelectSingleNode("Kappa")?.InnerText);
+                    po.X = double.Parse(img.SelectSingleNode("X")?.InnerText);
+                    po.Y = double.Parse(img.SelectSingleNode("Y")?.InnerText);
                     // Z is taken from the Alt element, not from an element named Z.
-                    po.Z = double.Parse(img.SelectSingleNode("//Alt")?.InnerText);
+                    po.Z = double.Parse(img.SelectSingleNode("Alt")?.InnerText);
                     // A repeated path stops the loop completely rather than skipping the
                     // duplicate. Cameras listed after it are not read.
                     if (pl.ContainsKey(path))
@@ -752,32 +753,32 @@ namespace CCIndex
             FileStream fs = new FileStream(saveFile, FileMode.Create);
             using (StreamWriter sw = new StreamWriter(fs))
             {
-                sw.Write("<?xml version=\"1.0\" encoding=\"utf-8\" standalone=\"no\"?>\n</n>");
-                sw.Write("\t<kml xmlns=\"http://www.opengis.net/kml/2.2\" xmlns:gx=\"http://www.google.com/kml/ext/2.2\" xmlns:kml=\"http://www.opengis.net/kml/2.2\" xmlns:atom=\"http://www.w3.org/2005/Atom\">\n</n>");
-                sw.Write("\t<Document id=\"kml.name\">\n</n>");
-                sw.Write("\t<name>CCIndex test1.kml</name>\n</n>");
-                sw.Write("\t<Style id=\"P_ICON_REDCIRCLE_16PX_\">\n</n>");
-                sw.Write("\t<IconStyle> \n</n>");
-                sw.Write("\t<scale>1</scale>\n</n>");
-                sw.Write("\t<Icon>\n</n>");
-                sw.Write("\t<href>tJIMAGE/POINTSTYLE/red_circle_16 px .png</href>\n</n>");
-                sw.Write("\t</Icon>\n</n>");
-                sw.Write("\t<hotSpot x=\"8\" y=\"8\" xunits=\"pixels\" yunits=\"pixels\"/>\n</n>");
-                sw.Write("\t</IconStyle>\n</n>");
-                sw.Write("\t</Style>\n</n>");
-                sw.Write("\t<Folder id=\"polyline fid=-1\">\n</n>");
-                sw.Write("\t<name>人工外截图外范围</name>\n</n>");
-                sw.Write("\t<Placemark id=\"ID_00000005\">\n</n>");
-                sw.Write("\t<name>New line</name>\n</n>");
-                sw.Write("\t<Style>\n</n>");
-                sw.Write("\t<LineStyle>\n</n>");
-                sw.Write("\t<color>ffe89a03</color>\n</n>");
-                sw.Write("\t<width>1</width>\n</n>");
-                sw.Write("\t</LineStyle>\n</n>");
-                sw.Write("\t</Style>\n</n>");
-                sw.Write("\t<LineString>\n</n>");
-                sw.Write("\t<tessellate>1</tessellate>\n</n>");
-                sw.Write("\t<altitudeMode>clampToGround</altitudeMode>\n</n>");
+                sw.Write("<?xml version=\"1.0\" encoding=\"utf-8\" standalone=\"no\"?>\n");
+                sw.Write("\t<kml xmlns=\"http://www.opengis.net/kml/2.2\" xmlns:gx=\"http://www.google.com/kml/ext/2.2\" xmlns:kml=\"http://www.opengis.net/kml/2.2\" xmlns:atom=\"http://www.w3.org/2005/Atom\">\n");
+                sw.Write("\t<Document id=\"kml.name\">\n");
+                sw.Write("\t<name>CCIndex test1.kml</name>\n");
+                sw.Write("\t<Style id=\"P_ICON_REDCIRCLE_16PX_\">\n");
+                sw.Write("\t<IconStyle> \n");
+                sw.Write("\t<scale>1</scale>\n");
+                sw.Write("\t<Icon>\n");
+                sw.Write("\t<href>tJIMAGE/POINTSTYLE/red_circle_16 px .png</href>\n");
+                sw.Write("\t</Icon>\n");
+                sw.Write("\t<hotSpot x=\"8\" y=\"8\" xunits=\"pixels\" yunits=\"pixels\"/>\n");
+                sw.Write("\t</IconStyle>\n");
+                sw.Write("\t</Style>\n");
+                sw.Write("\t<Folder id=\"polyline fid=-1\">\n");
+                sw.Write("\t<name>人工外截图外范围</name>\n");
+                sw.Write("\t<Placemark id=\"ID_00000005\">\n");
+                sw.Write("\t<name>New line</name>\n");
+                sw.Write("\t<Style>\n");
+                sw.Write("\t<LineStyle>\n");
+                sw.Write("\t<color>ffe89a03</color>\n");
+                sw.Write("\t<width>1</width>\n");
+                sw.Write("\t</LineStyle>\n");
+                sw.Write("\t</Style>\n");
+                sw.Write("\t<LineString>\n");
+                sw.Write("\t<tessellate>1</tessellate>\n");
+                sw.Write("\t<altitudeMode>clampToGround</altitudeMode>\n");
                 sw.Write("\t<coordinates> ");
                 foreach (var t in cp)
                 {
@@ -786,13 +787,13 @@ namespace CCIndex
                     sw.Write(" " + t.Value.X + "," + t.Value.Y + ",0" + "\n");
                 }
 
-                sw.Write("\t</coordinates>\n</n>");
-                sw.Write("\t</LineString>\n</n>");
-                sw.Write("\t</Placemark>\n</n>");
-                sw.Write("\t</Folder>\n</n>");
+                sw.Write("\t</coordinates>\n");
+                sw.Write("\t</LineString>\n");
+                sw.Write("\t</Placemark>\n");
+                sw.Write("\t</Folder>\n");
 
 
-                sw.Write("\t</Document>\n</n>");
+                sw.Write("\t</Document>\n");
                 sw.Write("\t</kml>");
 
 
@@ -884,7 +885,8 @@ namespace CCIndex
                 {
                     File.Create(path).Close();
                 }
-                StreamWriter sw = new StreamWriter(path);
+                // Entries are appended, so the day's file keeps every one.
+                StreamWriter sw = new StreamWriter(path, true);
 
                 sw.WriteLine(str);
 

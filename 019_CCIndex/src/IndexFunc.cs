@@ -1,5 +1,10 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
 using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
 using Newtonsoft.Json;
 
 namespace CCIndex
@@ -16,7 +21,9 @@ namespace CCIndex
         /// <returns></returns>
         public static string[] PosFileDataFormat(string[] data)
         {
-            return null;
+            // Every entry is cut at blanks, tabs and commas; the non-empty pieces are the fields.
+            return data.SelectMany(d => (d ?? "").Split(new[] { ' ', '\t', ',' }, StringSplitOptions.RemoveEmptyEntries))
+                .Select(f => f.Trim()).ToArray();
         }
 
 
@@ -28,7 +35,12 @@ namespace CCIndex
         /// <returns></returns>
         public static double ApproxDistance(PointD point1, PointD point2)
         {
-            return 0;
+            // Haversine on a sphere of radius 6371 km, points in degrees (Lng, Lat), metres out.
+            const double r = 6371000;
+            double lat1 = point1.Lat * Math.PI / 180, lat2 = point2.Lat * Math.PI / 180;
+            double dLat = lat2 - lat1, dLng = (point2.Lng - point1.Lng) * Math.PI / 180;
+            double a = Math.Sin(dLat / 2) * Math.Sin(dLat / 2) + Math.Cos(lat1) * Math.Cos(lat2) * Math.Sin(dLng / 2) * Math.Sin(dLng / 2);
+            return 2 * r * Math.Asin(Math.Min(1, Math.Sqrt(a)));
         }
 
         /// <summary>  
@@ -38,7 +50,7 @@ namespace CCIndex
         /// <returns>文件名</returns>  
         public static string GetFileName(string filePath)
         {
-            return null;
+            return Path.GetFileName(filePath);
         }
 
         /// <summary>  
@@ -47,7 +59,12 @@ namespace CCIndex
         /// <returns></returns>
         public static double GetAngle(double firstLng, double firstLat, double nextLng, double nextLat)
         {
-            return 0;
+            // Initial bearing from north, clockwise, 0 to 360 degrees.
+            double lat1 = firstLat * Math.PI / 180, lat2 = nextLat * Math.PI / 180;
+            double dLng = (nextLng - firstLng) * Math.PI / 180;
+            double y = Math.Sin(dLng) * Math.Cos(lat2);
+            double x = Math.Cos(lat1) * Math.Sin(lat2) - Math.Sin(lat1) * Math.Cos(lat2) * Math.Cos(dLng);
+            return (Math.Atan2(y, x) * 180 / Math.PI + 360) % 360;
         }
 
 
@@ -57,7 +74,7 @@ namespace CCIndex
         /// <returns></returns>
         public static PointD GetMiddlePoint(double firstLng, double firstLat, double nextLng, double nextLat)
         {
-            return null;
+            return new PointD((firstLng + nextLng) / 2, (firstLat + nextLat) / 2);
         }
 
 
@@ -69,7 +86,17 @@ namespace CCIndex
         /// <returns></returns>
         public static bool IsInPolygon(PointD checkPoint, List<PointD> polygonPoints)
         {
-            return true;
+            // Ray casting towards +Lng: inside when the ray crosses the outline an odd number of
+            // times.
+            bool inside = false;
+            for (int i = 0, j = polygonPoints.Count - 1; i < polygonPoints.Count; j = i++)
+            {
+                PointD a = polygonPoints[i], b = polygonPoints[j];
+                if ((a.Lat > checkPoint.Lat) != (b.Lat > checkPoint.Lat) &&
+                    checkPoint.Lng < (b.Lng - a.Lng) * (checkPoint.Lat - a.Lat) / (b.Lat - a.Lat) + a.Lng)
+                    inside = !inside;
+            }
+            return inside;
         }
 
         /// <summary>
@@ -80,7 +107,7 @@ namespace CCIndex
         /// <returns></returns>
         public static bool KmlIsInPolygon(List<PointD> kmlPoints, List<PointD> polygonPoints)
         {
-            return true;
+            return kmlPoints.All(p => IsInPolygon(p, polygonPoints));
         }
 
         
@@ -97,12 +124,13 @@ namespace CCIndex
         /// <returns></returns>
         public static void GetCeShe(double ceAngle, double[] startPoint, PosFileCamPhotoData posCpd, out PointD p1, out PointD p2, out PointD p3, out PointD p4)
         {
-            // C# requires every out parameter to be assigned before the method returns, so all
-            // four points are set here on every path, each to null.
-            p1 = null;
-            p2 = null;
-            p3 = null;
-            p4 = null;
+            // The oblique camera looks ceAngle degrees off the vertical along +X (the flight
+            // direction frame of GetEndPointByTrigonometricToPd); its view centre lies
+            // Height * tan(ceAngle) ahead. The footprint is that centre ± ZhengChang along the line
+            // and ± ZhengKuan across it: p1 near left, p2 near right, p3 far right, p4 far left.
+            double centre = posCpd.Height * Math.Tan(ceAngle * Math.PI / 180);
+            Footprint(startPoint, centre - posCpd.ZhengChang, centre + posCpd.ZhengChang, posCpd.ZhengKuan, posCpd.ZhengKuan,
+                out p1, out p2, out p3, out p4);
         }
 
         /// <summary>
@@ -118,12 +146,13 @@ namespace CCIndex
         /// <returns></returns>
         public static void GetCeSheHou(double ceAngle, double[] startPoint, PosFileCamPhotoData posCpd, out PointD p1, out PointD p2, out PointD p3, out PointD p4)
         {
-            // All four out points must be assigned before returning, as C# requires for out
-            // parameters; each is null here, so callers must check before use.
-            p1 = null;
-            p2 = null;
-            p3 = null;
-            p4 = null;
+            // From the near edge of the oblique view: it starts CePosStartChang ahead and reaches
+            // CeDingChang further, CeDiChang wide at the near edge and CeDiChangHou at the far edge;
+            // the tilt stretches the far edge by CeGaoHou / CeGao. p1 near left, p2 near right,
+            // p3 far right, p4 far left.
+            double near = posCpd.CePosStartChang;
+            double far = near + posCpd.CeDingChang * (posCpd.CeGao > 0 ? posCpd.CeGaoHou / posCpd.CeGao : 1) / Math.Cos(ceAngle * Math.PI / 180);
+            Footprint(startPoint, near, far, posCpd.CeDiChang / 2, posCpd.CeDiChangHou / 2, out p1, out p2, out p3, out p4);
         }
 
 
@@ -136,7 +165,8 @@ namespace CCIndex
         /// <returns>返回经度和维度</returns>
         public static double[] GetEndPointByTrigonometric(double angle, double[] startPoint, double distance)
         {
-            return null;
+            PointD end = GetEndPointByTrigonometricToPd(angle, startPoint, distance);
+            return new[] { end.Lng, end.Lat };
         }
 
 
@@ -149,7 +179,12 @@ namespace CCIndex
         /// <returns>返回PointD类</returns>
         public static PointD GetEndPointByTrigonometricToPd(double angle, double[] startPoint, double distance)
         {
-            return null;
+            // Angle counts from +X (east) toward +Y (north); metres become degrees at 1852 m per
+            // arc minute, the longitude scaled by the latitude.
+            double mToLng = 1.0 / (1852 * 60 * Math.Cos(startPoint[1] / 180 * Math.PI));
+            double mToLat = 1.0 / (1852 * 60);
+            return new PointD(startPoint[0] + mToLng * distance * Math.Cos(angle / 180 * Math.PI),
+                startPoint[1] + mToLat * distance * Math.Sin(angle / 180 * Math.PI));
         }
 
         /// <summary>
@@ -162,7 +197,15 @@ namespace CCIndex
         /// <returns></returns>
         public static PhotoOpk GetThisCameraOpk(int vaidPosIndex, string cameraName, List<PhotoOpk> zhengOpk, Dictionary<string, PhotoOpk> cameraOpk)
         {
-            return null;
+            // The strip attitude of the POS record turned by the camera's mounting attitude.
+            if (vaidPosIndex < 0 || vaidPosIndex >= zhengOpk.Count || !cameraOpk.TryGetValue(cameraName, out PhotoOpk mount)) return null;
+            PhotoOpk strip = zhengOpk[vaidPosIndex];
+            PhotoOpk opk = AngleFunc.Z2Q(AngleFunc.R2(strip.Omega, strip.Phi, strip.Kappa) * AngleFunc.R2(mount.Omega, mount.Phi, mount.Kappa));
+            opk.PhotoName = strip.PhotoName;
+            opk.X = strip.X;
+            opk.Y = strip.Y;
+            opk.Z = strip.Z;
+            return opk;
         }
 
 
@@ -175,11 +218,20 @@ namespace CCIndex
         /// <returns></returns>
         public static List<PosInfo> CalcHx(List<PosInfo> thisList, out List<string> hxList, out double hxDistance)
         {
-            // Both out values must be assigned before any return, so hxList is set to null and
-            // hxDistance to zero ahead of the null result.
-            hxList = null;
-            hxDistance = 0.0;
-            return null;
+            // Distance is the step from the previous record (Lng, Lat); hxDistance is the median
+            // step, and a step over 1.5 times it is a gap in the forward overlap: such records get
+            // DistanceError and their names go to hxList.
+            hxList = new List<string>();
+            for (int i = 1; i < thisList.Count; i++)
+                thisList[i].Distance = ApproxDistance(new PointD(thisList[i - 1].Lng, thisList[i - 1].Lat), new PointD(thisList[i].Lng, thisList[i].Lat));
+            List<double> steps = thisList.Skip(1).Select(p => p.Distance).ToList();
+            hxDistance = steps.Count == 0 ? 0.0 : AngleFunc.Median(steps, steps.Count);
+            foreach (PosInfo pos in thisList.Skip(1))
+            {
+                pos.DistanceError = pos.Distance > hxDistance * 1.5;
+                if (pos.DistanceError) hxList.Add(pos.Name);
+            }
+            return thisList;
         }
 
 
@@ -191,7 +243,7 @@ namespace CCIndex
         /// <returns></returns>
         public static byte[] CopyByteWithTow(byte[] a, byte[] b)
         {
-            return null;
+            return a.Concat(b).ToArray();
         }
 
         /// <summary>
@@ -203,7 +255,9 @@ namespace CCIndex
         /// <returns></returns>
         public static byte[] GetLittleByteFromArray(byte[] array, int begin, int bLen)
         {
-            return null;
+            byte[] part = new byte[bLen];
+            Array.Copy(array, begin, part, 0, bLen);
+            return part;
         }
 
         /// <summary>
@@ -213,7 +267,14 @@ namespace CCIndex
         /// <returns></returns>
         public static string CmdByProcess(string cmd)
         {
-            return null;
+            // Runs the command in cmd.exe and returns what it printed.
+            using (Process process = Process.Start(new ProcessStartInfo("cmd.exe", "/c " + cmd)
+                   { UseShellExecute = false, RedirectStandardOutput = true, CreateNoWindow = true }))
+            {
+                string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                return output;
+            }
         }
 
         /// <summary>
@@ -223,7 +284,7 @@ namespace CCIndex
         /// <returns></returns>
         public static ImageCodecInfo GetEncoderInfo(string mimeType)
         {
-            return null;
+            return ImageCodecInfo.GetImageEncoders().FirstOrDefault(e => e.MimeType == mimeType);
         }
 
         /// <summary>
@@ -237,7 +298,39 @@ namespace CCIndex
         /// <returns></returns>
         public static void ImageRotate180(string filePath, string savePath, ImageCodecInfo myImageCodecInfo, EncoderParameters myEncoderParameters, bool isZheng)
         {
+            // An upright photo is saved as it is, any other turned by 180 degrees.
+            using (Bitmap image = new Bitmap(filePath))
+            {
+                if (!isZheng) image.RotateFlip(RotateFlipType.Rotate180FlipNone);
+                image.Save(savePath, myImageCodecInfo, myEncoderParameters);
+            }
+        }
+        /// <summary>
+        /// Corners of a footprint between near and far metres ahead of startPoint (lng, lat) along
+        /// +X, halfNear and halfFar metres to either side at its near and far edge.
+        /// </summary>
+        private static void Footprint(double[] startPoint, double near, double far, double halfNear, double halfFar,
+            out PointD p1, out PointD p2, out PointD p3, out PointD p4)
+        {
+            double[] nearMid = GetEndPointByTrigonometric(0, startPoint, near);
+            double[] farMid = GetEndPointByTrigonometric(0, startPoint, far);
+            p1 = GetEndPointByTrigonometricToPd(90, nearMid, halfNear);
+            p2 = GetEndPointByTrigonometricToPd(-90, nearMid, halfNear);
+            p3 = GetEndPointByTrigonometricToPd(-90, farMid, halfFar);
+            p4 = GetEndPointByTrigonometricToPd(90, farMid, halfFar);
+        }
 
+        /// <summary>
+        /// Metres from point to the segment a-b (all lng, lat), on the local plane of a.
+        /// </summary>
+        internal static double PointToSegmentDistance(PointD point, PointD a, PointD b)
+        {
+            double mx = 1852 * 60 * Math.Cos(a.Lat / 180 * Math.PI), my = 1852 * 60;
+            double bx = (b.Lng - a.Lng) * mx, by = (b.Lat - a.Lat) * my;
+            double px = (point.Lng - a.Lng) * mx, py = (point.Lat - a.Lat) * my;
+            double len = bx * bx + by * by;
+            double t = len == 0 ? 0 : Math.Max(0, Math.Min(1, (px * bx + py * by) / len));
+            return Math.Sqrt((px - t * bx) * (px - t * bx) + (py - t * by) * (py - t * by));
         }
     }
 
@@ -255,7 +348,19 @@ namespace CCIndex
         /// <returns>12张相机角度</returns>
         public static PhotoOpk DsAngel(List<PhotoOpk> zhengOpk, List<PhotoOpk> ceOpk, int n, string name)
         {
-            return null;
+            // The mounting of camera name: for each of the first n photos, the turn from the
+            // vertical photo's attitude to the oblique one (R2(zheng)ᵀ · R2(ce)), as omega, phi
+            // and kappa; the median of each angle over the photos.
+            List<PhotoOpk> turns = zhengOpk.Zip(ceOpk, (z, c) => Z2Q(Rzh(new[] { z.Omega, z.Phi, z.Kappa }, new[] { c.Omega, c.Phi, c.Kappa })))
+                .Take(n).ToList();
+            if (turns.Count == 0) return null;
+            return new PhotoOpk
+            {
+                PhotoName = name,
+                Omega = Median(turns.Select(t => t.Omega).ToList(), turns.Count),
+                Phi = Median(turns.Select(t => t.Phi).ToList(), turns.Count),
+                Kappa = Median(turns.Select(t => t.Kappa).ToList(), turns.Count)
+            };
         }
 
         /// <summary>
@@ -267,24 +372,39 @@ namespace CCIndex
         /// <returns></returns>
         public static LinearAlgebra.Matrix R2(double omega, double phi, double kappa)
         {
-            return null;
+            // R = Rω · Rφ · Rκ, angles in degrees.
+            double o = omega * Math.PI / 180, p = phi * Math.PI / 180, k = kappa * Math.PI / 180;
+            return new LinearAlgebra.Matrix(new[,]
+            {
+                { Math.Cos(p) * Math.Cos(k), -Math.Cos(p) * Math.Sin(k), Math.Sin(p) },
+                { Math.Cos(o) * Math.Sin(k) + Math.Sin(o) * Math.Sin(p) * Math.Cos(k), Math.Cos(o) * Math.Cos(k) - Math.Sin(o) * Math.Sin(p) * Math.Sin(k), -Math.Sin(o) * Math.Cos(p) },
+                { Math.Sin(o) * Math.Sin(k) - Math.Cos(o) * Math.Sin(p) * Math.Cos(k), Math.Sin(o) * Math.Cos(k) + Math.Cos(o) * Math.Sin(p) * Math.Sin(k), Math.Cos(o) * Math.Cos(p) }
+            });
         }
 
 
         //取一组观测数据的中值
-        private static double Median(IList<double> a, int n)
+        internal static double Median(IList<double> a, int n)
         {
-            return 0;
+            List<double> sorted = a.Take(n).OrderBy(v => v).ToList();
+            return sorted.Count % 2 == 1 ? sorted[sorted.Count / 2] : (sorted[sorted.Count / 2 - 1] + sorted[sorted.Count / 2]) / 2;
         }
 
         private static LinearAlgebra.Matrix Rzh(double[] a, double[] b)
         {
-            return null;
+            // The turn from attitude a (omega, phi, kappa) to attitude b: R2(a)ᵀ · R2(b).
+            return R2(a[0], a[1], a[2]).Transpose() * R2(b[0], b[1], b[2]);
         }
 
         public static PhotoOpk Z2Q(LinearAlgebra.Matrix r)
         {
-            return null;
+            // The omega, phi and kappa (degrees) of R2's matrix.
+            return new PhotoOpk
+            {
+                Omega = Math.Atan2(-r[1, 2], r[2, 2]) * 180 / Math.PI,
+                Phi = Math.Asin(Math.Max(-1, Math.Min(1, r[0, 2]))) * 180 / Math.PI,
+                Kappa = Math.Atan2(-r[0, 1], r[0, 0]) * 180 / Math.PI
+            };
         }
     }
 }

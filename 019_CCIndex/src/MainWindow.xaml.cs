@@ -1,4 +1,3 @@
-using CCIndex.Srs;
 using HostShare.GUI;
 using MahApps.Metro.Controls;
 using Microsoft.Win32;
@@ -101,6 +100,13 @@ namespace CCIndex
         /// 每个文件夹所对应的影像路径,按照索引数排序
         /// </summary>
         private List<string> _mDirList;
+
+        /// <summary>
+        /// The data of the import steps, handed to the photo step.
+        /// </summary>
+        public PageImport PageImport { get; } = new PageImport();
+
+        public UserConfig UserConfig { get; } = new UserConfig();
 
         /// <summary>
         /// The log is opened first so the startup lines land in it. The EPSG list must exist before
@@ -238,6 +244,9 @@ namespace CCIndex
                     this.BtnNext.Visibility = Visibility.Visible;
                     break;
                 case 1:
+                    this._mPosPage.EpsgList = EpsgCfg.EpsgList;
+                    this._mPosPage.EpsgNo = this._mEpsgNo;
+                    this._mPosPage.PosInfoDataGrid.ItemsSource = this._mPosDataTable;
                     this.ChangePage.Content = this._mPosPage;
                     this.BtnSet1.Foreground = new SolidColorBrush((System.Windows.Media.Color)System.Windows.Media.ColorConverter.ConvertFromString("#000000"));
                     this.BtnSet2.Foreground = new SolidColorBrush((System.Windows.Media.Color)System.Windows.Media.ColorConverter.ConvertFromString("#FF2997E2"));
@@ -261,6 +270,14 @@ namespace CCIndex
                             StepLength = Convert.ToInt32(this._mCameraPage.MStepLength.Text)
                         };
                     }
+                    // The photo page takes what the earlier steps gathered when it is shown.
+                    this.PageImport._mPosDataTable = this._mPosDataTable;
+                    this.PageImport._mPosList = this._mPosList;
+                    this.PageImport._mHxList = this._mHxList;
+                    this.PageImport._mHxErrorList = this._mHxErrorList;
+                    this.PageImport._mFileList = this._mFileList;
+                    this.PageImport.EpsgNo = this._mEpsgNo;
+                    this.UserConfig.CameraSetting = MCameraSetting;
                     _mPhotoPage = _mPhotoPage ?? new PagePhoto(this);
                     this.ChangePage.Content = this._mPhotoPage;
                     this.BtnSet1.Foreground = new SolidColorBrush((System.Windows.Media.Color)System.Windows.Media.ColorConverter.ConvertFromString("#000000"));
@@ -319,14 +336,29 @@ namespace CCIndex
 
         private void BtnNextOnClick(object sender, RoutedEventArgs e)
         {
-            // Past 3 wraps to 0, so both 3 and 4 lead back to camera settings. For example, 3
-            // becomes 4, then 0.
-            this._mNowTag++;
-            if (this._mNowTag is > 3 or < 0)
+            // The first three steps are left through their own checks, which move on themselves.
+            switch (this._mNowTag)
             {
-                this._mNowTag = 0;
+                case 0:
+                    this.CameraSet();
+                    break;
+                case 1:
+                    this.PosSet();
+                    break;
+                case 2:
+                    this.CreateIndex();
+                    break;
+                default:
+                    // Past 3 wraps to 0, so both 3 and 4 lead back to camera settings. For
+                    // example, 3 becomes 4, then 0.
+                    this._mNowTag++;
+                    if (this._mNowTag is > 3 or < 0)
+                    {
+                        this._mNowTag = 0;
+                    }
+                    this.NowSetShow();
+                    break;
             }
-            this.NowSetShow();
             // Entering the POS or photo step always unchecks the select-all box on the POS page.
             if (this._mNowTag is 1 or 2)
             {
@@ -372,6 +404,8 @@ namespace CCIndex
                     return;
                 }
             }
+            // The records read from the chosen spreadsheets replace those imported before.
+            this._mPosDataTable = this._mPosPage.GetPosInfos() ?? this._mPosDataTable;
             this._mNowTag = 2;
             this.NowSetShow();
         }
@@ -400,11 +434,28 @@ namespace CCIndex
                 }
             }
             this._mIndexList = this._mPhotoPage.MIndexFileList;
+            this._mIndexPage.SetData(this._mPosList.ToArray(), MCameraSetting ?? new CameraSetting(), this._mPosDataTable, this._mDirPhotoList, this._mDirList, this._mEpsgNo);
             this._mNowTag = 3;
             this.NowSetShow();
             // Must come after NowSetShow, because case 3 hides both buttons.
             this.BtnReturn.Visibility = Visibility.Visible;
             this.BtnNext.Visibility = Visibility.Hidden;
+        }
+
+        private void BtnSet2OnClick(object sender, RoutedEventArgs e)
+        {
+            this._mNowTag = 1;
+            this.NowSetShow();
+        }
+
+        private void BtnSet3OnClick(object sender, RoutedEventArgs e)
+        {
+            this.PosSet();
+        }
+
+        private void BtnCreateIndexOnClick(object sender, RoutedEventArgs e)
+        {
+            this.CreateIndex();
         }
 
         private void BtnReturnOnClick(object sender, RoutedEventArgs e)
@@ -505,6 +556,7 @@ namespace CCIndex
                     return;
                 }
                 ProgramLog.Log.Info($"图像影像路径文件地址:{folderPath.SelectedPath}");
+                this._mFileList = folderPath.SelectedPath;
                 this._mCameraPage.DataGrid1.Items.Clear();
                 this._mPosDataTable = FileGet.GetPosInfoListFromDir(folderPath.SelectedPath, this._mEpsgNo);
                 // The search covers every subfolder. Windows matches the pattern without regard to
@@ -516,6 +568,7 @@ namespace CCIndex
                     string dir = Path.GetDirectoryName(file); 
                         // A null directory name is stored as an empty string.
                         this._mDirList.Add(dir ?? string.Empty);
+                    if (!this._mPosList.Contains(file)) this._mPosList.Add(file);
                 }
                 // _mDirList is never cleared, so folders from earlier imports remain and Distinct
                 // drops repeats. The descending sort followed by Reverse gives ascending length,
@@ -523,6 +576,8 @@ namespace CCIndex
                 // becomes "C:\a", "C:\a\cc", "C:\a\bb".
                 this._mDirList = this._mDirList.Distinct().OrderByDescending(o => o.Length).ToList().Reverse<string>()
                     .ToList<string>();
+                // The photos of each folder, with their POS records, for the index step.
+                this._mDirPhotoList = FileGet.GetDirPhotoList(this._mDirList, this._mPosDataTable);
             }
             catch (Exception ex)
             {

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using CCIndex.Model;
 using TORVIRA.Model.PointCloud.CoreData;
 using TORVIRA.PointCloud.CoreData;
 using HostShare.Forms;
@@ -18,7 +17,7 @@ using HostShare.Model;
 using HostShare.Other;
 using MahApps.Metro.Controls;
 using Application = System.Windows.Application;
-using MessageBox = HostShare.GUI.MessageBox;
+using MessageBox = System.Windows.MessageBox;
 
 namespace CCIndex
 {
@@ -985,8 +984,8 @@ namespace CCIndex
                 MessageBox.Show("请选择完整的参数文件");
                 return;
             }
-            if (CheckBoxOpk1.IsChecked==true) BtnZhengIndexOnClick(sender, e);
-            if (CheckBoxOpk2.IsChecked==true) BtnZhengIndexOnClick(sender, e);
+            // One run handles both boxes.
+            if (CheckBoxOpk1.IsChecked==true || CheckBoxOpk2.IsChecked==true) BtnZhengIndexOnClick(sender, e);
         }
 
         private void BtnAreaXmlOnClick(object sender, RoutedEventArgs e)

@@ -26,7 +26,8 @@ namespace CCIndex
         {
             InitializeComponent();
             _pW = mainWindow ?? throw new ArgumentNullException($"{nameof(mainWindow)}");
-            _mClist = new List<CameraSetting>();
+            // Edit and delete work on the saved camera library.
+            _mClist = DaFile.Instance.AllCameraSetting;
             _selectedCs = new CameraSetting();
             _thisNumber = new[] { "0", "1", "2", "3", "4", "5", "6", "7", "8", "9", ".", "-", "+" };
             _mSetIndex = 1;
@@ -47,6 +48,7 @@ namespace CCIndex
 
         private void ReSetCameraList()
         {
+            DaFile.Instance.Save();
             CBoxModelList.ItemsSource = DaFile.Instance.AllCameraSetting.Select(p => p.ModelName + " " + p.CameraType).ToList();
             // Zero width hides the edit column, while the star width lets the display column take
             // the whole row.
@@ -150,7 +152,7 @@ namespace CCIndex
         {
             if (string.IsNullOrEmpty(TbName.Text) || string.IsNullOrEmpty(CbModelType.Text)) { this.Inf("请输入相机名称和型号").ShowDialog(); return; }
             if (double.TryParse(TbZhengLen.Text, out _) && double.TryParse(TbCeWith.Text, out _)
-                && double.TryParse(TbZhengFoc.Text, out _) && double.TryParse(TbCeWith.Text, out _)
+                && double.TryParse(TbZhengFoc.Text, out _) && double.TryParse(TbZhengWith.Text, out _)
                 && double.TryParse(TbZhengPix.Text, out _) && double.TryParse(TbCePix.Text, out _))
             {
                 // Matches on the camera that was selected before editing, so a rename still finds
@@ -162,6 +164,7 @@ namespace CCIndex
                     q.CameraType = CbModelType.Text;
                     q.ColNum = int.Parse(TbZhengWith.Text);
                     q.RowNum = int.Parse(TbZhengLen.Text);
+                    q.Focal = double.Parse(TbZhengFoc.Text);
                     q.Ccd = 35.82;
                     // With 8000 columns this is 35.82 / 8000 * 1000 = 4.4775. Zero columns gives
                     // infinity.
@@ -185,8 +188,9 @@ namespace CCIndex
                         CameraType = CbModelType.Text,
                         ColNum = int.Parse(TbZhengWith.Text),
                         RowNum = int.Parse(TbZhengLen.Text),
+                        Focal = double.Parse(TbZhengFoc.Text),
                         Ccd = 35.82,
-                        PixelSize = Math.Round(35.82 / 8000 * 1000, 2),
+                        PixelSize = Math.Round(35.82 / int.Parse(TbZhengWith.Text) * 1000, 2),
                         FovVertical = fovVertical,
                         HideAngle = 2 * Math.Atan(35.82 * 1.414 / (2 * double.Parse(TbZhengFoc.Text))) * 180 / Math.PI,
                         FovHorizontal = 0.75 * fovVertical
@@ -301,6 +305,24 @@ namespace CCIndex
             LabCeWith.Text = _selectedCs.ColNum + string.Empty;
             LabCeFoc.Text = _selectedCs.Focal + string.Empty;
             LabCePix.Text = _selectedCs.PixelSize + string.Empty;
+        }
+
+        /// <summary>
+        /// Selects the camera clicked last, or else the first, and shows it as the current camera.
+        /// </summary>
+        private void SelectCameraSetting()
+        {
+            var items = CBoxModelList.Items.Cast<string>().ToList();
+            if (items.Count == 0) return;
+            var index = items.FindIndex(p => p.Split(' ')[0] == _mLastClickCs);
+            CBoxModelList.SelectedIndex = index < 0 ? 0 : index;
+            MCameraModel.Text = _selectedCs.ModelName;
+            MPixelSizeX.Text = MPixelSizeY.Text = _selectedCs.PixelSize.ToString(CultureInfo.CurrentCulture);
+            MResolution.Text = $"{_selectedCs.ColNum}*{_selectedCs.RowNum}";
+            MHorizonalFov.Text = ((int)_selectedCs.FovHorizontal).ToString();
+            MVerticalFov.Text = ((int)_selectedCs.FovVertical).ToString();
+            MFocalLength.Text = _selectedCs.Focal.ToString(CultureInfo.CurrentCulture);
+            MStepLength.Text = _selectedCs.StepLength.ToString();
         }
 
         private void CBoxModelListOnSelectionChanged(object sender, SelectionChangedEventArgs e)

@@ -25,6 +25,10 @@ namespace CCIndex
 
             return;
         }
+        public PageModel(MainWindow mainWindow) : this()
+        {
+        }
+
         private void PageLoaded(object sender, RoutedEventArgs e)
         {
             return;
@@ -41,6 +45,8 @@ namespace CCIndex
             // path.
             TbSelected.Text = "Demo";
 
+            // The models and the import scripts are kept in the Data folder.
+            Directory.CreateDirectory(Environment.CurrentDirectory + "\\Data");
             List<string> inputPaths = new List<string>(Directory.GetFiles(Environment.CurrentDirectory + "\\Data", "*.xlsx"));
 
             try

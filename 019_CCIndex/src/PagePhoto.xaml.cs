@@ -14,8 +14,8 @@ using System.Windows.Media;
 using static CCIndex.HandleDir;
 using HostShare;
 using HostShare.GUI;
-using HostShare.MsOffice;
 using Newtonsoft.Json;
+using Ookii.Dialogs.Wpf;
 using Newtonsoft.Json.Linq;
 using Point = System.Windows.Point;
 using Color = System.Drawing.Color;
@@ -113,10 +113,8 @@ namespace CCIndex
         private void PageLoaded(object sender, RoutedEventArgs e)
         {
             Init();
-            // epsg is passed as null, so whether the rest of SetData runs depends on what
-            // StringCheck.IsNormalStr returns for null.
             SetData(_pW.PageImport._mPosDataTable, _pW.PageImport._mPosList, _pW.PageImport._mHxList,
-                _pW.PageImport._mHxErrorList, _pW.PageImport._mFileList, _pW.UserConfig.CameraSetting, null);
+                _pW.PageImport._mHxErrorList, _pW.PageImport._mFileList, _pW.UserConfig.CameraSetting, _pW.PageImport.EpsgNo);
             InitPosDgv();
         }
 
@@ -234,8 +232,10 @@ namespace CCIndex
 
             IndexCreateDo();
 
-            // Each call that reaches this point subscribes these handlers once more.
+            // Subscribed once, however often SetData runs.
+            Tab.DataContextChanged -= TabControlDataContextChanged;
             Tab.DataContextChanged += TabControlDataContextChanged;
+            TextFileSize.TextChanged -= TextFileSizeTextChanged;
             TextFileSize.TextChanged += TextFileSizeTextChanged;
         }
 
@@ -380,9 +380,9 @@ namespace CCIndex
                 if (_mPosDataTable[i].IsValid)
                 {
                     DgvPosList.Rows[i].Cells[1].Value = _mPosDataTable[i].DateTime;
-                    DgvPosList.Rows[i].Cells[2].Value = _mPosDataTable[i].X ?? "";
-                    DgvPosList.Rows[i].Cells[3].Value = _mPosDataTable[i].Y ?? "";
-                    DgvPosList.Rows[i].Cells[4].Value = _mPosDataTable[i].Z ?? "";
+                    DgvPosList.Rows[i].Cells[2].Value = _mPosDataTable[i].X;
+                    DgvPosList.Rows[i].Cells[3].Value = _mPosDataTable[i].Y;
+                    DgvPosList.Rows[i].Cells[4].Value = _mPosDataTable[i].Z;
                     ++_mPosValidCount;
                 }
                 else
@@ -436,7 +436,13 @@ namespace CCIndex
         {
             VistaFolderBrowserDialog dlg = new VistaFolderBrowserDialog();
             if ((bool)dlg.ShowDialog())
+            {
                 TextPhotoPath.Text = dlg.SelectedPath;
+                // The chosen photo folder replaces the one of the import step.
+                _mFileList = dlg.SelectedPath;
+                DirList = ListDir.GetDirList(_mFileList);
+                IndexCreateDo();
+            }
         }
 
         private void NumberTextBoxPreviewTextInput(object sender, TextCompositionEventArgs e)

@@ -70,6 +70,29 @@ namespace CCIndex
             InitializeComponent();
         }
 
+        public PagePos(MainWindow mainWindow) : this()
+        {
+        }
+
+        /// <summary>
+        /// No POS record to go on with: no file chosen and none imported.
+        /// </summary>
+        public bool IsEmptyCheckList()
+        {
+            return _mFileStr.Count == 0 && !(PosInfoDataGrid.ItemsSource is IEnumerable<PosInfo> rows && rows.Any());
+        }
+
+        /// <summary>
+        /// The records read without a height (stored as -9999), whose coordinates are not joined.
+        /// </summary>
+        public List<PosInfo> NoCheck_error => (_mPosDataTable ?? new List<PosInfo>()).Where(p => Math.Abs(p.Height + 9999) < 1e-9).ToList();
+
+        private void BtnAllSelOnClick(object sender, RoutedEventArgs e)
+        {
+            if (BtnAllSel.IsChecked == true) PosInfoDataGrid.SelectAll();
+            else PosInfoDataGrid.UnselectAll();
+        }
+
         private void PageLoaded(object sender, RoutedEventArgs e)
         {
             ComboBoxEpsg.Items.Clear();            
@@ -303,7 +326,7 @@ namespace CCIndex
         // 展示DataGridView数据且筛选
         private void DgvShowByCondition()
         {
-            var rGncor = 0;
+            var rGncor = -1;
             // SelectionChanged fires while LoadFilesData clears and refills the combos; this guard
             // stops the reload until longitude, latitude, height and Z all show a selection.
             if (ComboBoxLng.Text.Length <= 0 || ComboBoxLat.Text.Length <= 0 || ComboBoxHeight.Text.Length <= 0 ||
@@ -320,6 +343,8 @@ namespace CCIndex
             foreach (var st in _mFileStr)
             {
                 var col = AsposeOper.ExcelDataGv(st);
+                // Rows are compared within their own file.
+                rGncor = -1;
                 for (var j = 0; j < col.Rows.Count; j++)
                 {
                     // Rows with an empty or DBNull X, Y or Z are left out.
@@ -329,9 +354,9 @@ namespace CCIndex
                         col.Rows[j][ComboBoxY.SelectedIndex].ToString() == "" ||
                         col.Rows[j][ComboBoxZ.SelectedIndex] == DBNull.Value ||
                         col.Rows[j][ComboBoxZ.SelectedIndex].ToString() == "") continue;
-                    if (rGncor == 0)
+                    if (rGncor == -1)
                         rGncor = j;
-                    if (rGncor != 0)
+                    if (rGncor != j)
                     {
                         // A row whose trimmed X, Y and Z all equal those of the row at rGncor is
                         // skipped.
@@ -353,6 +378,12 @@ namespace CCIndex
 
                 col.Clear();
             }
+
+            // The rows kept are shown, one column per cell.
+            ClearShow();
+            DgViewPosList.ColumnCount = _mMaxCnt;
+            foreach (var row in _mData) DgViewPosList.Rows.Add(row.Cast<object>().ToArray());
+            LabCount.Text = $"{_mData.Count}";
         }
 
         #endregion

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace CCIndex
 {
@@ -292,6 +294,82 @@ namespace CCIndex
             {
                 z = value;
             }
+        }
+
+        /// <summary>
+        /// A row of the POS table of the index database.
+        /// </summary>
+        public PosInfo(TORVIRA.Model.PointCloud.CoreData.Pos pos)
+        {
+            ImgId = pos.FileName;
+            Name = pos.FileName;
+            X = pos.MeterCenterX;
+            Y = pos.MeterCenterY;
+            Z = pos.MeterCenterZ;
+            G = pos.XyaAngle;
+            GroupId = pos.GroupId;
+            IsValid = true;
+        }
+
+        /// <summary>
+        /// 影像编号（文件名，不含扩展名）
+        /// </summary>
+        public string ImgId { get; set; }
+
+        /// <summary>
+        /// 影像名称
+        /// </summary>
+        public string Name { get; set; }
+
+        /// <summary>
+        /// POS 数据所在文件
+        /// </summary>
+        public string Path { get; set; }
+
+        public int Index { get => PosIndex; set => PosIndex = value; }
+
+        public DateTime DateTime { get => PosDateTime; set => PosDateTime = value; }
+
+        public double Lng { get; set; }
+
+        public double Lat { get; set; }
+
+        /// <summary>
+        /// N, S, E or W: the side the offset column moves the point to.
+        /// </summary>
+        public string FourDirections { get; set; }
+
+        public double MeterCenterX { get => X; set => X = value; }
+
+        public double MeterCenterY { get => Y; set => Y = value; }
+
+        public double MeterCenterZ { get => Z; set => Z = value; }
+
+        /// <summary>
+        /// 航向角（度）
+        /// </summary>
+        public double G { get; set; }
+
+        public uint GroupId { get; set; }
+
+        /// <summary>
+        /// 姿态（度），随影像写入带姿态的位置信息
+        /// </summary>
+        public double Omega { get; set; }
+
+        public double Phi { get; set; }
+
+        public double Kappa { get; set; }
+
+        /// <summary>
+        /// The records whose point lies within distance (m) of the route line through kmlPoints
+        /// (lng, lat), in their order.
+        /// </summary>
+        public static List<PosInfo> CutPosInfoList(List<PosInfo> posList, List<PointD> kmlPoints, double distance)
+        {
+            var route = kmlPoints.Select(p => new PointD(p.Lng, p.Lat)).ToList();
+            return posList.Where(p => Enumerable.Range(0, route.Count - 1)
+                .Any(i => IndexFunc.PointToSegmentDistance(new PointD(p.Lng, p.Lat), route[i], route[i + 1]) <= distance)).ToList();
         }
     }
 }

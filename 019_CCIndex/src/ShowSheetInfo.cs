@@ -97,6 +97,16 @@ namespace CCIndex
         /// <summary>
         /// 路径名+sheet表名
         /// </summary>
+        /// <summary>
+        /// Ticked in the sheet picker: the same as IsUser.
+        /// </summary>
+        public bool MFlag { get => IsUser; set => IsUser = value; }
+
+        /// <summary>
+        /// The same as SheetName.
+        /// </summary>
+        public string Name { get => SheetName; set => SheetName = value; }
+
         public string FilePath
         {
             // Stored independently of SheetName, and nothing here joins or splits the two.

@@ -56,6 +56,11 @@ namespace CCIndex
                 sheetName = value;
             }
         }
+        /// <summary>
+        /// The same as SheetName.
+        /// </summary>
+        public string Name { get => SheetName; set => SheetName = value; }
+
         public Cells CellData
         {
             get

@@ -41,12 +41,8 @@ namespace CCIndex
             if (list != null && list.Count != 0)
             {
                 DialogResult = true;
-                foreach (var str in list)
-                {
-                    var sheetName = str;
-                    // Each ticked name removes every sheet with that name.
-                    PosWorkSheetList.RemoveAll(p => p.Name == sheetName);
-                }
+                // The ticked sheets are kept; every other sheet is removed.
+                PosWorkSheetList.RemoveAll(p => !list.Contains(p.Name));
             }
             else
             {

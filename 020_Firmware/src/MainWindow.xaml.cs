@@ -4,9 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Ports;
 using System.Net;
-using System.Security.Cryptography;
-using System.Text;
-using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
@@ -17,7 +14,9 @@ using Component.TPLinkNS;
 using Component.Transact;
 using Microsoft.Win32;
 using HostShare;
-using MessageBox = HostShare.Service.MessageBox;
+using HostShare.Service;
+using MessageBox = System.Windows.MessageBox;
+using static Firmware.FirmwareImage;
 
 namespace Firmware
 {
@@ -33,16 +32,7 @@ namespace Firmware
         UInt32 _mCrcVal;   // 校验
         ActionState _mState;  // 状态机
         Boolean _isInit;
-
-        enum ActionState
-        {
-            Initialized,   // 擦除
-            EnterMode,     // 进入IAP模式
-            Erased,        // IAP模式已进入
-            Downloading,   // 下载中
-            Verify,        // 校验中
-            None
-        }
+        IapLoader _mIap;
 
         /// <summary>
         /// 构造函数
@@ -52,6 +42,8 @@ namespace Firmware
             InitializeComponent();
 
             DevMonitor.gDevChangedEvent += OnDevChangedEvent;
+            // The monitor raises gDevChangedEvent once it is registered with this window.
+            new DevMonitor(this);
             // The timer is bound to the window dispatcher, so each Tick runs on the UI thread,
             // every 200 ms.
             _mSndIapTmr = new DispatcherTimer(DispatcherPriority.Normal, Dispatcher);
@@ -84,6 +76,17 @@ namespace Firmware
 
         private void OnSndIapTmrTick(object sender, EventArgs e)
         {
+            // Each answer of the bootloader moves the state or the bytes sent on; 5 s without one
+            // ends the update.
+            if (_mIap.State != _mState || _mIap.Sent != (long)PrgBar.Value) _mStartTs = DateTime.Now;
+            _mState = _mIap.State;
+            PrgBar.Value = _mIap.Sent;
+            if (_mIap.Result == null && (DateTime.Now - _mStartTs).TotalSeconds < 5) return;
+
+            _mSndIapTmr.Stop();
+            _mBinReader.Close();
+            LabInfo.Text = _mIap.Result == true ? "升级成功！" : "升级失败！";
+            BtnUpdate.IsEnabled = true;
         }
 
         /* 初始化串口列表 */
@@ -123,7 +126,13 @@ namespace Firmware
             {
                 var filePath = Quicker.BaseDir + "G5018.img"; // 测试
 
-                DecodeImage(filePath);  // 自解码，后续可制作时加密
+                var binPath = DecodeImage(filePath);  // 自解码，后续可制作时加密
+                // The decoded payload goes to the bootloader, and its size starts the update.
+                if (binPath != "")
+                {
+                    _mBinReader = new BinaryReader(File.OpenRead(binPath));
+                    _mImgSize = _mBinReader.BaseStream.Length;
+                }
                 var uploadSuccess = (_mImgSize > 0);
                 // Controls can only be changed on the dispatcher thread, so the progress reset and
                 // the link steps are marshalled back.
@@ -148,7 +157,27 @@ namespace Firmware
         /* 创建链路实例 */
         private Boolean CreateLink()
         {
-            return true;
+            if (_mLink != null && _mLink.Client.InWork) return true;
+            // Without a detected device the port picked in the list is used.
+            if (_mCommAdapter == null && CbxPortNum.SelectedItem != null) InitComm(CbxPortNum.SelectedItem.ToString());
+            if (_mCommAdapter == null)
+            {
+                LabInfo.Text = "未找到飞控！";
+                return false;
+            }
+            _mLink = new TPLink(_mCommAdapter);
+            return _mLink.Open();
+        }
+
+        /* 进入IAP模式 */
+        private void EnterIapMode()
+        {
+            _mIap = new IapLoader(_mLink, _mBinReader);
+            _mStartTs = DateTime.Now;
+            LabInfo.Text = "正在升级...";
+            _mIap.Start();
+            _mState = _mIap.State;
+            _mSndIapTmr.Start();
         }
 
         private void OnTlmReceived(TPLink lnk, LinkDef.TlmType tlmType)
@@ -227,7 +256,7 @@ namespace Firmware
                     catch (Exception ex)
                     {
                         Trace.WriteLine(string.Format("{0}  {1}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), ex.Message));
-                        MessageBox.ShowOk("下载文件失败！", "Error");
+                        MessageBox.Show("下载文件失败！", "Error");
 
                         // A failed download can leave a partial file. Removing it is best-effort,
                         // and errors are ignored.
@@ -247,111 +276,6 @@ namespace Firmware
         private static string GetListUrl()
         {
             return "";
-        }
-
-        private static string FileMd5(Stream stream)
-        {
-            var md5Str = "";
-            try
-            {
-                // Read in 128 KiB chunks.
-                int bufferSize = 131072;
-                var buffer = new byte[bufferSize];
-
-                var md5 = new MD5CryptoServiceProvider();
-
-                int readLength = 0;
-
-                while ((readLength = stream.Read(buffer, 0, bufferSize)) > 0)
-                {
-                    // Chunks are fed in file order, and the output buffer may be the input buffer
-                    // itself.
-                    md5.TransformBlock(buffer, 0, readLength, buffer, 0);
-                }
-
-                // An empty final block completes the hash so that Hash can be read.
-                md5.TransformFinalBlock(buffer, 0, 0);
-
-                // Any read or hash error is swallowed and leaves the result empty.
-                md5Str = BitConverter.ToString(md5.Hash);
-
-                Thread.Sleep(200);
-            }
-            catch (Exception)
-            {
-            }
-
-            return md5Str;
-        }
-
-        private static string DecodeImage(string filePath)
-        {
-            try
-            {
-                string pipei = "(?<=/).*";
-                Regex rg = new System.Text.RegularExpressions.Regex(pipei);
-                FileStream fs = new FileStream(filePath, FileMode.Open);
-                BinaryReader reader = new BinaryReader(fs);
-                // The payload is the file length rounded down to an even count, minus the 512-byte
-                // header. For a 10,001-byte file that is 10,000 - 512 = 9,488 bytes. A file
-                // shorter than 512 bytes gives a negative size, the allocation throws, and the
-                // method returns "".
-                Byte[] payload = new Byte[Convert.ToInt32(reader.BaseStream.Length - reader.BaseStream.Length % 2L) - 512];
-                // Skip the 512-byte header so the payload starts at the first byte after it.
-                reader.BaseStream.Seek(512L, SeekOrigin.Begin);
-                int size = Convert.ToInt32(reader.BaseStream.Length - reader.BaseStream.Length % 2L) - 512;
-                for (uint i = 0; i < size; i++)
-                { payload[i] = reader.ReadByte(); }
-                // The file name is the last backslash-separated segment, and the directory is
-                // rebuilt from the segments before it.
-                string name = filePath.Split('\\')[filePath.Split('\\').Length - 1];
-                string newFilePath = filePath.Split('\\')[0];
-                for (int i = 1; i < filePath.Split('\\').Length - 1; i++)
-                {
-                    newFilePath = newFilePath + "\\" + filePath.Split('\\')[i];
-                }
-                fs.Close();
-                // The source file is deleted here, so any failure after this point leaves only
-                // what has been written since.
-                File.Delete(filePath);
-                // The regex keeps the text after the first '/' in the name. A name without '/' has
-                // no match, indexing [0] throws, and the method returns "".
-                fs = new FileStream(newFilePath + "\\" + rg.Matches(name)[0] + "_encrypted.bin", FileMode.Create);
-                reader = new BinaryReader(fs);
-
-                BinaryWriter writer = new BinaryWriter(fs);
-                writer.Write(payload);  //写入这些字节
-                fs.Close();
-                fs.Dispose();
-                writer.Dispose();
-
-                FileStream md5Stream = new FileStream(newFilePath + "\\" + rg.Matches(name)[0] + "_encrypted.bin", FileMode.Open);
-                string md5 = FileMd5(md5Stream);
-                md5Stream.Close();
-                md5Stream.Dispose();
-
-                fs = new FileStream(filePath, FileMode.Create);
-                writer = new BinaryWriter(fs);
-                Byte[] output = new Byte[Convert.ToInt32(reader.BaseStream.Length - reader.BaseStream.Length % 2L) + 512];
-                reader.BaseStream.Seek(512L, SeekOrigin.Current);
-                for (uint i = 0; i < Convert.ToInt32(reader.BaseStream.Length - reader.BaseStream.Length % 2L) + 512; i++)
-                { output[i] = reader.ReadByte(); }
-                // BitConverter.ToString gives 47 characters for 16 hash bytes (hex pairs joined by
-                // hyphens). Only the first 32 characters are copied, at offset 512.
-                Array.Copy(Encoding.Default.GetBytes(md5), 0, output, 512, 32);
-                writer.Write(output);  //写入这些字节
-                fs.Close();
-                fs.Dispose();
-                writer.Dispose();
-                md5Stream.Dispose();
-                return filePath;
-
-            }
-            catch (System.Exception)
-            {
-                return "";
-            }
-
         }
     }
 }

@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+namespace TORVIRA.PointCloud.CoreData
+{
+    /// <summary>
+    /// A unit of work on the index database (SQLite, file DataSource): each set is a table named
+    /// after its row class, with a column per public property of a simple type, made when missing.
+    /// A set reads its table on first use; rows added to it are written by SaveChanges.
+    /// </summary>
+    public abstract class DbContextBase : IDisposable
+    {
+        private readonly SQLiteConnection _mConnection;
+        private readonly List<Action> _mSaves = new List<Action>();
+
+        /// <summary>
+        /// The database file; CCIndex.db beside the program unless set.
+        /// </summary>
+        public static string DataSource { get; set; } = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CCIndex.db");
+
+        protected DbContextBase()
+        {
+            _mConnection = new SQLiteConnection($"Data Source={DataSource}");
+            _mConnection.Open();
+        }
+
+        protected DbSet<T> Set<T>() where T : new()
+        {
+            var columns = Columns<T>().Select(p => $"{p.Name} {SqlType(p.PropertyType)}");
+            Execute($"CREATE TABLE IF NOT EXISTS {typeof(T).Name} ({string.Join(", ", columns)})");
+            var set = new DbSet<T>(this);
+            _mSaves.Add(set.Save);
+            return set;
+        }
+
+        /// <summary>
+        /// Writes the rows added since the last call, all or none.
+        /// </summary>
+        public int SaveChanges()
+        {
+            using (var transaction = _mConnection.BeginTransaction())
+            {
+                _mSaves.ForEach(save => save());
+                transaction.Commit();
+            }
+            return _mSaves.Count;
+        }
+
+        public void Dispose() => _mConnection.Dispose();
+
+        internal List<T> Load<T>() where T : new()
+        {
+            var rows = new List<T>();
+            var columns = Columns<T>().ToDictionary(p => p.Name);
+            using (var command = new SQLiteCommand($"SELECT * FROM {typeof(T).Name}", _mConnection))
+            using (var reader = command.ExecuteReader())
+                while (reader.Read())
+                {
+                    var row = new T();
+                    for (int i = 0; i < reader.FieldCount; i++)
+                        if (columns.TryGetValue(reader.GetName(i), out PropertyInfo property) && !reader.IsDBNull(i))
+                            property.SetValue(row, Convert.ChangeType(reader.GetValue(i), property.PropertyType, CultureInfo.InvariantCulture));
+                    rows.Add(row);
+                }
+            return rows;
+        }
+
+        internal void Insert<T>(T row)
+        {
+            var columns = Columns<T>().ToList();
+            using (var command = new SQLiteCommand(
+                       $"INSERT INTO {typeof(T).Name} ({string.Join(", ", columns.Select(p => p.Name))}) VALUES ({string.Join(", ", columns.Select(p => "@" + p.Name))})",
+                       _mConnection))
+            {
+                foreach (PropertyInfo property in columns)
+                    command.Parameters.AddWithValue("@" + property.Name, property.GetValue(row) ?? DBNull.Value);
+                command.ExecuteNonQuery();
+            }
+        }
+
+        private void Execute(string sql)
+        {
+            using (var command = new SQLiteCommand(sql, _mConnection))
+                command.ExecuteNonQuery();
+        }
+
+        private static IEnumerable<PropertyInfo> Columns<T>() =>
+            typeof(T).GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                .Where(p => p.CanRead && p.CanWrite && (p.PropertyType.IsPrimitive || p.PropertyType == typeof(string)));
+
+        private static string SqlType(Type type) =>
+            type == typeof(string) ? "TEXT" : type == typeof(double) || type == typeof(float) ? "REAL" : "INTEGER";
+    }
+}
