@@ -12,7 +12,7 @@ namespace GISView
         [STAThread]
         public static void Main()
         {
-            new App().Run(new Window { Title = TR.Str("GISView.Text"), Content = new MapPanel() });
+            new App().Run(new Window { Title = TR.Str("GISView.Text"), Content = new MapPanelControl() });
         }
     }
 }

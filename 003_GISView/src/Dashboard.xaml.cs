@@ -5,6 +5,7 @@ using Component.UAV;
 using Component.UObj;
 using System.Windows.Threading;
 using HostShare;
+using HostShare.UAV;
 using Button = System.Windows.Controls.Button;
 
 namespace GISView
@@ -20,7 +21,7 @@ namespace GISView
         public Dashboard()
         {
             InitializeComponent();
-            _mUav = DInstance<UAVItem>.Instance;
+            _mUav = UAVAdmin.CurUav;
             //UI更新定時任務
             _mUiTmr = new DispatcherTimer(
                 TimeSpan.FromMilliseconds(100),

@@ -13,7 +13,7 @@ namespace GISView
         public string Title => TR.Str("GISView.Text");
         public BitmapImage Logo => null;
         public string HotKey => null;
-        public UserControl Ctrl { get; } = new MapPanel();
+        public UserControl Ctrl { get; } = new MapPanelControl();
         public bool NeedAdmin => false;
         public object Tag { get; set; }
     }

@@ -5,16 +5,12 @@ using System.Globalization;
 using System.Linq;
 using Component.GIS;
 using Component.Survey;
-using Component.TPLink;
-using Component.UAV.Action;
-using Component.UAV.Action.PayLoad;
-using Component.UAV.Action.PlatForm;
 using Component.UObj;
 using Component.Share;
 using GISView.Util;
-using HostShare.GMap.Component;
 using HostShare.GMap.MapUtils;
 using HostShare.Service;
+using HostShare.UAV;
 
 namespace GISView
 {
@@ -73,7 +69,7 @@ namespace GISView
             //xml导入无依值 
             var vals = new[]
                 {
-                    PlanUavCtrl.UavType.ToString(), fmtScale.GetScale(PlanTaskUtil.FreeLine.Scale), "航测摄影",
+                    UAVAdmin.CurUav?.UavType.ToString(), fmtScale.GetScale(PlanTaskUtil.FreeLine.Scale), "航测摄影",
                     "50", "自动喊话", "开启", "开启", "自动模式", "2500mV以下报警",
                      "关闭", "1:10:00", "__ : __ : __", "相机频道2",
                     "相机频道2", "无载荷", "17.8V", "127V","无载荷", "往返",
@@ -190,7 +186,7 @@ namespace GISView
 
             // This is a direct cast, so an FWaveData of another runtime type throws
             // InvalidCastException.
-            var wavedata = (PlanTask.WaveData)pt.FWaveData;
+            var wavedata = (WaveData)pt.FWaveData;
             var tplinkData = pt.GetTplink();
 
             dt.Rows.Clear();
@@ -206,9 +202,9 @@ namespace GISView
                     "设置报警方式"
                 };
             // Round-trips FUavType through its name. Enum.Parse throws ArgumentException for a
-            // name UavType does not define. The comparison with ESheep20 below follows UavType's
+            // name UAVTYPE does not define. The comparison with E20 below follows UAVTYPE's
             // declared values.
-            var uavType = (UavType)Enum.Parse(typeof(UavType), pt.FUavType.ToString());
+            var uavType = (UAVTYPE)Enum.Parse(typeof(UAVTYPE), pt.FUavType.ToString());
             // Must keep one entry per dc4 label, in the same order. For example, FAvDegree 90000
             // shows "1.50" and FYcjd 25 shows "2.5".
             var vals = new[]
@@ -221,7 +217,7 @@ namespace GISView
                 pt.FInVot.ToString("0.0")+"V",pt.FOutVot.ToString("0.0")+"V",wavedata.FilmLoad+"Kg",(pt.FWaveData.FlyType == 1)? "往返" :"单向",
                 pt.FAirDepth.ToString(),pt.FTaskDepth.ToString(),pt.FHorSpace.ToString(),pt.FVerSpace.ToString(),
                 pt.FPitch==0? "0" : pt.FPitch.ToString(),pt.FRoll==0? "0" :pt.FRoll.ToString(),pt.FPlanWeather.ToString(),pt.FCameraType.ToString(),
-                pt.FPlanWeatherDir.ToString(),PlanTaskUtil.FreeLine.CrtPlanBll.DefinedCamera.UavCalcs,(uavType>=UavType.ESheep20?PlanTaskUtil.FreeLine.CrtPlanBll.DefinedCamera.DefinedCalcs:"0"),
+                pt.FPlanWeatherDir.ToString(),PlanTaskUtil.FreeLine.CrtPlanBll.DefinedCamera.UavCalcs,(uavType>=UAVTYPE.E20?PlanTaskUtil.FreeLine.CrtPlanBll.DefinedCamera.DefinedCalcs:"0"),
                 wavedata.ReportPoint.ToString(),wavedata.ReportPoint_Dis.ToString(),(pt.FAvDegree/60000.0).ToString("0.00"),(pt.FYcjd*1.0/10).ToString("0.0"),pt.FYcjd.ToString(),pt.FWaveData.IsResetWarn == true ? "开启" : "关闭",pt.FWaveData.IsLowWarn == true ? "开启" : "关闭"
                  };
 
@@ -338,6 +334,11 @@ namespace GISView
             BtnPanel.PanelStatus = PlanTaskUtil.PanelStatus.Task;
         }
 
+        /// <summary>
+        /// The map panel's operation buttons, which show what the panel shows.
+        /// </summary>
+        private static MapPanelControl BtnPanel => GisView.MyGisView;
+
         private static void SetPlanUavType(string type)
         {
         }
@@ -347,126 +348,8 @@ namespace GISView
             var guidePoints = new List<GuidePoint>();
             var adjustDataIsVisible = SubInfoGrid.Visibility == System.Windows.Visibility.Visible;//当前模式 标准计算还是伪码计算
 
-            // Each row holds label/value pairs: entry i has its label in column 2i and its value
-            // in column 2i+1. Reordering dc4 in GetTaskInfo or InitDataTable changes what row[30],
-            // row[38] and row[40] read.
             foreach (DataRow row in _mSubInfo.Rows)
-            {
-                //导引点编号
-                var gdHavelBl = int.TryParse(row[40].ToString(), out var id);
-
-                //_hLon 1h格式,,行列 日期 依据用户输入计算             
-                var dt = row[38].ToString().Split(':');
-                // Later steps read parts 0 through 8 of this text, so it needs at least nine
-                // ':'-separated parts.
-                if (dt.Length <= 1)
-                    continue;
-                double _hLon;
-                int x, y;
-                //x行 y列
-
-                var countHavel = row[30].ToString().Split('+');
-
-                // Only rows with no '+' are skipped. The paths below read up to four '+' parts of
-                // this text as decimal ints.
-                if (countHavel.Length <= 1)
-                    continue;
-                double t1, t2;
-                // Visibility of SubInfoGrid picks the branch. When visible, the next active
-                // navigation point is preferred and row[30] is the fallback. When hidden,
-                // coordinates come straight from row[30].
-                if (adjustDataIsVisible)
-                {      
-                    // Takes the lowest-ID point on the selected line with LineState 1 and ID above
-                    // id. A failed TryParse leaves id at 0.
-                    var _point =PlanTaskUtil.FreeLine.PlanPmNavs.Where(p=>p.LineNo== PlanTaskUtil.FreeLine.SelectLineNo).Where(p => p.LineState == 1).Where(j => j.ID > id).OrderBy(j=>j.ID)
-                        .FirstOrDefault();
-                    if(adjustDataIsVisible&&_point!=null)
-                    t1 = PlanTaskUtil.LocalToLatLon(_point.X, _point.Y).Longitude;
-                    else
-                         t1 = PlanTaskUtil.LocalToLatLon(int.Parse(countHavel[0]), int.Parse(countHavel[1])).Longitude;
-
-                    // This compares the text, not the parsed id, so text that failed to parse does
-                    // not enter this branch.
-                    if (row[40].ToString() == "0")
-                    {
-                        //导航点0需单独计算，以0*..和1*..找区分，以简偏差表格偏差计算
-                        switch (row[30].ToString().Substring(0, 1))
-                        {
-                            // A leading '0' in row[30] takes the dispatch point's longitude
-                            // instead of a second local point.
-                            case "0":
-                                t2 = CrtPlanBll.DevDispathPoint.Longitude;//转换投影经度
-                                break;
-                            default:
-                                // This is the same query as for t1, so when a point is found t1
-                                // equals t2 and the midpoint is that point's longitude.
-                                _point= PlanTaskUtil.FreeLine.PlanPmNavs.Where(p=>p.LineNo== PlanTaskUtil.FreeLine.SelectLineNo).Where(p => p.LineState == 1).Where(j => j.ID > id).OrderBy(j=>j.ID)
-                                    .FirstOrDefault();
-                                if(adjustDataIsVisible&&_point!=null)
-                                t2 = PlanTaskUtil.LocalToLatLon(_point.X, _point.Y).Longitude;
-                                else
-                                t2 = PlanTaskUtil.LocalToLatLon(int.Parse(countHavel[2]), int.Parse(countHavel[3])).Longitude;
-                                break;
-                        }
-
-                        _hLon = (t1 + t2) / 2;
-                        // The midpoint is rounded to 12 decimal places. For example, t1 = 116.1
-                        // and t2 = 116.2 give 116.15000000000001, which rounds to 116.15.
-                        _hLon = Math.Round(_hLon, 12);
-
-                        // Parts 3 to 5 are hex fields weighted 0x10000, 0x100 and 1. For example,
-                        // "01", "02", "03" gives 0x010203 = 66051.
-                        y = int.Parse(row[38].ToString().Split(':')[3], NumberStyles.AllowHexSpecifier) * 0x10000 +
-                            int.Parse(row[38].ToString().Split(':')[4], NumberStyles.AllowHexSpecifier) * 0x100 +
-                            int.Parse(row[38].ToString().Split(':')[5], NumberStyles.AllowHexSpecifier);
-                        x = int.Parse(row[38].ToString().Split(':')[0], NumberStyles.AllowHexSpecifier) * 0x10000 *
-                            0x10000 &
-                            int.Parse(row[38].ToString().Split(':')[1], NumberStyles.AllowHexSpecifier) * 0x10000 *
-                            0x100 & int.Parse(row[38].ToString().Split(':')[2], NumberStyles.AllowHexSpecifier) *
-                            0x10000;
-                    }
-                    else
-                    {
-                        _hLon = Math.Round(t1, 12);
-
-                        y = int.Parse(row[38].ToString().Split(':')[3], NumberStyles.AllowHexSpecifier) * 0x10000 +
-                            int.Parse(row[38].ToString().Split(':')[4], NumberStyles.AllowHexSpecifier) * 0x100 +
-                            int.Parse(row[38].ToString().Split(':')[5], NumberStyles.AllowHexSpecifier);
-                        x = int.Parse(row[38].ToString().Split(':')[0], NumberStyles.AllowHexSpecifier) * 0x10000 *
-                            0x10000 &
-                            int.Parse(row[38].ToString().Split(':')[1], NumberStyles.AllowHexSpecifier) * 0x10000 *
-                            0x100 & int.Parse(row[38].ToString().Split(':')[2], NumberStyles.AllowHexSpecifier) *
-                            0x10000;
-                    }
-                }
-                else
-                {
-                    // When part 1 is 0, the second coordinate comes from part 2 and the text needs
-                    // three parts. For example, "5+0+7" uses (5, 7) while "5+6+7" uses (5, 6).
-                    _hLon = int.Parse(row[30].ToString().Split('+')[1]) == 0
-                        ? Math.Round(PlanTaskUtil.LocalToLatLon(int.Parse(row[30].ToString().Split('+')[0]),
-                            int.Parse(row[30].ToString().Split('+')[2])).Longitude, 12)
-                        : Math.Round(PlanTaskUtil.LocalToLatLon(int.Parse(row[30].ToString().Split('+')[0]),
-                            int.Parse(row[30].ToString().Split('+')[1])).Longitude, 12);
-                    y = int.Parse(row[38].ToString().Split(':')[3], NumberStyles.AllowHexSpecifier) * 0x10000 +
-                        int.Parse(row[38].ToString().Split(':')[4], NumberStyles.AllowHexSpecifier) * 0x100 +
-                        int.Parse(row[38].ToString().Split(':')[5], NumberStyles.AllowHexSpecifier);
-                    x = int.Parse(row[38].ToString().Split(':')[0], NumberStyles.AllowHexSpecifier) * 0x10000 * 0x10000 &
-                        int.Parse(row[38].ToString().Split(':')[1], NumberStyles.AllowHexSpecifier) * 0x10000 * 0x100 &
-                        int.Parse(
-                            row[38].ToString().Split(':')[2],
-                            NumberStyles.AllowHexSpecifier) * 0x10000;
-                }
-
-                // Parts 6 to 8 are rejoined as a time of day, e.g. "7:18:04". DateTime.Parse gives
-                // that time on the current date. Nothing is called when no handler is set.
-                ComponentUtil.PlanTaskGPoint2?.Invoke(
-                    guidePoints,
-                    DateTime.Parse(row[38].ToString().Split(':')[6] + ":" + row[38].ToString().Split(':')[7] + ":" +
-                                   row[38].ToString().Split(':')[8]),
-                    _hLon, x, y);
-            }
+                GuidePoint.Add(guidePoints, row, adjustDataIsVisible);
         }
     }
 }

@@ -13,15 +13,12 @@ using HostShare;
 
 using Component.Transact;
 using MahApps.Metro;
-using HostShare.GMap.MapUtils.MissionUtil;
-using HostShare.GMap.MapUtils.PlanTaskUtil;
+using static HostShare.GMap.MapUtils.PlanTaskUtil;
 using GMap.NET;
 using HostShare.Service;
 using System.Windows.Media;
 using System.Windows;
-using Component.COptAlg.Conversion;
-using Component.COptAlg.DataStructure;
-using Component.COptAlg.GA;
+using HostShare.UAV;
 namespace GISView
 {
     /// <summary>
@@ -54,6 +51,8 @@ namespace GISView
         public TaskWizard()
         {
             InitializeComponent();             
+            HostWizard.EvtCenter.OnShowStartPointEvent += OnShowStartPoint;
+            HostWizard.EvtCenter.OnWizardEvent += OnWizardEvent;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnShowStartPoint(bool isShow)
@@ -77,11 +76,11 @@ namespace GISView
                         }
                         else
                         {
-                            if (ZjShareUtil.GetFlightMode() == Component.UObj.FlightMode.FIXWING && item.Tag.ToString().Contains("V"))
+                            if (UAVAdmin.CurUav?.UavType == UAVTYPE.FIXEDWING && item.Tag.ToString().Contains("V"))
                             {
                                 item.IsEnabled = false;
                             }
-                            if (ZjShareUtil.GetFlightMode() == Component.UObj.FlightMode.MULTIROTOR && item.Tag.ToString().Contains("F"))
+                            if (UAVAdmin.CurUav?.UavType == UAVTYPE.MULTIROTOR && item.Tag.ToString().Contains("F"))
                             {
                                 item.IsEnabled = false;
                             }
@@ -91,19 +90,19 @@ namespace GISView
             };
             // Init hides the grid, and the start action run below shows it again.
             Init();
-            this.BreakSetting.InitAll();
-            this.CameraCheck.InitAll();
-            this.FailSafeSetting.InitAll();
-            this.LandPosSetting.InitAll();
-            this.SensorCheck.InitAll();
-            this.ActuatorCheck.InitAll();
-            this.ActuatorCheckMC.InitAll();
+            this.BreakSetting.Init();
+            this.CameraCheck.Init();
+            this.FailSafeSetting.Init();
+            this.LandPosSetting.Init();
+            this.SensorCheck.Init();
+            this.ActuatorCheck.Init();
+            this.ActuatorCheckMC.Init();
             // Fixed wing with the start-point switch on shows the pinned position. With it off,
             // the transition-altitude and speed steps are set up. The temporary start point is
             // then removed from the map when isShow is true, or deleted when isShow is false.
-            if (FlightMode.FIXWING == ZjShareUtil.GetFlightMode())
+            if (UAVTYPE.FIXEDWING == UAVAdmin.CurUav?.UavType)
             {
-                this.StartPointSetting.InitAll();
+                this.StartPointSetting.Init();
                 if (this.StartPointSetting.BShow)
                 {
                     this.StartPointSetting.tbStartPoint.Text = this.StartPointSetting.TMPinPos;
@@ -111,8 +110,8 @@ namespace GISView
                 }
                 else
                 {
-                    this.TransAltSetting.InitAll();
-                    this.FlightSpeedSettingMC.InitAll();
+                    this.TransAltSetting.Init();
+                    this.FlightSpeedSettingMC.Init();
                     if (this.StartPointSetting.BShow !=isShow)
                     {
                         GisView.MyGisViewModel.RmTempPoint();
@@ -125,8 +124,8 @@ namespace GISView
             }
             else
             {
-                this.TransAltSetting.InitAll();
-                this.FlightSpeedSettingMC.InitAll();
+                this.TransAltSetting.Init();
+                this.FlightSpeedSettingMC.Init();
             }
            
            // The action runs synchronously on the UI thread, before the panel status changes.
@@ -154,8 +153,8 @@ namespace GISView
               }
               GisView.MyGisViewModel.SetTempBreakMark(true);
             }
-            // The handler is added before the four queries are submitted. Each call adds another
-            // handler to the shared event.
+            // The handler is added before the four queries are submitted, once.
+            TransactBox.TransEvent -= OnTransReadUObj;
             TransactBox.TransEvent += OnTransReadUObj;
             
             TransactBox transBox = new TransactBox();
@@ -232,7 +231,7 @@ namespace GISView
                     }
                     // Fixed wing fills the start-point step; other modes fill the
                     // transition-altitude step.
-                    if (FlightMode.FIXWING == ZjShareUtil.GetFlightMode())
+                    if (UAVTYPE.FIXEDWING == UAVAdmin.CurUav?.UavType)
                     {
                         this.StartPointSetting.SetValues();
                     }
@@ -287,7 +286,7 @@ namespace GISView
                 var senders = sender as InspectListTransact;
                 // Multirotor checklist replies are filed under WRITE_TAKEOFFLANDING_TASKLIST, so
                 // the box type is changed before the receipt lookup.
-                if (FlightMode.FIXWING != ZjShareUtil.GetFlightMode())
+                if (UAVTYPE.FIXEDWING != UAVAdmin.CurUav?.UavType)
                 {
                     senders.TransactBox.TransType = emTransType.WRITE_TAKEOFFLANDING_TASKLIST;//多旋翼
                 }
@@ -308,7 +307,7 @@ namespace GISView
                         this.SensorCheck.UnchkChkbox();
                         this.TransAltSetting.UnchkGridChkbox();
                         this.FlightSpeedSettingMC.UnchkToggleSwitch();
-                        if (FlightMode.FIXWING == ZjShareUtil.GetFlightMode())
+                        if (UAVTYPE.FIXEDWING == UAVAdmin.CurUav?.UavType)
                         {
                             this.StartPointSetting.UnchkToggleSwitch();
                         }
@@ -338,7 +337,8 @@ namespace GISView
             var act = new GetBreakPosTransact(transBox);
 
             TranAct.SubmitTran(transBox);
-            // The handler is added after submission. Each call adds another one.
+            // The handler is added after submission, once.
+            TransactBox.TransEvent -= OnTransBreakRead;
             TransactBox.TransEvent += OnTransBreakRead;
 
         }
@@ -438,12 +438,12 @@ namespace GISView
                     BtnNext.Visibility = Visibility.Visible;
                     break;
                 case 2:
-                    if (ZjShareUtil.GetFlightMode() == Component.UObj.FlightMode.FIXWING)
+                    if (UAVAdmin.CurUav?.UavType == UAVTYPE.FIXEDWING)
                     {
                         BtnLast.Visibility = Visibility.Visible;
                         BtnNext.Visibility = Visibility.Visible;
                     }
-                    if (ZjShareUtil.GetFlightMode() == Component.UObj.FlightMode.MULTIROTOR)
+                    if (UAVAdmin.CurUav?.UavType == UAVTYPE.MULTIROTOR)
                     {
                         BtnLast.Visibility = Visibility.Visible;
                         BtnNext.Visibility = Visibility.Hidden;
@@ -458,36 +458,36 @@ namespace GISView
                     BtnNext.Visibility = Visibility.Visible;
                     break;
                 case 5:
-                    if (ZjShareUtil.GetFlightMode() == Component.UObj.FlightMode.FIXWING)
+                    if (UAVAdmin.CurUav?.UavType == UAVTYPE.FIXEDWING)
                     {
                         BtnLast.Visibility = Visibility.Visible;
                         BtnNext.Visibility = Visibility.Hidden;
                     }
-                    if (ZjShareUtil.GetFlightMode() == Component.UObj.FlightMode.MULTIROTOR)
+                    if (UAVAdmin.CurUav?.UavType == UAVTYPE.MULTIROTOR)
                     {
                         BtnLast.Visibility = Visibility.Visible;
                         BtnNext.Visibility = Visibility.Visible;
                     }
                     break;
                 case 6:
-                    if (ZjShareUtil.GetFlightMode() == Component.UObj.FlightMode.FIXWING)
+                    if (UAVAdmin.CurUav?.UavType == UAVTYPE.FIXEDWING)
                     {
                         BtnLast.Visibility = Visibility.Visible;
                         BtnNext.Visibility = Visibility.Visible;
                     }
-                    if (ZjShareUtil.GetFlightMode() == Component.UObj.FlightMode.MULTIROTOR)
+                    if (UAVAdmin.CurUav?.UavType == UAVTYPE.MULTIROTOR)
                     {
                         BtnLast.Visibility = Visibility.Visible;
                         BtnNext.Visibility = Visibility.Hidden;
                     }
                     break;
                 case 7:
-                    if (ZjShareUtil.GetFlightMode() == Component.UObj.FlightMode.FIXWING)
+                    if (UAVAdmin.CurUav?.UavType == UAVTYPE.FIXEDWING)
                     {
                         BtnLast.Visibility = Visibility.Visible;
                         BtnNext.Visibility = Visibility.Hidden;
                     }
-                    if (ZjShareUtil.GetFlightMode() == Component.UObj.FlightMode.MULTIROTOR)
+                    if (UAVAdmin.CurUav?.UavType == UAVTYPE.MULTIROTOR)
                     {
                         BtnLast.Visibility = Visibility.Hidden;
                         BtnNext.Visibility = Visibility.Hidden;
@@ -588,7 +588,7 @@ namespace GISView
         private bool CheckValidity()
         {
             double flightSpeedPlan = 0;
-            if (MyGisViewModel.GetFlightMode() == Component.UObj.FlightMode.FIXWING)
+            if (UAVAdmin.CurUav?.UavType == UAVTYPE.FIXEDWING)
             {
                 flightSpeedPlan = GlobalData.TwSpeedFixWing;
             }
@@ -694,9 +694,9 @@ namespace GISView
             TransactBox tranBox = new TransactBox();           
           
             // Only fixed wing builds and sends a command list; other modes send nothing.
-            switch (ZjShareUtil.GetFlightMode())
+            switch (UAVAdmin.CurUav?.UavType)
             {
-                case FlightMode.FIXWING:
+                case UAVTYPE.FIXEDWING:
                     if (this.StartPointSetting.BShow)   // 开航点开关开起时
                     {
                         bool isError = false;//用来判断错误的框是否显示在地图的左边，开启点梅位于地图右侧
@@ -729,7 +729,7 @@ namespace GISView
                             {
                                 if (isError)
                                 {
-                                    HostShare.GMap.MapControl.MapIfaceControl.ClearError();
+                                    GisView.MyGisViewModel.ClearError();
                                     PointLatLng point = task.LonLat;
                                     bool isRight = false;
                                     if (this.StartPointSetting.BShow)
@@ -745,16 +745,7 @@ namespace GISView
                                         isRight = task.LonLat.DistanceTo() < GlobalData.GetDefByAirTaxi(task.UAVName).LonLat.DistanceTo() ? true : false;
                                     }
 
-                                    new HostShare.GMap.MapControl.UserPoint().Init(
-                                         context: new HostShare.GMap.MapControl.MarkBase.MapContextMenu(task.UAVName, new List<PointLatLng>() { task.LonLat }),
-                                         point: new HostShare.GMap.MapControl.MarkBase.ErrorPoint(task.UAVName, point, isChange: true, isRight: isRight, distanceTo: GlobalData.GetDefByAirTaxi(task.UAVName).LonLat.DistanceTo())
-                                        {
-                                            ToolTipText = info,
-                                            IsShow = true,
-                                            Name = "Error" + this._mUobjName.First()
-                                        },
-                                       parent: HostShare.GMap.MapControl.MapIfaceControl.MapF as HostShare.GMap.MapControl.MarkBase.MapOverlay
-                                     );
+                                    GisView.MyGisViewModel.ShowError(point, info, isRight);
                                 }
                             };
                             Application.Current.Dispatcher.BeginInvoke(error, null);
@@ -768,13 +759,14 @@ namespace GISView
                         ref breakIndex, uavName: task.UAVName);
                     // With the start-point switch off, the first command is dropped and every
                     // later index moves down by one. The first jump or end command is decremented
-                    // so it still points at the same waypoint; a jump with Param1 5 becomes 4. The
-                    // list must still hold such a command after the removal.
+                    // so it still points at the same waypoint; a jump with Param1 5 becomes 4. A list
+                    // without such a command is left as it is.
                     if (!this.StartPointSetting.BShow)
                     {
                         command.RemoveAt(0);//删除开航点
                         var nextIndex = command.FindIndex(i => i.CmdId == Component.Global.WpCmd.Cmds_AvaliableUplink[6] ||  //跳转
                         i.CmdId == Component.Global.WpCmd.Cmds_AvaliableUplink[15] || i.CmdId==Component.Global.WpCmd.Cmds_AvaliableUplink[16]);
+                        if (nextIndex >= 0)
                         if (command[nextIndex].CmdId == Component.Global.WpCmd.Cmds_AvaliableUplink[6])
                         {
                             command[nextIndex].Param1 -= 1;//跳转指令跳转值自减1
@@ -812,12 +804,14 @@ namespace GISView
                         string uavName = task.UAVName;
                         int breakPointID = breakIndex;
                         // The handler reads uavName and breakPointID as copied here. It runs for
-                        // every CmdGetTransact raised on the shared static event, not only for
-                        // this task's.
-                        TransactBox.TransEvent += (sender) =>
+                        // the next CmdGetTransact raised on the shared static event (this task's
+                        // upload), then removes itself.
+                        TransactBase.TransactMsgHandler onUploaded = null;
+                        onUploaded = (sender) =>
                         {
                             if (sender is CmdGetTransact)
                             {
+                                TransactBox.TransEvent -= onUploaded;
                                 var senders = sender as CmdGetTransact;
                                 if (senders.TransactBox.Success)
                                 {
@@ -827,6 +821,7 @@ namespace GISView
                                 }
                             }
                         };
+                        TransactBox.TransEvent += onUploaded;
                         this.BreakSetting.SetUAVBreakMark();
                     }
 
@@ -858,9 +853,9 @@ namespace GISView
             TransactBox tranBox = new TransactBox();
         
             // Only fixed wing sends free lines. Multirotor and other modes send nothing.
-            switch (ZjShareUtil.GetFlightMode())
+            switch (UAVAdmin.CurUav?.UavType)
             {
-                case FlightMode.FIXWING:
+                case UAVTYPE.FIXEDWING:
                     {
                         var flyLine = transFreeLine.UavCmdBaseToBytes(freeLine.LstPoint.FindAll(i =>
                        Component.Global.WpCmd.Cmds_AvaliableUplink.Contains(i.CmdId)));
@@ -879,7 +874,7 @@ namespace GISView
                         #endregion
                         break;
                     }
-                case FlightMode.MULTIROTOR:
+                case UAVTYPE.MULTIROTOR:
                     {
                         break;
                     }
@@ -927,12 +922,12 @@ namespace GISView
                     DoEvents.PostMsgToDrone(showMsg(Brushes.Red.Color, "错误⚠", new List<string> { senders.TransactBox.UObjNameList.First() },"上传状态", info , 50, 100, PopupShowAdorner.PopupShowAdornerMode.TimeSet));
 
                     // Fixed wing also posts a text line carrying the route checksum.
-                    switch (ZjShareUtil.GetFlightMode())
+                    switch (UAVAdmin.CurUav?.UavType)
                     {
-                        case FlightMode.FIXWING:
+                        case UAVTYPE.FIXEDWING:
                             DoEvents.PostMsgToDrone(string.Format("{0}发送{1}异常", senders.TransactBox.UObjNameList.First(), senders.TransactBox.FlyWayCheckSum));
                             break;
-                        case FlightMode.MULTIROTOR:
+                        case UAVTYPE.MULTIROTOR:
                             break;
                         default:
                             return;

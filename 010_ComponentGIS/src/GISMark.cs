@@ -454,6 +454,27 @@ namespace Component.GIS
             [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _admin; }
         }
+
+        /// <summary>
+        /// How this mark is drawn; each mark has its own.
+        /// </summary>
+        public RenderProperty.Style Style { get; set; } = new RenderProperty.Style();
+
+        /// <summary>
+        /// Whether the symbol turns with the heading instead of keeping Yaw.
+        /// </summary>
+        public bool IsAutoBearing { get; set; }
+
+        /// <summary>
+        /// The corners of an area mark; empty for a point.
+        /// </summary>
+        public List<AbsPos> Points { get; } = new List<AbsPos>();
+
+        /// <summary>
+        /// Further values that go with the mark, such as the map's marker drawing it; an absent key
+        /// reads null.
+        /// </summary>
+        public Hashtable Etc { get; } = new Hashtable();
     }
     #endregion
 }

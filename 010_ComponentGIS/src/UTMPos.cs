@@ -172,9 +172,9 @@ namespace Component.GIS
             get { return Easting == 0 && Northing == 0; }
         }
         /// <summary> Easting (m). </summary>
-        public double X => Easting;
+        public double X { get => Easting; set => Easting = value; }
         /// <summary> Northing (m). </summary>
-        public double Y => Northing;
+        public double Y { get => Northing; set => Northing = value; }
         /// <summary> a.X - b.X </summary>
         public static double DeltaX(UTMPos a, UTMPos b) => a.X - b.X;
         /// <summary> a.Y - b.Y </summary>

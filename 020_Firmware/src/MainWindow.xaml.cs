@@ -232,6 +232,8 @@ namespace Firmware
         /* 设置相关参数 */
         private void BtnSetCfg_Click(object sender, RoutedEventArgs e)
         {
+            // The editor works on the link to the flight controller (TPLink.Instance).
+            if (CreateLink()) new WinSetSetting().Show();
         }
 
         private void BtnDwnOnClick(object sender, RoutedEventArgs e)

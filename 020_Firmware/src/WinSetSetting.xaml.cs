@@ -9,10 +9,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using Component.Comm;
-using Component.CommSocket;
 using Component.GD32;
 using Component.TPLinkNS;
 using Component.UAV;
+using Component.Share;
 using Component.UObj;
 using HostShare;
 using HostShare.GUI;
@@ -21,6 +21,7 @@ using MahApps.Metro.Controls;
 using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 using ProgressBar = System.Windows.Controls.ProgressBar;
 using TextBox = System.Windows.Controls.TextBox;
+using UObjBase = Component.GD32.UObjSetting;
 
 namespace Firmware
 {
@@ -111,7 +112,9 @@ namespace Firmware
         /// <returns></returns>
         private bool CreateLink(string selComm)
         {
-            return true;
+            if (_mCurLink != null && _mCurLink.Client.InWork) return true;
+            _mCurLink = new TPLink(new ComAdapter(selComm));
+            return _mCurLink.Open();
         }
 
         private void LoadSetting(string fileName)
@@ -124,7 +127,7 @@ namespace Firmware
             List<bool> vIsHide = new List<bool>();
             _mAdmin.GetUObjList(fileName);
 
-            _mSettings = _mAdmin.Objs;
+            _mSettings = _mAdmin.Objs.Cast<UObjBase>().ToList();
 
             _mUObjTable.Rows.Clear();
 
@@ -171,7 +174,7 @@ namespace Firmware
                 row["Description"] = ext.Description;
                 row["Backup"] = ext.Backup;
 
-                vIsHide.Add(MiscHelper.CompetitionUtil.IsNeedHide(obj.UObjID, obj.Value));
+                vIsHide.Add(CompetitionUtil.IsNeedHide(obj.UObjID, obj.Value));
 
                 _mUObjTable.Rows.Add(row);
             }
@@ -228,6 +231,18 @@ namespace Firmware
         }
 
         /// <summary>
+        /// The board's settings: each field of up to 32 bits of the admin's setting objects, with
+        /// what a new object holds as its default.
+        /// </summary>
+        private void LoadExtSettings()
+        {
+            _mExtSettings = _mAdmin.Objs.SelectMany(o => o.Fields.Where(f => f.Size <= 4).Select(f => new ExtSetting
+            {
+                Id = f.Id, Name = f.Name, Default = f.Value, Description = o.UObjName, Backup = f.Value
+            })).ToList();
+        }
+
+        /// <summary>
         /// OPEN .def or .lbin file
         /// </summary>
         private void BtnOpen_Click(object sender, RoutedEventArgs e)
@@ -258,7 +273,7 @@ namespace Firmware
             string cm = $"确认写飞控吗 ？\r\nSn:{sn}\r\n写入全部参数，请慎重！";
     
             // Nothing is written unless the user confirms with OK.
-            if (InfoBoxResult.OK
+            if (MessageBoxResult.OK
                   == MetroMessageBox.Show(this, cm, title, MessageBoxButton.OKCancel, 70))
             {
                 UploadSetting();
@@ -290,7 +305,7 @@ namespace Firmware
         private void OnTransSetMsg(TransactBase sender)
         {
             var t = (WinTransact) sender;
-            byte retSt = sender.Status;
+            byte retSt = sender.CurStatus.Code;
             switch (t.CurStep)
             {               
                 #region Send setting option and fmt data
@@ -333,8 +348,8 @@ namespace Firmware
                     {
                         // Progress follows the current chunk index reported by the transaction.
                         UInt16 chunkIndex = t.GetCurIndex();
-                        UInt32 UObjID = _mAdmin.Objs[chunkIndex].UObjID;
-                        var Value = _mAdmin.Objs[chunkIndex].Value;
+                        UInt32 UObjID = _mSettings[chunkIndex].UObjID;
+                        var Value = _mSettings[chunkIndex].Value;
                         PrgTxt.Text = $"{chunkIndex}/{_mCount}";
                         PrgBar.Value = chunkIndex;
                     }
@@ -342,8 +357,8 @@ namespace Firmware
                     if (retSt != (int) MsgStatus.MST_SUCCESS)
                     {
                         UInt16 chunkIndex = t.GetCurIndex();
-                        UInt32 UObjID = _mAdmin.Objs[chunkIndex].UObjID;
-                        var Value = _mAdmin.Objs[chunkIndex].Value;
+                        UInt32 UObjID = _mSettings[chunkIndex].UObjID;
+                        var Value = _mSettings[chunkIndex].Value;
                         LabInfo.Text = $"写入出错！\r\ndata:{UObjID}, {Value}";
                         CommandLogHelper.RecordTransactLog($"uobjid:{UObjID}, chunk:{chunkIndex}, value:{Value}", retSt);
                         var tempSn = _mCurLink.SN;
@@ -408,7 +423,7 @@ namespace Firmware
                 case 6:
                     // A CRC16 of zero over the returned bytes is taken as intact; any other value
                     // shows a warning and ends in the shared error step without a rewrite.
-                    var crc = MiscHelper.CRC16.Compute(t.ByteRet);
+                    var crc = CRC16.Calc(t.ByteRet, 0, t.ByteRet.Length);
                     if (crc != 0)
                     {
                         MessageBox.Show("参数回传验证失败！\r\n飞控仍可使用。", "Update Done !", MessageBoxButton.OK, MessageBoxImage.Warning);
@@ -483,7 +498,7 @@ namespace Firmware
         private void OnTransGetMsg(TransactBase sender)
         {
             WinTransact t = (WinTransact)sender;
-            byte retSt = sender.Status;
+            byte retSt = sender.CurStatus.Code;
             switch (t.CurStep)
             {
                 case 0:
@@ -503,7 +518,7 @@ namespace Firmware
                     Byte[] buffer = t.ByteRet;
                     // Same verification as the write path: zero means intact, the buffer holds
                     // 8-byte records, and a mismatch starts a full upload.
-                    var crc = MiscHelper.CRC16.Compute(buffer, 0, buffer.Length);
+                    var crc = CRC16.Calc(buffer, 0, buffer.Length);
 
                     if (crc == 0)
                     {
@@ -555,7 +570,7 @@ namespace Firmware
         private void OnTransExtMsg(TransactBase sender)
         {
             var t = (WinTransact) sender;
-            byte retSt = sender.Status;
+            byte retSt = sender.CurStatus.Code;
 
             void A1()
             {

@@ -50,7 +50,7 @@ namespace Component.UObj
 			{}
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
-			public UObjCtrlStatus()
+			public UObjCtrlStatus() : base(UObjType.UOBJ_FIXEDWING_CTRLSTATUS_ID)
 			{}
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
@@ -96,7 +96,7 @@ namespace Component.UObj
 			{}
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
-			public UObjStabSetting()
+			public UObjStabSetting() : base(UObjType.UOBJ_FIXEDWING_STABSETTING_ID)
 			{}
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
@@ -140,7 +140,7 @@ namespace Component.UObj
 			{}
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
-			public UObjSteerCtrl()
+			public UObjSteerCtrl() : base(UObjType.UOBJ_FIXEDWING_STEERCTRL_ID)
 			{}
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
@@ -188,7 +188,7 @@ namespace Component.UObj
 			{}
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
-			public UObjSteerState()
+			public UObjSteerState() : base(UObjType.UOBJ_FIXEDWING_STEERSTATE_ID)
 			{}
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
@@ -237,7 +237,7 @@ namespace Component.UObj
 			{}
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
-			public UObjThrSetting()
+			public UObjThrSetting() : base(UObjType.UOBJ_FIXEDWING_THRSETTING_ID)
 			{}
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
@@ -288,7 +288,7 @@ namespace Component.UObj
 			{}
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]
-			public UObjFlightSetting()
+			public UObjFlightSetting() : base(UObjType.UOBJ_FIXEDWING_FLIGHTSETTING_ID)
 			{}
 			
 			[MethodImplAttribute(MethodImplOptions.NoInlining)]

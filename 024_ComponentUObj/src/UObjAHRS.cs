@@ -68,7 +68,7 @@ namespace Component.UObj
 		{
 
 		}
-		public UObjAHRS()
+		public UObjAHRS() : base(UObjType.UOBJ_AHRS_ID)
 		{
 
 			Member.Roll = 0;

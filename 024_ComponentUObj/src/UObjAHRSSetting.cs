@@ -73,7 +73,7 @@ namespace Component.UObj
             /// </summary>
             [MethodImpl(MethodImplOptions.NoInlining)]
             public UObjAHRSSetting()
-                  : base()
+                  : base(UObjType.UOBJ_AHRSSETTING_ID)
             {  //base()는 UObjBase의 default생성자를 말하며 생략 가능하다!
                   InitMetaData();
             }

@@ -39,7 +39,7 @@ namespace Component.UObj
 		{
 
 		}
-		public UObjAccelNED()
+		public UObjAccelNED() : base(UObjType.UOBJ_ACCELNED_ID)
 		{
 
 			Member.X = 0;

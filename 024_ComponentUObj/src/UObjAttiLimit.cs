@@ -9,6 +9,7 @@ namespace Component.UObj
   /************************************************/
   public class UObjAttiLimit : UObjBase
   {
+    private new static readonly uint sUObjUID = (uint)UObjType.UOBJ_ATTILIMIT_ID;
     //成员值
     public UObjAttiLimit.MemberVar Member; //对象的成员变量
 

@@ -9,6 +9,7 @@ namespace Component.UObj
   /************************************************/
   public class UObjAttitude : UObjBase
   {
+    private new static readonly uint sUObjUID = (uint)UObjType.UOBJ_ATTITUDE_ID;
     //成员值
     public UObjAttitude.MemberVar Member; //对象的成员变量
 

@@ -50,7 +50,7 @@
           /// </summary>
           /// <param name="instId">对象所映射的设备Id</param>
           [MethodImpl(MethodImplOptions.NoInlining)] 
-          public UObjBatSetting(UInt16 instId) : base(instId) {}
+          public UObjBatSetting(UInt16 instId) : base(UObjType.UOBJ_BATSETTING_ID, instId) {}
   
         
           /// <summary>

@@ -46,7 +46,7 @@
           /// </summary>
           /// <param name="instId">对象所映射的设备Id</param>
           [MethodImpl(MethodImplOptions.NoInlining)] 
-          public UObjBattery(UInt16 instId) : base(instId) {}
+          public UObjBattery(UInt16 instId) : base(UObjType.UOBJ_BATTERY_ID, instId) {}
   
         
           /// <summary>

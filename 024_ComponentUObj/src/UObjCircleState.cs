@@ -86,7 +86,7 @@ namespace Component.UObj
             this.CmdId = (int)enumMsgId.MSG_CIRCLE_STATE_ID;
         }
 
-        public UObjCircleState() : base()
+        public UObjCircleState() : base(UObjType.UOBJ_CIRCLESTATE_ID)
         {
             InitMetaData();
 

@@ -31,7 +31,7 @@ namespace Component.UObj
         /// apart, and two objects given the same id cannot be separated by that field.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public UObjCirclefence(UInt16 instId)
+        public UObjCirclefence(UInt16 instId) : base(UObjType.UOBJ_CIRCLEFENCE_ID)
         {
             //初始化元数据
             InitMetaData();

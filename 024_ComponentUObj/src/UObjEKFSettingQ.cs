@@ -78,7 +78,7 @@ namespace Component.UObj
             /// </summary>
             [MethodImpl(MethodImplOptions.NoInlining)]
             public UObjEKFSettingQ()
-                  : base()
+                  : base(UObjType.UOBJ_EKFSETTINGQ_ID)
             {  //base()는 UObjBase의 default생성자를 말하며 생략 가능하다!
                   // InitMetaData runs only after base() has finished, so anything it sets up can
                   // rely on state the base constructor created.

@@ -31,7 +31,7 @@ namespace Component.UObj
         /// record is loaded.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public UObjFirmware()
+        public UObjFirmware() : base(UObjType.UOBJ_FIRMWARE_ID)
         {
             //初始化元数据
             InitMetaData();

@@ -84,7 +84,7 @@ namespace Component.UObj
             this.CmdId = (int)enumMsgId.MSG_FLY_ADMIN_ID;
         }
 
-        public UObjFlyAdmin() : base()
+        public UObjFlyAdmin() : base(UObjType.UOBJ_FLYADMIN_ID)
         {
             InitMetaData();
 

@@ -70,7 +70,7 @@ namespace Component.UObj
             /// <param name="instId">인스턴스ID</param>
             [MethodImpl(MethodImplOptions.NoInlining)]
             public UObjFlyPTN(ushort instId)
-                  : base()
+                  : base(UObjType.UOBJ_FLYPTN_ID)
             {
                   // InitMetaData runs after base() has completed.
                   InitMetaData();

@@ -9,6 +9,7 @@ namespace Component.UObj
   /************************************************/
   public class UObjGPSAccel : UObjBase
   {
+    private new static readonly uint sUObjUID = (uint)UObjType.UOBJ_GPSACCEL_ID;
     //成员值
     public UObjGPSAccel.MemberVar Member; //对象的成员变量
 

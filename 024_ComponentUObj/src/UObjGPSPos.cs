@@ -50,7 +50,7 @@
           /// </summary>
           /// <param name="instId">对象所映射的设备Id</param>
           [MethodImpl(MethodImplOptions.NoInlining)] 
-          public UObjGPSPos(UInt16 instId) : base(instId) {}
+          public UObjGPSPos(UInt16 instId) : base(UObjType.UOBJ_GPSPOS_ID, instId) {}
   
         
           /// <summary>

@@ -10,6 +10,7 @@ namespace Component.UObj
   /************************************************/
   public class UObjGPSSat : UObjBase
   {
+    private new static readonly uint sUObjUID = (uint)UObjType.UOBJ_GPSSAT_ID;
     //成员值
     public UObjGPSSat.MemberVar Member; //对象的成员变量
 

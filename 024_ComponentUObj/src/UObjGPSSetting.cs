@@ -53,7 +53,7 @@
           /// </summary>
           /// <param name="instId">对象所映射的设备Id</param>
           [MethodImpl(MethodImplOptions.NoInlining)] 
-          public UObjGPSSetting(UInt16 instId) : base(instId) {}
+          public UObjGPSSetting(UInt16 instId) : base(UObjType.UOBJ_GPSSETTING_ID, instId) {}
   
         
           /// <summary>

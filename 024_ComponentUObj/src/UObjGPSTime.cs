@@ -46,7 +46,7 @@
           /// </summary>
           /// <param name="instId">对象所映射的设备Id</param>
           [MethodImpl(MethodImplOptions.NoInlining)] 
-          public UObjGPSTime(UInt16 instId) : base(instId) {}
+          public UObjGPSTime(UInt16 instId) : base(UObjType.UOBJ_GPSTIME_ID, instId) {}
   
         
           /// <summary>

@@ -10,6 +10,7 @@ namespace Component.UObj
   /************************************************/
   public class UObjGPSVel : UObjBase
   {
+    private new static readonly uint sUObjUID = (uint)UObjType.UOBJ_GPSVEL_ID;
     //成员值
     public UObjGPSVel.MemberVar Member; //对象的成员变量
 

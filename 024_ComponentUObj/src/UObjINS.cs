@@ -117,7 +117,7 @@ namespace Component.UObj
 		{
 
 		}
-		public UObjINS()
+		public UObjINS() : base(UObjType.UOBJ_INS_ID)
 		{
 
 			Member.Roll = 0;

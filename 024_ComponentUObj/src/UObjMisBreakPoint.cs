@@ -32,7 +32,7 @@ namespace Component.UObj
         /// from a real point at 0,0 with timestamp 0.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public UObjMisBreakPoint()
+        public UObjMisBreakPoint() : base(UObjType.UOBJ_MISBREAKPOINT_ID)
         {
             //注：第一：       成员变量分布在uobj的前12byte
             //第二： byte[]分布在uobj4开始的12个字节

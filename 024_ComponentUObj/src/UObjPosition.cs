@@ -39,7 +39,7 @@ namespace Component.UObj
 		{
 
 		}
-		public UObjPosition()
+		public UObjPosition() : base(UObjType.UOBJ_POSITION_ID)
 		{
 
 			Member.X = 0;

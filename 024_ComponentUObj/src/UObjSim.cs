@@ -44,7 +44,7 @@ namespace Component.UObj
 		/// NoInlining, used on every member here, stops the JIT from inlining calls to this method.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public UObjHomeLoc()
+		public UObjHomeLoc() : base(UObjType.UOBJ_HOMELOC_ID)
 		{
 
 		}
@@ -118,7 +118,7 @@ namespace Component.UObj
 		#endregion
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public UObjGCSSetting()
+		public UObjGCSSetting() : base(UObjType.UOBJ_GCSSETTING_ID)
 		{
 
 		}
@@ -184,7 +184,7 @@ namespace Component.UObj
 		#endregion
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public UObjHILSetting()
+		public UObjHILSetting() : base(UObjType.UOBJ_HILSETTING_ID)
 		{
 
 		}
@@ -253,7 +253,7 @@ namespace Component.UObj
 		/// InstId.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public UObjServo(UInt16 instId)
+		public UObjServo(UInt16 instId) : base(UObjType.UOBJ_SERVO_ID)
 		{
 			base.InstId = instId;
 		}
@@ -325,7 +325,7 @@ namespace Component.UObj
 		/// As with UObjServo, the instance number is stored in the inherited InstId.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public UObjServoSetting(UInt16 instId)
+		public UObjServoSetting(UInt16 instId) : base(UObjType.UOBJ_SERVOSETTING_ID)
 		{
 			base.InstId = instId;
 		}
@@ -390,7 +390,7 @@ namespace Component.UObj
 		#endregion
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public UObjServoSettingEx()
+		public UObjServoSettingEx() : base(UObjType.UOBJ_SERVOSETTINGEX_ID)
 		{
 
 		}

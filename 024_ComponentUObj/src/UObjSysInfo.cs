@@ -38,7 +38,7 @@ namespace Component.UObj
         /// looks like one that has not started recording.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public UObjSysInfo()
+        public UObjSysInfo() : base(UObjType.UOBJ_SYSINFO_ID)
         {
             //初始化元数据
             InitMetaData();

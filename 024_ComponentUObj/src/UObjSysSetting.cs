@@ -32,7 +32,7 @@ namespace Component.UObj
         /// record is copied in.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public UObjSysSetting()
+        public UObjSysSetting() : base(UObjType.UOBJ_SYSSETTING_ID)
         {
             //注：第一：       成员变量分布在uobj的前8byte
             //第二： byte[]分布在uobj4开始的8个字节

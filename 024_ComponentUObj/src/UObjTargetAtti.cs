@@ -79,7 +79,7 @@ namespace Component.UObj
             this.CmdId = 0x1502;
         }
 
-        public UObjTargetAtti() : base()
+        public UObjTargetAtti() : base(UObjType.UOBJ_TARGETATTI_ID)
         {
             InitMetaData();
 

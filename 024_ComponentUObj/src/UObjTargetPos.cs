@@ -85,7 +85,7 @@ namespace Component.UObj
             this.CmdId = 0x1501;
         }
 
-        public UObjTargetPos() : base()
+        public UObjTargetPos() : base(UObjType.UOBJ_TARGETPOS_ID)
         {
             InitMetaData();
 

@@ -78,7 +78,7 @@ namespace Component.UObj
             this.CmdId = 0x1503;
         }
 
-        public UObjTargetRate() : base()
+        public UObjTargetRate() : base(UObjType.UOBJ_TARGETRATE_ID)
         {
             InitMetaData();
 

@@ -39,7 +39,7 @@ namespace Component.UObj
 		{
 
 		}
-		public UObjVelocity()
+		public UObjVelocity() : base(UObjType.UOBJ_VELOCITY_ID)
 		{
 
 			Member.X = 0;

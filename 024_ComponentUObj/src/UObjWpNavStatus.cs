@@ -98,7 +98,7 @@ namespace Component.UObj
             /// </summary>
             [MethodImpl(MethodImplOptions.NoInlining)]
             public UObjWpNavStatus()
-                  : base()
+                  : base(UObjType.UOBJ_WPNAVSTATUS_ID)
             {  //base()는 UObjBase의 default생성자를 말하며 생략 가능하다!
                   InitMetaData();
             }

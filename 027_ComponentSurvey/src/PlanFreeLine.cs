@@ -6,7 +6,7 @@ using System.Runtime.Serialization;
 namespace Component.Survey
 {
     [DataContract]
-    public class PlanFreeLine : PlanContainer
+    public partial class PlanFreeLine : PlanContainer
     {
         [DataMember]
         public List<TaskCmd> FreePoints { get; set; }

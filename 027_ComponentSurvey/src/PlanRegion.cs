@@ -7,7 +7,7 @@ using System.Runtime.Serialization;
 namespace Component.Survey
 {
     [DataContract]
-    public class PlanRegion : PlanContainer
+    public partial class PlanRegion : PlanContainer
     {
         [DataMember]
         public List<Linelatlng> Grid { get; set; }

@@ -14,7 +14,7 @@ namespace Component.Survey
     /// stays null. That is why readers null-check them.
     /// </summary>
     [DataContract]
-    public class PrjItem
+    public partial class PrjItem
     {
         [DataMember]
         public Guid Guid { get; set; }
@@ -30,6 +30,15 @@ namespace Component.Survey
 
         [DataMember]
         public string ImagePath { get; set; }
+
+        [DataMember]
+        public string Description { get; set; }
+
+        /// <summary>
+        /// The aircraft the survey is flown with.
+        /// </summary>
+        [DataMember]
+        public string SurveyPlatform { get; set; }
 
         [DataMember]
         public List<PlanRegion> Regions { get; set; }
@@ -144,6 +153,8 @@ namespace Component.Survey
                 CreateTime = data.CreateTime;
                 ModifyTime = data.ModifyTime;
                 ImagePath = data.ImagePath;
+                Description = data.Description;
+                SurveyPlatform = data.SurveyPlatform;
                 Regions = data.Regions;
                 Stripes = data.Stripes;
                 Combine = data.Combine;

@@ -10,7 +10,7 @@ namespace Component.Survey
     /// connnectted with the cmd of a task
     /// </summary>
     [DataContract]
-    public class TaskCmd
+    public partial class TaskCmd
     {
         int sn = 0;
         [DataMember]

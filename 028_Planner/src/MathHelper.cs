@@ -1,4 +1,5 @@
 using System;
+using Component.GIS;
 
 namespace Planner
 {
@@ -16,6 +17,16 @@ namespace Planner
                 return 0;
             var baseLength = alt * px / focus * (1 - overlapX / 100);
             return 2 * Math.Atan(baseLength / 2 / alt) * 180 / Math.PI;
+        }
+
+        /// <summary>
+        /// Direction of the line from start to end against the UTM X axis (degrees, -90 to 90;
+        /// 90 for a line along Y).
+        /// </summary>
+        public static double GetKRByStartEnd(UTMPos start, UTMPos end)
+        {
+            var dx = end.X - start.X;
+            return dx == 0 ? 90 : Math.Atan((end.Y - start.Y) / dx) * 180 / Math.PI;
         }
     }
 }

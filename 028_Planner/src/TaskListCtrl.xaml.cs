@@ -39,6 +39,21 @@ namespace Planner
         }
 
         /// <summary>
+        /// Edits the points of the selected free line; the map shows them meanwhile.
+        /// </summary>
+        private void OnEditFreeLineClick(object sender, RoutedEventArgs e)
+        {
+            if (!((TreeTask.SelectedItem as TreeViewItem)?.Tag is PlanFreeLine freeLine))
+            {
+                UiHelper.ShowWarning("请先选择一条自由航线。");
+                return;
+            }
+            TaskPlanControl.GridMapCtrl.DrawPlanFreeLine(freeLine, false);
+            new WinFreeLine(freeLine).ShowDialog();
+            TaskPlanControl.GridMapCtrl.DrawPlanFreeLine(freeLine, false);
+        }
+
+        /// <summary>
         /// A new route set of the selected area, or of every area when none is selected.
         /// </summary>
         private void OnNewCombineClick(object sender, RoutedEventArgs e)

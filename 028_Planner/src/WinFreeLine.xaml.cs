@@ -8,6 +8,7 @@ using System.Windows.Input;
 using Component.GIS;
 using Component.Share;
 using Component.Survey;
+using HostShare;
 using HostShare.Service;
 
 namespace Planner
@@ -105,12 +106,12 @@ namespace Planner
             // defaults from the global configuration.
             var mColAlt = new DataColumn("高度", typeof(string))
             {
-                DefaultValue = GlobalData.MConfig.DAlt                
+                DefaultValue = cfg.Altitude                
             };
             _mDataTable.Columns.Add(mColAlt);
             var mColHover = new DataColumn("悬停时间", typeof(string))
             {
-                DefaultValue = GlobalData.MConfig.DHoverTime
+                DefaultValue = cfg.HoverTime
             };
             // The hover column exists only for PTask_CollectorFree, so the table has five columns
             // there and four otherwise. BtnSetting and BtnImport depend on this count and on the
@@ -124,6 +125,7 @@ namespace Planner
                 DataSource = _mDataTable
             };
             table.ItemsSource = mBindingSource.List;
+            UpdateDataTable();
         }
 
         /// <summary>
@@ -139,20 +141,20 @@ namespace Planner
         /// </summary>
         private void BtnSetting_Click(object sender, RoutedEventArgs e)
         {
-            var v = new WinCommand(4);
+            var v = new WinFreeLineSetAll();
             if ((bool)v.ShowDialog())
             {
                 foreach (var node in _mDataTable.Rows)
                 {
                     var row = (DataRow)node;
-                    // Every row gets the same altitude from the WinCommand dialog. Rows are
+                    // Every row gets the same altitude from the WinFreeLineSetAll dialog. Rows are
                     // changed in place, so their order and numbers stay as they were.
                     row["高度"] = v.Alt;
                     // A fifth column exists only when InitDataTable added the hover column, so
                     // hover time is written only for collector-free routes.
                     if (row.Table.Columns.Count == 5)
                     {
-                        row["悬停时间"] = v.Hover;
+                        row["悬停时间"] = v.Time;
                     }
                 }
             }
@@ -172,9 +174,9 @@ namespace Planner
                 // The number of values must match the column count set in InitDataTable. Each Dom
                 // must hold Alt, and also Hover for collector-free routes.
                 if (FreeLine.PTaskType == PTaskType.PTask_CollectorFree)
-                    _mDataTable.Rows.Add(node.Seq, node.Lng, node.Lat, node.Dom["Alt"], node.Dom["Hover"]);
+                    _mDataTable.Rows.Add(node.Sn, node.Pos.Lng, node.Pos.Lat, node.Dom["Alt"], node.Dom["Hover"]);
                 else
-                    _mDataTable.Rows.Add(node.Seq, node.Lng, node.Lat, node.Dom["Alt"]);
+                    _mDataTable.Rows.Add(node.Sn, node.Pos.Lng, node.Pos.Lat, node.Dom["Alt"]);
                 // Accepting after each row leaves every imported row Unchanged, so none of them is
                 // reported as added.
                 _mDataTable.AcceptChanges();
@@ -186,13 +188,13 @@ namespace Planner
             // Nothing is cut unless a row is selected.
             if (DataGrid.SelectedIndex == -1)
             {
-                WpfHandler.PostOkMessageBox("请选择要删除的航点数据！");
+                UiHelper.ShowMessageBox("请选择要删除的航点数据！");
                 return;
             }
 
             if (_mDataTable.TableName == "Project")
             {
-                WpfHandler.PostOkMessageBox("无法进行删除操作！");
+                UiHelper.ShowMessageBox("无法进行删除操作！");
                 return;
             }
 
@@ -221,7 +223,7 @@ namespace Planner
 
             if (sets.Count != _mDataTable.Rows.Count)
             {
-                WpfHandler.PostOkMessageBox("航点位置重复，请检查修改后再保存！");
+                UiHelper.ShowMessageBox("航点位置重复，请检查修改后再保存！");
                 return;
             }
 
@@ -238,7 +240,7 @@ namespace Planner
 
                 var utmPos = absPos.Select(pos =>
                 {
-                    var up = pos.ToUtm();
+                    var up = pos.GetUTMPos();
                     // A node with no NeedWide entry is gridded with width 0.
                     var val = FreeLine.NeedWide.TryGetValue(pos, out var wide) ? wide : 0;
                     return PolyHelper.MakeGriddedPointByStart(up, val);
@@ -251,7 +253,7 @@ namespace Planner
                     // double.Epsilon of the gridded point, which means a rim of zero length at
                     // that node.
                     var index = FreeLine.FreeRims.FindIndex(w =>
-                        w.First().Dist(utmPos[i]) < double.Epsilon && w.Last().Dist(utmPos[i]) < double.Epsilon);
+                        w.First().Distance(utmPos[i]) < double.Epsilon && w.Last().Distance(utmPos[i]) < double.Epsilon);
                     if (index == -1) continue;
                     FreeLine.FreeRims.RemoveAt(index);
                     //修改重叠段参数及该航段所有边界重叠信息
@@ -274,29 +276,29 @@ namespace Planner
             {
                 var temPos = GetPosList();
                 //移动航线修改修改后得到新的航线与原来的相比缺少航点破坏覆盖&航点为空
-                if (FreeLine.FirstNode != null && (temPos.Count <= 0 || !FreeLine.FirstNode.ToUtm().Equals(temPos.First().ToUtm())))
+                if (FreeLine.FirstNode != null && (temPos.Count <= 0 || !FreeLine.FirstNode.GetUTMPos().Equals(temPos.First().GetUTMPos())))
                 {
                     // Saving is refused unless three things hold: the old first node is one of the
                     // FreePoints, it no longer appears anywhere in the listed positions, and at
                     // least one position remains. A first node that was only reordered therefore
                     // blocks saving.
-                    if (FreeLine.FreePoints.Any(w => w.Pos.ToUtm().Equals(FreeLine.FirstNode.ToUtm())) != true ||
-                        temPos.Any(w => w.ToUtm().Equals(FreeLine.FirstNode.ToUtm())) == true || temPos.Count <= 0)
+                    if (FreeLine.FreePoints.Any(w => w.Pos.GetUTMPos().Equals(FreeLine.FirstNode.GetUTMPos())) != true ||
+                        temPos.Any(w => w.GetUTMPos().Equals(FreeLine.FirstNode.GetUTMPos())) == true || temPos.Count <= 0)
                     {
-                        WpfHandler.PostOkMessageBox(@"航线起点已改变，无法保存修改数据。");
+                        UiHelper.ShowMessageBox(@"航线起点已改变，无法保存修改数据。");
                         return;
                     }
                 }
 
                 //如果修改过航线终点
-                if (FreeLine.EndNode != null && (temPos.Count <= 0 || !FreeLine.EndNode.ToUtm().Equals(temPos.Last().ToUtm())))
+                if (FreeLine.EndNode != null && (temPos.Count <= 0 || !FreeLine.EndNode.GetUTMPos().Equals(temPos.Last().GetUTMPos())))
                 {
                     // Same rule as for the start. A changed end is accepted only when the old end
                     // node was a FreePoint, has left the list, and at least one point remains.
-                    if (FreeLine.FreePoints.Any(w => w.Pos.ToUtm().Equals(FreeLine.EndNode.ToUtm())) != true ||
-                        temPos.Any(w => w.ToUtm().Equals(FreeLine.EndNode.ToUtm())) == true || temPos.Count <= 0)
+                    if (FreeLine.FreePoints.Any(w => w.Pos.GetUTMPos().Equals(FreeLine.EndNode.GetUTMPos())) != true ||
+                        temPos.Any(w => w.GetUTMPos().Equals(FreeLine.EndNode.GetUTMPos())) == true || temPos.Count <= 0)
                     {
-                        WpfHandler.PostOkMessageBox(@"航线终点已改变，无法保存修改数据。");
+                        UiHelper.ShowMessageBox(@"航线终点已改变，无法保存修改数据。");
                         return;
                     }
                 }
@@ -321,7 +323,7 @@ namespace Planner
         /// </summary>
         private void OnSetAllClick(object sender, RoutedEventArgs e)
         {
-            var v = new WinCommand(4);
+            var v = new WinFreeLineSetAll();
             if ((bool)v.ShowDialog())
             {
                 // With FreePoints null nothing is changed, even after the dialog returns true.
@@ -329,11 +331,11 @@ namespace Planner
                 {
                     foreach (var point in FreeLine.FreePoints)
                     {
-                        point.Dom["Alt"] = GlobalData.MConfig.DAlt;
+                        point.Dom["Alt"] = cfg.Altitude;
                         // Hover is set only for collector-free routes, matching the hover column
                         // rule in InitDataTable.
                         if (FreeLine.PTaskType == PTaskType.PTask_CollectorFree)
-                            point.Dom["Hover"] = GlobalData.MConfig.DHoverTime;
+                            point.Dom["Hover"] = cfg.HoverTime;
                     }
                 }
             }
@@ -346,7 +348,7 @@ namespace Planner
         {
             // A true result takes the point from WinSimpleAdd. A false result opens manual entry
             // in WinPathAdd further down. Any other result leaves the route unchanged.
-            var p = new WinSimpleAdd(FreeLine)
+            var p = new WinFreeLineAdd(FreeLine)
             {
                 Owner = Application.Current.MainWindow
             };
@@ -356,9 +358,9 @@ namespace Planner
                 var addPos = ConvertUtil.ToBdPos(p.Lng, p.Lat);
                 // A point whose UTM position equals any existing FreePoint is refused before
                 // anything is changed.
-                if (FreeLine.FreePoints.Any(pos => pos.Pos.ToUtm().Equals(addPos.ToUtm())))
+                if (FreeLine.FreePoints.Any(pos => pos.Pos.GetUTMPos().Equals(addPos.GetUTMPos())))
                 {
-                    WpfHandler.PostOkMessageBox("该点位置与其他点位置相同，不能操作添加！");
+                    UiHelper.ShowMessageBox("该点位置与其他点位置相同，不能操作添加！");
                     return;
                 }
 
@@ -376,18 +378,18 @@ namespace Planner
                 else
                 {
                     //如果添加的经纬度和最北点/最南/最西/最东点的经纬度相同则返回
-                    if (FreeLine.FirstNode.ToUtm().Equals(addPos.ToUtm()) ||
-                        FreeLine.EndNode.ToUtm().Equals(addPos.ToUtm()))
+                    if (FreeLine.FirstNode.GetUTMPos().Equals(addPos.GetUTMPos()) ||
+                        FreeLine.EndNode.GetUTMPos().Equals(addPos.GetUTMPos()))
                     {
-                        WpfHandler.PostOkMessageBox("该点位置与航线起/终点相同，不能操作添加！");
+                        UiHelper.ShowMessageBox("该点位置与航线起/终点相同，不能操作添加！");
                         return;
                     }
 
                     //如果添加的经纬度比航段北部边界位置更北或者比南部边界位置靠南
                     var nodes = FreeLine.FreeNodes.Count;
-                    var utmPoint = addPos.ToUtm();
-                    var firstUtm = FreeLine.FirstNode.ToUtm();
-                    var endUtm = FreeLine.EndNode.ToUtm();
+                    var utmPoint = addPos.GetUTMPos();
+                    var firstUtm = FreeLine.FirstNode.GetUTMPos();
+                    var endUtm = FreeLine.EndNode.GetUTMPos();
 
                     // North-south routes are tested and built along UTM X, and east-west routes
                     // along UTM Y. Each direction then splits on IsIncrement. The manual-entry
@@ -403,7 +405,7 @@ namespace Planner
                                 // when this returns.
                                 if (IntLe(firstUtm.X, utmPoint.X) || IntGe(endUtm.X, utmPoint.X))
                                 {
-                                    WpfHandler.PostOkMessageBox("需添加的点不在航段上，无法添加，请重新指定");
+                                    UiHelper.ShowMessageBox("需添加的点不在航段上，无法添加，请重新指定");
                                     return;
                                 }
 
@@ -459,12 +461,12 @@ namespace Planner
                                     // the direction the route runs from the first to the end node.
                                     // If it is null, nothing is inserted.
                                     var node = firstUtm.X.CompareTo(endUtm.X) > 0
-                                        ? FreeLine.FreeNodes.FirstOrDefault(w => IntLt(w.ToUtm().X, utmPoint.X))
-                                        : FreeLine.FreeNodes.FirstOrDefault(w => IntGt(w.ToUtm().X, utmPoint.X));
+                                        ? FreeLine.FreeNodes.FirstOrDefault(w => IntLt(w.GetUTMPos().X, utmPoint.X))
+                                        : FreeLine.FreeNodes.FirstOrDefault(w => IntGt(w.GetUTMPos().X, utmPoint.X));
 
                                     if (node != null)
                                     {
-                                        var uNode = node.ToUtm();
+                                        var uNode = node.GetUTMPos();
                                         var index = -1;
                                         for (var i = 0; i < FreeLine.FreeRims.Count; i++)
                                         {
@@ -504,17 +506,17 @@ namespace Planner
                                                     // when the new point lies south of EndNode, and
                                                     // FirstNode's latitude otherwise.
                                                     nRime.Add(ConvertUtil.ToBdPos(val, GlobalUtil.GetLatByLonAndRimX(val,
-                                                        addPos.Lat < FreeLine.EndNode.Lat ? FreeLine.EndNode.Lat : FreeLine.FirstNode.Lat)).ToUtm());
+                                                        addPos.Lat < FreeLine.EndNode.Lat ? FreeLine.EndNode.Lat : FreeLine.FirstNode.Lat)).GetUTMPos());
                                                     FreeLine.FreeRims[i + 1] = nRime;
 
                                                 }
                                                 else if (i > index)
                                                 {
                                                     nRime = new List<UTMPos>();
-                                                    var curNode = FreeLine.FreeNodes[i].ToUtm();
+                                                    var curNode = FreeLine.FreeNodes[i].GetUTMPos();
                                                     nRime.Add(curNode);
                                                     nRime.Add(ConvertUtil.ToBdPos(val, GlobalUtil.GetLatByLonAndRimX(val,
-                                                        addPos.Lat < FreeLine.EndNode.Lat ? FreeLine.EndNode.Lat : FreeLine.FirstNode.Lat)).ToUtm());
+                                                        addPos.Lat < FreeLine.EndNode.Lat ? FreeLine.EndNode.Lat : FreeLine.FirstNode.Lat)).GetUTMPos());
                                                     FreeLine.FreeRims[i + 1] = nRime;
                                                 }
                                             }
@@ -535,12 +537,12 @@ namespace Planner
                                             // none is found, the NavPoints and NeedWide updates
                                             // below are skipped.
                                             var v = FreeLine.FreePoints.Find(
-                                                w => w.Pos.ToUtm().X == firstUtm.X &&
-                                                     Math.Abs(w.Pos.ToUtm().Y - uNode.Y) < double.Epsilon);
+                                                w => w.Pos.GetUTMPos().X == firstUtm.X &&
+                                                     Math.Abs(w.Pos.GetUTMPos().Y - uNode.Y) < double.Epsilon);
                                             var n = v?.Pos;
-                                            if (FreeLine.NavPoints.Any(w => w.End.ToUtm() == n?.ToUtm()))
+                                            if (FreeLine.NavPoints.Any(w => w.End.GetUTMPos() == n?.GetUTMPos()))
                                             {
-                                                var end = FreeLine.NavPoints.First(w => w.End.ToUtm() == n.ToUtm()).End;
+                                                var end = FreeLine.NavPoints.First(w => w.End.GetUTMPos() == n.GetUTMPos()).End;
                                                 FreeLine.NavPoints.First(w => w.End == n).End = addPos;
                                                 FreeLine.NavPoints.First(w => w.End == addPos).End = end;
                                             }
@@ -566,11 +568,11 @@ namespace Planner
                                                 // latitude.
                                                 var temAddPos = ConvertUtil.ToBdPos(val, GlobalUtil
                                                     .GetLatByLonAndRimX(val, node.Lat))
-                                                    .ToUtm();
+                                                    .GetUTMPos();
 
                                                 //航段起点
                                                 var wNow = FreeLine.NeedWide
-                                                    .First(w => Math.Abs(w.Key.ToUtm().X - uNode.X) < double.Epsilon);
+                                                    .First(w => Math.Abs(w.Key.GetUTMPos().X - uNode.X) < double.Epsilon);
                                                 var krAdd = MathHelper.GetKRByStartEnd(utmPoint, temAddPos);
                                                 // nbAdd stays on temAddPos.X unless krAdd exceeds 90
                                                 // by at least double.Epsilon. In that case the X gap
@@ -592,7 +594,7 @@ namespace Planner
                                                     p1, p2, Math.Abs(wNow.Value));
 
                                                 //航段终点
-                                                var wThis = FreeLine.NeedWide.First(w => IntEq(w.Key.ToUtm().X, val));
+                                                var wThis = FreeLine.NeedWide.First(w => IntEq(w.Key.GetUTMPos().X, val));
                                                 var krEnd = MathHelper.GetKRByStartEnd(temAddPos, utmPoint);
                                                 var nbEnd = krEnd - 90 < double.Epsilon
                                                     ? utmPoint.X
@@ -652,12 +654,12 @@ namespace Planner
 
                                             if (FreeLine.FreePoints != null)
                                             {
-                                                var maxSeq = FreeLine.FreePoints.Max(w => w.Seq);
+                                                var maxSeq = FreeLine.FreePoints.Max(w => w.Sn);
                                                 // The new point's Seq is one above the current
                                                 // maximum. The renumbering at the end of the method
                                                 // then resets every Seq by list position.
                                                 FreeLine.FreePoints.Add(ConvertUtil.CreateTaskCmd(
-                                                    ++maxSeq, addPos.ToUtm(), FreeLine.CollectorType,
+                                                    ++maxSeq, addPos.GetUTMPos(), FreeLine.CollectorType,
                                                     FreeLine.WorkType, "0", "0"));
                                             }
                                         }
@@ -667,9 +669,9 @@ namespace Planner
                                 {
                                     // On a single-node route the point is appended to FreePoints
                                     // with width 0 and becomes the second node.
-                                    var maxSeq = FreeLine.FreePoints.Max(w => w.Seq);
+                                    var maxSeq = FreeLine.FreePoints.Max(w => w.Sn);
                                     FreeLine.FreePoints.Add(ConvertUtil.CreateTaskCmd(
-                                        ++maxSeq, addPos.ToUtm(), FreeLine.CollectorType,
+                                        ++maxSeq, addPos.GetUTMPos(), FreeLine.CollectorType,
                                         FreeLine.WorkType, "0", "0"));
                                     FreeLine.NeedWide.Add(addPos, 0);
                                     FreeLine.Attachs.Add(ConvertUtil.FormatFreeLineFiled(addPos.Lat, addPos.Lng,
@@ -681,10 +683,10 @@ namespace Planner
                                     // Rim 0 now spans the X of both nodes at the new point's Y.
                                     // Each element is read, changed and written back, so the list
                                     // holds the change whether UTMPos is a struct or a class.
-                                    rimStart.X = ConvertUtil.ToBdPos(FreeLine.FreeNodes[0]).ToUtm().X;
-                                    rimEnd.X = ConvertUtil.ToBdPos(FreeLine.FreeNodes[1]).ToUtm().X;
-                                    rimStart.Y = addPos.ToUtm().Y;
-                                    rimEnd.Y = addPos.ToUtm().Y;
+                                    rimStart.X = ConvertUtil.ToBdPos(FreeLine.FreeNodes[0]).GetUTMPos().X;
+                                    rimEnd.X = ConvertUtil.ToBdPos(FreeLine.FreeNodes[1]).GetUTMPos().X;
+                                    rimStart.Y = addPos.GetUTMPos().Y;
+                                    rimEnd.Y = addPos.GetUTMPos().Y;
                                     FreeLine.FreeRims[0][0] = rimStart;
                                     FreeLine.FreeRims[0][1] = rimEnd;
                                     
@@ -707,7 +709,7 @@ namespace Planner
                             {
                                 if (IntLe(firstUtm.X, utmPoint.X) || IntGe(endUtm.X, utmPoint.X))
                                 {
-                                    WpfHandler.PostOkMessageBox("需添加的点不在航段上，无法添加，请重新指定");
+                                    UiHelper.ShowMessageBox("需添加的点不在航段上，无法添加，请重新指定");
                                     return;
                                 }
                                 
@@ -750,8 +752,8 @@ namespace Planner
                                 if (nodes > 1)
                                 {
                                     var node = firstUtm.X.CompareTo(endUtm.X) > 0
-                                        ? FreeLine.FreeNodes.FirstOrDefault(w => IntLt(w.ToUtm().X, utmPoint.X))
-                                        : FreeLine.FreeNodes.FirstOrDefault(w => IntGt(w.ToUtm().X, utmPoint.X));
+                                        ? FreeLine.FreeNodes.FirstOrDefault(w => IntLt(w.GetUTMPos().X, utmPoint.X))
+                                        : FreeLine.FreeNodes.FirstOrDefault(w => IntGt(w.GetUTMPos().X, utmPoint.X));
 
                                     if (node != null)
                                     {
@@ -761,7 +763,7 @@ namespace Planner
                                         for (var i = 0; i < FreeLine.FreeRims.Count; i++)
                                         {
                                             var utmPos = FreeLine.FreeRims[i].First();
-                                            var newPos = ConvertUtil.ToBdPos(utmPos.X, GlobalUtil.GetLatByLonAndRimX(utmPos.X, node.Lat)).ToUtm();
+                                            var newPos = ConvertUtil.ToBdPos(utmPos.X, GlobalUtil.GetLatByLonAndRimX(utmPos.X, node.Lat)).GetUTMPos();
                                             FreeLine.FreeRims[i][0] = newPos;
                                         }
                                     }
@@ -771,7 +773,7 @@ namespace Planner
                                     // On a single node the point becomes the new first node, at
                                     // position 0 of FreeNodes, FreePoints and Attachs.
                                     // NavPoints[0] then runs from it to the end node.
-                                    var maxSeq = FreeLine.FreePoints.Max(w => w.Seq);
+                                    var maxSeq = FreeLine.FreePoints.Max(w => w.Sn);
                                     FreeLine.FirstNode = addPos;
                                     FreeLine.NeedWide.Add(addPos, 0);
                                     FreeLine.FreeNodes.Insert(0, addPos);
@@ -780,7 +782,7 @@ namespace Planner
                                     rimStart.Y = FreeLine.IsIncrement ? addPos.Lat : addPos.Lon;
                                     FreeLine.FreeRims[0][0] = rimStart;
                                     FreeLine.FreePoints.Insert(0, ConvertUtil.CreateTaskCmd(
-                                        ++maxSeq, addPos.ToUtm(), FreeLine.CollectorType,
+                                        ++maxSeq, addPos.GetUTMPos(), FreeLine.CollectorType,
                                         FreeLine.WorkType, "0", "0"));
                                     FreeLine.NavPoints[0].Prev = FreeLine.FirstNode;
                                     FreeLine.NavPoints[0].End = FreeLine.EndNode;
@@ -802,7 +804,7 @@ namespace Planner
                                 // instead.
                                 if (IntLe(firstUtm.Y, utmPoint.Y) || IntGe(endUtm.Y, utmPoint.Y))
                                 {
-                                    WpfHandler.PostOkMessageBox("需添加的点不在航段上，无法添加，请重新指定");
+                                    UiHelper.ShowMessageBox("需添加的点不在航段上，无法添加，请重新指定");
                                     return;
                                 }
 
@@ -849,12 +851,12 @@ namespace Planner
                                     // Here node is the first FreeNode lying past the point along
                                     // Y, in the direction the route runs.
                                     var node = firstUtm.Y.CompareTo(endUtm.Y) < 0
-                                        ? FreeLine.FreeNodes.FirstOrDefault(w => IntGt(w.ToUtm().Y, utmPoint.Y))
-                                        : FreeLine.FreeNodes.FirstOrDefault(w => IntLt(w.ToUtm().Y, utmPoint.Y));
+                                        ? FreeLine.FreeNodes.FirstOrDefault(w => IntGt(w.GetUTMPos().Y, utmPoint.Y))
+                                        : FreeLine.FreeNodes.FirstOrDefault(w => IntLt(w.GetUTMPos().Y, utmPoint.Y));
 
                                     if (node != null)
                                     {
-                                        var uNode = node.ToUtm();
+                                        var uNode = node.GetUTMPos();
                                         var index = -1;
                                         for (var i = 0; i < FreeLine.FreeRims.Count; i++)
                                         {
@@ -881,18 +883,18 @@ namespace Planner
                                                             firstUtm.Y.CompareTo(endUtm.Y) < 0
                                                                 ? FreeLine.EndNode.Lon
                                                                 : FreeLine.FirstNode.Lon, val)
-                                                        .ToUtm());
+                                                        .GetUTMPos());
                                                     FreeLine.FreeRims[i + 1] = nRime;
                                                 }
                                                 else if (i > index)
                                                 {
                                                     nRime = new List<UTMPos>();
-                                                    var curNode = FreeLine.FreeNodes[i].ToUtm();
+                                                    var curNode = FreeLine.FreeNodes[i].GetUTMPos();
                                                     nRime.Add(curNode);
                                                     nRime.Add(ConvertUtil.ToBdPos(firstUtm.Y.CompareTo(endUtm.Y) < 0
                                                             ? FreeLine.EndNode.Lon
                                                             : FreeLine.FirstNode.Lon, val)
-                                                        .ToUtm());
+                                                        .GetUTMPos());
                                                     FreeLine.FreeRims[i + 1] = nRime;
                                                 }
                                             }
@@ -913,12 +915,12 @@ namespace Planner
                                                 "0", "0", !FreeLine.IsNorthSouthDirection));
 
                                             var v = FreeLine.FreePoints.Find(
-                                                w => w.Pos.ToUtm().Y == firstUtm.Y &&
-                                                     Math.Abs(w.Pos.ToUtm().X - uNode.X) < double.Epsilon);
+                                                w => w.Pos.GetUTMPos().Y == firstUtm.Y &&
+                                                     Math.Abs(w.Pos.GetUTMPos().X - uNode.X) < double.Epsilon);
                                             var n = v?.Pos;
-                                            if (FreeLine.NavPoints.Any(w => w.End.ToUtm() == n?.ToUtm()))
+                                            if (FreeLine.NavPoints.Any(w => w.End.GetUTMPos() == n?.GetUTMPos()))
                                             {
-                                                var end = FreeLine.NavPoints.First(w => w.End.ToUtm() == n.ToUtm()).End;
+                                                var end = FreeLine.NavPoints.First(w => w.End.GetUTMPos() == n.GetUTMPos()).End;
                                                 FreeLine.NavPoints.First(w => w.End == n).End = addPos;
                                                 FreeLine.NavPoints.First(w => w.End == addPos).End = end;
                                             }
@@ -931,11 +933,11 @@ namespace Planner
                                             //不等于第一条宽度线及最后一条宽度线
                                             if (Math.Abs(val - firstUtm.Y) > 0 && Math.Abs(val - endUtm.Y) > 0)
                                             {
-                                                var temAddPos = ConvertUtil.ToBdPos(node.Lat, val).ToUtm();
+                                                var temAddPos = ConvertUtil.ToBdPos(node.Lat, val).GetUTMPos();
 
                                                 //将航带终点处点宽度小的端点挪至二宽度处
                                                 var wNow = FreeLine.NeedWide
-                                                    .First(w => Math.Abs(w.Key.ToUtm().Y - uNode.Y) < double.Epsilon);
+                                                    .First(w => Math.Abs(w.Key.GetUTMPos().Y - uNode.Y) < double.Epsilon);
                                                 var krAdd = MathHelper.GetKRByStartEnd(utmPoint, temAddPos);
                                                 // In the east-west branches nbAdd is stretched only
                                                 // when krAdd lies in (-90, 90]. Outside that range
@@ -952,7 +954,7 @@ namespace Planner
                                                     p1, p2, Math.Abs(wNow.Value));
 
                                                 //航带起点将终点处悬挂坐标恢复至一条线上
-                                                var wThis = FreeLine.NeedWide.First(w => IntEq(w.Key.ToUtm().Y, val));
+                                                var wThis = FreeLine.NeedWide.First(w => IntEq(w.Key.GetUTMPos().Y, val));
                                                 var krEnd = MathHelper.GetKRByStartEnd(temAddPos, utmPoint);
                                                 var nbEnd = krEnd <= 90 && krEnd > -90
                                                     ? (utmPoint.Y + Math.Sqrt(1 + krEnd * krEnd) / krEnd *
@@ -998,9 +1000,9 @@ namespace Planner
 
                                             if (FreeLine.FreePoints != null)
                                             {
-                                                var maxSeq = FreeLine.FreePoints.Max(w => w.Seq);
+                                                var maxSeq = FreeLine.FreePoints.Max(w => w.Sn);
                                                 FreeLine.FreePoints.Add(ConvertUtil.CreateTaskCmd(
-                                                    ++maxSeq, addPos.ToUtm(), FreeLine.CollectorType,
+                                                    ++maxSeq, addPos.GetUTMPos(), FreeLine.CollectorType,
                                                     FreeLine.WorkType, "0", "0"));
                                             }
                                         }
@@ -1008,9 +1010,9 @@ namespace Planner
                                 }
                                 else
                                 {
-                                    var maxSeq = FreeLine.FreePoints.Max(w => w.Seq);
+                                    var maxSeq = FreeLine.FreePoints.Max(w => w.Sn);
                                     FreeLine.FreePoints.Add(ConvertUtil.CreateTaskCmd(
-                                        ++maxSeq, addPos.ToUtm(), FreeLine.CollectorType,
+                                        ++maxSeq, addPos.GetUTMPos(), FreeLine.CollectorType,
                                         FreeLine.WorkType, "0", "0"));
                                     FreeLine.NeedWide.Add(addPos, 0d);
                                     FreeLine.Attachs.Add(ConvertUtil.FormatFreeLineFiled(addPos.Lat, addPos.Lng,
@@ -1019,10 +1021,10 @@ namespace Planner
                                     FreeLine.FreeNodes.Insert(1, addPos);
                                     var rimStart = FreeLine.FreeRims[0][0];
                                     var rimEnd = FreeLine.FreeRims[0][1];
-                                    rimStart.X = addPos.ToUtm().Y;
-                                    rimEnd.X = addPos.ToUtm().Y;
-                                    rimStart.Y = ConvertUtil.ToBdPos(FreeLine.FreeNodes[0]).ToUtm().X;
-                                    rimEnd.Y = ConvertUtil.ToBdPos(FreeLine.FreeNodes[1]).ToUtm().X;
+                                    rimStart.X = addPos.GetUTMPos().Y;
+                                    rimEnd.X = addPos.GetUTMPos().Y;
+                                    rimStart.Y = ConvertUtil.ToBdPos(FreeLine.FreeNodes[0]).GetUTMPos().X;
+                                    rimEnd.Y = ConvertUtil.ToBdPos(FreeLine.FreeNodes[1]).GetUTMPos().X;
                                     FreeLine.FreeRims[0][0] = rimStart;
                                     FreeLine.FreeRims[0][1] = rimEnd;
 
@@ -1038,12 +1040,12 @@ namespace Planner
                                     FreeLine.NavPoints[0].Prev = FreeLine.FirstNode;
                                     FreeLine.NavPoints[0].End = FreeLine.EndNode;
                                     FreeLine.FreePoints.Insert(1, ConvertUtil.CreateTaskCmd(
-                                        ++maxSeq, addPos.ToUtm(), FreeLine.CollectorType,
+                                        ++maxSeq, addPos.GetUTMPos(), FreeLine.CollectorType,
                                         FreeLine.WorkType, "0", "0"));
-                                    FreeLine.NavPoints.Insert(1, ConvertUtil.ConvertPos(new List<Position>
+                                    FreeLine.NavPoints.Insert(1, ConvertUtil.ConvertPos(new List<AbsPos>
                                     {
-                                        FreeLine.FreeNodes[0].Pos,
-                                        FreeLine.FreeNodes[1].Pos
+                                        FreeLine.FreeNodes[0],
+                                        FreeLine.FreeNodes[1]
                                     }).First());
                                 }
 
@@ -1053,7 +1055,7 @@ namespace Planner
                             {
                                 if (IntLe(firstUtm.Y, utmPoint.Y) || IntGe(endUtm.Y, utmPoint.Y))
                                 {
-                                    WpfHandler.PostOkMessageBox("需添加的点不在航段上，无法添加，请重新指定");
+                                    UiHelper.ShowMessageBox("需添加的点不在航段上，无法添加，请重新指定");
                                     return;
                                 }
 
@@ -1096,8 +1098,8 @@ namespace Planner
                                 {
                                     //把新添加点是最初始点默认为起点，计算需要修改的边界对应重叠点，修改重叠点位置
                                     var node = firstUtm.Y.CompareTo(endUtm.Y) < 0
-                                        ? FreeLine.FreeNodes.FirstOrDefault(w => IntGt(w.ToUtm().Y, utmPoint.Y))
-                                        : FreeLine.FreeNodes.FirstOrDefault(w => IntLt(w.ToUtm().Y, utmPoint.Y));
+                                        ? FreeLine.FreeNodes.FirstOrDefault(w => IntGt(w.GetUTMPos().Y, utmPoint.Y))
+                                        : FreeLine.FreeNodes.FirstOrDefault(w => IntLt(w.GetUTMPos().Y, utmPoint.Y));
                                     if (node != null)
                                     {
                                         // The point is not inserted. Each rim's first point moves
@@ -1107,14 +1109,14 @@ namespace Planner
                                             var utmPos = FreeLine.FreeRims[i].First();
                                             var newPos = ConvertUtil
                                                 .ToBdPos(GlobalUtil.GetLatByLonAndRimY(node.Lon, utmPos.Y), utmPos.Y)
-                                                .ToUtm();
+                                                .GetUTMPos();
                                             FreeLine.FreeRims[i][0] = newPos;
                                         }
                                     }
                                 }
                                 else
                                 {
-                                    var maxSeq = FreeLine.FreePoints.Max(w => w.Seq);
+                                    var maxSeq = FreeLine.FreePoints.Max(w => w.Sn);
                                     FreeLine.FirstNode = addPos;
                                     FreeLine.NeedWide.Add(addPos, 0);
                                     FreeLine.FreeNodes.Insert(0, addPos);
@@ -1124,7 +1126,7 @@ namespace Planner
                                         FreeLine.IsIncrement ? addPos.Lon : addPos.Lat;
                                     FreeLine.FreeRims[0][0] = rimStart;
                                     FreeLine.FreePoints.Insert(0, ConvertUtil.CreateTaskCmd(
-                                        ++maxSeq, addPos.ToUtm(), FreeLine.CollectorType,
+                                        ++maxSeq, addPos.GetUTMPos(), FreeLine.CollectorType,
                                         FreeLine.WorkType, "0", "0"));
                                     FreeLine.NavPoints[0].Prev = FreeLine.FirstNode;
                                     FreeLine.NavPoints[0].End = FreeLine.EndNode;
@@ -1139,13 +1141,13 @@ namespace Planner
                 }
 
                 //重排航线序号
-                var minSeq = FreeLine.FreePoints.Min(t => t.Seq);
+                var minSeq = FreeLine.FreePoints.Min(t => t.Sn);
                 // Seq values are rewritten in list order, starting one above the old minimum. For
                 // example 3, 7, 5 become 4, 5, 6. List position, not the old numbers, sets the
                 // final order.
                 for (var i = 1; i <= FreeLine.FreePoints.Count; i++)
                 {
-                    FreeLine.FreePoints[i - 1].Seq = ++minSeq;
+                    FreeLine.FreePoints[i - 1].Sn = ++minSeq;
                 }
             }
             else if (res == false)
@@ -1161,9 +1163,9 @@ namespace Planner
                 // From here the rules of the map-click path apply unchanged. Only the source of
                 // the point and the pitch written to Attachs differ.
                 var addPos = ConvertUtil.ToBdPos(wp.Lng, wp.Lat);
-                if (FreeLine.FreePoints.Any(pos => pos.Pos.ToUtm().Equals(addPos.ToUtm())))
+                if (FreeLine.FreePoints.Any(pos => pos.Pos.GetUTMPos().Equals(addPos.GetUTMPos())))
                 {
-                    WpfHandler.PostOkMessageBox("该点位置与其他点位置相同，不能操作添加！");
+                    UiHelper.ShowMessageBox("该点位置与其他点位置相同，不能操作添加！");
                     return;
                 }
 
@@ -1178,18 +1180,18 @@ namespace Planner
                 else
                 {
                     //如果添加的经纬度和最北点/最南/最西/最东点的经纬度相同则返回
-                    if (FreeLine.FirstNode.ToUtm().Equals(addPos.ToUtm()) ||
-                        FreeLine.EndNode.ToUtm().Equals(addPos.ToUtm()))
+                    if (FreeLine.FirstNode.GetUTMPos().Equals(addPos.GetUTMPos()) ||
+                        FreeLine.EndNode.GetUTMPos().Equals(addPos.GetUTMPos()))
                     {
-                        WpfHandler.PostOkMessageBox("该点位置与航线起/终点相同，不能操作添加！");
+                        UiHelper.ShowMessageBox("该点位置与航线起/终点相同，不能操作添加！");
                         return;
                     }
 
                     //如果添加的经纬度比航段北部边界位置更北或者比南部边界位置靠南
                     var nodes = FreeLine.FreeNodes.Count;
-                    var utmPoint = addPos.ToUtm();
-                    var firstUtm = FreeLine.FirstNode.ToUtm();
-                    var endUtm = FreeLine.EndNode.ToUtm();
+                    var utmPoint = addPos.GetUTMPos();
+                    var firstUtm = FreeLine.FirstNode.GetUTMPos();
+                    var endUtm = FreeLine.EndNode.GetUTMPos();
 
                     if (FreeLine.IsNorthSouthDirection)
                     {
@@ -1201,7 +1203,7 @@ namespace Planner
                                 // a change to one copy must be made to both.
                                 if (IntLe(firstUtm.X, utmPoint.X) || IntGe(endUtm.X, utmPoint.X))
                                 {
-                                    WpfHandler.PostOkMessageBox("需添加的点不在航段上，无法添加，请重新指定");
+                                    UiHelper.ShowMessageBox("需添加的点不在航段上，无法添加，请重新指定");
                                     return;
                                 }
 
@@ -1241,12 +1243,12 @@ namespace Planner
                                 if (nodes > 1)
                                 {
                                     var node = firstUtm.X.CompareTo(endUtm.X) > 0
-                                        ? FreeLine.FreeNodes.FirstOrDefault(w => IntLt(w.ToUtm().X, utmPoint.X))
-                                        : FreeLine.FreeNodes.FirstOrDefault(w => IntGt(w.ToUtm().X, utmPoint.X));
+                                        ? FreeLine.FreeNodes.FirstOrDefault(w => IntLt(w.GetUTMPos().X, utmPoint.X))
+                                        : FreeLine.FreeNodes.FirstOrDefault(w => IntGt(w.GetUTMPos().X, utmPoint.X));
 
                                     if (node != null)
                                     {
-                                        var uNode = node.ToUtm();
+                                        var uNode = node.GetUTMPos();
                                         var index = -1;
                                         for (var i = 0; i < FreeLine.FreeRims.Count; i++)
                                         {
@@ -1270,16 +1272,16 @@ namespace Planner
                                                     FreeLine.FreeRims.Insert(i, addRim);
                                                     nRime.Add(utmPoint);
                                                     nRime.Add(ConvertUtil.ToBdPos(val, GlobalUtil.GetLatByLonAndRimX(val,
-                                                        addPos.Lat < FreeLine.EndNode.Lat ? FreeLine.EndNode.Lat : FreeLine.FirstNode.Lat)).ToUtm());
+                                                        addPos.Lat < FreeLine.EndNode.Lat ? FreeLine.EndNode.Lat : FreeLine.FirstNode.Lat)).GetUTMPos());
                                                     FreeLine.FreeRims[i + 1] = nRime;
                                                 }
                                                 else if (i > index)
                                                 {
                                                     nRime = new List<UTMPos>();
-                                                    var curNode = FreeLine.FreeNodes[i].ToUtm();
+                                                    var curNode = FreeLine.FreeNodes[i].GetUTMPos();
                                                     nRime.Add(curNode);
                                                     nRime.Add(ConvertUtil.ToBdPos(val, GlobalUtil.GetLatByLonAndRimX(val,
-                                                        addPos.Lat < FreeLine.EndNode.Lat ? FreeLine.EndNode.Lat : FreeLine.FirstNode.Lat)).ToUtm());
+                                                        addPos.Lat < FreeLine.EndNode.Lat ? FreeLine.EndNode.Lat : FreeLine.FirstNode.Lat)).GetUTMPos());
                                                     FreeLine.FreeRims[i + 1] = nRime;
                                                 }
                                             }
@@ -1294,12 +1296,12 @@ namespace Planner
                                             }
 
                                             var v = FreeLine.FreePoints.Find(
-                                                w => w.Pos.ToUtm().X == firstUtm.X &&
-                                                     Math.Abs(w.Pos.ToUtm().Y - uNode.Y) < double.Epsilon);
+                                                w => w.Pos.GetUTMPos().X == firstUtm.X &&
+                                                     Math.Abs(w.Pos.GetUTMPos().Y - uNode.Y) < double.Epsilon);
                                             var n = v?.Pos;
-                                            if (FreeLine.NavPoints.Any(w => w.End.ToUtm() == n?.ToUtm()))
+                                            if (FreeLine.NavPoints.Any(w => w.End.GetUTMPos() == n?.GetUTMPos()))
                                             {
-                                                var end = FreeLine.NavPoints.First(w => w.End.ToUtm() == n.ToUtm()).End;
+                                                var end = FreeLine.NavPoints.First(w => w.End.GetUTMPos() == n.GetUTMPos()).End;
                                                 FreeLine.NavPoints.First(w => w.End == n).End = addPos;
                                                 FreeLine.NavPoints.First(w => w.End == addPos).End = end;
                                             }
@@ -1319,11 +1321,11 @@ namespace Planner
                                             {
                                                 var temAddPos = ConvertUtil.ToBdPos(val, GlobalUtil
                                                     .GetLatByLonAndRimX(val, node.Lat))
-                                                    .ToUtm();
+                                                    .GetUTMPos();
 
                                                 //航段起点
                                                 var wNow = FreeLine.NeedWide
-                                                    .First(w => Math.Abs(w.Key.ToUtm().X - uNode.X) < double.Epsilon);
+                                                    .First(w => Math.Abs(w.Key.GetUTMPos().X - uNode.X) < double.Epsilon);
                                                 var krAdd = MathHelper.GetKRByStartEnd(utmPoint, temAddPos);
                                                 var nbAdd = krAdd - 90 < double.Epsilon
                                                     ? temAddPos.X
@@ -1337,7 +1339,7 @@ namespace Planner
                                                     p1, p2, Math.Abs(wNow.Value));
 
                                                 //航段终点
-                                                var wThis = FreeLine.NeedWide.First(w => IntEq(w.Key.ToUtm().X, val));
+                                                var wThis = FreeLine.NeedWide.First(w => IntEq(w.Key.GetUTMPos().X, val));
                                                 var krEnd =
                                                     MathHelper.GetKRByStartEnd(temAddPos,
                                                         utmPoint); //两个悬挂坐标之间的航线斜率 c
@@ -1384,9 +1386,9 @@ namespace Planner
 
                                             if (FreeLine.FreePoints != null)
                                             {
-                                                var maxSeq = FreeLine.FreePoints.Max(w => w.Seq);
+                                                var maxSeq = FreeLine.FreePoints.Max(w => w.Sn);
                                                 FreeLine.FreePoints.Add(ConvertUtil.CreateTaskCmd(
-                                                    ++maxSeq, addPos.ToUtm(), FreeLine.CollectorType,
+                                                    ++maxSeq, addPos.GetUTMPos(), FreeLine.CollectorType,
                                                     FreeLine.WorkType, "0", "0"));
                                             }
                                         }
@@ -1394,9 +1396,9 @@ namespace Planner
                                 }
                                 else
                                 {
-                                    var maxSeq = FreeLine.FreePoints.Max(w => w.Seq);
+                                    var maxSeq = FreeLine.FreePoints.Max(w => w.Sn);
                                     FreeLine.FreePoints.Add(ConvertUtil.CreateTaskCmd(
-                                        ++maxSeq, addPos.ToUtm(), FreeLine.CollectorType,
+                                        ++maxSeq, addPos.GetUTMPos(), FreeLine.CollectorType,
                                         FreeLine.WorkType, "0", "0"));
                                     FreeLine.NeedWide.Add(addPos, 0);
                                     // The pitch entered in WinPathAdd goes into the record here as
@@ -1407,10 +1409,10 @@ namespace Planner
                                     FreeLine.FreeNodes.Insert(1, addPos);
                                     var rimStart = FreeLine.FreeRims[0][0];
                                     var rimEnd = FreeLine.FreeRims[0][1];
-                                    rimStart.X = ConvertUtil.ToBdPos(FreeLine.FreeNodes[0]).ToUtm().X;
-                                    rimEnd.X = ConvertUtil.ToBdPos(FreeLine.FreeNodes[1]).ToUtm().X;
-                                    rimStart.Y = addPos.ToUtm().Y;
-                                    rimEnd.Y = addPos.ToUtm().Y;
+                                    rimStart.X = ConvertUtil.ToBdPos(FreeLine.FreeNodes[0]).GetUTMPos().X;
+                                    rimEnd.X = ConvertUtil.ToBdPos(FreeLine.FreeNodes[1]).GetUTMPos().X;
+                                    rimStart.Y = addPos.GetUTMPos().Y;
+                                    rimEnd.Y = addPos.GetUTMPos().Y;
                                     FreeLine.FreeRims[0][0] = rimStart;
                                     FreeLine.FreeRims[0][1] = rimEnd;
 
@@ -1431,7 +1433,7 @@ namespace Planner
                             {
                                 if (IntLe(firstUtm.X, utmPoint.X) || IntGe(endUtm.X, utmPoint.X))
                                 {
-                                    WpfHandler.PostOkMessageBox("需添加的点不在航段上，无法添加，请重新指定");
+                                    UiHelper.ShowMessageBox("需添加的点不在航段上，无法添加，请重新指定");
                                     return;
                                 }
 
@@ -1471,8 +1473,8 @@ namespace Planner
                                 if (nodes > 1)
                                 {
                                     var node = firstUtm.X.CompareTo(endUtm.X) > 0
-                                        ? FreeLine.FreeNodes.FirstOrDefault(w => IntLt(w.ToUtm().X, utmPoint.X))
-                                        : FreeLine.FreeNodes.FirstOrDefault(w => IntGt(w.ToUtm().X, utmPoint.X));
+                                        ? FreeLine.FreeNodes.FirstOrDefault(w => IntLt(w.GetUTMPos().X, utmPoint.X))
+                                        : FreeLine.FreeNodes.FirstOrDefault(w => IntGt(w.GetUTMPos().X, utmPoint.X));
 
                                     if (node != null)
                                     {
@@ -1480,14 +1482,14 @@ namespace Planner
                                         {
                                             var utmPos = FreeLine.FreeRims[i].First();
                                             var newPos = ConvertUtil.ToBdPos(utmPos.X,
-                                                GlobalUtil.GetLatByLonAndRimX(utmPos.X, node.Lat)).ToUtm();
+                                                GlobalUtil.GetLatByLonAndRimX(utmPos.X, node.Lat)).GetUTMPos();
                                             FreeLine.FreeRims[i][0] = newPos;
                                         }
                                     }
                                 }
                                 else
                                 {
-                                    var maxSeq = FreeLine.FreePoints.Max(w => w.Seq);
+                                    var maxSeq = FreeLine.FreePoints.Max(w => w.Sn);
                                     FreeLine.FirstNode = addPos;
                                     FreeLine.NeedWide.Add(addPos, 0);
                                     FreeLine.FreeNodes.Insert(0, addPos);
@@ -1496,7 +1498,7 @@ namespace Planner
                                     rimStart.Y = FreeLine.IsIncrement ? addPos.Lat : addPos.Lon;
                                     FreeLine.FreeRims[0][0] = rimStart;
                                     FreeLine.FreePoints.Insert(0, ConvertUtil.CreateTaskCmd(
-                                        ++maxSeq, addPos.ToUtm(), FreeLine.CollectorType,
+                                        ++maxSeq, addPos.GetUTMPos(), FreeLine.CollectorType,
                                         FreeLine.WorkType, "0", "0"));
                                     FreeLine.NavPoints[0].Prev = FreeLine.FirstNode;
                                     FreeLine.NavPoints[0].End = FreeLine.EndNode;
@@ -1518,7 +1520,7 @@ namespace Planner
                                 // keep both copies in step.
                                 if (IntLe(firstUtm.Y, utmPoint.Y) || IntGe(endUtm.Y, utmPoint.Y))
                                 {
-                                    WpfHandler.PostOkMessageBox("需添加的点不在航段上，无法添加，请重新指定");
+                                    UiHelper.ShowMessageBox("需添加的点不在航段上，无法添加，请重新指定");
                                     return;
                                 }
 
@@ -1560,12 +1562,12 @@ namespace Planner
                                 if (nodes > 1)
                                 {
                                     var node = firstUtm.Y.CompareTo(endUtm.Y) < 0
-                                        ? FreeLine.FreeNodes.FirstOrDefault(w => IntGt(w.ToUtm().Y, utmPoint.Y))
-                                        : FreeLine.FreeNodes.FirstOrDefault(w => IntLt(w.ToUtm().Y, utmPoint.Y));
+                                        ? FreeLine.FreeNodes.FirstOrDefault(w => IntGt(w.GetUTMPos().Y, utmPoint.Y))
+                                        : FreeLine.FreeNodes.FirstOrDefault(w => IntLt(w.GetUTMPos().Y, utmPoint.Y));
 
                                     if (node != null)
                                     {
-                                        var uNode = node.ToUtm();
+                                        var uNode = node.GetUTMPos();
                                         var index = -1;
                                         for (var i = 0; i < FreeLine.FreeRims.Count; i++)
                                         {
@@ -1592,18 +1594,18 @@ namespace Planner
                                                             firstUtm.Y.CompareTo(endUtm.Y) < 0
                                                                 ? FreeLine.EndNode.Lon
                                                                 : FreeLine.FirstNode.Lon, val)
-                                                        .ToUtm());
+                                                        .GetUTMPos());
                                                     FreeLine.FreeRims[i + 1] = nRime;
                                                 }
                                                 else if (i > index)
                                                 {
                                                     nRime = new List<UTMPos>();
-                                                    var curNode = FreeLine.FreeNodes[i].ToUtm();
+                                                    var curNode = FreeLine.FreeNodes[i].GetUTMPos();
                                                     nRime.Add(curNode);
                                                     nRime.Add(ConvertUtil.ToBdPos(firstUtm.Y.CompareTo(endUtm.Y) < 0
                                                             ? FreeLine.EndNode.Lon
                                                             : FreeLine.FirstNode.Lon, val)
-                                                        .ToUtm());
+                                                        .GetUTMPos());
                                                     FreeLine.FreeRims[i + 1] = nRime;
                                                 }
                                             }
@@ -1622,12 +1624,12 @@ namespace Planner
                                             FreeLine.NeedWide.Add(addPos, FreeLine.Param.WorkType == Consts.WTKK ? 0 : FreeLine.Param.Interval);
 
                                             var v = FreeLine.FreePoints.Find(
-                                                w => w.Pos.ToUtm().Y == firstUtm.Y &&
-                                                     Math.Abs(w.Pos.ToUtm().X - uNode.X) < double.Epsilon);
+                                                w => w.Pos.GetUTMPos().Y == firstUtm.Y &&
+                                                     Math.Abs(w.Pos.GetUTMPos().X - uNode.X) < double.Epsilon);
                                             var n = v?.Pos;
-                                            if (FreeLine.NavPoints.Any(w => w.End.ToUtm() == n?.ToUtm()))
+                                            if (FreeLine.NavPoints.Any(w => w.End.GetUTMPos() == n?.GetUTMPos()))
                                             {
-                                                var end = FreeLine.NavPoints.First(w => w.End.ToUtm() == n.ToUtm()).End;
+                                                var end = FreeLine.NavPoints.First(w => w.End.GetUTMPos() == n.GetUTMPos()).End;
                                                 FreeLine.NavPoints.First(w => w.End == n).End = addPos;
                                                 FreeLine.NavPoints.First(w => w.End == addPos).End = end;
                                             }
@@ -1639,11 +1641,11 @@ namespace Planner
 
                                             if (Math.Abs(val - firstUtm.Y) > 0 && Math.Abs(val - endUtm.Y) > 0)
                                             {
-                                                var temAddPos = ConvertUtil.ToBdPos(node.Lat, val).ToUtm();
+                                                var temAddPos = ConvertUtil.ToBdPos(node.Lat, val).GetUTMPos();
 
                                                 //将航带终点处点宽度小的端点挪至二宽度处
                                                 var wNow = FreeLine.NeedWide
-                                                    .First(w => Math.Abs(w.Key.ToUtm().Y - uNode.Y) < double.Epsilon);
+                                                    .First(w => Math.Abs(w.Key.GetUTMPos().Y - uNode.Y) < double.Epsilon);
                                                 var krAdd = MathHelper.GetKRByStartEnd(utmPoint, temAddPos);
                                                 var nbAdd = krAdd <= 90 && krAdd > -90
                                                     ? (temAddPos.Y + Math.Sqrt(1 + krAdd * krAdd) / krAdd *
@@ -1657,7 +1659,7 @@ namespace Planner
                                                     p1, p2, Math.Abs(wNow.Value));
 
                                                 //航带起点将终点处悬挂坐标恢复至一条线上
-                                                var wThis = FreeLine.NeedWide.First(w => IntEq(w.Key.ToUtm().Y, val));
+                                                var wThis = FreeLine.NeedWide.First(w => IntEq(w.Key.GetUTMPos().Y, val));
                                                 var krEnd = MathHelper.GetKRByStartEnd(temAddPos, utmPoint);
                                                 var nbEnd = krEnd <= 90 && krEnd > -90
                                                     ? (utmPoint.Y + Math.Sqrt(1 + krEnd * krEnd) / krEnd *
@@ -1703,9 +1705,9 @@ namespace Planner
 
                                             if (FreeLine.FreePoints != null)
                                             {
-                                                var maxSeq = FreeLine.FreePoints.Max(w => w.Seq);
+                                                var maxSeq = FreeLine.FreePoints.Max(w => w.Sn);
                                                 FreeLine.FreePoints.Add(ConvertUtil.CreateTaskCmd(
-                                                    ++maxSeq, addPos.ToUtm(), FreeLine.CollectorType,
+                                                    ++maxSeq, addPos.GetUTMPos(), FreeLine.CollectorType,
                                                     FreeLine.WorkType, "0", "0"));
                                             }
                                         }
@@ -1713,9 +1715,9 @@ namespace Planner
                                 }
                                 else
                                 {
-                                    var maxSeq = FreeLine.FreePoints.Max(w => w.Seq);
+                                    var maxSeq = FreeLine.FreePoints.Max(w => w.Sn);
                                     FreeLine.FreePoints.Add(ConvertUtil.CreateTaskCmd(
-                                        ++maxSeq, addPos.ToUtm(), FreeLine.CollectorType,
+                                        ++maxSeq, addPos.GetUTMPos(), FreeLine.CollectorType,
                                         FreeLine.WorkType, "0", "0"));
                                     FreeLine.NeedWide.Add(addPos, 0);
                                     FreeLine.Attachs.Add(ConvertUtil.FormatFreeLineFiled(addPos.Lat, addPos.Lng,
@@ -1724,10 +1726,10 @@ namespace Planner
                                     FreeLine.FreeNodes.Insert(1, addPos);
                                     var rimStart = FreeLine.FreeRims[0][0];
                                     var rimEnd = FreeLine.FreeRims[0][1];
-                                    rimStart.X = addPos.ToUtm().Y;
-                                    rimEnd.X = addPos.ToUtm().Y;
-                                    rimStart.Y = ConvertUtil.ToBdPos(FreeLine.FreeNodes[0]).ToUtm().X;
-                                    rimEnd.Y = ConvertUtil.ToBdPos(FreeLine.FreeNodes[1]).ToUtm().X;
+                                    rimStart.X = addPos.GetUTMPos().Y;
+                                    rimEnd.X = addPos.GetUTMPos().Y;
+                                    rimStart.Y = ConvertUtil.ToBdPos(FreeLine.FreeNodes[0]).GetUTMPos().X;
+                                    rimEnd.Y = ConvertUtil.ToBdPos(FreeLine.FreeNodes[1]).GetUTMPos().X;
                                     FreeLine.FreeRims[0][0] = rimStart;
                                     FreeLine.FreeRims[0][1] = rimEnd;
                                     
@@ -1741,12 +1743,12 @@ namespace Planner
                                     FreeLine.NavPoints[0].Prev = FreeLine.FirstNode;
                                     FreeLine.NavPoints[0].End = FreeLine.EndNode;
                                     FreeLine.FreePoints.Insert(1, ConvertUtil.CreateTaskCmd(
-                                        ++maxSeq, addPos.ToUtm(), FreeLine.CollectorType,
+                                        ++maxSeq, addPos.GetUTMPos(), FreeLine.CollectorType,
                                         FreeLine.WorkType, "0", "0"));
-                                    FreeLine.NavPoints.Insert(1, ConvertUtil.ConvertPos(new List<Position>
+                                    FreeLine.NavPoints.Insert(1, ConvertUtil.ConvertPos(new List<AbsPos>
                                     {
-                                        FreeLine.FreeNodes[0].Pos,
-                                        FreeLine.FreeNodes[1].Pos
+                                        FreeLine.FreeNodes[0],
+                                        FreeLine.FreeNodes[1]
                                     }).First());
                                 }
 
@@ -1756,7 +1758,7 @@ namespace Planner
                             {
                                 if (IntLe(firstUtm.Y, utmPoint.Y) || IntGe(endUtm.Y, utmPoint.Y))
                                 {
-                                    WpfHandler.PostOkMessageBox("需添加的点不在航段上，无法添加，请重新指定");
+                                    UiHelper.ShowMessageBox("需添加的点不在航段上，无法添加，请重新指定");
                                     return;
                                 }
 
@@ -1798,8 +1800,8 @@ namespace Planner
                                 if (nodes > 1)
                                 {
                                     var node = firstUtm.Y.CompareTo(endUtm.Y) < 0
-                                        ? FreeLine.FreeNodes.FirstOrDefault(w => IntGt(w.ToUtm().Y, utmPoint.Y))
-                                        : FreeLine.FreeNodes.FirstOrDefault(w => IntLt(w.ToUtm().Y, utmPoint.Y));
+                                        ? FreeLine.FreeNodes.FirstOrDefault(w => IntGt(w.GetUTMPos().Y, utmPoint.Y))
+                                        : FreeLine.FreeNodes.FirstOrDefault(w => IntLt(w.GetUTMPos().Y, utmPoint.Y));
 
                                     if (node != null)
                                     {
@@ -1808,14 +1810,14 @@ namespace Planner
                                         {
                                             var utmPos = FreeLine.FreeRims[i].First();
                                             var newPos = ConvertUtil.ToBdPos(GlobalUtil
-                                                    .GetLatByLonAndRimY(node.Lon, utmPos.Y), utmPos.Y).ToUtm();
+                                                    .GetLatByLonAndRimY(node.Lon, utmPos.Y), utmPos.Y).GetUTMPos();
                                             FreeLine.FreeRims[i][0] = newPos;
                                         }
                                     }
                                 }
                                 else
                                 {
-                                    var maxSeq = FreeLine.FreePoints.Max(w => w.Seq);
+                                    var maxSeq = FreeLine.FreePoints.Max(w => w.Sn);
                                     FreeLine.FirstNode = addPos;
                                     FreeLine.NeedWide.Add(addPos, 0);
                                     FreeLine.FreeNodes.Insert(0, addPos);
@@ -1825,7 +1827,7 @@ namespace Planner
                                         FreeLine.IsIncrement ? addPos.Lon : addPos.Lat;
                                     FreeLine.FreeRims[0][0] = rimStart;
                                     FreeLine.FreePoints.Insert(0, ConvertUtil.CreateTaskCmd(
-                                        ++maxSeq, addPos.ToUtm(), FreeLine.CollectorType,
+                                        ++maxSeq, addPos.GetUTMPos(), FreeLine.CollectorType,
                                         FreeLine.WorkType, "0", "0"));
                                     FreeLine.NavPoints[0].Prev = FreeLine.FirstNode;
                                     FreeLine.NavPoints[0].End = FreeLine.EndNode;
@@ -1840,12 +1842,12 @@ namespace Planner
                 }
              
                 //重排航线序号
-                var minSeq = FreeLine.FreePoints.Min(t => t.Seq);
+                var minSeq = FreeLine.FreePoints.Min(t => t.Sn);
                 // Same renumbering as in the map-click path: Seq runs consecutively from one above
                 // the old minimum.
                 for (var i = 1; i <= FreeLine.FreePoints.Count; i++)
                 {
-                    FreeLine.FreePoints[i - 1].Seq = ++minSeq;
+                    FreeLine.FreePoints[i - 1].Sn = ++minSeq;
                 }
             }
         }
@@ -1861,8 +1863,8 @@ namespace Planner
             if (_mOldFreePoints != null) _mOldFreePoints.Clear();
             // Only FreeNodes and FreePoints are captured. Each element goes through Copy<T>() into
             // new lists, so the snapshot lists are never the list instances FreeLine holds.
-            _mOldFreeNodes = FreeLine.FreeNodes.Select(w => w.Copy<AbsPos>()).ToList();
-            _mOldFreePoints = FreeLine.FreePoints.Select(w => w.Copy<TaskCmd>()).ToList();
+            _mOldFreeNodes = FreeLine.FreeNodes.Select(w => w.GetLatLngPos()).ToList();
+            _mOldFreePoints = FreeLine.FreePoints.Select(w => (TaskCmd)w.Clone()).ToList();
         }
 
         /// <summary>
@@ -1876,10 +1878,10 @@ namespace Planner
             // later restore.
             FreeLine.FreeNodes.Clear();
             FreeLine.FreePoints.Clear();
-            FreeLine.FreeNodes = _mOldFreeNodes.Select(w => w.Copy<AbsPos>()).ToList();
-            FreeLine.FreePoints = _mOldFreePoints.Select(w => w.Copy<TaskCmd>()).ToList();
+            FreeLine.FreeNodes = _mOldFreeNodes.Select(w => w.GetLatLngPos()).ToList();
+            FreeLine.FreePoints = _mOldFreePoints.Select(w => (TaskCmd)w.Clone()).ToList();
             // The route is redrawn so the map drops the edits made in this dialog.
-            GlobalData.GisWin.MissionHandler.DrawPlanFreeLine(FreeLine, false);
+            TaskPlanControl.GridMapCtrl.DrawPlanFreeLine(FreeLine, false);
         }
 
         /// <summary>
@@ -1887,13 +1889,13 @@ namespace Planner
         /// </summary>
         private void BtnMove_Click(object sender, RoutedEventArgs e)
         {
-            var v = GlobalData.BasicWin.Map;
+            var v = TaskPlanControl.GridMapCtrl;
             // The button toggles. When markers are editable, it ends editing and refreshes the
             // mission table. Otherwise it makes them draggable.
             if (v.IsEditableMarkers())
             {
                 v.FinishMarkerEdit();
-                GlobalData.BasicWin.MissionHandler.UpdateDataTable();
+                UpdateDataTable();
             }
             else
             {
@@ -1901,7 +1903,7 @@ namespace Planner
                 // The drag hint is shown only in the Planner view.
                 if (v.MViewType.Equals(ViewType.Planner))
                 {
-                    WpfHandler.PostSnakeMessage(LogHelper.LogType.Warn, "移动航线点", "允许拖拽航点");
+                    ToolTips.Helper.ShowTips("移动航线点：允许拖拽航点", BtnMove);
                 }
             }
         }

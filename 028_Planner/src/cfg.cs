@@ -16,6 +16,7 @@ namespace Planner
             public string MeasureCode = "m";
             public string StartPic = "";
             public double Altitude = 100;
+            public double HoverTime = 8.8;
             public double WayPtMin = 20;
             public double WayPtMax = 500;
             public string StatisticUrl = "http://127.0.0.1:8080/RunStatistic";
@@ -46,6 +47,11 @@ namespace Planner
         public static double Altitude { get => _mData.Altitude; set => _mData.Altitude = value; }
         public static double WayPtMin { get => _mData.WayPtMin; set => _mData.WayPtMin = value; }
         public static double WayPtMax { get => _mData.WayPtMax; set => _mData.WayPtMax = value; }
+
+        /// <summary>
+        /// Default hover time at a free-line point (s).
+        /// </summary>
+        public static double HoverTime { get => _mData.HoverTime; set => _mData.HoverTime = value; }
 
         public static string StatisticUrl { get => _mData.StatisticUrl; set => _mData.StatisticUrl = value; }
 

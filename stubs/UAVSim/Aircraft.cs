@@ -2,9 +2,9 @@
 // It listens on a loopback UDP port and speaks the link's frames (F5 F5, message, code, length,
 // data), keeps a field table (the object table of its type, with a drone object for the
 // operator's server), parameters, a guide target, a mission and a flight log list, answers
-// heartbeat, field, parameter, object, command, user telemetry, mission, log, position list and
-// flight controller message requests from what it holds and receives, and pushes telemetry
-// records of its state to the last station heard.
+// heartbeat, field, parameter, object, command, user telemetry, mission, log, position list,
+// flight controller message and setting board requests from what it holds and receives, and
+// pushes telemetry records of its state to the last station heard.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -60,6 +60,7 @@ namespace UAVSim
             Drone.Member.State = 1;
             Drone.Member.OpStatus = Drone.Finished;
             Objects.UpdateUObj(Drone);
+            SettingBoard = new SettingBoard(Objects);
             Home = new[] { lat, lng, alt };
             Position = (double[])Home.Clone();
             _mSocket = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
@@ -76,6 +77,9 @@ namespace UAVSim
 
         /// <summary>The flight controller's bootloader (pass-through channel Bootloader.Channel).</summary>
         public Bootloader Bootloader { get; } = new Bootloader();
+
+        /// <summary>The flight controller's setting board (pass-through channel SettingBoard.Channel).</summary>
+        public SettingBoard SettingBoard { get; }
 
         /// <summary>Milliseconds between telemetry records.</summary>
         public int TelemetryMs { get; } = 50;
@@ -182,6 +186,9 @@ namespace UAVSim
                     return;
                 case DataAp when code == Bootloader.Channel && data.Length > 0:
                     Send(DataAp, code, Bootloader.Answer(data));
+                    return;
+                case DataAp when code == SettingBoard.Channel && data.Length > 0:
+                    foreach (var answer in SettingBoard.Answer(data)) Send(DataAp, code, answer);
                     return;
                 case DataAp when code == MsgChannel && data.Length >= 4:
                     Send(DataAp, code, new byte[] { 1, data[1], data[2], data[3], Message(data[2], data[3], Tlv(data.Skip(4).ToArray())) ? Ok : Fail });

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using Xunit;
 
@@ -73,6 +74,13 @@ namespace Component.UObj.Tests
             Assert.IsType<FIXEDWING.UObjAdminEx>(UObjAdmin.Create(UAVTYPE.FIXEDWING, false));
             Assert.All(UObjAdmin.Create(UAVTYPE.MULTIROTOR, true).Objs,
                 u => Assert.Equal(UAttri.CfgType.READ_WRITE, u.Attri.Cfg));
+            // The link addresses an object by type id, so no two settings of one admin share one.
+            foreach (var type in new[] { UAVTYPE.RESERVE, UAVTYPE.MULTIROTOR, UAVTYPE.FIXEDWING, UAVTYPE.VTOL })
+            {
+                var ids = UObjAdmin.Create(type, true).Objs.Select(u => u.TypeId).ToList();
+                Assert.DoesNotContain((byte)0, ids);
+                Assert.Equal(ids.Count, ids.Distinct().Count());
+            }
         }
 
         [Fact]

@@ -1,8 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using Component.GD32;
+using Component.Share;
 using Component.TPLinkNS;
+using Component.UAV;
+using Component.UObj;
 using Firmware;
 using UAVSim;
 using Xunit;
@@ -82,6 +87,64 @@ namespace Firmware.Tests
                 Assert.Equal(0, loader.Sent);
                 Assert.Equal(0, aircraft.Bootloader.Updates);
             }
+        }
+
+        /// <summary>
+        /// Runs the transaction; onStep sees each step's end. The bytes of the last read are returned.
+        /// </summary>
+        private static byte[] Run(WinTransact trans, Action<WinTransact> onStep)
+        {
+            var done = new ManualResetEventSlim();
+            trans.DoneMsg += t => done.Set();
+            trans.SetMsg(t => { if (!((WinTransact)t).IsReentry) onStep((WinTransact)t); }).Start();
+            Assert.True(done.Wait(10000));
+            return trans.ByteRet;
+        }
+
+        [Fact]
+        public void SettingsAreWrittenInChunksAndReadBackWithTheirCrc()
+        {
+            using (var aircraft = new Aircraft())
+            {
+                var link = new TPLink("0", aircraft.Port.ToString());
+                Assert.True(link.Open());
+                var board = Run(WinTransact.Create("RS", link), t => { });
+                var before = new[] { 0, 1 }.Select(i => new UObjSetting(new MemoryStream(board, i * 8, 8))).ToArray();
+                var def = Path.Combine(_mDir, "a.def");
+                File.WriteAllLines(def, before.Select(b => $"0x{b.UObjID:X8} {b.Value ^ 1}"));
+                var admin = UObjAdmin.Create();
+                admin.GetUObjList(def);
+                admin.Setization(link.GetIPInfo().Settings.ChunkSize);
+                uint state = 9, taken = 0;
+
+                var back = Run(WinTransact.Create("CS", link).FmtData(0, 7u, admin.ChunkSize, admin.Offset, admin.Data).Append(0, (ushort)1).HitStop(),
+                    t => { if (t.CurStep == 0) { t.GetResult(0, out state, out taken); t.Start(); } });
+                link.Close();
+
+                Assert.Equal(0u, state);
+                Assert.Equal(2u, taken);
+                Assert.Equal(0, CRC16.Calc(back, 0, back.Length));
+                var after = new[] { 0, 1 }.Select(i => new UObjSetting(new MemoryStream(back, i * 8, 8))).ToArray();
+                Assert.Equal(before.Select(b => b.UObjID), after.Select(a => a.UObjID));
+                Assert.Equal(before.Select(b => b.Value ^ 1), after.Select(a => a.Value));
+            }
+        }
+
+        [Fact]
+        public void ABoardThatDoesNotAnswerEndsTheTransactionAtStep77()
+        {
+            var aircraft = new Aircraft();
+            aircraft.Dispose();
+            var link = new TPLink("0", aircraft.Port.ToString());
+            Assert.True(link.Open());
+            var steps = new List<int>();
+            Status status = null;
+
+            Run(WinTransact.Create("RS", link), t => { steps.Add(t.CurStep); status = t.CurStatus; });
+            link.Close();
+
+            Assert.Equal(new[] { 77 }, steps);
+            Assert.Same(Status.Timeout, status);
         }
     }
 }

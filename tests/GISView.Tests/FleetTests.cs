@@ -22,17 +22,17 @@ namespace GISView.Tests
     {
         public void Dispose() => UAVAdmin.DeInit(false);
 
-        private static void WaitFor(Func<bool> condition)
+        internal static void WaitFor(Func<bool> condition)
         {
             var until = DateTime.Now.AddSeconds(5);
             while (!condition() && DateTime.Now < until) Thread.Sleep(10);
             Assert.True(condition());
         }
 
-        private static UAVItem ConnectFleet(Aircraft aircraft)
+        internal static UAVItem ConnectFleet(Aircraft aircraft, UAVTYPE type = UAVTYPE.RESERVE)
         {
             HostConfig.Config.UAVs.Clear();
-            HostConfig.Config.UAVs.Add(new UAVConfig { Name = "U1", Type = UAVTYPE.RESERVE, ConnName = $"13;127.0.0.1;{aircraft.Port};127.0.0.1;0;" });
+            HostConfig.Config.UAVs.Add(new UAVConfig { Name = "U1", Type = type, ConnName = $"13;127.0.0.1;{aircraft.Port};127.0.0.1;0;" });
             UAVAdmin.Init();
             var item = UAVAdmin.CurUav;
             item.BeginConnect();

@@ -19,11 +19,15 @@ namespace GISView.MapTools
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Apply(GMapControl ctrl)
         {
+            base.Apply(ctrl);
+            Attach();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void UnApply()
         {
+            Detach();
+            base.UnApply();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

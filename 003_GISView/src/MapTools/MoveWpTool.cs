@@ -25,11 +25,15 @@ namespace GISView.MapTools
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Apply(GMapControl ctrl)
         {
+            base.Apply(ctrl);
+            Attach();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void UnApply()
         {
+            Detach();
+            base.UnApply();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -232,12 +236,12 @@ namespace GISView.MapTools
                         transact.AddAction(UAVAction.SetCommands, commandExinfo);
                     }
                     // The first start line held by this aircraft moves its holder waypoint to
-                    // FlyCommands[1], so at least two fly commands are needed. Coordinates are
+                    // FlyCommands[1], when there are at least two fly commands. Coordinates are
                     // degrees times 1e7, so 301234567 * 1E-7 gives 30.1234567.
                     foreach (Guid uid in LineItem.AllLineItems.Select(x => x.LineID))
                     {
                         LineItem lineItem = LineItem.GetLineItemByLineID(uid);
-                        if (lineItem != null && lineItem.Holder == item.UAV.PropBag && lineItem.IsStartLine)
+                        if (lineItem != null && lineItem.Holder == item.UAV.PropBag && lineItem.IsStartLine && item.UAV.PropBag.RuntimeMission.UploadMissions.FlyCommands.Count > 1)
                         {
                             GLogHelper.LogD("设置验证", $"更改航线号点位 为 {item.UAV.PropBag.RuntimeMission.UploadMissions.FlyCommands[1].locationLat * 1E-7}," +
                                                            $"{item.UAV.PropBag.RuntimeMission.UploadMissions.FlyCommands[1].locationLng * 1E-7}");

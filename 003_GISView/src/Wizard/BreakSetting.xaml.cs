@@ -174,5 +174,40 @@ namespace GISView.Wizard
 
             }
         }
+
+        /// <summary>
+        /// The break point shows while resuming at it is chosen; its coordinates then go up with
+        /// the route.
+        /// </summary>
+        public Visibility BreakPointVisibility => CkBreakPoint.IsChecked == true ? Visibility.Visible : Visibility.Collapsed;
+
+        public void SetValues()
+        {
+            SetBreakValues(GlobalData.GetUavData(GL.UAV?.Name));
+        }
+
+        /// <summary>
+        /// Shows where the aircraft's broken-off mission resumes.
+        /// </summary>
+        public void SetBreakValues(UavData uav)
+        {
+            TbBreakPos.Text = uav == null || uav.LonLat.IsEmpty ? "无断点" : $"断点: {uav.LonLat.Lat:F7},{uav.LonLat.Lng:F7}";
+        }
+
+        public void UnchkGridChkbox()
+        {
+            CkBreakPoint.IsChecked = false;
+            CkIgnore.IsChecked = false;
+            CkLineStart.IsChecked = false;
+            CkCustom.IsChecked = false;
+        }
+
+        /// <summary>
+        /// Marks the break point on the map.
+        /// </summary>
+        public void SetUAVBreakMark()
+        {
+            GisView.MyGisViewModel.SetTempBreakMark(true);
+        }
     }
 }

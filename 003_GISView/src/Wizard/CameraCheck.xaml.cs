@@ -86,6 +86,17 @@ namespace GISView.Wizard
             }
         }
 
+        public void SetValues()
+        {
+            TbSnapCount.Text = string.Format("当前拍照次数为{0}次", GL.UAV.GimbalCam.SnapCount);
+        }
+
+        public void UnchkChkbox()
+        {
+            TbSnap.Text = "等待拍照";
+            SetValues();
+        }
+
         private void OnBtnClick(object sender, RoutedEventArgs e)
         {
             if (sender == BtnOk)

@@ -11,7 +11,6 @@ using GMap.NET;
 using GMap.NET.WindowsPresentation;
 using HostShare;
 using Component.Share;
-using HostShare.GDMap;
 
 namespace GISView.Wizard
 {
@@ -33,7 +32,28 @@ namespace GISView.Wizard
 
         public void Init()
         {
+            if (_mUavItem != null)
+                _mUavItem.EvTransactEnd -= OnTransactEnd;
+            _mUavItem = UAV.SelectedItem;
+            if (_mUavItem != null)
+                _mUavItem.EvTransactEnd += OnTransactEnd;
+        }
 
+        private void OnTransactEnd(UAVItem sender, TransactBase trans) => Dispatcher.BeginInvoke((Action)(() => OnWriteHandle(trans)));
+
+        /// <summary>
+        /// The values the ground holds of the aircraft.
+        /// </summary>
+        public void SetValues()
+        {
+            NumVol.Value = (_mUavItem?.UObjAdmin.GetValue(13000) as IConvertible)?.ToDouble(null);
+            NumTime.Value = (_mUavItem?.UObjAdmin.GetValue(13001) as IConvertible)?.ToDouble(null);
+        }
+
+        public void UnchkChkbox()
+        {
+            NumVol.Value = null;
+            NumTime.Value = null;
         }
 
         /// <summary>
@@ -86,13 +106,13 @@ namespace GISView.Wizard
             // transactions and ids are ignored.
             switch (sender.Id)
             {
-                case 12420:  //对应 电压失效保护 PINT_FS_BATT_VOLTAGE  底层fs_batt_voltage
+                case 13000:  //电压失效保护
                     if (sender.IsFeedback)
                     {
                         NumVol.Value = sender.Val.FloatVal;
                     }
                     break;
-                case 12413:  //对应 电压失效保护 PINT_FS_BATT_MAH  底层fs_batt_mah
+                case 13001:  //时间失效保护
                     if (sender.IsFeedback)
                     {
                         NumTime.Value = sender.Val.FloatVal;

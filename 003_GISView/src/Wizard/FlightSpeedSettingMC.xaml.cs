@@ -27,7 +27,11 @@ namespace GISView.Wizard
         /// </summary>
         public void Init()
         {
+            if (this._mUavItem != null)
+                this._mUavItem.EvTransactEnd -= OnTransactEnd;
             this._mUavItem = GL.UAV;
+            if (this._mUavItem != null)
+                this._mUavItem.EvTransactEnd += OnTransactEnd;
             NumAirSpd.Value = MisGen.MisCfg.AirSpeed;
             NumRtlSpd.Value = MisGen.MisCfg.RtlAirSpeed;
         }
@@ -62,6 +66,20 @@ namespace GISView.Wizard
                 // Only the message is logged; the user gets no feedback.
                 LogHelper.WriteLog(ex.Message);
             }
+        }
+
+        private void OnTransactEnd(UAVItem sender, TransactBase trans) => Dispatcher.BeginInvoke((Action)(() => OnWriteField(trans)));
+
+        public void SetValues()
+        {
+            NumAirSpd.Value = MisGen.MisCfg.AirSpeed;
+            NumRtlSpd.Value = MisGen.MisCfg.RtlAirSpeed;
+        }
+
+        public void UnchkToggleSwitch()
+        {
+            this.NumAirSpd.IsEnabled = false;
+            this.NumRtlSpd.IsEnabled = false;
         }
 
         private void OnWriteField(TransactBase sender)

@@ -115,7 +115,7 @@ namespace GISView.Wizard
             {
                 // The aircraft check runs before the task check, so the offline warning wins even
                 // when no task is selected.
-                if (HostWizard.SelUAV == null || HostWizard.SelUAV.IsOnLine == false)
+                if (HostWizard.SelUAV == null || HostWizard.SelUAV.IsConnected == false)
                 {
                     HostWizard.PopMsg(MsgType.Warn, "请先选择并连接在线的机体");
                     return;
@@ -188,6 +188,44 @@ namespace GISView.Wizard
         {
             // This hides only the slot row; _mStartPos and _mSelValue keep their values.
             TaskStart.Visibility = Visibility.Collapsed;
+        }
+
+        /// <summary>
+        /// Whether the route starts at the start point set on the map (the 开航点 switch).
+        /// </summary>
+        public bool BShow => ChkStartPoint.IsChecked == true;
+
+        /// <summary>
+        /// The start point set on the map (HostWizard.EvtCenter), as "lat,lng"; empty while none is.
+        /// </summary>
+        public string TMPinPos => LonLat.IsEmpty ? string.Empty : $"{LonLat.Lat:F7},{LonLat.Lng:F7}";
+
+        public GMap.NET.PointLatLng LonLat => HostWizard.EvtCenter.StartPoint;
+
+        public void Init()
+        {
+            TaskStart.Visibility = Visibility.Collapsed;
+            SetValues();
+        }
+
+        public void SetValues()
+        {
+            tbStartPoint.Text = TMPinPos;
+        }
+
+        /// <summary>
+        /// Drops the start point, from the page and the map.
+        /// </summary>
+        public void ProcDelete()
+        {
+            HostWizard.EvtCenter.StartPoint = new GMap.NET.PointLatLng();
+            tbStartPoint.Text = string.Empty;
+            GisView.MyGisViewModel.RmTempPoint();
+        }
+
+        public void UnchkToggleSwitch()
+        {
+            ChkStartPoint.IsChecked = false;
         }
     }
 }

@@ -11,7 +11,6 @@ using Component.UObj;
 using GMap.NET;
 using GMap.NET.WindowsPresentation;
 using MahApps.Metro;
-using HostShare.GDMap;
 using MahApps.Metro.Controls;
 
 namespace GISView.Wizard
@@ -37,6 +36,11 @@ namespace GISView.Wizard
 
         public void Init()
         {
+            if (UAV.SelectedItem != null)
+            {
+                UAV.SelectedItem.EvTransactEnd -= OnTransactEnd;
+                UAV.SelectedItem.EvTransactEnd += OnTransactEnd;
+            }
             // Must run first so the control maximums are in place before the stored altitudes are
             // assigned; its 10 and 60 defaults are then overwritten.
             this.InitMaxAlt();
@@ -101,6 +105,19 @@ namespace GISView.Wizard
             UAV.SelectedItem.SetValue(14040, (float)(NumHomewardAlt.Value));
         }
 
+        private void OnTransactEnd(UAVItem sender, TransactBase trans) => Dispatcher.BeginInvoke((Action)(() => OnWriteField(trans)));
+
+        public void SetValues()
+        {
+            NumTakeOffAlt.Value = TakeoffAlt;
+            NumHomewardAlt.Value = RtlAlt;
+        }
+
+        public void UnchkGridChkbox()
+        {
+            InitMaxAlt();
+        }
+
         private void OnWriteField(TransactBase sender)
         {
             switch (sender.Id)
@@ -133,7 +150,7 @@ namespace GISView.Wizard
             // Every speed command is removed first, so a line that is not a cover line, or has no
             // positive speed, is left with none.
             line.CmdList.RemoveAll(delegate (TaskCmd cmd) { return cmd is TaskChangeSpd; });
-            if (line.LineType == TaskLine.LINE_TYPE.LINE_COVER && (line.QwerySpeed > 0.0))
+            if (line.LineType == LINE_TYPE.LINE_COVER && (line.QwerySpeed > 0.0))
             {
                 line.CmdList.Insert(0, new TaskChangeSpd(line.QwerySpeed));
                 // After sorting by Id the inserted command may no longer be first.
@@ -150,7 +167,7 @@ namespace GISView.Wizard
                         cmd.DistToLine = 0.0;
                         // Binds to 90% of the model's top speed, e.g. 15 m/s gives 13.5 m/s.
                         cmd.PreCmd = ((TaskChangeSpd)cmd).Bind(UAV.SelectedItem.Multiture.MaxFlySpd * 0.9);
-                        cmd.Action = TaskCmd.ACTION.ACTION_NONE;
+                        cmd.Action = CmdAction.AddAction;
                         cmd.CmdList.Clear();
                         cmd.CmdList.Add(cmd.PreCmd);
                     }
@@ -162,7 +179,7 @@ namespace GISView.Wizard
         {
             // All three entries are 120, so each listed model gets a 120 m limit.
             List<float> list = new List<float>{ 120, 120, 120 };
-            UAVTYPE utype = UAV.SelectedItem.UType;
+            UAVTYPE utype = UAV.SelectedItem.UavType;
             // For any other type neither the limit nor the control maximums change.
             switch (utype)
             {

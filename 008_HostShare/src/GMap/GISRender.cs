@@ -5,6 +5,7 @@ using Component.UObj;
 using GMap.NET;
 using GMap.NET.WindowsPresentation;
 using HostShare.Global;
+using HostShare.Service;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,6 +15,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
+using System.Windows.Threading;
 using WinGlobal = HostShare.WinGlobal;
 
 namespace HostShare.GMap
@@ -22,7 +24,7 @@ namespace HostShare.GMap
     /// Draws mission data onto GMap.NET overlays. Route and region admins share the main map's
     /// marker overlay, and every other admin uses the route-point-move tool's overlay.
     /// </summary>
-    public class GISRender
+    public class GISRender : IGISAdapter
     {
         #region 渲染刷子
         public static Brush TaskLabBrush1 = new SolidColorBrush(Color.FromArgb(127, 31, 31, 31));
@@ -88,7 +90,7 @@ namespace HostShare.GMap
         public static PointLatLng ToPointLatLng(UTMPos p)
         {
             // Converts grid coordinates using the zone and hemisphere stored with the position.
-            var abs = UTMPos.xy2BL(p.X, p.Y, p.Zone, p.IsNorth);
+            var abs = p.ToLLA();
             return new PointLatLng(abs.Lat, abs.Lng);
         }
 
@@ -101,9 +103,9 @@ namespace HostShare.GMap
             MarkItem item = null;
             // FindAll runs the inner Find on every admin. If a marker belongs to several admins,
             // the item from the last one wins. Null is returned when nothing matches.
-            var admins = WinGlobal.MarkAdmins.FindAll(admin => admin.Items.Find(itm =>
+            var admins = WinGlobal.MarkAdmins.FindAll(admin => admin.MarkList.FirstOrDefault(itm =>
             {
-                if (itm.LabMarker == marker || itm.Marker == marker)
+                if (itm.Etc["LabMarker"] == marker || itm.Etc["Marker"] == marker)
                 {
                     item = itm;
                     return true;
@@ -116,8 +118,8 @@ namespace HostShare.GMap
 
         private GMapOverlay GetOverlay(MarkAdmin admin)
         {
-            if (admin.Symbol == "~route") return WinGlobal.GMap.Markers;
-            if (admin.Symbol == "~region") return WinGlobal.GMap.Markers;
+            if (admin.Name == "~route") return WinGlobal.GMap.Markers;
+            if (admin.Name == "~region") return WinGlobal.GMap.Markers;
             return RoutePointMove.Tool.Overlay;
         }
 
@@ -125,13 +127,13 @@ namespace HostShare.GMap
         {
             GMapMarker existMarker = null;
             var overlay = GetOverlay(admin);
-            // Matches by item Guid over a snapshot of the overlay. Returns null when no marker
+            // Matches by item over a snapshot of the overlay. Returns null when no marker
             // maps to the item.
             overlay.Markers.ToList().Find(m =>
             {
-                var stagItem = admin.GetItem(m);
+                var stagItem = admin.MarkList.FirstOrDefault(i => i.Etc["Marker"] == m || i.Etc["LabMarker"] == m);
                 if (stagItem == null) return false;
-                if (stagItem.Guid == item.Guid)
+                if (stagItem == item)
                 {
                     existMarker = m;
                     return true;
@@ -142,8 +144,8 @@ namespace HostShare.GMap
             // Finding a tip also refreshes its text and margin from the item.
             if (existMarker is GMapMarkTip tip)
             {
-                tip.Text = item.MarkString;
-                tip.Margin = item.MarkXY;
+                tip.Text = item.Name;
+                tip.Margin = (Thickness)(item.Etc["MarkXY"] ?? new Thickness());
             }
 
             return existMarker;
@@ -151,7 +153,7 @@ namespace HostShare.GMap
 
         public void RenderAll(MarkAdmin admin)
         {
-            foreach (var item in admin.Items) RenderItem(admin, item);
+            foreach (var item in admin.MarkList) RenderItem(admin, item);
         }
 
         public void RenderAdd(MarkAdmin admin, MarkItem item)
@@ -169,9 +171,9 @@ namespace HostShare.GMap
         /// </summary>
         public void RenderItem(MarkAdmin admin, MarkItem item)
         {
-            if (admin.Symbol == "~route")
+            if (admin.Name == "~route")
                 RenderRouteItem(admin, item, RenderAction.Modify);
-            else if (admin.Symbol == "~region")
+            else if (admin.Name == "~region")
                 RenderRegionItem(admin, item, RenderAction.Modify);
             else
                 RenderNodeItem(admin, item, RenderAction.Modify);
@@ -183,16 +185,16 @@ namespace HostShare.GMap
 
         private static ImageSource GetImgSrc(object markerNm)
         {
-            if (GMapMarkUAVBinder.Instance[markerNm].Source is MarkerAdmin uav) return GenUAVImgSrc(uav);
+            if (GMapMarkUAVBinder.Instance[markerNm].Source is MarkAdmin uav) return GenUAVImgSrc(uav);
 
             return null;
         }
         
         private static ImageSource GenUAVImgSrc(object uav)
         {
-            var utype = UAV.GetUAVType();
-            return UAV.ToImgIcon(new GMapMarkUAV(new PointLatLng(), string.Empty),
-                uav is MarkerAdmin m ? m.Items[0].UAV : utype);
+            var utype = UAV.UAVAdmin.CurUav?.UavType;
+            return GMapMarkUAV.ToImgIcon(new GMapMarkUAV(new PointLatLng(), string.Empty),
+                uav is MarkAdmin m ? m.MarkList[0].Etc["UAV"] : utype);
         }
 
         #endregion
@@ -211,7 +213,7 @@ namespace HostShare.GMap
         {
             var overlay = GetOverlay(admin);
             overlay.Clear();
-            foreach (var m in admin.Items)
+            foreach (var m in admin.MarkList)
             {
                 RenderRegionItem(admin, m, RenderAction.Add);
             }
@@ -239,22 +241,20 @@ namespace HostShare.GMap
                 // A circle is kept only while the item has an anchor, is a "range" item or has
                 // PerceptionRange set, and a style was given. Otherwise any existing circle is
                 // removed and false is returned.
-                if (m.Anchor(false) != null && (m.UAV == "range" || m.Tag is MarkTag tag && tag.PerceptionRange) &&
+                if (m.Etc["Anchor"] != null && (m.Etc["UAV"] as string == "range" || m.Tag is MarkTag tag && tag.PerceptionRange) &&
                     style != null)
                 {
                     if (circle == null)
                     {
                         UTMPos uv;
-                        if (m.MarkPosition is AbsPos ap)
+                        if (m.Pos is AbsPos ap)
                         {
-                            // The AbsPos is converted once and written back to the item, so later
-                            // calls take the UTM branch.
-                            uv = UTMPos.Lonlat2UTM(ap.Lng, ap.Lat);
-                            m.MarkPosition = uv;
+                            // The position is taken in its own UTM zone.
+                            uv = UTMPos.ToUTM(ap, UTMPos.GetZone(ap));
                         }
                         else
                         {
-                            uv = m.MarkPosition as UTMPos ?? UTMPos.zero;
+                            uv = UTMPos.Zero;
                         }
 
                         var tItem = m.Tag is MarkTag ? m.Tag as MarkTag : MarkTag.NewTag();
@@ -292,7 +292,7 @@ namespace HostShare.GMap
             }
             catch (Exception e)
             {
-                LogFactory.Instance.LogDebug($"GISRender.ShowCircle {e.Message}");
+                LogHelper.WriteLog(LogHelper.LogType.Debug, $"GISRender.ShowCircle {e.Message}");
                 return false;
             }
         }
@@ -304,19 +304,19 @@ namespace HostShare.GMap
             var overlay = GetOverlay(admin);
             // The whole overlay is cleared when there is no active item, or when any tip carries
             // the highlight ID or any antenna or UAV marker is tagged with the active item.
-            if (admin.ActiveItem == null || overlay.Markers.ToList().FindAll(m =>
+            if (admin.MarkList.FirstOrDefault(i => i.IsSelected) == null || overlay.Markers.ToList().FindAll(m =>
                 {
-                    if (m is GMapMarkTip tip && tip.Tag != null && tip.Tag.TagString.ObjTypeContain(WinGlobal.HighlightID))
+                    if (m is GMapMarkTip tip && tip.Tag is MarkTag tt && tt.TagString.Contains(WinGlobal.HighlightID))
                         return true;
-                    if (m is GMapMarkAntenna ant && ant.Tag != null && ant.Tag == admin.ActiveItem)
+                    if (m is GMapMarkAntenna ant && ant.Tag != null && ant.Tag == admin.MarkList.FirstOrDefault(i => i.IsSelected))
                         return true;
-                    if (m is GMapMarkUAV uav && uav.Tag != null && uav.Tag == admin.ActiveItem)
+                    if (m is GMapMarkUAV uav && uav.Tag != null && uav.Tag == admin.MarkList.FirstOrDefault(i => i.IsSelected))
                         return true;
 
                     return false;
                 }).Count > 0) overlay.Clear();
 
-            if (admin.ShowState == "mark.show.anchor" || admin.ShowState == "mark.unshow.anchor")
+            if (admin.Etc["ShowState"] as string == "mark.show.anchor" || admin.Etc["ShowState"] as string == "mark.unshow.anchor")
                 ShowAnchor(admin, overlay);
         }
 
@@ -385,7 +385,7 @@ namespace HostShare.GMap
 
                     // The sensing circle is removed only while the item is still listed in the
                     // admin.
-                    if (item.Tag is MarkTag tag && tag.CircleMarker != null && admin.Items.Contains(item))
+                    if (item.Tag is MarkTag tag && tag.CircleMarker != null && admin.MarkList.Contains(item))
                         overlay.Markers.Remove(tag.CircleMarker);
 
                     break;
@@ -415,7 +415,7 @@ namespace HostShare.GMap
                         overlay.Markers.Add(hit);
                         // Only "range" items with PerceptionRange get a circle, styled by the
                         // "面渲染" setting.
-                        if (item.UAV == "range" && item.Tag is MarkTag mt &&
+                        if (item.Etc["UAV"] as string == "range" && item.Tag is MarkTag mt &&
                             mt.PerceptionRange) ShowCircle(item, overlay,
                             WinGlobal.Setting["面渲染"]);
                     }
@@ -430,16 +430,16 @@ namespace HostShare.GMap
             var markItem = (MarkItem) item;
 
             GMapMarker curMarker = null;
-            switch (markItem.UAV)
+            switch (markItem.Etc["UAV"])
             {
                 case "marker":
                     {
                         // Reuses the first item's label marker when the admin has one. Admin must
-                        // be a MarkerAdmin here, or the cast throws.
-                        curMarker = ((MarkerAdmin) admin).Items[0].LabMarker ??
-                                    new GMapMarkTip(markItem.MarkPosition, markItem.MarkString)
+                        // be a MarkAdmin here, or the cast throws.
+                        curMarker = (GMapMarker)((MarkAdmin) admin).MarkList[0].Etc["LabMarker"] ??
+                                    new GMapMarkTip(ToPointLatLng(markItem.Pos), markItem.Name)
                                     {
-                                        Margin = markItem.MarkXY,
+                                        Margin = (Thickness)(markItem.Etc["MarkXY"] ?? new Thickness()),
                                         Background = new SolidColorBrush(Color.FromArgb(155, 255, 255, 20)),
                                         Tag = markItem.Tag,
                                         Offset = new System.Windows.Point(30 * MIconOpt.IconScale,
@@ -451,17 +451,17 @@ namespace HostShare.GMap
                     // The tag is "CM" when the admin's first item is a "CM" UAV, and "gimbal"
                     // otherwise.
                     curMarker = new GMapMarkUAV(
-                        markItem.MarkPosition, "marker",
-                        new RenderScheme()) {Tag = ((MarkAdmin) admin).Items[0].UAV as string == "CM" ? "CM" : "gimbal", Shape = new GMapMarkGimbal {Tag = markItem.Tag as NodeTag}, Heading = 30};
+                        ToPointLatLng(markItem.Pos), "marker",
+                        new RenderScheme()) {Tag = ((MarkAdmin) admin).MarkList[0].Etc["UAV"] as string == "CM" ? "CM" : "gimbal", Shape = new GMapMarkGimbal {Tag = markItem.Tag as NodeTag}, Heading = 30};
                     break;
                 case "choice":
                     {
-                        curMarker = new GMapMarkChoice(markItem.MarkPosition, new RenderScheme()) {Tag = markItem, Heading = WinGlobal.MissionAgent.GetChoiceHeading()};
+                        curMarker = new GMapMarkChoice(ToPointLatLng(markItem.Pos), new RenderScheme()) {Tag = markItem, Heading = WinGlobal.MissionAgent.GetChoiceHeading()};
                         break;
                     }
                 case "localhost":
-                    var ctUAV = new GMapMarkUAV(markItem.MarkPosition,
-                        markItem.UAV.ToString(), new RenderScheme
+                    var ctUAV = new GMapMarkUAV(ToPointLatLng(markItem.Pos),
+                        Convert.ToString(markItem.Etc["UAV"]), new RenderScheme
                         {
                             VID = 'S',
                             VLen = 6,
@@ -489,15 +489,15 @@ namespace HostShare.GMap
                         if (e.RightButton == MouseButtonState.Pressed && markItem.Tag is UAVTag uTag)
                         {
                             WinGlobal.ContextAction = uTag.ID;
-                            LogFactory.Instance.LogInfo($" UAV {uTag.ID} Right Clicked ! [{WinGlobal.ContextAction}] {markItem.MarkPosition}");
+                            LogHelper.WriteLog(LogHelper.LogType.Info, $" UAV {uTag.ID} Right Clicked ! [{WinGlobal.ContextAction}] {markItem.Pos}");
                         }
                     };
                     break;
                 case "search_line":
                 case "regions":
-                    // Grid items must hold a UTMPos, or the cast throws. Content[0] holds the
+                    // Content[0] holds the
                     // item, and the handler rebinds the grid's shape to it.
-                    curMarker = new GMapMarkGrid(ToPointLatLng((UTMPos) markItem.MarkPosition), markItem.MarkString);
+                    curMarker = new GMapMarkGrid(ToPointLatLng(markItem.Pos), markItem.Name);
                     ((GMapMarkGrid) curMarker).Content = new object[]
                     {
                         markItem, new EventHandler((s, e) =>
@@ -511,8 +511,8 @@ namespace HostShare.GMap
                     {
                         // A UAVTag supplies its own render scheme. Otherwise a fixed default is
                         // used.
-                        curMarker = new GMapMarkUAV(markItem.MarkPosition,
-                            markItem.UAV.ToString(),
+                        curMarker = new GMapMarkUAV(ToPointLatLng(markItem.Pos),
+                            Convert.ToString(markItem.Etc["UAV"]),
                             markItem.Tag is UAVTag iTag
                                 ? iTag.RenderScheme
                                 : new RenderScheme
@@ -543,13 +543,13 @@ namespace HostShare.GMap
             // Shifts the marker so its centre, give or take one pixel, sits on the position.
             if (curMarker != null)
                 curMarker.Offset = new Point(-curMarker.Size.Width / 2 + 1, -curMarker.Size.Height / 2 + 1);
-            markItem.Marker = curMarker;
+            markItem.Etc["Marker"] = curMarker;
 
             if (curMarker.Tag == null) curMarker.Tag = markItem.Tag;
 
             // The final tag is the item's Tag, or the item itself when that is null. This replaces
             // the tags set in the cases above.
-            markItem.Marker.Tag = markItem.Tag == null ? markItem : markItem.Tag;
+            curMarker.Tag = markItem.Tag == null ? markItem : markItem.Tag;
 
             // Every generated marker ends at ZIndex 2.
             curMarker.ZIndex = 2;
@@ -578,7 +578,7 @@ namespace HostShare.GMap
             if (pts.Count > 2)
                 pts.Add(pts[0]);
             route.Points.AddRange(pts);
-            ((Path) route.Shape).Stroke = admin.IsActive ? PolyStroke : PolyBrush;
+            ((Path) route.Shape).Stroke = !admin.Property.IsLocked ? PolyStroke : PolyBrush;
         }
 
         private void GenRegionPolygon(MarkAdmin admin)
@@ -592,7 +592,7 @@ namespace HostShare.GMap
             foreach (var m in polys)
             {
                 // An admin with no items loses all its polygons.
-                if (admin.Items.Count == 0)
+                if (admin.MarkList.Count == 0)
                 {
                     overlay.Polygons.Remove(m);
                     continue;
@@ -610,7 +610,7 @@ namespace HostShare.GMap
                     Fill = m.Tag == WinGlobal.ActiveAdmin
                         ? brushColor.ToBrush()
                         : PolyLockedBrush,
-                    Stroke = admin.IsActive ? PolyStroke : PolyLockedBrush,
+                    Stroke = !admin.Property.IsLocked ? PolyStroke : PolyLockedBrush,
                     StrokeThickness = 10 * MIconOpt.IconScale,
                     ContextMenu = WinGlobal.MenuMarkTag
                 };
@@ -624,10 +624,8 @@ namespace HostShare.GMap
         {
             var plst = new List<PointLatLng>();
             if (admin == null) return plst;
-            // Each item must hold a UTMPos or an AbsPos. UTM positions are converted to latitude
-            // and longitude.
-            plst.AddRange(((MarkAdmin) admin).Items.ConvertAll(it =>
-                it.MarkPosition is UTMPos utm ? ToPointLatLng(utm) : ToPointLatLng(it.MarkPosition as AbsPos)));
+            // Each item must hold its position.
+            plst.AddRange(((MarkAdmin) admin).MarkList.Select(it => ToPointLatLng(it.Pos)));
             return plst;
         }
 
@@ -640,7 +638,7 @@ namespace HostShare.GMap
             // FindAll is run only for its side effects, and its result is discarded.
             GetOverlay(admin).Markers.ToList().FindAll(m =>
             {
-                var item = admin.GetItem(m);
+                var item = admin.MarkList.FirstOrDefault(i => i.Etc["Marker"] == m || i.Etc["LabMarker"] == m);
                 if (item == null) return false;
 
                 if (item != null)
@@ -649,7 +647,7 @@ namespace HostShare.GMap
                         ((MarkTag) item.Tag).CircleMarker.Tag = null;
 
                     // A "marker" item clears the whole overlay. Other items only lose their Tag.
-                    if (item.UAV == "marker")
+                    if (item.Etc["UAV"] as string == "marker")
                         GetOverlay(admin).Clear();
                     else
                         item.Tag = null;
@@ -657,6 +655,86 @@ namespace HostShare.GMap
 
                 return true;
             });
+        }
+
+        #endregion
+
+        #region 地图适配
+
+        /// <summary>
+        /// The marks drawn of each admin handed in; marks handed in alone are kept in _mItems.
+        /// </summary>
+        private readonly Dictionary<MarkAdmin, List<MarkItem>> _mDrawn = new Dictionary<MarkAdmin, List<MarkItem>>();
+        private readonly MarkAdmin _mItems = new MarkAdmin("~items");
+
+        /// <summary>
+        /// Owners change their marks in place from any thread, so the map redraws them on its own
+        /// thread twice a second.
+        /// </summary>
+        private DispatcherTimer _mRedrawTmr;
+        private readonly Dispatcher _mDispatcher = Dispatcher.CurrentDispatcher;
+
+        public void AddMarkAdmin(MarkAdmin admin)
+        {
+            lock (_mDrawn)
+                _mDrawn[admin] = new List<MarkItem>();
+            WinGlobal.MarkAdmins.Add(admin);
+            if (_mRedrawTmr == null)
+                _mRedrawTmr = new DispatcherTimer(TimeSpan.FromMilliseconds(500), DispatcherPriority.Background,
+                    (s, e) => { lock (_mDrawn) _mDrawn.Keys.ToList().ForEach(Redraw); }, _mDispatcher);
+        }
+
+        public void AddMarkAdmin(MarkItem item)
+        {
+            if (!_mDrawn.ContainsKey(_mItems))
+                AddMarkAdmin(_mItems);
+            _mItems.Add(item);
+        }
+
+        public void DelMarkAdmin(MarkAdmin admin)
+        {
+            lock (_mDrawn)
+            {
+                if (!_mDrawn.TryGetValue(admin, out var drawn))
+                    return;
+                drawn.ForEach(item => GetOverlay(admin).Markers.Remove(item.Etc["Marker"] as GMapMarker));
+                _mDrawn.Remove(admin);
+            }
+            WinGlobal.MarkAdmins.Remove(admin);
+            Remove(admin);
+        }
+
+        public void DelMarkAdmin(MarkItem item)
+        {
+            _mItems.Delete(item);
+        }
+
+        /// <summary>
+        /// Takes off the marks the admin no longer holds, draws the others and moves them to their
+        /// positions; the marks of an admin whose "IsShow" is false are all taken off.
+        /// </summary>
+        private void Redraw(MarkAdmin admin)
+        {
+            var drawn = _mDrawn[admin];
+            List<MarkItem> items;
+            try
+            {
+                items = admin.Etc["IsShow"] is false ? new List<MarkItem>() : admin.MarkList.Where(i => i.Pos != null).ToList();
+            }
+            catch (InvalidOperationException)
+            {
+                // The owner changed the list while it was read; the next tick draws it.
+                return;
+            }
+            drawn.Except(items).ToList().ForEach(item => GetOverlay(admin).Markers.Remove(item.Etc["Marker"] as GMapMarker));
+            drawn.Clear();
+            drawn.AddRange(items);
+            foreach (var item in items)
+            {
+                RenderItem(admin, item);
+                if (item.Etc["Marker"] is GMapMarker marker)
+                    marker.Position = ToPointLatLng(item.Pos);
+            }
         }
 
         #endregion

@@ -19,6 +19,8 @@ using Component.UAV;
 using Component.UObj;
 using HostShare.Comm;
 using HostShare.Mission;
+using HostShare.Service;
+using HostShare.UAV;
 using MessageBoxButton = System.Windows.MessageBoxButton;
 using MessageBoxIcon = System.Windows.MessageBoxImage;
 using MessageBoxResult = System.Windows.MessageBoxResult;
@@ -157,16 +159,16 @@ namespace HostShare.Survey
             {
                 foreach (var item in items)
                 {
-                    External.AppendPrj(item.PrjName);
+                    External.AppendPrj(item.Name);
                     if (WrapPanelPrjList.Children.Count <= total)
                         WrapPanelPrjList.Children.Add(new PrjItemCtrl(item));
                     else
                     {
-                        ((PrjItemCtrl)WrapPanelPrjList.Children[total]).PrjName = item.PrjName;
+                        ((PrjItemCtrl)WrapPanelPrjList.Children[total]).ItemName = item.Name;
                         ((PrjItemCtrl)WrapPanelPrjList.Children[total]).CreateTime = item.CreateTime;
                         ((PrjItemCtrl)WrapPanelPrjList.Children[total]).SurveyPlatform = item.SurveyPlatform;
                         ((PrjItemCtrl)WrapPanelPrjList.Children[total]).Description = item.Description;
-                        ((PrjItemCtrl)WrapPanelPrjList.Children[total]).PrjImage = item.Image;
+                        ((PrjItemCtrl)WrapPanelPrjList.Children[total]).PrjImage = item.ImagePath;
                         ((PrjItemCtrl)WrapPanelPrjList.Children[total]).ModifyTime = item.ModifyTime;
                     }
 
@@ -195,12 +197,12 @@ namespace HostShare.Survey
                     // 200, 300 is left, which gives 75 and a right margin of 53.
                     var margin = (double)((int)Math.Floor(width) / 4);
 
-                    wp.Text.Width = 140;
-                    wp.Title.Width = 120;
+                    wp.LabPrjName.Width = 140;
+                    wp.BtnThumbnail.Width = 120;
                     wp.Margin = new Thickness(wpMargin.Left, wpMargin.Top, margin - 22, wpMargin.Bottom);
 
-                    wp.DoubleClickEvent += OnPrjItemDoubleClick;
-                    wp.ClickEvent += OnPrjItemClick;
+                    wp.PrjItemDoubleClickEvent += OnPrjItemDoubleClick;
+                    wp.PrjItemClickEvent += OnPrjItemClick;
 
                     total++;
                 }
@@ -212,7 +214,7 @@ namespace HostShare.Survey
             }
             catch (Exception ex)
             {
-                Logs.Instance.WriteCode("Error", "PrjBrowser.cs", "RenderPrjItem(工程数据项) : " + ex.ToString());
+                LogHelper.WriteLog(LogHelper.LogType.Error, "PrjBrowser.cs RenderPrjItem(工程数据项) : " + ex.ToString());
             }
 
         }
@@ -225,7 +227,7 @@ namespace HostShare.Survey
         private void OnPrjItemDoubleClick(object sender, string name)
         {
             External.SetPrjStatus();
-            External.OpenPrj(PrjDetailCtrl.Crurent.Data.PrjName);
+            External.OpenPrj(PrjDetailCtrl.Crurent.Data.Name);
             Task.GetInstance().SetCurrentTask(PrjBrowser.CurPrjName);
             External.SetTaskPath(FmPrjBrowser.CurPrjName);
             // The current path is only set when a project name is held.
@@ -249,7 +251,7 @@ namespace HostShare.Survey
         private void OnPrjDetailDoubleClick(object sender)
         {
             External.SetPrjStatus();
-            External.OpenPrj(PrjDetailCtrl.Crurent.Data.PrjName);
+            External.OpenPrj(PrjDetailCtrl.Crurent.Data.Name);
             Task.GetInstance().SetCurrentTask(PrjBrowser.CurPrjName);
             External.SetTaskPath(FmPrjBrowser.CurPrjName);
 
@@ -288,6 +290,8 @@ namespace HostShare.Survey
                 return;
             }
 
+            // The clicked project is the one the buttons below act on.
+            _prjDetailCtrl = new PrjDetailCtrl(PrjAdmin.Find(name));
             BtnDelPrj.IsEnabled = true;
             BtnExport.IsEnabled = true;
             BtnImport.IsEnabled = true;
@@ -311,7 +315,7 @@ namespace HostShare.Survey
             // The description and detail data are cleared so the next form starts empty. LoadForm
             // tells it to go to the mission form.
             FmPrjBrowser.PrjDesc = null;
-            ExternalGIS.FormPrjDetail.Data = null;
+            PrjDetailCtrl.Crurent = null;
             LoadForm = FmMission.StrName;
             External.SetPrjStatus();
             this.waitInterface.Do(() =>
@@ -324,7 +328,7 @@ namespace HostShare.Survey
 
         private void BtnCopyPrjClick(object sender, RoutedEventArgs e)
         {
-            var name = PrjDetailCtrl.Crurent.Data.PrjName;
+            var name = PrjDetailCtrl.Crurent.Data.Name;
             var title = "复制 - " + name;
 
             // The title is built before this check, so a null name gives "复制 - ".
@@ -396,7 +400,7 @@ namespace HostShare.Survey
 
         private void BtnDelPrjClick(object sender, RoutedEventArgs e)
         {
-            var name = PrjDetailCtrl.Crurent.Data.PrjName;
+            var name = PrjDetailCtrl.Crurent.Data.Name;
 
             var dlgResult = MessageBox.Show(@" 确认删除 " + name + @" 吗？",
                 @"删除工程", MessageBoxButton.YesNo, MessageBoxIcon.Information);
@@ -453,11 +457,11 @@ namespace HostShare.Survey
                 // The name checked is the one held in PrjDetailCtrl.Crurent after the import. Each
                 // illegal character found asks on its own, and each proposal replaces only that
                 // character in the unchanged name. "a?b|c" gives "a-b|c", then "a?b-c".
-                char[] newname = PrjDetailCtrl.Crurent.Data.PrjName.ToCharArray();
+                char[] newname = PrjDetailCtrl.Crurent.Data.Name.ToCharArray();
 
-                string FileName = PrjDetailCtrl.Crurent.Data.PrjName;
+                string FileName = PrjDetailCtrl.Crurent.Data.Name;
 
-                for (int i = 0; i < PrjDetailCtrl.Crurent.Data.PrjName.Length; i++)
+                for (int i = 0; i < PrjDetailCtrl.Crurent.Data.Name.Length; i++)
                 {
                     if (CheckChar.Contains(newname[i]))
                     {
@@ -467,7 +471,7 @@ namespace HostShare.Survey
                                                         MessageBoxIcon.Information) == MessageBoxResult.Yes)
 
                             //修复工程名称为需要做非法命名校验
-                            External.SetPrjName(PrjDetailCtrl.Crurent.Data.PrjName,
+                            External.SetPrjName(PrjDetailCtrl.Crurent.Data.Name,
                                         FileName.Replace(newname[i], '-'));
 
                         // This runs whether the rename was accepted or not.
@@ -500,7 +504,7 @@ namespace HostShare.Survey
 
             saveFileDlg.Filter = @"fenlaZa 压缩包(*.zip)|*.zip|fenlaZa  工程包(*.cprj)|*.cprj||";
             // The default file name is the project name with .zip.
-            saveFileDlg.FileName = $"{item.PrjName}.zip";
+            saveFileDlg.FileName = $"{item.Name}.zip";
             IsInAxisInit(saveFileDlg);
             if (!(bool)saveFileDlg.ShowDialog())
                 return;
@@ -570,8 +574,7 @@ namespace HostShare.Survey
             // is.
             if (!IPAddress.TryParse(ip, out var addrSrv)) return;
 
-            var trans = TransactGetPosMeta.Packet.FromSrv(addrSrv, PrjDetailCtrl.Crurent.Data.PrjName);
-            hdl_upw.GetInstance().Send(trans);
+            UAVUtil.ReadPosMeta(OnTransGetPosMetaMsg);
 
         }
 
@@ -583,7 +586,7 @@ namespace HostShare.Survey
 
             var trans = sender as TransactGetLogMeta;
 
-            if (trans == null || trans.Result != TransactionResult.Success)
+            if (trans == null || !trans.TransactSucc)
             {
                 this.Dispatcher.Invoke(() => MessageBox.Show("POS未连接!"));
 
@@ -595,25 +598,25 @@ namespace HostShare.Survey
             BtnDwnPos.IsEnabled = true;
 
             // This is null when Meta is not a LogMeta, and then nothing more is done.
-            var meta = trans.Meta as LogMeta?;
+            var meta = trans.Meta?.FirstOrDefault();
             if (meta == null)
                 return;
 
-            var posPath = FmPrjBrowser.CurPrjName + "\\POS\\" + meta.Value.Name + ".log";
+            var posPath = FmPrjBrowser.CurPrjName + "\\POS\\" + meta.Name + ".log";
 
             // Nothing happens unless the .log for this meta is already in POS.
             if (File.Exists(posPath))
             {
                 // This if has no braces, so it governs only the Tag assignment below.
-                if (File.Exists(FmPrjBrowser.CurPrjName + "\\POS\\" + meta.Value.Name + ".zip"))
+                if (File.Exists(FmPrjBrowser.CurPrjName + "\\POS\\" + meta.Name + ".zip"))
 
-                    BtnDwnPos.Tag = meta.Value.Name;
+                    BtnDwnPos.Tag = meta.Name;
                 // A pending .log.zip is extracted and removed instead of raising OpenPosDwn. The
                 // event is raised only when no archive is present.
-                if (File.Exists(FmPrjBrowser.CurPrjName + "\\POS\\" + meta.Value.Name + ".log.zip"))
+                if (File.Exists(FmPrjBrowser.CurPrjName + "\\POS\\" + meta.Name + ".log.zip"))
                 {
-                    var zipPath = FmPrjBrowser.CurPrjName + "\\POS\\" + meta.Value.Name + ".log.zip";
-                    ZipUtil.UnZipFolder(FmPrjBrowser.CurPrjName + "\\POS\\" + meta.Value.Name + ".log.zip", FmPrjBrowser.CurPrjName + "\\POS");
+                    var zipPath = FmPrjBrowser.CurPrjName + "\\POS\\" + meta.Name + ".log.zip";
+                    ZipUtil.UnZipFolder(FmPrjBrowser.CurPrjName + "\\POS\\" + meta.Name + ".log.zip", FmPrjBrowser.CurPrjName + "\\POS");
                     File.Delete(zipPath);
                 }
                 else
@@ -628,7 +631,7 @@ namespace HostShare.Survey
         private void BtnOpen_OnClick(object sender, RoutedEventArgs e)
         {
             // The paths below are built from FmPrjBrowser.CurPrjName, read after this call.
-            External.OpenPrj(PrjDetailCtrl.Crurent.Data.PrjName);
+            External.OpenPrj(PrjDetailCtrl.Crurent.Data.Name);
 
             var posPath = FmPrjBrowser.CurPrjName + @"\POS\";
 
@@ -656,11 +659,11 @@ namespace HostShare.Survey
                 UavItemEx.LoadNetWorkConFigPath();
             }
 
-            External.SetPrjCurPath(PrjDetailCtrl.Crurent.Data.PrjName);
+            External.SetPrjCurPath(PrjDetailCtrl.Crurent.Data.Name);
 
             External.SetPrjStatus();
 
-            Task.GetInstance().SetCurrentTask(PrjDetailCtrl.Crurent.Data.PrjName);
+            Task.GetInstance().SetCurrentTask(PrjDetailCtrl.Crurent.Data.Name);
 
             External.SetTaskPath(FmPrjBrowser.CurPrjName);
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data;
 using System.Linq.Expressions;
 using System.Windows;
@@ -16,11 +17,20 @@ namespace HostShare.Survey
 
         public event PrjDetailDoubleClickHandler PrjDetailDoubleClickEvent;
         private PrjItem _curItem;
+
+        /// <summary>
+        /// The detail shown last: the project the browser acts on.
+        /// </summary>
+        public static PrjDetailCtrl Crurent;
+
+        public PrjItem Data => _curItem;
+
         public PrjDetailCtrl(PrjItem prjItem)
         {
             InitializeComponent();
 
             _curItem = prjItem;
+            Crurent = this;
 
             // Rows are added grouped by kind (areas, stripes, free lines, combined plans), not
             // sorted by time.
@@ -29,24 +39,24 @@ namespace HostShare.Survey
             dt.Columns.Add("类型", typeof(string));
             dt.Columns.Add("起始时间", typeof(string));
 
-            foreach (PlanRegion r in prjItem.Regions)
+            foreach (PlanRegion r in prjItem.Regions ?? new List<PlanRegion>())
             {
                 // Times are stored as fixed-width "yyyy/MM/dd HH:mm:ss" text, so sorting this
                 // column as text keeps chronological order.
                 dt.Rows.Add(r.Name, "区域", r.CreateTime.ToString("yyyy/MM/dd HH:mm:ss"));
             }
 
-            foreach (PlanStripe s in prjItem.Stripes)
+            foreach (PlanStripe s in prjItem.Stripes ?? new List<PlanStripe>())
             {
                 dt.Rows.Add(s.Name, "条带", s.CreateTime.ToString("yyyy/MM/dd HH:mm:ss"));
             }
 
-            foreach (PlanFreeLine f in prjItem.FreeLines)
+            foreach (PlanFreeLine f in prjItem.FreeLines ?? new List<PlanFreeLine>())
             {
                 dt.Rows.Add(f.Name, "自由线", f.CreateTime.ToString("yyyy/MM/dd HH:mm:ss"));
             }
 
-            foreach (PlanCombine c in prjItem.Combine)
+            foreach (PlanCombine c in prjItem.Combine ?? new List<PlanCombine>())
             {
                 dt.Rows.Add(c.Name, "综合", c.CreateTime.ToString("yyyy/MM/dd HH:mm:ss"));
             }

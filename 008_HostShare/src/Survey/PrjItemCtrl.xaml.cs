@@ -97,6 +97,15 @@ namespace HostShare.Survey
             set => _ = value;
         }
 
+        /// <summary>
+        /// The card's project details, when the card is reused for another project.
+        /// </summary>
+        public DateTime CreateTime { get; set; }
+        public DateTime ModifyTime { get; set; }
+        public string SurveyPlatform { get; set; }
+        public string Description { get; set; }
+        public string PrjImage { get; set; }
+
         private readonly string mSpecChars;
         private string _mItemName;
         private readonly Component.Survey.PrjItem _mPrjItem;

@@ -5,6 +5,7 @@ using Component.UAV;
 using Component.UObj;
 using Commons;
 using DEV;
+using static Component.TPLinkNS.LinkDef;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -71,7 +72,7 @@ namespace HostShare.UAV
             uavStyle.Up = uavStyle.Down = true;
             // Chooses only between the E20 image and the generic image. OnUavInfoChanged later
             // picks among more types.
-            uavStyle.ImgBase64 = aItem.FlyCfg.UAVType == UAVTYPE.E20 ? MarkConfig.UAV_Img_E20 : MarkConfig.UAV_Img_Dynamic;
+            uavStyle.ImgBase64 = aItem.UavType == UAVTYPE.E20 ? MarkConfig.UAV_Img_E20 : MarkConfig.UAV_Img_Dynamic;
             uavStyle.ImgBase64y = MarkConfig.UAV_Img_Yaw;
 
             Style cfenceStyle = new Style();
@@ -89,51 +90,51 @@ namespace HostShare.UAV
             miscStyle.Rotation = 45;
             #endregion
             #region Mark Item
-            _mUavMarkItem = new MarkItem();
-            _mUavMarkItem.Text = "飞机";
-            _mUavMarkItem.Des = "";
+            _mUavMarkItem = new MarkItem(null) { Pos = new AbsPos() };
+            _mUavMarkItem.Name = "飞机";
+            _mUavMarkItem.Note = "";
             // Placeholder position. The UAVSts seeding call below overwrites it from LocPos before
             // the object is registered.
-            _mUavMarkItem.Lat = 39.91;//北京
-            _mUavMarkItem.Lng = 116.41;
+            _mUavMarkItem.Pos.Lat = 39.91;//北京
+            _mUavMarkItem.Pos.Lng = 116.41;
             _mUavMarkItem.IsAutoBearing = false;
-            _mUavMarkItem.Bearing = 0;
+            _mUavMarkItem.Yaw = 0;
             _mUavMarkItem.Style = uavStyle;
-            _mUavMarkItem.Data = null;
+            _mUavMarkItem.Tag = null;
             #endregion
             #region Mark Admin
-            _mWpMarkAdmin = new MarkAdmin();
-            _mWpMarkAdmin.DefaultStyle = pnsStyle;
-            _mWpMarkAdmin.MarkList = new List<MarkItem>();
+            _mWpMarkAdmin = new MarkAdmin("导航点");
+            _mWpMarkAdmin.Etc["Style"] = pnsStyle;
+            _mWpMarkAdmin.Clear();
 
-            _mTraceMarkAdmin = new MarkAdmin();
-            _mTraceMarkAdmin.DefaultStyle = traceStyle;
-            _mTraceMarkAdmin.MarkList = new List<MarkItem>();
+            _mTraceMarkAdmin = new MarkAdmin("航迹点");
+            _mTraceMarkAdmin.Etc["Style"] = traceStyle;
+            _mTraceMarkAdmin.Clear();
 
-            _mInsTraceMarkAdmin = new MarkAdmin();
-            _mInsTraceMarkAdmin.DefaultStyle = insStyle;
-            _mInsTraceMarkAdmin.MarkList = new List<MarkItem>();
+            _mInsTraceMarkAdmin = new MarkAdmin("任务插入点");
+            _mInsTraceMarkAdmin.Etc["Style"] = insStyle;
+            _mInsTraceMarkAdmin.Clear();
 
-            _mShutterMarkAdmin = new MarkAdmin();
-            _mShutterMarkAdmin.DefaultStyle = shutterStyle;
-            _mShutterMarkAdmin.MarkList = new List<MarkItem>();
+            _mShutterMarkAdmin = new MarkAdmin("快门点");
+            _mShutterMarkAdmin.Etc["Style"] = shutterStyle;
+            _mShutterMarkAdmin.Clear();
 
-            _mMiscMarkAdmin = new MarkAdmin();
-            _mMiscMarkAdmin.DefaultStyle = miscStyle;
-            _mMiscMarkAdmin.MarkList = new List<MarkItem>();
+            _mMiscMarkAdmin = new MarkAdmin("自定义标注");
+            _mMiscMarkAdmin.Etc["Style"] = miscStyle;
+            _mMiscMarkAdmin.Clear();
 
-            _mCFenceMarkAdmin = new MarkAdmin();
-            _mCFenceMarkAdmin.DefaultStyle = cfenceStyle;
-            _mCFenceMarkAdmin.MarkList = new List<MarkItem>();
+            _mCFenceMarkAdmin = new MarkAdmin("圆围栏");
+            _mCFenceMarkAdmin.Etc["Style"] = cfenceStyle;
+            _mCFenceMarkAdmin.Clear();
 
             // One admin per configured polygon style. The PolyFence handler indexes admins 0 and
             // 1, so at least two styles must exist.
             _mPolyFenceMarkAdmin = new MarkAdmin[MarkConfig.PolyFenceStyles.Length];
             for (int i = 0; i < MarkConfig.PolyFenceStyles.Length; ++i)
             {
-                MarkAdmin ma = new MarkAdmin();
-                ma.DefaultStyle = MarkConfig.PolyFenceStyles[i];
-                ma.MarkList = new List<MarkItem>();
+                MarkAdmin ma = new MarkAdmin("多边形围栏" + i);
+                ma.Etc["Style"] = MarkConfig.PolyFenceStyles[i];
+                ma.Clear();
                 _mPolyFenceMarkAdmin[i] = ma;
             }
             #endregion
@@ -143,7 +144,7 @@ namespace HostShare.UAV
             OnUObjChanged(_mAItem.Mission);
             OnUObjChanged(_mAItem.CFence);
             OnUObjChanged(_mAItem.PolyFence);
-            UObjEvents.AddListener(OnUObjChanged);
+            _mAItem.PropertyChanged += (s, e) => OnUObjChanged(typeof(UAVItem).GetProperty(e.PropertyName)?.GetValue(_mAItem));
         }
         #endregion
 
@@ -167,7 +168,7 @@ namespace HostShare.UAV
             }
             //Add Boundary
             adapter.AddMarkAdmin(_mAItem.BuildMarkAdmin);
-            _mAItem.BuildMarkAdmin.IsShow = false;
+            _mAItem.BuildMarkAdmin.Etc["IsShow"] = false;
         }
 
         /// <summary>
@@ -187,7 +188,7 @@ namespace HostShare.UAV
                 adapter.DelMarkAdmin(_mPolyFenceMarkAdmin[i]);
             }
             //Del Boundary
-            _mAItem.BuildMarkAdmin.IsShow = true;
+            _mAItem.BuildMarkAdmin.Etc["IsShow"] = true;
             adapter.DelMarkAdmin(_mAItem.BuildMarkAdmin);
         }
         #endregion
@@ -197,11 +198,11 @@ namespace HostShare.UAV
         /// memId 255 means every member changed, so each handler runs. Any other value runs only
         /// the matching handler. Misc and Mission ignore memId.
         /// </summary>
-        private void OnUObjChanged(UObjBase uobj, byte memId = 255)
+        private void OnUObjChanged(object uobj, byte memId = 255)
         {
-            switch (uobj.ObjId)
+            switch (uobj)
             {
-                case (byte)UObjs.UAVSts:
+                case UAVSts _:
                     if (memId == 255 || memId == (byte)UAVStsObj.IsActived)
                     {
                         OnPropertyChanged("IsActived");
@@ -239,7 +240,7 @@ namespace HostShare.UAV
                         OnPropertyChanged("OriPos");
                     }
                     break;
-                case (byte)UObjs.Misc:
+                case MiscState _:
                     OnMiscMarkChanged("AsynAround");
                     OnMiscMarkChanged("GoAround");
                     OnMiscMarkChanged("Go2Poi");
@@ -247,16 +248,16 @@ namespace HostShare.UAV
                     break;
                 // Order matters here. CfgRefYaw and CfgAutoSpeed both write the misc IsShow flag,
                 // so CfgAutoSpeed, running last, decides it.
-                case (byte)UObjs.Mission:
+                case UAVMission _:
                     OnMissionChanged();
                     OnPropertyChanged("CfgRefYaw");
                     OnPropertyChanged("CfgAutoYaw");
                     OnPropertyChanged("CfgAutoSpeed");
                     break;
-                case (byte)UObjs.CFence:
+                case CFence _:
                     OnPropertyChanged("CFence");
                     break;
-                case (byte)UObjs.PolyFence:
+                case PolyFence _:
                     OnPropertyChanged("PolyFence");
                     break;
                 default:
@@ -270,64 +271,64 @@ namespace HostShare.UAV
                 case "IsActived":
                     break;
                 case "LocPos":
-                    _mUavMarkItem.Lat = _mAItem.UAVSts.LocPos.Lat;
-                    _mUavMarkItem.Lng = _mAItem.UAVSts.LocPos.Lng;
+                    _mUavMarkItem.Pos.Lat = _mAItem.UAVSts.LocPos.Lat;
+                    _mUavMarkItem.Pos.Lng = _mAItem.UAVSts.LocPos.Lng;
                     break;
                 case "OriPos":
                     {
                         // This replaces the whole trace list, including traces that GenMapMarks
                         // added from the mission. Whichever of OriPos and Mission refreshes last
                         // defines the list.
-                        _mTraceMarkAdmin.MarkList.Clear();
+                        _mTraceMarkAdmin.Clear();
                         // Select is lazy, but AddRange enumerates it at once, so the track is
                         // copied at this moment.
                         IEnumerable<MarkItem> lst = _mAItem.UAVSts.OriPos.Select(p =>
                         {
-                            MarkItem item = new MarkItem();
-                            item.Lat = p.Lat;
-                            item.Lng = p.Lng;
+                            MarkItem item = new MarkItem(null) { Pos = new AbsPos() };
+                            item.Pos.Lat = p.Lat;
+                            item.Pos.Lng = p.Lng;
                             return item;
                         });
-                        _mTraceMarkAdmin.MarkList.AddRange(lst);
+                        _mTraceMarkAdmin.AddRange(lst);
                     }
                     break;
                 // This shares IsShow with CfgAutoSpeed below. The flag reflects whichever of the
                 // two ran last.
                 case "CfgRefYaw":
-                    _mMiscMarkAdmin.IsShow = _mAItem.Mission.CfgRefYaw;
+                    _mMiscMarkAdmin.Etc["IsShow"] = _mAItem.Mission.CfgRefYaw;
                     break;
                 case "CfgAutoYaw":
                     _mUavMarkItem.IsAutoBearing = _mAItem.Mission.CfgAutoYaw;
                     break;
                 case "CfgAutoSpeed":
-                    _mMiscMarkAdmin.IsShow = !_mAItem.Mission.CfgAutoSpeed;
+                    _mMiscMarkAdmin.Etc["IsShow"] = !_mAItem.Mission.CfgAutoSpeed;
                     break;
                 case "CFence":
                     {
-                        _mCFenceMarkAdmin.MarkList.Clear();
-                        MarkItem item = new MarkItem();
-                        item.Lat = _mAItem.CFence.CenterPos.Lat;
-                        item.Lng = _mAItem.CFence.CenterPos.Lng;
-                        item.Bearing = 0;
-                        item.Des = "";
+                        _mCFenceMarkAdmin.Clear();
+                        MarkItem item = new MarkItem(null) { Pos = new AbsPos() };
+                        item.Pos.Lat = _mAItem.CFence.CenterPos.Lat;
+                        item.Pos.Lng = _mAItem.CFence.CenterPos.Lng;
+                        item.Yaw = 0;
+                        item.Note = "";
                         switch (_mAItem.CFence.DisType)
                         {
                             case RALT.ALL:
-                                item.Text = "全周范围";
+                                item.Name = "全周范围";
                                 break;
                             case RALT.FLI:
-                                item.Text = $"[{_mAItem.CFence.CenterPos.Hgt}~{_mAItem.CFence.Altitude}]米";
+                                item.Name = $"[{_mAItem.CFence.CenterPos.Hgt}~{_mAItem.CFence.Altitude}]米";
                                 break;
                             case RALT.ACT:
-                                item.Text = $"距地[{_mAItem.CFence.MinHgt}~{_mAItem.CFence.MaxHgt}]米";
+                                item.Name = $"距地[{_mAItem.CFence.MinHgt}~{_mAItem.CFence.MaxHgt}]米";
                                 break;
                             default:
-                                item.Text = "";
+                                item.Name = "";
                                 break;
                         }
                         // The clone lets each fence item get its own WH without altering the
                         // admin's default style.
-                        item.Style = _mCFenceMarkAdmin.DefaultStyle.Clone();
+                        item.Style = ((Style)_mCFenceMarkAdmin.Etc["Style"]).Clone();
                         // Radius is text. An empty, non-numeric or negative value, or one above
                         // 65535, falls back to a width of 20.
                         bool isOk = ushort.TryParse(_mAItem.CFence.Radius, out item.Style.WH);
@@ -336,8 +337,8 @@ namespace HostShare.UAV
                             item.Style.WH = 20;
                         }
                         // Must run after WH is final.
-                        item.UpdateRadius();
-                        _mCFenceMarkAdmin.MarkList.Add(item);
+                        item.Radius = item.Style.WH;
+                        _mCFenceMarkAdmin.Add(item);
                     }
                     break;
                 case "PolyFence":
@@ -347,49 +348,49 @@ namespace HostShare.UAV
                         // them until the next PolyFence refresh.
                         for (int i = 0; i < _mPolyFenceMarkAdmin.Length; i++)
                         {
-                            _mPolyFenceMarkAdmin[i].MarkList.Clear();
+                            _mPolyFenceMarkAdmin[i].Clear();
                         }
                         HashSet<string> polysText = new HashSet<string>();
                         // A fence with zero vertices matches neither branch below and is not
                         // drawn.
                         for (int i = 0; i < _mAItem.PolyFence.FenceItemCount; i++)
                         {
-                            MarkItem item = new MarkItem();
+                            MarkItem item = new MarkItem(null) { Pos = new AbsPos() };
                             FenceItem fItem = _mAItem.PolyFence.FenceItems[i];
                             for (int j = 0; j < fItem.PolyFenceVertCount; j++)
                             {
-                                item.Points.Add(new Component.GIS.FPos(fItem.PolyFenceVertList[j].Lat, fItem.PolyFenceVertList[j].Lng));
+                                item.Points.Add(new AbsPos(fItem.PolyFenceVertList[j].Lng, fItem.PolyFenceVertList[j].Lat));
                             }
-                            item.Des = fItem.FenceName;
+                            item.Note = fItem.FenceName;
                             switch (_mAItem.CFence.DisType)
                             {
                                 case RALT.ALL:
-                                    item.Text = "全周范围";
+                                    item.Name = "全周范围";
                                     break;
                                 case RALT.FLI:
-                                    item.Text = $"[{fItem.MinHgt}~{fItem.MaxHgt}]米";
+                                    item.Name = $"[{fItem.MinHgt}~{fItem.MaxHgt}]米";
                                     break;
                                 case RALT.ACT:
-                                    item.Text = $"距地[{fItem.MinHgt}~{fItem.MaxHgt}]米";
+                                    item.Name = $"距地[{fItem.MinHgt}~{fItem.MaxHgt}]米";
                                     break;
                                 default:
-                                    item.Text = "";
+                                    item.Name = "";
                                     break;
                             }
                             // A one-vertex fence is drawn as a circle centred on that vertex, with
                             // the fence's own radius and the same fallback of 20.
                             if (item.Points.Count == 1)
                             {
-                                item.Style = _mCFenceMarkAdmin.DefaultStyle.Clone();
-                                item.Lat = item.Points[0].Lat;
-                                item.Lng = item.Points[0].Lng;
+                                item.Style = ((Style)_mCFenceMarkAdmin.Etc["Style"]).Clone();
+                                item.Pos.Lat = item.Points[0].Lat;
+                                item.Pos.Lng = item.Points[0].Lng;
                                 bool isOk = ushort.TryParse(fItem.Radius, out item.Style.WH);
                                 if (!isOk)
                                 {
                                     item.Style.WH = 20;
                                 }
-                                item.UpdateRadius();
-                                _mCFenceMarkAdmin.MarkList.Add(item);
+                                item.Radius = item.Style.WH;
+                                _mCFenceMarkAdmin.Add(item);
                             }
                             else if (item.Points.Count > 1)
                             {
@@ -397,16 +398,16 @@ namespace HostShare.UAV
                                 // later one with the same text gets style 1. For example, labels
                                 // "[0~120]米", "[0~120]米" and "[10~50]米" map to admins 0, 1 and 0.
                                 int t = 0;
-                                if (polysText.Contains(item.Text))
+                                if (polysText.Contains(item.Name))
                                 {
                                     t = 1;
                                 }
                                 else
                                 {
-                                    polysText.Add(item.Text);
+                                    polysText.Add(item.Name);
                                 }
-                                item.Style = _mPolyFenceMarkAdmin[t].DefaultStyle.Clone();
-                                _mPolyFenceMarkAdmin[t].MarkList.Add(item);
+                                item.Style = ((Style)_mPolyFenceMarkAdmin[t].Etc["Style"]).Clone();
+                                _mPolyFenceMarkAdmin[t].Add(item);
                             }
                         }
                     }
@@ -426,19 +427,19 @@ namespace HostShare.UAV
                 case "AsynAround":
                     if (_mAItem.Misc.AsynAround.Flag)
                     {
-                        MarkItem item = new MarkItem();
-                        item.Lat = _mAItem.Misc.AsynAround.CenterPos.Lat;
-                        item.Lng = _mAItem.Misc.AsynAround.CenterPos.Lng;
-                        item.Text = "单飞盘旋点";
-                        item.Des = "";
-                        item.Bearing = 0;
-                        item.Style = _mMiscMarkAdmin.DefaultStyle.Clone();
+                        MarkItem item = new MarkItem(null) { Pos = new AbsPos() };
+                        item.Pos.Lat = _mAItem.Misc.AsynAround.CenterPos.Lat;
+                        item.Pos.Lng = _mAItem.Misc.AsynAround.CenterPos.Lng;
+                        item.Name = "单飞盘旋点";
+                        item.Note = "";
+                        item.Yaw = 0;
+                        item.Style = ((Style)_mMiscMarkAdmin.Etc["Style"]).Clone();
                         item.Style.Icon = Style.Dict["location"];
                         item.Style.HorOrg = Org.MID;
                         item.Style.VerOrg = Org.ABOVE;
                         item.Style.Rotation = 45;
                         OnMiscMarkChanged_Clr("单飞盘旋点");
-                        _mMiscMarkAdmin.MarkList.Add(item);
+                        _mMiscMarkAdmin.Add(item);
                     }
                     else OnMiscMarkChanged_Clr("单飞盘旋点");
                     break;
@@ -446,19 +447,19 @@ namespace HostShare.UAV
                     {
                         if (_mAItem.Misc.GotoAround.Flag)
                         {
-                            MarkItem item = new MarkItem();
-                            item.Lat = _mAItem.Misc.GotoAround.CenterPos.Lat;
-                            item.Lng = _mAItem.Misc.GotoAround.CenterPos.Lng;
-                            item.Text = "绕飞对象点";
-                            item.Des = "";
-                            item.Bearing = 0;
-                            item.Style = _mMiscMarkAdmin.DefaultStyle.Clone();
+                            MarkItem item = new MarkItem(null) { Pos = new AbsPos() };
+                            item.Pos.Lat = _mAItem.Misc.GotoAround.CenterPos.Lat;
+                            item.Pos.Lng = _mAItem.Misc.GotoAround.CenterPos.Lng;
+                            item.Name = "绕飞对象点";
+                            item.Note = "";
+                            item.Yaw = 0;
+                            item.Style = ((Style)_mMiscMarkAdmin.Etc["Style"]).Clone();
                             item.Style.Icon = Style.Dict["location"];
                             item.Style.HorOrg = Org.MID;
                             item.Style.VerOrg = Org.ABOVE;
                             item.Style.Rotation = 0;
                             OnMiscMarkChanged_Clr("绕飞对象点");
-                            _mMiscMarkAdmin.MarkList.Add(item);
+                            _mMiscMarkAdmin.Add(item);
                         }
                         else OnMiscMarkChanged_Clr("绕飞对象点");
                         break;
@@ -466,19 +467,19 @@ namespace HostShare.UAV
                 case "Go2Poi":
                     if (_mAItem.Misc.GotoPoi.Flag)
                     {
-                        MarkItem item = new MarkItem();
-                        item.Lat = _mAItem.Misc.GotoPoi.Pos.Lat;
-                        item.Lng = _mAItem.Misc.GotoPoi.Pos.Lng;
-                        item.Text = "跟踪指定点";
-                        item.Des = "";
-                        item.Bearing = 0;
-                        item.Style = _mMiscMarkAdmin.DefaultStyle.Clone();
+                        MarkItem item = new MarkItem(null) { Pos = new AbsPos() };
+                        item.Pos.Lat = _mAItem.Misc.GotoPoi.Pos.Lat;
+                        item.Pos.Lng = _mAItem.Misc.GotoPoi.Pos.Lng;
+                        item.Name = "跟踪指定点";
+                        item.Note = "";
+                        item.Yaw = 0;
+                        item.Style = ((Style)_mMiscMarkAdmin.Etc["Style"]).Clone();
                         item.Style.Icon = Style.Dict["location"];
                         item.Style.HorOrg = Org.MID;
                         item.Style.VerOrg = Org.ABOVE;
                         item.Style.Rotation = 0;
                         OnMiscMarkChanged_Clr("跟踪指定点");
-                        _mMiscMarkAdmin.MarkList.Add(item);
+                        _mMiscMarkAdmin.Add(item);
                     }
                     else OnMiscMarkChanged_Clr("跟踪指定点");
                     break;
@@ -491,13 +492,13 @@ namespace HostShare.UAV
                     if (_mAItem.Misc.Flylink.FlyLinkBasePos[0].Lat != 999
                         && _mAItem.Misc.Flylink.FlyLinkBasePos[0].Lng != 999)
                     {
-                        MarkItem item = new MarkItem();
-                        item.Lat = _mAItem.Misc.Flylink.FlyLinkBasePos[0].Lat;
-                        item.Lng = _mAItem.Misc.Flylink.FlyLinkBasePos[0].Lng;
-                        item.Text = "系绳起始点";
-                        item.Des = "";
-                        item.Bearing = 0;
-                        item.Style = _mMiscMarkAdmin.DefaultStyle.Clone();
+                        MarkItem item = new MarkItem(null) { Pos = new AbsPos() };
+                        item.Pos.Lat = _mAItem.Misc.Flylink.FlyLinkBasePos[0].Lat;
+                        item.Pos.Lng = _mAItem.Misc.Flylink.FlyLinkBasePos[0].Lng;
+                        item.Name = "系绳起始点";
+                        item.Note = "";
+                        item.Yaw = 0;
+                        item.Style = ((Style)_mMiscMarkAdmin.Etc["Style"]).Clone();
                         item.Style.Icon = Style.Dict["dot"];
                         item.Style.HorOrg = Org.MID;
                         item.Style.VerOrg = Org.ABOVE;
@@ -507,13 +508,13 @@ namespace HostShare.UAV
                     if (_mAItem.Misc.Flylink.FlyLinkBasePos[1].Lat != 999
                         && _mAItem.Misc.Flylink.FlyLinkBasePos[1].Lng != 999)
                     {
-                        MarkItem item = new MarkItem();
-                        item.Lat = _mAItem.Misc.Flylink.FlyLinkBasePos[1].Lat;
-                        item.Lng = _mAItem.Misc.Flylink.FlyLinkBasePos[1].Lng;
-                        item.Text = "系绳结束点";
-                        item.Des = "";
-                        item.Bearing = 0;
-                        item.Style = _mMiscMarkAdmin.DefaultStyle.Clone();
+                        MarkItem item = new MarkItem(null) { Pos = new AbsPos() };
+                        item.Pos.Lat = _mAItem.Misc.Flylink.FlyLinkBasePos[1].Lat;
+                        item.Pos.Lng = _mAItem.Misc.Flylink.FlyLinkBasePos[1].Lng;
+                        item.Name = "系绳结束点";
+                        item.Note = "";
+                        item.Yaw = 0;
+                        item.Style = ((Style)_mMiscMarkAdmin.Etc["Style"]).Clone();
                         item.Style.Icon = Style.Dict["dot"];
                         item.Style.HorOrg = Org.MID;
                         item.Style.VerOrg = Org.ABOVE;
@@ -522,24 +523,29 @@ namespace HostShare.UAV
                     }
                     // Old endpoints are always removed, so an endpoint that became 999 disappears
                     // from the map.
-                    _mMiscMarkAdmin.MarkList.RemoveAll(p => p.Text == "系绳起始点" || p.Text == "系绳结束点");
-                    _mMiscMarkAdmin.MarkList.AddRange(lst);
+                    foreach (MarkItem m in _mMiscMarkAdmin.MarkList.Where(p => p.Name == "系绳起始点" || p.Name == "系绳结束点").ToList()) _mMiscMarkAdmin.Delete(m);
+                    _mMiscMarkAdmin.AddRange(lst);
                     break;
                 default:
                     break;
             }
+        }
+        private void OnMiscMarkChanged_Clr(string name)
+        {
+            foreach (MarkItem m in _mMiscMarkAdmin.MarkList.Where(p => p.Name == name).ToList())
+                _mMiscMarkAdmin.Delete(m);
         }
         /// <summary>
         /// Clears every mission-derived list first, because GenMapMarks only appends.
         /// </summary>
         private void OnMissionChanged()//当前任务
         {
-            _mWpMarkAdmin.MarkList.Clear();
-            _mTraceMarkAdmin.MarkList.Clear();
-            _mShutterMarkAdmin.MarkList.Clear();
-            _mInsTraceMarkAdmin.MarkList.Clear();
-            _mUavMarkItem.Style.ImgBase64 = _mAItem.FlyCfg.UAVType == UAVTYPE.E20 ? MarkConfig.UAV_Img_E20 : MarkConfig.UAV_Img_Dynamic;
-            _mCFenceMarkAdmin.DefaultStyle.ImgBase64 = _mAItem.FlyCfg.UAVType == UAVTYPE.E20 ? MarkConfig.UAV_Img_E20 : MarkConfig.UAV_Img_Dynamic;
+            _mWpMarkAdmin.Clear();
+            _mTraceMarkAdmin.Clear();
+            _mShutterMarkAdmin.Clear();
+            _mInsTraceMarkAdmin.Clear();
+            _mUavMarkItem.Style.ImgBase64 = _mAItem.UavType == UAVTYPE.E20 ? MarkConfig.UAV_Img_E20 : MarkConfig.UAV_Img_Dynamic;
+            ((Style)_mCFenceMarkAdmin.Etc["Style"]).ImgBase64 = _mAItem.UavType == UAVTYPE.E20 ? MarkConfig.UAV_Img_E20 : MarkConfig.UAV_Img_Dynamic;
             // Mission slots 0 to 2 are scanned. Empty slots are skipped, and marks from all
             // non-empty slots accumulate in the same admins.
             for (int i = 0; i < 3; i++)
@@ -553,7 +559,7 @@ namespace HostShare.UAV
         }
         private void OnUavInfoChanged()
         {
-            _mUavMarkItem.Style.ImgBase64 = _mAItem.FlyCfg.UAVType switch
+            _mUavMarkItem.Style.ImgBase64 = _mAItem.UavType switch
             {
                 UAVTYPE.E20 => MarkConfig.UAV_Img_E20,//E20
                 UAVTYPE.QRCap => MarkConfig.UAV_Img_QRCap,//QR20
@@ -562,7 +568,7 @@ namespace HostShare.UAV
             };
             // The circle admin's default style is also updated. Fence items cloned from it take
             // the new image on their next rebuild.
-            _mCFenceMarkAdmin.DefaultStyle.ImgBase64 = _mAItem.FlyCfg.UAVType switch
+            ((Style)_mCFenceMarkAdmin.Etc["Style"]).ImgBase64 = _mAItem.UavType switch
             {
                 UAVTYPE.E20 => MarkConfig.UAV_Img_E20,//E20
                 UAVTYPE.QRCap => MarkConfig.UAV_Img_QRCap,//QR20
@@ -582,7 +588,7 @@ namespace HostShare.UAV
         }
         private void OnUavCnntChanged()
         {
-            _mUavMarkItem.Text = _mAItem.UAVSts.Cnnt ? "飞机" : "飞机失联";
+            _mUavMarkItem.Name = _mAItem.UAVSts.Cnnt ? "飞机" : "飞机失联";
         }
         private void OnCmdStepChanged()
         {
@@ -594,19 +600,19 @@ namespace HostShare.UAV
             {
                 // Icons are layered. wp3 is set first, then wp2 for non-pattern commands, then wp1
                 // for the current step, so the later rules override the earlier ones. Items
-                // without FlyData stay at wp3.
+                // without a command stay at wp3.
                 item.Style.Icon = "wp3";
-                if (item.Data == null)
+                if (item.Tag == null)
                 {
                     continue;
                 }
-                FlyData data = (FlyData)item.Data;
-                if (!IsPtnCmd(data.CmdTyp))
+                FlyCmdItem data = (FlyCmdItem)item.Tag;
+                if (!IsPtnCmd(data.Id))
                 {
                     item.Style.Icon = "wp2";
                 }
-                // An Idx1 of 255 matches the current step in any slot.
-                if (data.Cmd == cmdStep && (data.Idx1 == cIdx || data.Idx1 == 255))
+                // A Category of 255 matches the current step in any slot.
+                if (data.Sequence == cmdStep && (data.Category == cIdx || data.Category == 255))
                 {
                     item.Style.Icon = "wp1";
                 }
@@ -615,14 +621,14 @@ namespace HostShare.UAV
         private void GenMapMarks(FlyCompiler cmp)
         {
             // Appends without clearing. OnMissionChanged clears the lists beforehand.
-            _mWpMarkAdmin.MarkList.AddRange(cmp.Wps);
-            _mShutterMarkAdmin.MarkList.AddRange(cmp.Shutters);
-            _mTraceMarkAdmin.MarkList.AddRange(cmp.Traces);
+            _mWpMarkAdmin.AddRange(cmp.Wps);
+            _mShutterMarkAdmin.AddRange(cmp.Shutters);
+            _mTraceMarkAdmin.AddRange(cmp.Traces);
             if (_mAItem.UAVSts.InsPoiStt)
             {
-                // Every trace must carry a non-null FlyData in Data, or this filter throws. A
-                // trace is kept when Idx2 is non-zero or Cmd is 0x87.
-                _mInsTraceMarkAdmin.MarkList.AddRange(cmp.Traces.Where(p => { FlyData d = (FlyData)p.Data; return d.Idx2 != 0 || d.Cmd == 0x87; }));
+                // Every trace must carry its command in Tag, or this filter throws. A trace is
+                // kept when its Category is non-zero or its Sequence is 0x87.
+                _mInsTraceMarkAdmin.AddRange(cmp.Traces.Where(p => { FlyCmdItem d = (FlyCmdItem)p.Tag; return d.Category != 0 || d.Sequence == 0x87; }));
             }
         }
         /// <summary>
@@ -637,7 +643,7 @@ namespace HostShare.UAV
                 return false;
             }
             // In the return stage every command counts as a pattern command.
-            if ((byte)_mAItem.UAVSts.StageStatus == (byte)StageStt.Reback)
+            if ((byte)_mAItem.UAVSts.StageStatus == (byte)FlightStage.REBACK)
             {
                 return true;
             }

@@ -1,5 +1,6 @@
 using System.IO;
 using Component.Mission;
+using Component.UAV;
 using HostShare.Service;
 
 namespace HostShare.UAV
@@ -31,6 +32,8 @@ namespace HostShare.UAV
                 return;
             slot.Clear();
             slot.AddRange(cmds);
+            // The aircraft's map marks follow its mission.
+            UAVAdmin.CurUav.NotifyStateChanged(nameof(UAVItem.Mission));
         }
     }
 }

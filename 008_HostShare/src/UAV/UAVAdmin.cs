@@ -63,7 +63,13 @@ namespace HostShare.UAV
                 SaveCfg();
             StopTransactEngine();
             foreach (var item in _theInst._mUavList)
+            {
                 item.BeginDisConnect();
+                var gisProxy = item.Property<GISProxy>(nameof(GISProxy)).Value;
+                GISAdmin.GISReadyEvent -= gisProxy.Reg;
+                GISAdmin.GISRemoveEvent -= gisProxy.UnReg;
+                GISAdmin.Adapters.ForEach(gisProxy.UnReg);
+            }
             _theInst._mUavMarkAdmin.Clear();
             _theInst = null;
             _curUav = null;
@@ -124,6 +130,11 @@ namespace HostShare.UAV
             operState.Value = UavOperState.DisConnected;
             item.Property<bool>("LiteMode");
             item.Property<LinkKeep>("LinkKeep").Value = new LinkKeep(item);
+            // The drone's own marks go to every map that shows marks, now and later.
+            var gisProxy = item.Property<GISProxy>(nameof(GISProxy)).Value = new GISProxy(item);
+            GISAdmin.Adapters.ForEach(gisProxy.Reg);
+            GISAdmin.GISReadyEvent += gisProxy.Reg;
+            GISAdmin.GISRemoveEvent += gisProxy.UnReg;
             item.Property<bool>("Connected").Changed += (p, connected) =>
             {
                 var linkKeep = item.Property<LinkKeep>("LinkKeep").Value;
@@ -189,6 +200,8 @@ namespace HostShare.UAV
         {
             UnSelect(_curUav);
             CurUav = aItem;
+            // The setting pages write to the selected aircraft (Component.UAV.UAV.SelectedItem).
+            Component.UAV.UAV.SelectedItem = aItem as Component.UAV.UAV;
             var mark = GetMarkItem(aItem);
             if (mark != null)
                 mark.IsSelected = true;

@@ -13,6 +13,8 @@ namespace Component.TPLinkNS
 
     public delegate void PacketHandler(TPLink lnk, byte[] data, int len);
 
+    public delegate void DevChangedHandler(string devName, bool isRemove);
+
     /// <summary>
     /// The data link to the aircraft over a byte-stream adapter. A receive thread cuts the
     /// incoming bytes into frames (see TPLinkHeader) and raises PacketReceived for every frame
@@ -44,12 +46,14 @@ namespace Component.TPLinkNS
         private readonly List<byte> _mRawBuf = new List<byte>();
         private Action _mRecvHandler;
         private readonly List<UAVItem> _mUavItems = new List<UAVItem>();
+        private readonly IPInfo _mIPInfo = new IPInfo();
 
         public TPLink(CommAdapter adapter)
         {
             _mAdapter = adapter;
             Client = new LinkClient(this);
             _mAdapter.ReceivedEvent += OnAdapterReceived;
+            FC = new TPLinkFC(this);
         }
 
         /// <summary>
@@ -72,6 +76,11 @@ namespace Component.TPLinkNS
 
         public string SN { get; set; }
 
+        /// <summary>
+        /// The flight controller at the end of the link.
+        /// </summary>
+        public TPLinkFC FC { get; set; }
+
         public IEnumerable<UAVItem> Uavtems => _mUavItems;
 
         internal DateTime LastRecvTime { get; private set; }
@@ -85,6 +94,11 @@ namespace Component.TPLinkNS
 
         public event PacketHandler PacketReceived;
 
+        /// <summary>
+        /// Raised with the link's device when the link opens (added) and closes (removed).
+        /// </summary>
+        public event DevChangedHandler E_OnDevChanged;
+
         public bool Open()
         {
             if (!_mAdapter.Open()) return false;
@@ -92,6 +106,7 @@ namespace Component.TPLinkNS
             _mRxThrd = new Thread(RxThread) { IsBackground = true, Name = "TPLink.Rx" };
             _mRxThrd.Start(_mRxQueue);
             Instance = this;
+            E_OnDevChanged?.Invoke(GetCurLinkInfo(), false);
             return true;
         }
 
@@ -100,6 +115,7 @@ namespace Component.TPLinkNS
             Client.Connected = false;
             _mAdapter.Close();
             _mRxQueue?.CompleteAdding();
+            E_OnDevChanged?.Invoke(GetCurLinkInfo(), true);
         }
 
         public void Dispose() => Close();
@@ -107,6 +123,8 @@ namespace Component.TPLinkNS
         public bool IsConnect() => Client.Connected;
 
         public string GetCurLinkInfo() => _mAdapter.Description;
+
+        public IPInfo GetIPInfo() => _mIPInfo;
 
         internal void Attach(UAVItem item)
         {

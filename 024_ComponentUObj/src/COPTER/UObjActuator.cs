@@ -59,7 +59,7 @@ namespace Component.UObj.COPTER
             BufSize = 12;
         }
 
-        public UObjActuator()
+        public UObjActuator() : base(UObjType.UOBJ_COPTER_ACTUATOR_ID)
         {
             InitMetaData();
         }

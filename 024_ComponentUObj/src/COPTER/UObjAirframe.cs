@@ -30,7 +30,7 @@ namespace Component.UObj.COPTER
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public UObjAirframe()
+        public UObjAirframe() : base(UObjType.UOBJ_COPTER_AIRFRAME_ID)
         {
         } // UObjAirframe constructor
 

@@ -36,7 +36,7 @@ namespace Component.UObj.COPTER
 			MemberDictionary.Add("Margin", 4);
 		}
 
-        public UObjAvoidSetting()
+        public UObjAvoidSetting() : base(UObjType.UOBJ_COPTER_AVOIDSETTING_ID)
         {
             InitMetaData();
         }

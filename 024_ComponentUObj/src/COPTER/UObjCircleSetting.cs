@@ -29,7 +29,7 @@ namespace Component.UObj.COPTER
         } // InitMetadata
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public UObjCircleSetting()
+        public UObjCircleSetting() : base(UObjType.UOBJ_COPTER_CIRCLESETTING_ID)
         {
         } // UObjCircleSetting constructor
 

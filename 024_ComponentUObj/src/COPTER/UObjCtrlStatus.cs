@@ -34,7 +34,7 @@ namespace Component.UObj.COPTER
         } // InitMetadata
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public UObjCtrlStatus()
+        public UObjCtrlStatus() : base(UObjType.UOBJ_COPTER_CTRLSTATUS_ID)
         {
         } // UObjCtrlStatus constructor
 

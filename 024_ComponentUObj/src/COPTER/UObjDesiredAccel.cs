@@ -71,7 +71,7 @@ namespace Component.UObj.COPTER
             };
         }
 
-        public UObjDesiredAccel() : base()
+        public UObjDesiredAccel() : base(UObjType.UOBJ_COPTER_DESIREDACCEL_ID)
         {
             // Runs after base(), which must already have created _varInfo.
             InitMetaData();

@@ -71,7 +71,7 @@ namespace Component.UObj.COPTER
             };
         }
 
-        public UObjDesiredVel() : base()
+        public UObjDesiredVel() : base(UObjType.UOBJ_COPTER_DESIREDVEL_ID)
         {
             // Runs after base(), which must already have created _varInfo.
             InitMetaData();

@@ -33,7 +33,7 @@ namespace Component.UObj.COPTER
         } // InitMetadata
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public UObjFlightSetting()
+        public UObjFlightSetting() : base(UObjType.UOBJ_COPTER_FLIGHTSETTING_ID)
         {
         } // UObjFlightSetting constructor
 

@@ -32,7 +32,7 @@ namespace Component.UObj.COPTER
 			MemberDictionary.Add("Track", 3);
 		}
 
-        public UObjLeash()
+        public UObjLeash() : base(UObjType.UOBJ_COPTER_LEASH_ID)
         {
             InitMetaData();
         }

@@ -9,7 +9,7 @@ namespace Component.UObj.COPTER
         public MemberVar Member;
     
         [MethodImpl(MethodImplOptions.NoInlining)] private void InitMetaData() { }
-        [MethodImpl(MethodImplOptions.NoInlining)] public UObjPosCtrlSetting() { }
+        [MethodImpl(MethodImplOptions.NoInlining)] public UObjPosCtrlSetting() : base(UObjType.UOBJ_COPTER_POSCTRLSETTING_ID) { }
         [MethodImpl(MethodImplOptions.NoInlining)] 
         public override bool SetValue(byte memId , byte [ ] newVal , int startIndex) { return base.SetValue(memId, newVal, startIndex); }
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -33,7 +33,7 @@ namespace Component.UObj.COPTER
         } // InitMetadata
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public UObjStabSetting()
+        public UObjStabSetting() : base(UObjType.UOBJ_COPTER_STABSETTING_ID)
         {
         } // UObjStabSetting constructor
 

@@ -42,7 +42,7 @@ namespace Component.UObj.COPTER
 			MemberDictionary.Add("Reserve", 5);
 		}
 
-        public UObjSysInfoEx()
+        public UObjSysInfoEx() : base(UObjType.UOBJ_COPTER_SYSINFOEX_ID)
         {
             InitMetaData();
         }

@@ -27,7 +27,7 @@ namespace Component.UObj.COPTER
 			MemberDictionary.Add("Z", 2);
 		}
 
-        public UObjTargetAccel()
+        public UObjTargetAccel() : base(UObjType.UOBJ_COPTER_TARGETACCEL_ID)
         {
             InitMetaData();
         }

@@ -28,7 +28,7 @@ namespace Component.UObj.COPTER
 			MemberDictionary.Add("Z", 2);
 		}
 
-        public UObjTargetVel()
+        public UObjTargetVel() : base(UObjType.UOBJ_COPTER_TARGETVEL_ID)
         {
             InitMetaData();
         }

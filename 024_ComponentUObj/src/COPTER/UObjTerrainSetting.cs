@@ -23,7 +23,7 @@ namespace Component.UObj.COPTER
 			MemberDictionary.Add("Enabled", 0);
 		}
 
-        public UObjTerrainSetting()
+        public UObjTerrainSetting() : base(UObjType.UOBJ_COPTER_TERRAINSETTING_ID)
         {
             InitMetaData();
         }

@@ -29,7 +29,7 @@ namespace Component.UObj.COPTER
         } // InitMetadata
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public UObjThrSetting()
+        public UObjThrSetting() : base(UObjType.UOBJ_COPTER_THRSETTING_ID)
         {
         } // UObjThrSetting constructor
 

@@ -44,7 +44,7 @@ namespace Component.UObj.FIXEDWING
             BufSize = 6;
         }
 
-        public UObjFlapCtrlSetting()
+        public UObjFlapCtrlSetting() : base(UObjType.UOBJ_FIXEDWING_FLAPCTRLSETTING_ID)
         {
             InitMetaData();
         }

@@ -41,7 +41,7 @@ namespace Component.UObj.FIXEDWING
             BufSize = 12;
         }
 
-        public UObjL1Setting()
+        public UObjL1Setting() : base(UObjType.UOBJ_FIXEDWING_L1SETTING_ID)
         {
             InitMetaData();
         }

@@ -56,7 +56,7 @@ namespace Component.UObj.FIXEDWING
             BufSize = 29;
         }
 
-        public UObjL1Status()
+        public UObjL1Status() : base(UObjType.UOBJ_FIXEDWING_L1STATUS_ID)
         {
             InitMetaData();
         }

@@ -112,7 +112,7 @@ namespace Component.UObj.FIXEDWING
             BufSize = 78;
         }
 
-        public UObjTECSInfo()
+        public UObjTECSInfo() : base(UObjType.UOBJ_FIXEDWING_TECSINFO_ID)
         {
             InitMetaData();
         }

@@ -22,7 +22,7 @@ namespace Component.UObj.VTOL
 		/// <summary>
 		/// Construction function
 		/// </summary>
-		public UObjActuator()
+		public UObjActuator() : base(UObjType.UOBJ_VTOL_ACTUATOR_ID)
 		{
 			InitMetaData();
 		}

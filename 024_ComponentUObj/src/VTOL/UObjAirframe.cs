@@ -22,7 +22,7 @@ namespace Component.UObj.VTOL
 		/// <summary>
 		/// Construction function
 		/// </summary>
-		public UObjAirframe()
+		public UObjAirframe() : base(UObjType.UOBJ_VTOL_AIRFRAME_ID)
 		{
 			InitMetaData();
 		}

@@ -41,7 +41,7 @@ namespace Component.UObj.VTOL {
 
     }
 
-    public UObjAvoidSetting() {
+    public UObjAvoidSetting() : base(UObjType.UOBJ_VTOL_AVOIDSETTING_ID) {
       this.MatlabOffset = 0xD000;
       this.GroupType = GroupType.FAEP;
       this.ComGroupType = GroupType.VTOL;

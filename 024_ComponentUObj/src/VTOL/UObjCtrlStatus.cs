@@ -22,7 +22,7 @@ namespace Component.UObj.VTOL
 		/// <summary>
 		/// Construction function
 		/// </summary>
-		public UObjCtrlStatus()
+		public UObjCtrlStatus() : base(UObjType.UOBJ_VTOL_CTRLSTATUS_ID)
 		{
 			InitMetaData();
 		}

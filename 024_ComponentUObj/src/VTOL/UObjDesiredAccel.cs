@@ -16,7 +16,7 @@ namespace Component.UObj.VTOL
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public UObjDesiredAccel()
+        public UObjDesiredAccel() : base(UObjType.UOBJ_VTOL_DESIREDACCEL_ID)
         {
         }
 

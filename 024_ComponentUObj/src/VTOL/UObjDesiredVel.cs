@@ -31,7 +31,7 @@ namespace Component.UObj.VTOL {
 
     }
 
-    public UObjDesiredVel() {
+    public UObjDesiredVel() : base(UObjType.UOBJ_VTOL_DESIREDVEL_ID) {
       this.MatlabOffset = 0xD110;
       this.GroupType = GroupType.FAEP;
       this.ComGroupType = GroupType.VTOL;

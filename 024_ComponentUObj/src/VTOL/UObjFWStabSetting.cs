@@ -23,7 +23,7 @@ namespace Component.UObj.VTOL
 		/// <summary>
 		/// Construction function
 		/// </summary>
-		public UObjFWStabSetting()
+		public UObjFWStabSetting() : base(UObjType.UOBJ_VTOL_FWSTABSETTING_ID)
 		{
 			InitMetaData();
 		}

@@ -32,7 +32,7 @@ namespace Component.UObj.VTOL
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public UObjFlightModeSetting()
+		public UObjFlightModeSetting() : base(UObjType.UOBJ_VTOL_FLIGHTMODESETTING_ID)
 		{
 		}
 

@@ -62,7 +62,7 @@ namespace Component.UObj.VTOL
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public UObjFlightSetting() : base()
+        public UObjFlightSetting() : base(UObjType.UOBJ_VTOL_FLIGHTSETTING_ID)
         {
             // Marshal.SizeOf gives the packed unmanaged size, 16 bytes for this struct.
             Init(10, (uint)Marshal.SizeOf(Member));

@@ -30,7 +30,7 @@ namespace Component.UObj.VTOL
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public UObjL1Setting()
+		public UObjL1Setting() : base(UObjType.UOBJ_VTOL_L1SETTING_ID)
 		{
 		}
 

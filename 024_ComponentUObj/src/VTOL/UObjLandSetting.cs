@@ -67,7 +67,7 @@ namespace Component.UObj.VTOL
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public UObjLandSetting() : base()
+        public UObjLandSetting() : base(UObjType.UOBJ_VTOL_LANDSETTING_ID)
         {
             // The packed size is 20 bytes.
             Init(13, (uint)Marshal.SizeOf(Member));

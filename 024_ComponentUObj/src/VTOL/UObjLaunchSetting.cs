@@ -52,7 +52,7 @@ namespace Component.UObj.VTOL
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public UObjLaunchSetting() : base()
+        public UObjLaunchSetting() : base(UObjType.UOBJ_VTOL_LAUNCHSETTING_ID)
         {
             // Marshal.SizeOf returns 7 here, not 8, because of Pack = 1.
             Init(5, (uint)Marshal.SizeOf(Member));

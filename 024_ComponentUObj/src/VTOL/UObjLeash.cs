@@ -35,7 +35,7 @@ namespace Component.UObj.VTOL {
 
     }
 
-    public UObjLeash() {
+    public UObjLeash() : base(UObjType.UOBJ_VTOL_LEASH_ID) {
       this.MatlabOffset = 0xD080;
       this.GroupType = GroupType.FAEP;
       this.ComGroupType = GroupType.VTOL;

@@ -13,7 +13,7 @@ namespace Component.UObj.VTOL
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public UObjSteerCtrl()
+        public UObjSteerCtrl() : base(UObjType.UOBJ_VTOL_STEERCTRL_ID)
         {
         }
 

@@ -13,7 +13,7 @@ namespace Component.UObj.VTOL
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public UObjSteerState()
+        public UObjSteerState() : base(UObjType.UOBJ_VTOL_STEERSTATE_ID)
         {
         }
 

@@ -37,7 +37,7 @@ namespace Component.UObj.VTOL
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public UObjSysInfoEx()
+		public UObjSysInfoEx() : base(UObjType.UOBJ_VTOL_SYSINFOEX_ID)
 		{
 		}
 

@@ -71,7 +71,7 @@ namespace Component.UObj.VTOL
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public UObjTECSInfo()
+		public UObjTECSInfo() : base(UObjType.UOBJ_VTOL_TECSINFO_ID)
 		{
 		}
 

@@ -52,7 +52,7 @@ namespace Component.UObj.VTOL
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public UObjTECSSetting()
+		public UObjTECSSetting() : base(UObjType.UOBJ_VTOL_TECSSETTING_ID)
 		{
 		}
 

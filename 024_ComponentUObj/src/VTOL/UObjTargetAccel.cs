@@ -28,7 +28,7 @@ namespace Component.UObj.VTOL {
 
     }
 
-    public UObjTargetAccel() {
+    public UObjTargetAccel() : base(UObjType.UOBJ_VTOL_TARGETACCEL_ID) {
       this.MatlabOffset = 0xD140;
       this.GroupType = GroupType.FAEP;
       this.ComGroupType = GroupType.VTOL;

@@ -13,7 +13,7 @@ namespace Component.UObj.VTOL
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public UObjTargetMcAtti()
+        public UObjTargetMcAtti() : base(UObjType.UOBJ_VTOL_TARGETMCATTI_ID)
         {
         }
 

@@ -13,7 +13,7 @@ namespace Component.UObj.VTOL
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public UObjTargetMcRate()
+        public UObjTargetMcRate() : base(UObjType.UOBJ_VTOL_TARGETMCRATE_ID)
         {
         }
 

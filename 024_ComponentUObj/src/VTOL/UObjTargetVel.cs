@@ -28,7 +28,7 @@ namespace Component.UObj.VTOL {
 
     }
 
-    public UObjTargetVel() {
+    public UObjTargetVel() : base(UObjType.UOBJ_VTOL_TARGETVEL_ID) {
       this.MatlabOffset = 0xD100;
       this.GroupType = GroupType.FAEP;
       this.ComGroupType = GroupType.VTOL;

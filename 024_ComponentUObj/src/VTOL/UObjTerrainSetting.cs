@@ -25,7 +25,7 @@ namespace Component.UObj.VTOL {
 
     }
 
-    public UObjTerrainSetting() {
+    public UObjTerrainSetting() : base(UObjType.UOBJ_VTOL_TERRAINSETTING_ID) {
       this.MatlabOffset = 0xD0C0;
       this.GroupType = GroupType.FAEP;
       this.ComGroupType = GroupType.VTOL;

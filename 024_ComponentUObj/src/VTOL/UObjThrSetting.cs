@@ -13,7 +13,7 @@ namespace Component.UObj.VTOL
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public UObjThrSetting()
+        public UObjThrSetting() : base(UObjType.UOBJ_VTOL_THRSETTING_ID)
         {
         }
 

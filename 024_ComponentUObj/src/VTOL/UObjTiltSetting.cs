@@ -23,7 +23,7 @@ namespace Component.UObj.VTOL
 		/// <summary>
 		/// Construction function
 		/// </summary>
-		public UObjTiltSetting()
+		public UObjTiltSetting() : base(UObjType.UOBJ_VTOL_TILTSETTING_ID)
 		{
 			InitMetaData();
 		}

@@ -72,7 +72,7 @@ namespace Component.UObj.VTOL
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public UObjVTOLSetting() : base()
+        public UObjVTOLSetting() : base(UObjType.UOBJ_VTOL_VTOLSETTING_ID)
         {
             // Marshal.SizeOf returns 32 here because Pack = 1 leaves no gaps between fields.
             Init(19, (uint)Marshal.SizeOf(Member));

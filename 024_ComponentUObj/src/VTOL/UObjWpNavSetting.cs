@@ -55,7 +55,7 @@ namespace Component.UObj.VTOL
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public UObjWpNavSetting() : base()
+        public UObjWpNavSetting() : base(UObjType.UOBJ_VTOL_WPNAVSETTING_ID)
         {
             // The packed size is 14 bytes.
             Init(8, (uint)Marshal.SizeOf(Member));

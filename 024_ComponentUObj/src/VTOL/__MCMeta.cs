@@ -30,7 +30,7 @@ namespace Component.UObj.VTOL
         /// </summary>
         public MemberVar Member;
 
-        public UObjMCStabSetting() : base()
+        public UObjMCStabSetting() : base(UObjType.UOBJ_VTOL_MCSTABSETTING_ID)
         {
             InitMetaData();
         }
@@ -96,7 +96,7 @@ namespace Component.UObj.VTOL
         }
         public MemberVar Member;
 
-        public UObjMCAttiLimit() : base()
+        public UObjMCAttiLimit() : base(UObjType.UOBJ_VTOL_MCATTILIMIT_ID)
         {
             InitMetaData();
         }
@@ -156,7 +156,7 @@ namespace Component.UObj.VTOL
         }
         public MemberVar Member;
 
-        public UObjPosCtrlSetting() : base()
+        public UObjPosCtrlSetting() : base(UObjType.UOBJ_VTOL_POSCTRLSETTING_ID)
         {
             InitMetaData();
         }
@@ -222,7 +222,7 @@ namespace Component.UObj.VTOL
         }
         public MemberVar Member;
 
-        public UObjLoiterSetting() : base()
+        public UObjLoiterSetting() : base(UObjType.UOBJ_VTOL_LOITERSETTING_ID)
         {
             InitMetaData();
         }
@@ -281,7 +281,7 @@ namespace Component.UObj.VTOL
         }
         public MemberVar Member;
 
-        public UObjRTLSetting() : base()
+        public UObjRTLSetting() : base(UObjType.UOBJ_VTOL_RTLSETTING_ID)
         {
             InitMetaData();
         }

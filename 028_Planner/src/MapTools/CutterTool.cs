@@ -28,8 +28,8 @@ namespace Planner.MapTools
             {
                 RegionMarker = RefreshRegionMarker();                
             };
-            RegionMarker = RefreshRegionMarker();
             Arr = new List<GMapMarker>();
+            RegionMarker = RefreshRegionMarker();
         }
         public override void Apply(GMapControl ctrl)
         {
@@ -140,6 +140,7 @@ namespace Planner.MapTools
             // This clears every polygon, route and marker in GMapHelper, not only the ones this
             // tool drew.
             Clear(); //清除工作区作图
+            newRegionList.Clear();
 
             //新添加航点添加到航点好分割线构成box用于判断区域是否和分割线相交
             var bIdx = studyPointHelper.Points.Count - 1;
@@ -175,15 +176,14 @@ namespace Planner.MapTools
 
             // The corners go NW, NE, spArr[1], spArr[0], so the four edges form one closed outline
             // without crossing.
-            var boxPoints = new Linelatlng(
+            var boxPoints =
                new List<AbsLLPos>
                {
                    now.Point_NW,
                    now.Point_NE,
                    spArr[1].InWhitchGis(),
                    spArr[0].InWhitchGis(),
-               }
-            );
+               };
 
             var boxRoute = new GMapRoute(boxPoints.ToPointsLatLng())
             {
@@ -223,7 +223,7 @@ namespace Planner.MapTools
                                          where e.Region == item
                                          from l in item.ToLines()
                                          where l.Intersect(e.CutLine)
-                                         orderby l.P0.DistanceSqrt(e.CutLine.P0)
+                                         orderby l.P1.DistanceSqrt(e.CutLine.P1)
                                          select e.CutLine).ToList();
             }
 
@@ -239,6 +239,7 @@ namespace Planner.MapTools
             foreach (var item in cutResult)
             {
                 // 分割线绘制
+                newRegionList.Add(item);
                 GMapHelper.Polygons.Add(item.ToPolygon());
                 var tmp = item.ToMarker();
                 tmp.ZIndex = HostShare.Consts.ZINDEX_TOOL;
@@ -286,24 +287,24 @@ namespace Planner.MapTools
         {
             // 进行点位遍历，找到属于分割线范围内的原始区域点位
             var oldP0 = from p in region.Points
-                        where cutLine.P0.DistanceSqrt(p) < int.MaxValue
-                        orderby cutLine.P0.DistanceSqrt(p)
+                        where cutLine.P1.DistanceSqrt(p) < int.MaxValue
+                        orderby cutLine.P1.DistanceSqrt(p)
                         select p;
             // If the region has no points, no parts are returned.
             if (oldP0.Count() == 0) yield break;//查不到点，结束方法
 
             var oldP1 = from p in region.Points
-                        where cutLine.P1.DistanceSqrt(p) < int.MaxValue
-                        orderby cutLine.P1.DistanceSqrt(p)
+                        where cutLine.P2.DistanceSqrt(p) < int.MaxValue
+                        orderby cutLine.P2.DistanceSqrt(p)
                         select p;
             if (oldP1.Count() == 0) yield break;//查不到点，结束方法
 
             var setA = new PlanRegion() { };
             var setB = new PlanRegion() { };
 
-            // flag is 0 before the point nearest P0, 1 from that point, and 2 after the point
-            // nearest P1. setA therefore gets the run from the P0-nearest point up to and
-            // including the P1-nearest point, and setB gets the rest from there. If both are the
+            // flag is 0 before the point nearest P1, 1 from that point, and 2 after the point
+            // nearest P2. setA therefore gets the run from the P1-nearest point up to and
+            // including the P2-nearest point, and setB gets the rest from there. If both are the
             // same point, that point goes into both parts.
             int flag = 0;
             foreach (var tmp in region.Points)
@@ -346,13 +347,13 @@ namespace Planner.MapTools
             {
                 if (i == 0)
                     foreach (var tmp in now.GetPointListLinks()[i])
-                        tmp.RegionName = now.RegionName + "-1-Z";
+                        tmp.RegionName = now.Name + "-1-Z";
                 if (i == 1)
                     foreach (var tmp in now.GetPointListLinks()[i])
-                        tmp.RegionName = now.RegionName + "-1-P";
+                        tmp.RegionName = now.Name + "-1-P";
                 if (i == 2)
                     foreach (var tmp in now.GetPointListLinks()[i])
-                        tmp.RegionName = now.RegionName + "-2-P";
+                        tmp.RegionName = now.Name + "-2-P";
             }
         }
         public static void Clear()
@@ -369,7 +370,7 @@ namespace Planner.MapTools
             studyPointHelper.Clear();
             // ToArray copies the list, so clearing newRegionList afterwards does not empty what
             // was passed on.
-            now.GetParent<Survey_All>().add_region_list(newRegionList.ToArray());
+            PrjAdmin.CurItem.Add(newRegionList.ToArray());
             MessageBox.Show($"区域已被分割,分割成了{newRegionList.Count}个区域。");
             newRegionList.Clear();
             RegionMarker.Clear();

@@ -1,12 +1,14 @@
 using GMap.NET;
 using GMap.NET.WindowsPresentation;
 using HostShare.GMap.MapTools;
+using Planner.Managers;
 using Planner.Models;
 using System;
 using System.Linq;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
+using Ellipse = System.Windows.Shapes.Ellipse;
 
 namespace Planner.MapTools
 {
@@ -16,16 +18,33 @@ namespace Planner.MapTools
     internal class FreeLineTool : BaseTool
     {
         /// <summary>
-        /// Nothing is hooked here, so the mouse handlers below stay inactive until something
-        /// subscribes them.
+        /// A line is drawn while the left button is held; releasing it finishes the line and the
+        /// tool. The map does not pan meanwhile.
         /// </summary>
         public override void Apply(GMapControl ctrl)
         {
-
+            base.Apply(ctrl);
+            ctrl.CanDragMap = false;
+            ctrl.MouseDown += OnMapMouseDown;
+            ctrl.MouseMove += OnMapMouseMove;
+            ctrl.MouseLeftButtonUp += OnMapMouseUp;
         }
 
         public override void UnApply()
         {
+            base.UnApply();
+            ctrl.CanDragMap = true;
+            ctrl.MouseDown -= OnMapMouseDown;
+            ctrl.MouseMove -= OnMapMouseMove;
+            ctrl.MouseLeftButtonUp -= OnMapMouseUp;
+        }
+
+        private void OnMapMouseUp(object sender, MouseButtonEventArgs e)
+        {
+            if (!WhileMouseDown) return;
+            WhileMouseDown = false;
+            Complete();
+            ctrl.RemoveMapTool();
         }
 
         private void OnMapMouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)

@@ -2,7 +2,6 @@ using GMap.NET;
 using GMap.NET.MapProviders;
 using GMap.NET.WindowsPresentation;
 using HostShare.GMap.MapTools;
-using HostShare.GMap.Marker;
 using Planner.Managers;
 using Planner.Models;
 using System;
@@ -21,11 +20,20 @@ namespace Planner.MapTools
     {
         public override void Apply(GMapControl ctrl)
         {
-
+            base.Apply(ctrl);
+            ctrl.CanDragMap = false;
+            ctrl.MouseLeftButtonDown += OnMapLeftButtonDown;
+            ctrl.MouseLeftButtonUp += OnMapLeftButtonUp;
+            ctrl.MouseMove += OnMapMouseMove;
         }
 
         public override void UnApply()
         {
+            base.UnApply();
+            ctrl.CanDragMap = true;
+            ctrl.MouseLeftButtonDown -= OnMapLeftButtonDown;
+            ctrl.MouseLeftButtonUp -= OnMapLeftButtonUp;
+            ctrl.MouseMove -= OnMapMouseMove;
         }
 
         private void OnMarkerMouseDown(object sender, MouseButtonEventArgs e)

@@ -1,6 +1,5 @@
 using GMap.NET;
 using GMap.NET.WindowsPresentation;
-using GMap.NET.WindowsPresentation.Markers;
 using HostShare.GMap.MapTools;
 using System.Collections.Generic;
 using System.Linq;

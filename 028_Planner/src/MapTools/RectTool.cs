@@ -1,7 +1,6 @@
 using GMap.NET;
 using GMap.NET.MapProviders;
 using GMap.NET.WindowsPresentation;
-using GMap.NET.WindowsPresentation.Markers;
 using HostShare.GMap.MapTools;
 using System;
 using System.Collections.Generic;
@@ -10,6 +9,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
+using Ellipse = System.Windows.Shapes.Ellipse;
 
 namespace Planner.MapTools
 {

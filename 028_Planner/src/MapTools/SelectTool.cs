@@ -12,6 +12,8 @@ using Polygon = GMap.NET.WindowsPresentation.GMapPolygon;
 using ToastNotifications;
 using ToastNotifications.Messages;
 using HostShare.Survey;
+using Component.GIS;
+using Ellipse = System.Windows.Shapes.Ellipse;
 
 namespace Planner.MapTools
 {
@@ -27,6 +29,12 @@ namespace Planner.MapTools
 
             ctrl.MouseUp += OnMapMouseUp;
             ctrl.MouseDown += OnMapMouseDown;
+            foreach (var cm in GeoUiHelper.Instance.AllMarkerOverlay!.Markers.OfType<CustomMarker>())
+            {
+                cm.MouseDown += OnMarkerMouseDown;
+                cm.MouseEnter += OnMarkerMouseEnter;
+                cm.MouseLeave += OnMarkerMouseLeave;
+            }
         }
 
         public override void UnApply()
@@ -35,6 +43,12 @@ namespace Planner.MapTools
             // received, or the handlers stay attached.
             GeoUiHelper.Instance.MapCtrl!.MouseUp -= OnMapMouseUp;
             GeoUiHelper.Instance.MapCtrl!.MouseDown -= OnMapMouseDown;
+            foreach (var cm in GeoUiHelper.Instance.AllMarkerOverlay!.Markers.OfType<CustomMarker>())
+            {
+                cm.MouseDown -= OnMarkerMouseDown;
+                cm.MouseEnter -= OnMarkerMouseEnter;
+                cm.MouseLeave -= OnMarkerMouseLeave;
+            }
 
             var list = GeoUiHelper.Instance.AllMarkerOverlay!.Markers.Where(i => i.Shape != null).ToList();
 

@@ -71,11 +71,11 @@ namespace Planner.MapTools
             // The corners sit at ±10000 in the region's UTM zone, in the order west-north,
             // west-south, east-south, east-north, giving a square 20000 units on a side.
             UTMPos[] utms = new UTMPos[4];
-            utms[0] = new UTMPos(-10000, 10000, _workRegion.MapCenter.UTMZoneID);
-            utms[1] = new UTMPos(-10000, -10000, _workRegion.MapCenter.UTMZoneID);
-            utms[2] = new UTMPos(10000, -10000, _workRegion.MapCenter.UTMZoneID);
-            utms[3] = new UTMPos(10000, 10000, _workRegion.MapCenter.UTMZoneID);
-            var latlngs = utms.Select(it => it.ToLatlng()).ToList();
+            utms[0] = new UTMPos(-10000, 10000, _workRegion.BaseZone);
+            utms[1] = new UTMPos(-10000, -10000, _workRegion.BaseZone);
+            utms[2] = new UTMPos(10000, -10000, _workRegion.BaseZone);
+            utms[3] = new UTMPos(10000, 10000, _workRegion.BaseZone);
+            var latlngs = utms.Select(it => it.ToLLA()).ToList();
             mark = new RectangleMarker(latlngs)
             {
                 Width = 150,
@@ -130,9 +130,9 @@ namespace Planner.MapTools
 
                 // The rotation centre is the region's first UTM point, or a default UTMPos when
                 // the region has none.
-                var utmPos = _workRegion.GetMap<UTMPos>().CloneCollection().DefaultIfEmpty(new UTMPos()).First();
+                var utmPos = (_workRegion.Nodes ?? new List<AbsPos>()).Select(it => it.GetUTMPos()).DefaultIfEmpty(new UTMPos()).First();
 
-                var pointLatLngs = mark.Points.Select(it => new PointLatLng(it.lat, it.lng)).ToList();
+                var pointLatLngs = mark.Points.Select(it => new PointLatLng(it.Lat, it.Lng)).ToList();
                 var points = new List<UTMPos>();
                 foreach (PointLatLng pt in pointLatLngs)
                 {
@@ -142,7 +142,7 @@ namespace Planner.MapTools
                 var newlines = RotateMesh(linelatlngs, utmPos, angle);
                 var centerf = FenceGen.toutmpos(newlines);
 
-                // The square is rebuilt around the rotated mesh. Only each line's From end is
+                // The square is rebuilt around the rotated mesh. Only each line's start (P1) is
                 // copied back, so the line count must not exceed mark.Points.
                 var linelatlngss = FenceMesh(new List<UTMPos>
                 {
@@ -154,11 +154,7 @@ namespace Planner.MapTools
 
                 for (int i = 0; i < linelatlngss.Count; i++)
                 {
-                    mark.Points[i] = new Point
-                    {
-                        lat = linelatlngss[i].From.lat,
-                        lng = linelatlngss[i].From.lon
-                    };
+                    mark.Points[i] = new PointLatLng(linelatlngss[i].Start.Lat, linelatlngss[i].Start.Lng);
                 }
 
                 // This rotates the registration point about the canvas origin by the same angle,
@@ -231,11 +227,11 @@ namespace Planner.MapTools
 
             foreach (var line in lines)
             {
-                // Both ends use From's zone, so a line is rotated within a single zone.
-                var f = line.From.ToUTMPos(line.From.zoneNumber).Rotate(center, ang).ToLatLong();
-                var t = line.To.ToUTMPos(line.From.zoneNumber).Rotate(center, ang).ToLatLong();
+                // Both ends share P1's zone, so a line is rotated within a single zone.
+                var f = line.P1.Rotate(center, ang).ToLLA();
+                var t = line.P2.Rotate(center, ang).ToLLA();
 
-                rel.Add(new Linelatlng { From = { lon = f.lon, lat = f.lat }, To = { lon = t.lon, lat = t.lat } });
+                rel.Add(new Linelatlng(f, t));
             }
 
             return rel;
@@ -243,15 +239,15 @@ namespace Planner.MapTools
 
         static double LineLength(Linelatlng line)
         {
-            var f = line.From.ToUTMPos();
-            var t = line.To.ToUTMPos();
+            var f = line.P1;
+            var t = line.P2;
             return f.Distance(t);
         }
 
         static double LineBearing(Linelatlng line)
         {
-            var f = line.From.ToUTMPos();
-            var t = line.To.ToUTMPos();
+            var f = line.P1;
+            var t = line.P2;
             return t.Bearing(f);
         }
         static List<Linelatlng> MoveMesh(IEnumerable<Linelatlng> lines, double span, double offsetX, double offsetY)
@@ -263,12 +259,12 @@ namespace Planner.MapTools
                 var len = LineLength(line);
                 double angle = LineBearing(line);
 
-                var f = line.From.ToUTMPos(line.From.zoneNumber).MoveAngle(angle, span).Move(offsetX, offsetY);
+                var f = line.P1.MoveAngle(angle, span).Move(offsetX, offsetY);
                 // To moves span+len along the bearing, so each line keeps its length while
                 // shifting span along its own bearing.
-                var t = line.To.ToUTMPos(line.From.zoneNumber).MoveAngle(angle, span + len).Move(offsetX, offsetY);
+                var t = line.P2.MoveAngle(angle, span + len).Move(offsetX, offsetY);
 
-                rel.Add(new Linelatlng { From = { lon = f.lon, lat = f.lat }, To = { lon = t.lon, lat = t.lat } });
+                rel.Add(new Linelatlng(f, t));
             }
             return rel;
         }

@@ -42,11 +42,11 @@ namespace Planner.MapTools
                 }
 
                 if (this.markers.Count > 1)
-                    this.descArguments[0] = UavAppUi.Util.GetDistanceDescription(Util.GetDistance(this.markers[0], this.markers[1]));
+                    this.descArguments[0] = Util.GetDistanceDescription(Util.GetDistance(this.markers[0], this.markers[1]));
                 if (this.markers.Count > 2)
-                    this.descArguments[1] = UavAppUi.Util.GetDepPitchDescription(Util.GetAngle(this.LastMarker, this.NowPointOnMouse));
+                    this.descArguments[1] = Util.GetDepPitchDescription(Util.GetAngle(this.LastMarker, this.NowPointOnMouse));
                 if (this.markers.Count > 3)
-                    this.descArguments[2] = UavAppUi.Util.GetAZIDescription(Util.GetAngle(this.LastMarker, this.NowPointOnMouse));
+                    this.descArguments[2] = Util.GetAZIDescription(Util.GetAngle(this.LastMarker, this.NowPointOnMouse));
 
                 if (this.markers.Count== 2)
                 {
@@ -61,8 +61,8 @@ namespace Planner.MapTools
                     line.Stroke = System.Windows.Media.Brushes.LightSteelBlue;
                     var shape = line;
                     shape.IsHitTestVisible = false;
-                    polygon.LocalPoints.Add(this.markers[0]);
-                    polygon.LocalPoints.Add(this.markers[1]);
+                    polygon.Points.Add(this.markers[0]);
+                    polygon.Points.Add(this.markers[1]);
 
                     GMapMarker wayPointMarker = this.GetMarker(polyLinePointCounter);
                     this.AddMarker(wayPointMarker);
@@ -81,17 +81,17 @@ namespace Planner.MapTools
                 // Progress as a fraction of four points: two points give "0.50".
                 this.descArguments[3] = String.Format("{0:F}", (float)this.markers.Count / (float)(4));
                 // Polygon points are filled only when the second point is placed, so from then on
-                // both values are the second point.
-                this.NowPointOnMouse = this.polygon.LocalPoints.Last();
-                this.LastMarker = this.polygon.LocalPoints[this.polygon.LocalPoints.Count - 1];
+                // both values are the second point (before it, none).
+                this.NowPointOnMouse = this.polygon.Points.LastOrDefault();
+                this.LastMarker = this.polygon.Points.LastOrDefault();
             }
         }
 
         private void OnMapMouseMove(object sender, MouseEventArgs e)
         {
             this.NowPointOnMouse = this.ctrl.FromLocalToLatLng((int)e.GetPosition(this.ctrl).X, (int)e.GetPosition(this.ctrl).Y);
-            this.descArguments[1] = UavAppUi.Util.GetDistanceDescription(Util.GetDistance(this.LastMarker, this.NowPointOnMouse));
-            this.descArguments[2] = UavAppUi.Util.GetAZIDescription(Util.GetAngle(this.LastMarker, this.NowPointOnMouse));
+            this.descArguments[1] = Util.GetDistanceDescription(Util.GetDistance(this.LastMarker, this.NowPointOnMouse));
+            this.descArguments[2] = Util.GetAZIDescription(Util.GetAngle(this.LastMarker, this.NowPointOnMouse));
             // Each mouse move replaces the fractional progress with a fixed placeholder.
             this.descArguments[3] = String.Format("- / 4");
             ctrl.ShowLableDescription(this.desc, this.descArguments);

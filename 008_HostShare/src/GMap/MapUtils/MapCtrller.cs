@@ -1,6 +1,8 @@
 using GMap.NET.WindowsPresentation;
 using HostShare.GMap.MapTools;
+using Component.GIS;
 using Component.Survey;
+using HostShare.Global;
 using System.Windows.Controls;
 
 namespace HostShare.GMap.MapUtils
@@ -20,7 +22,14 @@ namespace HostShare.GMap.MapUtils
             // A new BaseTool is built on every registration, so MapTool follows the control just
             // registered.
             MapTool = new BaseTool(MapCtrol);
+            // The map draws the marks handed to the GIS adapters, the aircraft's among them.
+            WinGlobal.GMap = new MapLayer(mapCtrl);
+            mapCtrl.Overlays.Add(RoutePointMove.Tool.Overlay);
+            GISAdmin.UnReg(Render);
+            GISAdmin.Reg(Render = new GISRender(mapCtrl));
         }
+
+        public static GISRender Render;
 
         public static BaseTool MapTool;
     }

@@ -31,7 +31,13 @@ namespace HostShare.GMap.MapUtils
 
         public delegate void MissionStartHandler(PanelStatus status);
 
-        public static GMapControl MapCtrl { get; set; }
+        /// <summary>
+        /// Kept as an object, so the class loads without the WPF map (its plain helpers run
+        /// where WPF is not).
+        /// </summary>
+        private static object _mMapCtrl;
+
+        public static GMapControl MapCtrl { get => (GMapControl)_mMapCtrl; set => _mMapCtrl = value; }
 
         /// <summary>
         /// The cast binds to alt before dividing, so the fraction is dropped first and integer

@@ -1,0 +1,10 @@
+namespace GISView
+{
+    /// <summary>
+    /// A state of the link (Communicator.BlConnectState).
+    /// </summary>
+    public enum State
+    {
+        Ok
+    }
+}

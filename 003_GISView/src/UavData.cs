@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using GMap.NET;
+
+namespace GISView
+{
+    /// <summary>
+    /// What the wizard knows of one aircraft: where its broken-off mission resumes (LonLat, empty
+    /// while it has none), the commands last uploaded to it, and whether it takes part in the
+    /// route check (IsWeiXian: it is connected).
+    /// </summary>
+    public class UavData
+    {
+        public string UAVName { get; set; }
+
+        public PointLatLng LonLat { get; set; }
+
+        public IEnumerable<object> WayPointList { get; set; }
+
+        public bool IsWeiXian { get; set; }
+    }
+}

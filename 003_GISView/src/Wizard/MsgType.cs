@@ -1,0 +1,8 @@
+namespace GISView.Wizard
+{
+    public enum MsgType
+    {
+        Info,
+        Warn
+    }
+}

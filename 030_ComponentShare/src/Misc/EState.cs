@@ -1,0 +1,11 @@
+namespace Component.Share.Misc
+{
+    /// <summary>
+    /// Whether a link is up.
+    /// </summary>
+    public enum EState
+    {
+        OffLine,
+        OnLine
+    }
+}
