@@ -21,7 +21,8 @@ namespace Component.UAV
         private readonly Stopwatch _mCostWatch = new Stopwatch();
         private long _mSendBytes;
         private long _mRecvBytes;
-        private long _mRequestRx;
+        // No frame before the first request is an answer.
+        private long _mRequestRx = long.MaxValue;
 
         /// <summary>
         /// Direction shown in State; transactions that write to the aircraft set SEND.

@@ -95,6 +95,11 @@ namespace Component.Survey
         [DataMember] public bool UseResolution { get; set; }
         [DataMember] public bool UseStripeNum { get; set; }
         [DataMember] public bool UseVoyageStripe { get; set; }
+
+        /// <summary>
+        /// How the plan holds its aircraft (UavIndex).
+        /// </summary>
+        [DataMember] public UAVBootType BootType { get; set; }
     }
 
     [DataContract]

@@ -34,7 +34,10 @@ namespace Planner
             }
         }
 
-        private IEnumerable<PlanContainer> Areas => new IEnumerable<PlanContainer>[] { Item?.Regions, Item?.Stripes, Item?.FreeLines }
+        /// <summary>
+        /// The areas of the project: its regions, stripes and free lines.
+        /// </summary>
+        public IEnumerable<PlanContainer> Areas => new IEnumerable<PlanContainer>[] { Item?.Regions, Item?.Stripes, Item?.FreeLines }
             .Where(l => l != null).SelectMany(l => l);
 
         /// <summary>

@@ -798,6 +798,24 @@ namespace Planner
                 CbxCamera.ItemsSource = Sql.GetCameras(CbxUav.SelectedIndex).DefaultView;
         }
 
+        /// <summary>
+        /// Chooses among the aircraft of the airframe of the task's aircraft; once the selector is
+        /// closed the form shows what was chosen.
+        /// </summary>
+        private void OnSelectUav(object sender, RoutedEventArgs e)
+        {
+            if (!(CbxUav.SelectedItem is DataRowView uav))
+                return;
+            Task.Setting.UavMode = uav["Type"].ToString();
+            var selector = new UavSelector(Task.Setting, Task.Parent is PlanFreeLine);
+            // Without an aircraft to offer it has warned and closed itself.
+            if (!selector.GridCtrl.HasItems)
+                return;
+            selector.Owner = Window.GetWindow(this);
+            selector.Closed += (s, a) => TaskChanged(Task, true, true);
+            selector.Show();
+        }
+
         private void OnExportKml(object sender, RoutedEventArgs e)
         {
             if (DataContext is TaskSettingView view && (Task.LandPos ?? Task.StartPos?.SurfacePos) is AbsPos start)

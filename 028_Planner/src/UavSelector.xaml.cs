@@ -3,7 +3,7 @@ using System.Data;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using Component.TPLink;
+using Component.Share;
 using Component.UAV;
 using Component.Survey;
 using Component.Transact;
@@ -63,7 +63,7 @@ namespace Planner
                     _mDefUav = NormalThings.UavManager.GetDefaultSetNode(_mSetting.DefUavId,
                         Component.UAV.Entity.DefaultSetType.Task);
                 }
-                else if (_mSetting.Uav.BootType == UAVBootType.Fixed &&
+                else if (_mSetting.TaskSet.BootType == UAVBootType.Fixed &&
                          _mDt.Rows[i]["UAVID"].ToString() != _mSetting.DefUavId)
                 {
                     _mDt.Rows.RemoveAt(i);

@@ -124,5 +124,20 @@ namespace Planner.Tests
             Assert.Contains($"{start.Lat}, {start.Lng}, {start.Alt}", kml);
             Assert.Contains($"count:{task.Poses.Sum(p => p.Count)}, task:1", kml);
         }
+
+        [Fact]
+        public void TheAircraftTheSelectorChoosesIsTheOneThePlanFlies()
+        {
+            var task = Task(count: 2);
+            Assert.Equal("MULTIROTOR", task.Setting.UavMode);
+            // The task form hands the selector the airframe chosen in its list; the selector offers
+            // the aircraft of that airframe and keeps the chosen one's id.
+            task.Setting.UavMode = "FIXEDWING";
+            var offered = NormalThings.UavManager.GetAllUavInfo().Rows.Cast<DataRow>()
+                .Single(r => r["UAVTYPE"].ToString() == task.Setting.UavMode);
+            task.Setting.DefUavId = offered["UAVID"].ToString();
+            var first = new TaskSettingView(task).LineInfo.Rows[0];
+            Assert.Equal(Math.Round((double)first["长度(m)"] / (double)offered["Speed"], 1), (double)first["时间(s)"], 1);
+        }
     }
 }

@@ -48,8 +48,9 @@ namespace RTKBase.Tests
             {
                 var stream = client.GetStream();
                 var request = new StringBuilder();
-                while (!request.ToString().Contains("\r\n\r"))
-                    request.Append((char)stream.ReadByte());
+                int b;
+                while (!request.ToString().Contains("\r\n\r") && (b = stream.ReadByte()) >= 0)
+                    request.Append((char)b);
                 stream.Write(answer, 0, answer.Length);
                 if (!close)
                     Thread.Sleep(1500);
