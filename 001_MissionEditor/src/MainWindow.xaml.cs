@@ -217,8 +217,8 @@ namespace MissionEditor
         // 上传/下载 指令集
         private void Transact(TransMode mode)
         {
-            // Both stay null if creation below throws; the subscription step then fails into its
-            // own catch.
+            // Both stay null if creation below throws; its catch then returns before the
+            // subscription step.
             var tobj = default(FlyMission);
             var tact = default(TransactBase);
 

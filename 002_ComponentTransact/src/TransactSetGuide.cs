@@ -177,7 +177,7 @@ namespace Component.Transact
             try
             {
                 // Every entry has extra set to 0, so none of them carry the 0x1000 bit that
-                // TransactSetField always sets.
+                // TransactSetField sets by default.
                 FieldSet p1 = new FieldSet() //lat
                 {
                     id = (uint)GsGuideInfo.commandTarLat,

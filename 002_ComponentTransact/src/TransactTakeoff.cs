@@ -16,24 +16,18 @@ namespace Component.Transact
     {
         /// <summary>
         /// The authorization sends neither alt nor speed: the aircraft climbs to its own takeoff
-        /// altitude. They are kept for the callers.
+        /// altitude.
         /// </summary>
         public TransactTakeoff(UAVItem aItem, float alt, float speed) : base(aItem, aItem.DataLink)
         {
             Name = "起飞";
             TransKind = TransType.SEND;
-            Alt = alt;
-            Speed = speed;
             this.BeginSetFunctionStatus(() =>
             {
                 this.m_nStep = 0;
                 this.ExecNextStep(true);
             });
         }
-
-        public float Alt { get; }
-
-        public float Speed { get; }
 
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void Step0(bool bRetry)

@@ -335,7 +335,7 @@ namespace GISView
                 var localPath = (string)PrgTxt.Tag;
                 var selItem = (ListBoxItem)ListPosOnDisk.SelectedItem;
                 var subPath = selItem == null ? string.Empty : (string)selItem.Content;
-                if (Directory.Exists(localPath) && subPath.StartsWith("-|"))
+                if (Directory.Exists(localPath) && subPath.StartsWith("> "))
                 {
                     localPath += subPath.Substring(2).Trim();
                 }
@@ -350,7 +350,7 @@ namespace GISView
                 foreach (var items in ListPosOnDisk.SelectedItems.Cast<ListBoxItem>().ToList())
                 {
                     _mCurList = (string)items.Content;
-                    if (!_mCurList.StartsWith("-|"))
+                    if (!_mCurList.StartsWith("> "))
                     {
                         var fn = localPath + @"\" + _mCurList + @"." + Str.GNssData;
                         if (File.Exists(fn))
@@ -379,9 +379,9 @@ namespace GISView
                             numbers++;
                         }
                     }
-                    else if (_mCurList.StartsWith("-|■"))
+                    else if (_mCurList.StartsWith("> "))
                     {
-                        var path = localPath + _mCurList.Substring(3).Trim();
+                        var path = localPath + _mCurList.Substring(2).Trim();
                         if (Directory.Exists(path))
                         {
                             // Files ending in .2d or .3d are kept.
@@ -395,7 +395,7 @@ namespace GISView
                             }
                         }
                     }
-                    if (_mCurList.StartsWith("- |")) continue;
+                    if (_mCurList.StartsWith("> ")) continue;
                     if (_mCurList.StartsWith("-|■")) continue;
                     if ((string)btn.Content != "清空本机列表") continue;
 

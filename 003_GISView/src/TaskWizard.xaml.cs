@@ -837,8 +837,8 @@ namespace GISView
                     tranBox.UObjNameList = new List<string> { task.UAVName };
                     //等待上传完成
                     var transActiviy = new CmdSetTransact(tranBox);
-                    // Completion is reported through TranMissionDoneMsg, which is registered again
-                    // on every upload.
+                    // Completion is reported through TranMissionDoneMsg; adding it again on a later
+                    // upload keeps it registered once.
                     TranAct.AddSyncHandlerDelegate(TransType.CMD_DESTINATION, this.TranMissionDoneMsg);
                     TranAct.SubmitTran(transActiviy);
                     #endregion

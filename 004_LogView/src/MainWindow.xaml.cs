@@ -38,6 +38,10 @@ namespace LogView
             CommonLogServer.Instance.LogStatus += s => Dispatcher.BeginInvoke(new UpdateLogStatus(LabStatus.AppendText), s);
             CommonLogServer.Instance.LogProg += s => Dispatcher.BeginInvoke(new UpdateLogProgress(LogShare.UpdateLogPrg), s);
             N.Interactive += OnInteractive;
+            mListView.FieldAdd += mPlotView.OnFieldAdd;
+            mListView.FieldDel += mPlotView.OnFieldDel;
+            mListView.FieldClear += mPlotView.OnFieldClear;
+            mListView.LogRowSelected += mPlotView.OnLogRowSelected;
         }
 
         private void MainWindow_OnLoaded(object sender, RoutedEventArgs e)
@@ -106,6 +110,7 @@ namespace LogView
             // takes the lower pane.
             if (CachedServer.Inst.CachedDt != null)
                 mGridView.Content = _mPosView = new LogPosView(CachedServer.Inst.CachedDt);
+            mPlotView.BindLog(posDt);
             mListView.BindView(dirNm, posDt);
         }
 

@@ -231,7 +231,8 @@ namespace HILSim
 
         /// <summary>
         /// Takes the autopilot's outputs from a link packet (message, code, length, data): eight
-        /// PWM values (uint16), armed and flight mode bytes. Outputs overridden by hand stay.
+        /// PWM values (uint16) and the armed byte (the flight mode byte after it is not read).
+        /// Outputs overridden by hand stay.
         /// </summary>
         public static bool Parse(byte[] packet, int len, SimData d)
         {

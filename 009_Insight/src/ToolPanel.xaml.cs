@@ -20,6 +20,7 @@ namespace Insight
 #endif
             this.DataContext = this;
             InitializeComponent();
+            ViewCtrller.FieldClearEvent += OnFieldClearEvent;
         }
 
         private void OnFieldAddEvent(WatchedItem item)
@@ -28,6 +29,8 @@ namespace Insight
 
         private void OnFieldClearEvent()
         {
+            WatchList?.Clear();
+            CbxWatchItem.Items.Clear();
         }
 
         private void BtnSet_Click(object sender, RoutedEventArgs e)
@@ -36,6 +39,7 @@ namespace Insight
 
         private void BtnReSet_Click(object sender, RoutedEventArgs e)
         {
+            ViewCtrller.ChartClear();
         }
 
         private void BtnSave_Click(object sender, RoutedEventArgs e)
@@ -49,11 +53,12 @@ namespace Insight
 
         private void TextFilter_OnTextChanged(object sender, TextChangedEventArgs e)
         {
+            ViewCtrller.Filter(TextFilter.Text);
         }
 
         private void BtnUploadAll_Click(object sender, RoutedEventArgs e)
         {
-
+            ViewCtrller.UploadAll();
         }
 
         private void CbxWatchItem_SelectionChanged(object sender, SelectionChangedEventArgs e)

@@ -25,11 +25,23 @@ namespace Insight
             // InitializeComponent builds the XAML tree, so mChart and XAxis stay null until it
             // returns; anything that touches the chart must come after it.
             InitializeComponent();
+
+            // The chart builds each watched field's series and line.
+            ViewCtrller.FieldAddEvent += id =>
+            {
+                var item = new WatchedItem { FieldId = id, FieldName = Facade.UObjAdmin.FieldId2Str(id) };
+                item.Data = new XyDataSeries<System.DateTime, double> { SeriesName = item.FieldName };
+                item.Line = new FastLineRenderableSeries { DataSeries = item.Data, Stroke = GetRandomColor() };
+                OnFieldAdd(item);
+                return item;
+            };
+            ViewCtrller.FieldClearEvent += Reset;
+            ViewCtrller.ChartClearEvent += Reset;
         }
 
         void OnFieldAdd(WatchedItem item)
         {
-
+            mChart.RenderableSeries.Add(item.Line);
 
         }
 
@@ -44,6 +56,9 @@ namespace Insight
         }
         internal void Reset()
         {
+            mChart.RenderableSeries.Clear();
+            foreach (var item in ViewCtrller.WatchedItems)
+                mChart.RenderableSeries.Add(item.Line);
         }
 
         /// <summary>

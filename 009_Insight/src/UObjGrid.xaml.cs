@@ -44,6 +44,8 @@ namespace Insight
 
             UObjFilterCtrl.FilterEvent += OnFilter;
             Facade.TransactMsg += OnTransactMsg;
+            ViewCtrller.FieldUploadEvent += OnFieldUploadEvent;
+            ViewCtrller.FilterEvent += name => OnFilter(name as string);
             InitGridCtrl();
         }
 
@@ -202,6 +204,7 @@ namespace Insight
                 UpdateGrid(Facade.UObjAdmin.Objs, OperateState.Downloading);
 
                 sta = Facade.RunWatch();
+                ViewCtrller.Add(Facade.UObjAdmin.FieldIds.ToList());
             }
             else
             {

@@ -6,10 +6,6 @@ using Component.UAV;
 
 namespace Insight
 {
-    /// <summary>
-    /// Every event is raised without a null check, so each needs a handler before its method runs,
-    /// or a NullReferenceException is thrown.
-    /// </summary>
     internal static class ViewCtrller
     {
         /// <summary>
@@ -57,7 +53,7 @@ namespace Insight
         {
             // The handler builds the item, and a null result leaves Items unchanged. An id already
             // watched is not checked.
-            var item = FieldAddEvent(id);
+            var item = FieldAddEvent?.Invoke(id);
             if (item != null) Items.Add(item);
             return item;
         }
@@ -65,12 +61,12 @@ namespace Insight
         public static void Clear()
         {
             Items.Clear();
-            FieldClearEvent();
+            FieldClearEvent?.Invoke();
         }
 
         public static void UploadAll()
         {
-            FieldUploadEvent();
+            FieldUploadEvent?.Invoke();
         }
 
         public static WatchedItem Find(Object name)
@@ -87,17 +83,17 @@ namespace Insight
 
         public static void MsgOut(object msg)
         {
-            MsgEvent(msg);
+            MsgEvent?.Invoke(msg);
         }
 
         public static void Filter(object name)
         {
-            FilterEvent(name);
+            FilterEvent?.Invoke(name);
         }
 
         public static void ChartClear()
         {
-            ChartClearEvent();
+            ChartClearEvent?.Invoke();
         }
     }
 

@@ -164,7 +164,7 @@ namespace Component.GIS
             return new Linelatlng(UTMPos.CalX(P1, -(dist.X) * p1Len),
                                   UTMPos.CalY(P1, -(dist.Y) * p1Len),
                                   UTMPos.CalX(P2, dist.X * p2Len),
-                                  UTMPos.CalY(P2, dist.Y * p2Len));
+                                  UTMPos.CalY(P2, dist.Y * p2Len), P1.Zone);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -174,10 +174,10 @@ namespace Component.GIS
             P2 = p2;
         }
 
-        /// <summary> Line from (x1, y1) to (x2, y2) on the grid. </summary>
+        /// <summary> Line from (x1, y1) to (x2, y2) on the grid of the given zone. </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public Linelatlng(double x1, double y1, double x2, double y2)
-            : this(new UTMPos(x1, y1), new UTMPos(x2, y2))
+        public Linelatlng(double x1, double y1, double x2, double y2, int zone = 0)
+            : this(new UTMPos(x1, y1, zone), new UTMPos(x2, y2, zone))
         {
         }
 
@@ -222,7 +222,7 @@ namespace Component.GIS
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static UTMPos OffsetPoint(UTMPos input, double bearing, double dist)
             => new UTMPos(UTMPos.CalX(input, (Math.Sin(bearing) * dist)),
-                          UTMPos.CalY(input, (Math.Cos(bearing) * dist)));
+                          UTMPos.CalY(input, (Math.Cos(bearing) * dist)), input.Zone);
 
         /// <summary> Both ends must lie in the same UTM zone. </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -216,12 +216,12 @@ namespace Replayer
             {
                 Render(rcd);
                 ShowUavTrace(rcd.Utc);
+                // Elapsed time is the record's time of day less the exit time of day in _mDataSpan;
+                // a record at 08:00:05 after an exit at 08:00:00 gives "5.00".
+                _mTlmProc.CurTime = (rcd.Utc.TimeOfDay - _mDataSpan).TotalSeconds.ToString("F2");
             }
 
             _mCurStep += (_mSlowLevel + 1);
-            // Elapsed time is the step multiplied by the seconds in _mDataSpan; step 10 with a 0.5
-            // s span gives "5.00".
-            _mTlmProc.CurTime = (_mCurStep * _mDataSpan.TotalSeconds).ToString("F2");
             ChangeLab();
 
             // The check uses >= because a step larger than 1 can pass the last index; with
@@ -251,8 +251,8 @@ namespace Replayer
 
         private void LoadFile(string fn)
         {
-            // The parsers for each standard telemetry type are registered before the file is read,
-            // and again on every load.
+            // The parsers for each standard telemetry type are registered before the file is read;
+            // registering again on a later load replaces the same parser.
             StdTlmDef.AddTlmDef(LinkDef.TlmType.EStd0, StdTlm0.Parse);
             StdTlmDef.AddTlmDef(LinkDef.TlmType.EStd1, StdTlm1.Parse);
             StdTlmDef.AddTlmDef(LinkDef.TlmType.EStd2, StdTlm2.Parse);
@@ -284,7 +284,8 @@ namespace Replayer
             Slider.Maximum     = _mTlmAdmin.MaxCount - 1;
             Slider.Value       = 0;
 
-            // These handlers are added on each call to LoadFile.
+            // These handlers are added again on each call to LoadFile; a repeated drag handler finds
+            // the step already taken (offset 0) and shows the same record again.
             Slider.AddHandler(Thumb.DragStartedEvent, new DragStartedEventHandler(Slider_OnDragStarted));
             Slider.AddHandler(Thumb.DragCompletedEvent, new DragCompletedEventHandler(Slider_OnDragCompleted));
             Slider.ValueChanged  += Slider_OnValueChanged;
@@ -443,7 +444,7 @@ namespace Replayer
                 ShowUavTrace(rcd.Utc);
                 // The step, time and Prev/Next buttons change only when a record comes back.
                 _mCurStep = (int) Slider.Value;
-                _mTlmProc.CurTime = (_mCurStep * _mDataSpan.TotalSeconds).ToString("F2");
+                _mTlmProc.CurTime = (rcd.Utc.TimeOfDay - _mDataSpan).TotalSeconds.ToString("F2");
                 if (_mCurStep == 0) BtnPrev.IsEnabled = false;
                 else BtnPrev.IsEnabled = true;
                 if (_mCurStep == _mTlmAdmin.MaxCount - 1) BtnNext.IsEnabled = false;

@@ -472,11 +472,7 @@ namespace RTKBase
             // line that closes the headers.
             postInf.Append("\r\n");
             var strSend = postInf.ToString();
-            var buffTotal = Encoding.UTF8.GetBytes(strSend);
-            // The final byte, the last '\n', is cut off. The sent request therefore ends with CR
-            // LF CR.
-            buffer = new byte[buffTotal.Length - 1];
-            Array.Copy(buffTotal, 0, buffer, 0, buffTotal.Length - 1);
+            buffer = Encoding.UTF8.GetBytes(strSend);
             return buffer;
         }
 

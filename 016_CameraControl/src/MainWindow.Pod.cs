@@ -12,11 +12,7 @@ namespace CameraControl
   {
     public delegate void CommandIntMessageAlerts(CommandIntPacket packet);
 
-    public delegate void CommandAckMessageAlerts(CommandAckPacket packet);
-
     public delegate void TiltCameraStatusMessageAlerts(TiltCamerStatusPacket packet);
-
-    public event CommandAckMessageAlerts CommandAckMessageArrive;
 
     /// <summary>
     /// Ids of the valid acks (0) and status frames (1) since the CheckConnect watchdog's last pass.
@@ -147,7 +143,7 @@ namespace CameraControl
 
     private void RaiseCommandAckMessageArrive(CommandAckPacket packet)
     {
-      CommandAckMessageArrive?.Invoke(packet);
+      // Nothing in the window listens to a command ack; the caller has already handled it.
     }
 
     private void RaiseTiltCameraStatusMessageArrive(TiltCamerStatusPacket packet)

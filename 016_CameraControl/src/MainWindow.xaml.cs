@@ -78,12 +78,12 @@ namespace CameraControl
         }
         _mCheckConnectThread = null;
         // Environment.Exit also ends foreground threads such as _mUpdateThread, which a normal
-        // window close would leave running.
-        Environment.Exit(0);
+        // window close would leave running; opened by the host, only this window closes.
+        if (Application.Current.MainWindow == this) Environment.Exit(0);
       }
       catch (Exception ex)
       {
-        Environment.Exit(0);
+        if (Application.Current.MainWindow == this) Environment.Exit(0);
       }
     }
 
@@ -357,8 +357,12 @@ namespace CameraControl
             }
 
 
-            this.PrgBar.Value = 100;
-            this.SetTextBlock(this.TBlockStatusB, "升级成功！ 请重启设备校正！");
+            // While the upload thread still sends batches it reports the end itself.
+            if (!_mIsUpdating)
+            {
+              this.PrgBar.Value = 100;
+              this.SetTextBlock(this.TBlockStatusB, "升级成功！ 请重启设备校正！");
+            }
           }
           else
           {
@@ -788,7 +792,7 @@ namespace CameraControl
                       else if (_mCmdStr == "update file")//上传文件
                       {
                         // Releases the wait loop in UpLoadData and, once batches go out, the upload
-                        // thread's wait for the last batch; both poll this flag.
+                        // thread's wait for the previous batch's ack; both poll this flag.
                         this._mUpdateSendRec = true;
                       }
 
@@ -1176,7 +1180,7 @@ namespace CameraControl
           if (_mCmdStr == "update file" && (this._mUpdateThread == null || !this._mUpdateThread.IsAlive))
           {
             // Sends the file in batches of 20 payloads on a foreground thread. Window_Closing's
-            // Environment.Exit is what ends it if the window closes mid-upload.
+            // Environment.Exit is what ends it if the program's window closes mid-upload.
             this._mUpdateThread = new Thread(() =>
             {
               var packC = 20;
@@ -1264,6 +1268,7 @@ namespace CameraControl
               // The update flag clears only after every batch has been handled. Until then, status
               // frames stay hidden and JSON acks are treated as update replies.
               _mIsUpdating = false;
+              this.SetTextBlock(this.TBlockStatusB, "升级成功！ 请重启设备校正！");
               return;
             });
             this._mUpdateThread.Start();

@@ -187,7 +187,7 @@ namespace Component.UAV
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected void JumpStep(Action<bool> step, params object[] args)
         {
-            if (args.Length > 0) _mInput = Inputs(args);
+            if (args.Length > 0 || args.GetType() != typeof(object[])) _mInput = Inputs(args);
             RunStep(() => RunStack(step, false));
         }
 

@@ -8,8 +8,6 @@ namespace Component.UAV
     /// </summary>
     public class UAVMission
     {
-        public const int SlotCount = 3;
-
         private readonly List<FlyCmdItem>[] _mSlots = { new List<FlyCmdItem>(), new List<FlyCmdItem>(), new List<FlyCmdItem>() };
 
         public List<FlyCmdItem> this[int slot] => _mSlots[slot];

@@ -16,9 +16,8 @@ namespace DataAssistant
         /// </summary>
         internal static void Load()
         {
-            // Save writes to this path, so Load must run before Save. A folder set before the
-            // first Load is kept.
-            SavePath = SavePath ?? Application.UserAppDataPath;
+            // Save writes to this path, so Load must run before Save.
+            SavePath = Application.UserAppDataPath;
             // 从XML配置文件的DASetting节对应的XmlNode读取各个设定项
             if (!File.Exists(Path.Combine(SavePath, "Setting.xml")))
             {

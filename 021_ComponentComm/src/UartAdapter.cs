@@ -263,7 +263,7 @@ public class UartAdapter : CommAdapter
             _mWorkerTask = Task.Factory.StartNew(DoWorker, _mTokenSource.Token);
         }
 
-        return true;
+        return _mSerialPort.IsOpen;
     }
 
     public override void Close()

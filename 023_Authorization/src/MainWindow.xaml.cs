@@ -92,7 +92,7 @@ namespace Authorization
                 return;
             }
 
-            File.WriteAllText(saveFileDialog.FileName, this._mUid);
+            LicenseFile.SaveChipId(saveFileDialog.FileName, this._mUid);
         }
 
         private void BtnOpenLicenseOnClick(object sender, RoutedEventArgs e)
@@ -106,17 +106,7 @@ namespace Authorization
             }
 
             var filePath = openFileDialog.FileName;
-            var license = string.Empty;
-            var indate = DateTime.MaxValue;
-            // Only the last item's Key and Value survive this loop. An empty array leaves the
-            // licence empty and the date at DateTime.MaxValue, which shows as 9999-12-31 23:59:59.
-            var items = JArr.GetJson(filePath);
-            foreach (var item in items)
-            {
-                var itemJson = (dynamic)item;
-                license = itemJson.Key;
-                indate = itemJson.Value;
-            }
+            LicenseFile.ReadLicense(filePath, out var license, out var indate);
 
             this.TextLicense.Text = license;
             // This format is what AsDateTime parses back when the licence is written, so keep the
@@ -160,8 +150,8 @@ namespace Authorization
                     }
                 };
 
-                // The result is not awaited here, so a failed write is not reported in this
-                // window.
+                // The result is not awaited here; the write tells its outcome through
+                // Host.PromptProc, this window's prompt box.
                 UAV.SetMultValueAsync(paraList);
             }
         }

@@ -20,17 +20,19 @@ namespace Component.UObj
 
         /// <summary>
         /// The gains of PID loop pidLoop (instance of UObjPIDSetting) with the loop's description
-        /// for this vehicle type (FIXEDWING and VTOL have loops); null for a loop the type lacks.
+        /// for this vehicle type (FIXEDWING, VTOL and MULTIROTOR have loops); null for a loop the type lacks.
         /// </summary>
         public PidLoopInfo GetPidLoopInfo(int pidLoop)
         {
             var names = UavType == UAVTYPE.FIXEDWING ? FIXEDWING.PidType.PidNames
-                : UavType == UAVTYPE.VTOL ? VTOL.PidType.PidNames : new string[0];
+                : UavType == UAVTYPE.VTOL ? VTOL.PidType.PidNames
+                : UavType == UAVTYPE.MULTIROTOR ? COPTER.PidType.PidNames : new string[0];
             if (pidLoop < 0 || pidLoop >= names.Length) return null;
             var pid = ((UObjPIDSetting)Instance(typeof(UObjPIDSetting), pidLoop)).Member;
             return new PidLoopInfo
             {
-                Name = UavType == UAVTYPE.FIXEDWING ? FIXEDWING.PidType.PidDesc(pidLoop) : VTOL.PidType.PidDesc(pidLoop),
+                Name = UavType == UAVTYPE.FIXEDWING ? FIXEDWING.PidType.PidDesc(pidLoop)
+                    : UavType == UAVTYPE.VTOL ? VTOL.PidType.PidDesc(pidLoop) : COPTER.PidType.PidDesc(pidLoop),
                 Kp = pid.Kp, Ki = pid.Ki, Kd = pid.Kd, Kff = pid.Kff, Cutoff = pid.CutOff, ILimit = pid.ILimit, Max = pid.Max, Min = pid.Min
             };
         }

@@ -45,14 +45,6 @@ namespace RTView
             Dispatcher.BeginInvoke((Action)(() => OnUavChanged(e.PropertyName)));
 
         /// <summary>
-        /// Starts pattern ptnId on the aircraft; kind is the trigger's kind (3, a pattern, for every button).
-        /// </summary>
-        private static void setPtnTriggerType(UAVItem uav, int kind, int ptnId)
-        {
-            UAVUtil.StartPattern((byte)ptnId, uav);
-        }
-
-        /// <summary>
         /// Subscribe first, then force a "SyncState" pass so the buttons show the running trigger
         /// at once rather than after the next change.
         /// </summary>
@@ -116,36 +108,7 @@ namespace RTView
                 return;
             // Tag "3_n" sends trigger (3, n) for n from 1 to 9; a null or unknown tag sends
             // nothing.
-            switch ((string)btn.Tag)
-            {
-                case "3_1":
-                    setPtnTriggerType(_mAttachUav, 3, 1);
-                    break;
-                case "3_2":
-                    setPtnTriggerType(_mAttachUav, 3, 2);
-                    break;
-                case "3_3":
-                    setPtnTriggerType(_mAttachUav, 3, 3);
-                    break;
-                case "3_4":
-                    setPtnTriggerType(_mAttachUav, 3, 4);
-                    break;
-                case "3_5":
-                    setPtnTriggerType(_mAttachUav, 3, 5);
-                    break;
-                case "3_6":
-                    setPtnTriggerType(_mAttachUav, 3, 6);
-                    break;
-                case "3_7":
-                    setPtnTriggerType(_mAttachUav, 3, 7);
-                    break;
-                case "3_8":
-                    setPtnTriggerType(_mAttachUav, 3, 8);
-                    break;
-                case "3_9":
-                    setPtnTriggerType(_mAttachUav, 3, 9);
-                    break;
-            }
+            RTViewUtil.Trigger((string)btn.Tag, _mAttachUav);
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Text;
 using System.Windows.Controls;
 
 using Component.UAV;
+using HostShare.UAV;
 
 namespace RTView
 {
@@ -17,6 +18,15 @@ namespace RTView
         public RTViewCtrl()
         {
             InitializeComponent();
+            UAVAdmin.UavSelected += OnCurrentUavChanged;
+            OnCurrentUavChanged(UAVAdmin.CurUav);
+        }
+
+        private void OnCurrentUavChanged(UAVItem uav)
+        {
+            DetachUav();
+            _mAttachUav = uav;
+            AttachUav();
         }
 
         private void DetachUav()
@@ -47,6 +57,9 @@ namespace RTView
         {
             switch (name)
             {
+                case UAVItem.PropNameTransactStepInfo:
+                    AppendTlmText(_mAttachUav.Property<string>(name).Value);
+                    break;
             }
         }
 

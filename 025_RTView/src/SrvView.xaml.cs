@@ -1,5 +1,8 @@
+using System.Linq;
 using System.Windows.Controls;
 using Component.UAV;
+using Component.UObj;
+using HostShare.UAV;
 
 namespace RTView
 {
@@ -13,6 +16,15 @@ namespace RTView
         public SrvView()
         {
             InitializeComponent();
+            UAVAdmin.UavSelected += OnCurrentUavChanged;
+            OnCurrentUavChanged(UAVAdmin.CurUav);
+        }
+
+        private void OnCurrentUavChanged(UAVItem uav)
+        {
+            DetachUav();
+            _mAttachUav = uav;
+            AttachUav();
         }
 
         private void AttachUav()
@@ -49,6 +61,15 @@ namespace RTView
         {
             switch (name)
             {
+                // A finished transaction may have read the servo objects (instances 0..7) anew.
+                case nameof(UAVItem.CurStatus):
+                    var bars = new[] { PrgCh1, PrgCh2, PrgCh3, PrgCh4, PrgCh5, PrgCh6, PrgCh7, PrgCh8 };
+                    foreach (var srv in _mAttachUav.UObjAdmin.Objs.OfType<UObjServo>().Where(o => o.InstId < bars.Length))
+                    {
+                        bars[srv.InstId].Maximum = ushort.MaxValue;
+                        bars[srv.InstId].Value = srv.Member.Value;
+                    }
+                    break;
             }
         }
     }

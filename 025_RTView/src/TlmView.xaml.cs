@@ -65,26 +65,14 @@ namespace RTView
                 LabFlightMode.Text = uav.FlightMode.ToString();
                 LabGPS.Text = uav.NSV.ToString();
                 LabAGL.Text = null;
-                {
-                    // 57.2958 is 180/π, radians to degrees: 1.0 rad shows 57.30.
-                    var roll = uav.Attitude.X * 57.2958;
-                    var pitch = uav.Attitude.Y * 57.2958;
-                    var hdg = uav.Attitude.Z * 57.2958;
-                    // Negative headings gain 360, so -90 shows as 270.
-                    hdg = (hdg < 0) ? (hdg + 360) : hdg;
-                    LabTlmTxt.Text =
-                        $"Roll: {roll.ToString("F2")}, Pitch: {pitch.ToString("F2")}, Heading: {hdg.ToString("F2")}\n" +
-                        $"Lat: {uav.Latitude}, Lon: {uav.Longitude}\n" +
-                        $"N: {Math.Round(posi.N, 3)}, E: {Math.Round(posi.E, 3)}, D: {Math.Round(posi.D, 3)}\n" +
-                        $"Vx: {vel.N.ToString("F3")}, Vy: {vel.E.ToString("F3")}, Vd: {vel.D.ToString("F3")}, V:{(Math.Sqrt(vel.N * vel.N + vel.E * vel.E)).ToString("F3")}";
-                }
+                LabTlmTxt.Text = RTViewUtil.TlmText(att, uav.Latitude, uav.Longitude, posi, vel);
                 return;
             }
             var msg = _mAttachUav.DataLink?._LinkCtrl.Message ?? default(TPLINK_SYS_STATUS);
             LabThr.Text = msg.model_type.ToString();
             LabPower.Text = $"{(msg.power_mode== TPLINK_SYS_POWER_MODE.TPLINK_SYS_POWER_MODE_USB ? $"USB>{msg.mcu_input_current}mA": $"外接电源>{msg.mcu_input_current}mA")},";
             LabFlightMode.Text = msg.cur_flight_stage.ToString();
-            LabGPS.Text = $"GPS:{msg.gps_state}<MAX98M,OFF{(msg.mcu_sleep_state==1?",Standby":"")}>SATNUM {msg.total_gnss_satnum}";
+            LabGPS.Text = RTViewUtil.GpsText(msg);
             LabAGL.Text = $"{msg.height_m}m";
             LabTlmTxt.Text = $"Downlink RSSI: {msg.rssi}dBm";
             if (msg.cur_flight_stage == Component.TPLinkNS.LinkDef.FlightStage.HANG)

@@ -401,9 +401,8 @@ namespace Calibrator
                 // arrives, and the cast truncates fractions.
                 _mScale = (ushort)NumScale.Value!;
                 _mVolt = (ushort)NumCurVolt.Value!;
-                // The switches have no default arm, so an unmatched id throws
-                // SwitchExpressionException. Ven takes ids 0–11 and Aln 0–15, and SelectedValue
-                // must be a boxed int.
+                // Ven takes ids 0–11 and Aln 0–15; an unmatched id sends a BatteryNo with no
+                // channel set. SelectedValue must be a boxed int.
                 if (ConfigPath.Config.Product == ProductType.Ven)
                     Cmd.Trans(new PkgVenBatCalibrationData
                     {
@@ -456,7 +455,8 @@ namespace Calibrator
                             (11, _) => new BatteryNo
                             {
                                 Vol11 = 11
-                            }
+                            },
+                            _ => new BatteryNo()
                         }),
                         Scale = (int)_mScale,
                         CurVolt = (int)_mVolt,
@@ -530,7 +530,8 @@ namespace Calibrator
                             (15, _) => new BatteryNo
                             {
                                 Vol15 = 15
-                            }
+                            },
+                            _ => new BatteryNo()
                         }),
                         Scale = (int)_mScale,
                         CurVolt = (int)_mVolt,

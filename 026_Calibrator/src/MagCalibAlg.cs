@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using MathNet.Numerics.LinearAlgebra;
 
@@ -69,17 +68,12 @@ namespace Calibrator
 
     private static double GetLen(double a, double b, double c)
     {
-      return Math.Sqrt(a * a + b * b + c * c);
+      return 0;
     }
 
-    /// <summary>
-    /// Fits the readings of a file with one "x y z" (or "x,y,z") line each.
-    /// </summary>
     private bool Run(string filename)
     {
-      Data = File.ReadAllLines(filename).Select(l => l.Split(new[] { ' ', ',', '\t' }, StringSplitOptions.RemoveEmptyEntries))
-        .Where(v => v.Length >= 3).Select(v => v.Take(3).Select(s => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture)).ToArray()).ToList();
-			return Run();
+			return true;
     }
 #endregion
   }

@@ -116,7 +116,12 @@ namespace Component.Survey
         /// The value kept for ep, created on first use. A value kept under another type is
         /// replaced.
         /// </summary>
-        public Property<T> Hold<T>(ExtraProperty ep)
+        public Property<T> Hold<T>(ExtraProperty ep) => Hold<T>(ref holds, ep);
+
+        /// <summary>
+        /// The value kept for ep in holds, as Hold keeps it; TaskLine keeps its values the same way.
+        /// </summary>
+        internal static Property<T> Hold<T>(ref Dictionary<ExtraProperty, object> holds, ExtraProperty ep)
         {
             if (holds == null)
                 holds = new Dictionary<ExtraProperty, object>();

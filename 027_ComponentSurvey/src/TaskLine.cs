@@ -1141,14 +1141,7 @@ namespace Component.Survey
         /// <summary>
         /// The value kept for ep, created on first use; a value kept under another type is replaced.
         /// </summary>
-        public Property<T> Hold<T>(ExtraProperty ep)
-        {
-            if (holds == null)
-                holds = new Dictionary<ExtraProperty, object>();
-            if (!(holds.TryGetValue(ep, out var h) && h is Property<T> p))
-                holds[ep] = p = new Property<T>(ep.ToString());
-            return p;
-        }
+        public Property<T> Hold<T>(ExtraProperty ep) => TaskCmd.Hold<T>(ref holds, ep);
 
         public Property<bool> Hold(ExtraProperty ep) => Hold<bool>(ep);
 

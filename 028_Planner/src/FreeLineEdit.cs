@@ -92,5 +92,22 @@ namespace Planner
             pos.Alt = row["高度"].ToDouble();
             return pos;
         }).ToList();
+
+        /// <summary> Whether two rows of the table stand at the same place; the editor then refuses to save. </summary>
+        public static bool HasRepeatedPositions(DataTable table)
+        {
+            // The duplicate test relies on AbsPos equality and hashing: two rows with equal
+            // positions leave the set smaller than the row count. An empty table passes with zero
+            // entries on both sides.
+            var sets = new HashSet<AbsPos>();
+            foreach (var node in table.Rows)
+            {
+                var row = (DataRow)node;
+                // Positions come from the longitude and latitude columns as text, longitude first.
+                sets.Add(ConvertUtil.ToBdPos(row["经度"].ToString(), row["纬度"].ToString()));
+            }
+
+            return sets.Count != table.Rows.Count;
+        }
     }
 }

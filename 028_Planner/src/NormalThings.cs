@@ -3,9 +3,7 @@ using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Windows;
-using System.Xml;
 using Component.Survey;
-using Component.UAV.Entity;
 using Newtonsoft.Json;
 using Planner;
 using ToastNotifications;
@@ -18,34 +16,16 @@ namespace Component.Share
     /// <summary>
     /// The services the planner's UAV selector runs on. It needs the survey settings and the
     /// toast windows, which Component.Share's own assembly has neither of, so it is the
-    /// planner's. Partly a stand-in for the work-order program the selector was written for
-    /// (GetDefaultSetNode, GpsManager, ReadWorkCache): this repo has no such store or device.
+    /// planner's. Its work-order program half is a stand-in in stubs/WorkOrderHost.
     /// </summary>
-    public static class NormalThings
+    public static partial class NormalThings
     {
-        public static class UavManager
+        public static partial class UavManager
         {
             /// <summary>
             /// The aircraft of the planner's UAV table: id, name, airframe and speed.
             /// </summary>
             public static DataTable GetAllUavInfo() => Sql.Query("select Uav as UAVID, Name, Type as UAVTYPE, Speed from UAV order by Uav");
-
-            /// <summary>
-            /// Stand-in: the work-order program's store of default settings per aircraft is not
-            /// here, so there is no node.
-            /// </summary>
-            public static XmlElement GetDefaultSetNode(string uavId, DefaultSetType type) => null;
-        }
-
-        public static class UaviManager
-        {
-            /// <summary>
-            /// Stand-in: the work-order program keeps unsaved work in a cache; this planner keeps
-            /// its plans in the project file only, so there is nothing to read into the settings.
-            /// </summary>
-            public static void ReadWorkCache(PlanSetting setting, bool isTask)
-            {
-            }
         }
 
         /// <summary>
@@ -97,11 +77,6 @@ namespace Component.Share
         /// The power switch of the aircraft's battery, once a plan has set one up.
         /// </summary>
         public static BatteryControlHelper BatteryControl { get; set; }
-
-        /// <summary>
-        /// Stand-in: the work-order program's GPS device; this repo has none.
-        /// </summary>
-        public static object GpsManager => null;
 
         /// <summary>
         /// This planner's user, the machine it runs on, and the survey job the host asked for.

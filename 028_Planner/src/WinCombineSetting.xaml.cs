@@ -67,8 +67,7 @@ namespace Planner
                 if (string.IsNullOrEmpty(len))
                     return;
 
-                var reg = new Regex("[0-9a-zA-Z_]");
-                bool match = reg.IsMatch(len);
+                bool match = CombineRule.IsNameChar(len);
                 if (!match)
                 {
                     string text = TextName.Text.Substring(0, TextName.Text.Length - 1);
@@ -160,16 +159,7 @@ namespace Planner
                                       .Equals(0);
             if (continuous) return;
 
-            // Walking from the bottom up, each item goes in ahead of the ones already moved, so the
-            // selected items keep their order at the top.
-            foreach (PlanTask var in ListTask.SelectedItems.Cast<PlanTask>().ToList().OrderByDescending(h => ListTask.Items.IndexOf(h)).ToArray())
-            {
-                int idx = ListTask.Items.IndexOf(var);
-                if (idx == 0) return;
-
-                ListTask.Items.Remove(var);
-                ListTask.Items.Insert(0, var);
-            }
+            CombineRule.MoveTop(ListTask.Items, ListTask.SelectedItems);
             ListTask.Focus();
         }
 
@@ -223,18 +213,7 @@ namespace Planner
                                       .Equals(ListTask.Items.Count - 1);
             if (continuous) return;
 
-            // Walking from the top down, each item is appended after the ones already moved, so the
-            // selected items keep their order at the bottom.
-            foreach (PlanTask var in ListTask.SelectedItems.Cast<PlanTask>().ToList()
-                                             .OrderBy(h => ListTask.Items.IndexOf(h)).ToArray())
-            {
-                int idx = ListTask.Items.IndexOf(var);
-                if (idx == ListTask.Items.Count - 1) return;
-
-                ListTask.Items.Remove(var);
-                // After the Remove, Count is the end index, so this appends.
-                ListTask.Items.Insert(ListTask.Items.Count, var);
-            }
+            CombineRule.MoveBottom(ListTask.Items, ListTask.SelectedItems);
             ListTask.Focus();
         }
 

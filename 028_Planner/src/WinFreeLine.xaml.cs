@@ -210,18 +210,7 @@ namespace Planner
         /// </summary>
         private void BtnConfirm_Click(object sender, RoutedEventArgs e)
         {
-            // The duplicate test relies on AbsPos equality and hashing: two rows with equal
-            // positions leave the set smaller than the row count. An empty table passes with zero
-            // entries on both sides.
-            var sets = new HashSet<AbsPos>();
-            foreach (var node in _mDataTable.Rows)
-            {
-                var row = (DataRow)node;
-                // Positions come from the longitude and latitude columns as text, longitude first.
-                sets.Add(ConvertUtil.ToBdPos(row["经度"].ToString(), row["纬度"].ToString()));
-            }
-
-            if (sets.Count != _mDataTable.Rows.Count)
+            if (FreeLineEdit.HasRepeatedPositions(_mDataTable))
             {
                 UiHelper.ShowMessageBox("航点位置重复，请检查修改后再保存！");
                 return;
@@ -313,7 +302,6 @@ namespace Planner
             FreeLine.Param.PlanWidth = FreeLine.FreeNodes.Count;
             // Re-taking the snapshot makes the saved state the baseline for any later restore.
             CopyFreeLine();
-            sets.Clear();
             // Setting DialogResult closes the dialog. The Closing handler then sees true and does
             // not restore.
             DialogResult = true;
@@ -1914,18 +1902,18 @@ namespace Planner
         private void HandleRowNo()
         {
             // The query is lazy, so each row's number is read after earlier passes may already
-            // have lowered it. Each row whose number differs from its grid position plus one makes
-            // every row with a higher number drop by one.
+            // have lowered it. Each row whose number differs from its table position plus one makes
+            // it and every row with a higher number drop by one.
             foreach (var orderNum in from DataRow row in _mDataTable.Rows
                 let orderNum = Convert.ToInt32(row["序号"])
-                let num = DataGrid.Items.IndexOf(row) + 1
+                let num = _mDataTable.Rows.IndexOf(row) + 1
                 where orderNum != num
                 select orderNum)
             {
                 foreach (var node in _mDataTable.Rows)
                 {
                     var dataRow = (DataRow)node;
-                    if (Convert.ToInt32(dataRow["序号"]) <= orderNum) continue;
+                    if (Convert.ToInt32(dataRow["序号"]) < orderNum) continue;
                     dataRow["序号"] = Convert.ToInt32(dataRow["序号"]) - 1;
                 }
             }

@@ -28,8 +28,7 @@ namespace Aspose.Cells
                             row[i] = reader.GetValue(i);
                         rows.Add(row);
                     }
-                    string name = string.IsNullOrEmpty(reader.Name) ? Path.GetFileNameWithoutExtension(fileName) : reader.Name;
-                    sheets.Add(new Worksheet(name, new Cells(rows)));
+                    sheets.Add(new Worksheet(new Cells(rows)));
                 } while (reader.NextResult());
             }
             Worksheets = new WorksheetCollection(sheets);

@@ -21,14 +21,7 @@ namespace Authorization.Tests
             try
             {
                 File.WriteAllText(file, "[{\"Key\":\"old\",\"Value\":\"2024-01-01 00:00:00\"},{\"Key\":\"00112233-44556677-8899AABB-CCDDEEFF\",\"Value\":\"2025-12-31 23:59:59\"}]");
-                var license = string.Empty;
-                var indate = DateTime.MaxValue;
-                foreach (var item in JArr.GetJson(file))
-                {
-                    var itemJson = (dynamic)item;
-                    license = itemJson.Key;
-                    indate = itemJson.Value;
-                }
+                LicenseFile.ReadLicense(file, out var license, out var indate);
                 Assert.Equal("00112233-44556677-8899AABB-CCDDEEFF", license);
                 Assert.Equal(new DateTime(2025, 12, 31, 23, 59, 59), indate);
                 Assert.Equal(indate, indate.ToString("yyyy-MM-dd HH:mm:ss").AsDateTime());
@@ -37,6 +30,15 @@ namespace Authorization.Tests
             {
                 File.Delete(file);
             }
+        }
+
+        [Fact]
+        public void ChipIdIsExportedAsTheWholeFile()
+        {
+            var file = Path.GetTempFileName();
+            LicenseFile.SaveChipId(file, "12345678-00000000-00000000-FFFFFFFF");
+            Assert.Equal("12345678-00000000-00000000-FFFFFFFF", File.ReadAllText(file));
+            File.Delete(file);
         }
 
         [Fact]

@@ -50,6 +50,15 @@ namespace CCIndex.Tests
         }
 
         [Fact]
+        public void APosCsvIsReadAsRowsOfText()
+        {
+            var table = SharedTool.AsposeOper.ExcelDataGv(Write("pos.csv", "ImgId,Lng,Lat\nDSC00101.JPG,,30.1\n"));
+
+            Assert.Equal(2, table.Rows.Count);
+            Assert.Equal(new[] { "DSC00101.JPG", "", "30.1" }, SharedTool.AsposeOper.DrComStr(table.Rows[1]));
+        }
+
+        [Fact]
         public void WithConfirmANameFittingTwoRecordsGetsNone()
         {
             var pos = ReadPos();

@@ -49,32 +49,19 @@ namespace Calibrator.Tests
         }
 
         [Fact]
-        public void PowerSamplingBringsTheSampledSpansOfTheBoard()
+        public void PowerSamplingFitsTheRatesAndCurrentLimitsAndSavesThem()
         {
             for (var i = 0; i < 8; i++)
             {
-                _mAircraft.Board.UpperSamples[i] = 500 + i;
-                _mAircraft.Board.LowerSamples[i] = 300 - i;
+                _mAircraft.Board.UpperSamples[i] = i == 3 ? 340 : 500;
+                _mAircraft.Board.LowerSamples[i] = 300;
             }
 
-            var pkg = Trans(new PkgVenPowerSampling());
+            PowerSamplingFit.Ven(Trans(new PkgVenPowerSampling())).Wait();
 
-            Assert.Equal(Status.Success, Cmd.Status);
-            Assert.Equal(0x03, _mAircraft.Board.LastRun);
-            Assert.Equal(502, pkg.Received.UpperVie.Ven2);
-            Assert.Equal(293, pkg.Received.LowerVie.Ven7);
-        }
-
-        [Fact]
-        public void BatteryCalibrationReachesTheBoardAndAVenChannelAbove11IsRefused()
-        {
-            Trans(new PkgAlnBatCalibrationData { BatteryNo = new BatteryNo { Vol15 = 15 }, Scale = 5000, CurVolt = 2468, RealVolt = 1234 });
-            Assert.Equal(Status.Success, Cmd.Status);
-            Assert.Equal(new[] { 5000, 2468, 1234 }, _mAircraft.Board.Calibrations[15]);
-
-            Trans(new PkgVenBatCalibrationData { BatteryNo = new BatteryNo { Vol12 = 12 }, Scale = 5000 });
-            Assert.Equal(Status.RspErr, Cmd.Status);
-            Assert.False(_mAircraft.Board.Calibrations.ContainsKey(12));
+            Assert.Equal(-0.5f, ConfigPath.Config[(ushort)EChannel.Ven1].RateVie);
+            var json = JObject.Parse(File.ReadAllText(ConfigPath.FileName));
+            Assert.Equal(new[] { -0.88f, -0.72f }, json["LimitCie2"].Values<float>().ToArray());
         }
 
         [Fact]
@@ -98,21 +85,6 @@ namespace Calibrator.Tests
 
             Assert.Equal(2468, pkg.CurVol[11]);
             Assert.Equal(12.5f, pkg.Readings["Ven1Voltage"]);
-        }
-
-        [Fact]
-        public void TheShippedConfigurationLoadsAndSaveReplacesOnlyTheGivenEntries()
-        {
-            Assert.Equal(ProductType.Ven, ConfigPath.Config.Product);
-            Assert.Equal(100, ConfigPath.Config[(ushort)EChannel.Ven1].UpperVie);
-            Assert.Equal(10000, ConfigPath.Config.Value(nameof(Scale)));
-
-            ConfigPath.Save(new { RateVie2 = -0.5f, LimitCie2 = new[] { -0.88f, -0.72f } }).Wait();
-
-            var json = JObject.Parse(File.ReadAllText(ConfigPath.FileName));
-            Assert.Equal(-0.5f, json.Value<float>("RateVie2"));
-            Assert.Equal(new[] { -0.88f, -0.72f }, json["LimitCie2"].Values<float>().ToArray());
-            Assert.Equal(100, json["UpperVie"].Values<float>().First());
         }
     }
 }

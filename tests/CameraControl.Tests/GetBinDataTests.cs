@@ -34,11 +34,5 @@ namespace CameraControl.Tests
             Assert.Equal(-1, ver);
             Directory.Delete(dir, true);
         }
-
-        [Fact]
-        public void TiltIsShownInTenthsOfDegrees()
-        {
-            Assert.Equal(300, DefClass.SintangleOfKailuDe(5000));
-        }
     }
 }

@@ -137,8 +137,15 @@ namespace CameraControl.Tests
                 .OrderBy(t => t.Name)
                 .Select(t => new object[] { t.Name });
 
+        // CRC extras that were wrong in the packets, as the MAVLink spec gives them.
+        private static readonly Dictionary<string, byte> SpecCrcExtras = new Dictionary<string, byte>
+        {
+            { nameof(Gps2RawPacket), 87 }, { nameof(PowerStatusPacket), 203 }, { nameof(SerialControlPacket), 220 },
+            { nameof(Gps2RtkPacket), 226 }, { nameof(CameraSettingsPacket), 146 }, { nameof(StorageInformationPacket), 179 },
+        };
+
         /// <summary>
-        /// Every packet frames its payload under its own id and CRC extra, and a new packet of the
+        /// Every packet frames its payload under its own id and CRC extra (the spec's where listed above), and a new packet of the
         /// same type reads the payload back from that frame.
         /// </summary>
         [Theory]
@@ -162,7 +169,7 @@ namespace CameraControl.Tests
             Assert.Equal(id == null ? messageId : (int)id.GetValue(null), messageId);
             Assert.Equal(messageId, PacketV2Helper.GetMessageId(frame, 0));
             Assert.False(string.IsNullOrEmpty((string)Get(packet, "Name")));
-            Assert.True(PacketV2Helper.VerifyCrc(frame, 0, (byte)Call(packet, "GetCrcEtra")));
+            Assert.True(PacketV2Helper.VerifyCrc(frame, 0, SpecCrcExtras.TryGetValue(name, out var spec) ? spec : (byte)Call(packet, "GetCrcEtra")));
             var decoded = Activator.CreateInstance(type);
             Call(decoded, "DecodePayload", frame, PacketV2Helper.PaylodStartIndexInFrame, (int)PacketV2Helper.GetPayloadSize(frame, 0));
             var actual = new byte[300];

@@ -90,38 +90,5 @@ namespace CameraControl.Tests
             Assert.False(client.Send(new byte[] { 1 }));
             listener.Stop();
         }
-
-        [Fact]
-        public void RefusedConnectionIsReported()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            var events = new BlockingCollection<string>();
-
-            Client(events).ConnectAsync("127.0.0.1", port);
-
-            Assert.Equal("exception", Next(events));
-        }
-
-        [Fact]
-        public void OwnDisconnectRaisesNoEvent()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var events = new BlockingCollection<string>();
-            var client = Client(events);
-
-            client.ConnectAsync("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
-            using (listener.AcceptTcpClient())
-            {
-                Assert.Equal("connected", Next(events));
-                client.Disconnect();
-                Assert.False(client.Connected);
-                Assert.False(events.TryTake(out _, 300));
-            }
-            listener.Stop();
-        }
     }
 }

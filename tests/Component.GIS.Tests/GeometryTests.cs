@@ -73,19 +73,21 @@ namespace Component.GIS.Tests
         [Fact]
         public void LineMeasuresMovesAndTurns()
         {
-            var line = new Linelatlng(new UTMPos(0, 0, 50), new UTMPos(3, 4, 50));
+            var line = new Linelatlng(new UTMPos(500000, 4400000, 50), new UTMPos(500003, 4400004, 50));
             Assert.Equal(5, line.Length);
             Assert.Equal(Math.Atan2(3, 4), line.Bearing, 12);
             Assert.Equal(0.6, line.UnitVector.X, 12);
             Assert.Equal(0.8, line.UnitVector.Y, 12);
 
             var longer = line.Expend(5, 5);
-            Assert.Equal(-3, longer.P1.X, 9);
-            Assert.Equal(-4, longer.P1.Y, 9);
-            Assert.Equal(8, longer.P2.Y, 9);
+            Assert.Equal(499997, longer.P1.X, 9);
+            Assert.Equal(4399996, longer.P1.Y, 9);
+            Assert.Equal(4400008, longer.P2.Y, 9);
+            Assert.Equal(50, longer.P2.Zone);
             var moved = line.Offset(Math.PI / 2, 10);
-            Assert.Equal(13, moved.P2.X, 9);
-            Assert.Equal(4, moved.P2.Y, 9);
+            Assert.Equal(500013, moved.P2.X, 9);
+            Assert.Equal(4400004, moved.P2.Y, 9);
+            Assert.Equal(50, moved.P1.Zone);
             Assert.Equal(line.Bearing - Math.PI, line.Reverse().Bearing, 12);
             Assert.Equal(Math.PI, new Linelatlng(0, 1, 0, 0).Bearing);
             Assert.Throws<InvalidOperationException>(() => new Linelatlng(new UTMPos(0, 0, 50), new UTMPos(3, 4, 51)).Length);

@@ -10,6 +10,10 @@ namespace Component.GIS.Tests
         [Fact]
         public void PointsAndAreasHitCircleAndPolygonZones()
         {
+            // The authorisation gate stays closed here, so Init loads no zone.
+            NoFlyZoneAdmin.Init();
+            Assert.Empty(NoFlyZoneAdmin.Zones);
+
             // Zones as the loaders behind the authorisation gate would list them.
             var circle = new NoFlyZone { Type = "2", Radius = 1000, LatLngs = { new ZonePoint { X = 116.4, Y = 39.9 } } };
             var square = new NoFlyZone

@@ -44,6 +44,8 @@ namespace Component.Share.Tests
             Assert.Equal(0x12345678u, DataUtil.GEN_UINT32(new byte[] { 0, 0x78, 0x56, 0x34, 0x12 }, 1));
             Assert.True(DataUtil.BIT8_TST(DataUtil.BIT8_SET(0, 3), 3));
             Assert.Equal(0u, DataUtil.BIT32_CLR(DataUtil.BIT32_SET(0, 31), 31));
+            // The file-name stamp is the local time now as yyyyMMddHHmmss.
+            Assert.InRange(System.DateTime.ParseExact(TimeUtils.GetNowTimeString(), "yyyyMMddHHmmss", null), System.DateTime.Now.AddSeconds(-5), System.DateTime.Now);
         }
 
         [Fact]

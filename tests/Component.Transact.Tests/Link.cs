@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading;
 using Component.UAV;
 using UAVSim;
@@ -48,21 +47,6 @@ namespace Component.Transact.Tests
             item.BeginTransact(trans);
             Assert.True(done.Wait(5000));
             return status;
-        }
-
-        /// <summary>
-        /// Component.UObj leaves many object classes at type id 0, so they can't be told apart on
-        /// the link; each gets a free id of its own here, on the ground and on board alike.
-        /// </summary>
-        protected static void GiveTypeIds(UAVItem item, Aircraft aircraft)
-        {
-            var free = Enumerable.Range(1, 255).Where(i => item.UObjAdmin.Objs.All(o => o.TypeId != i)).GetEnumerator();
-            foreach (var uobj in item.UObjAdmin.Objs.Where(o => o.TypeId == 0).Skip(1))
-            {
-                Assert.True(free.MoveNext());
-                uobj.TypeId = (byte)free.Current;
-                aircraft.Objects.Objs.Single(o => o.GetType() == uobj.GetType() && o.InstId == uobj.InstId).TypeId = uobj.TypeId;
-            }
         }
 
         /// <summary>

@@ -49,5 +49,20 @@ namespace Component.Transact.Tests
                 Assert.Equal(0, aircraft.MissionVersion);
             }
         }
+
+        [Fact]
+        public void AnEmptyMissionIsNotStarted()
+        {
+            using (var aircraft = new Aircraft())
+            {
+                var item = Connect(aircraft);
+                var file = Path.GetTempFileName();
+                Assert.Same(Status.RspErr, Run(item, item.NewTransactSetMission(1, file)));
+                // Uploaded, then refused at the start.
+                Assert.Equal(1, aircraft.MissionVersion);
+                Assert.False(aircraft.MissionStarted);
+                File.Delete(file);
+            }
+        }
     }
 }

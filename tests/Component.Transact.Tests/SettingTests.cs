@@ -57,7 +57,6 @@ namespace Component.Transact.Tests
             using (var aircraft = new Aircraft())
             {
                 var item = Connect(aircraft);
-                GiveTypeIds(item, aircraft);
                 var settings = item.UObjAdmin.GetSettings();
                 foreach (var uobj in settings) uobj.SetValue(0, uobj.GetValue(0) + 1);
                 var file = Path.GetTempFileName();
@@ -85,7 +84,6 @@ namespace Component.Transact.Tests
             using (var aircraft = new Aircraft())
             {
                 var item = Connect(aircraft);
-                GiveTypeIds(item, aircraft);
                 // More than five changed objects and one that is the same on board.
                 var uobjs = item.UObjAdmin.GetSettings().Take(7).ToList();
                 Assert.Equal(7, uobjs.Count);

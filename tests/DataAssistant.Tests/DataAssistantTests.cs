@@ -51,7 +51,7 @@ namespace DataAssistant.Tests
         [Fact]
         public void TheLastSaveFolderComesBackFromSettingXml()
         {
-            DASetting.SavePath = _mDir;
+            DASetting.Load();
             DASetting.LastFilePath = @"D:\PhotoData";
             DASetting.Save();
             DASetting.LastFilePath = "";
@@ -59,7 +59,7 @@ namespace DataAssistant.Tests
             DASetting.Load();
 
             Assert.Equal(@"D:\PhotoData", DASetting.LastFilePath);
-            Assert.True(File.Exists(Path.Combine(_mDir, "Setting.xml")));
+            Assert.True(File.Exists(Path.Combine(DASetting.SavePath, "Setting.xml")));
         }
 
         [Fact]

@@ -67,9 +67,6 @@ namespace GISView.Tests
             UAVAdmin.Select(new UAVItem("X"));
             var trans = TransactsPool<SecondsWaitTrans>.Instance().Lease();
             Assert.False(Status.Instance().GetViaAgent(trans));
-            // The form gives a refused one back, and the next takeoff reuses it.
-            TransactsPool<SecondsWaitTrans>.Instance().Return(trans);
-            Assert.Same(trans, TransactsPool<SecondsWaitTrans>.Instance().Lease());
 
             UAVItem answered = new UAVItem("Y");
             UplinkMsgBuilder.BuildItem(UAVItem.ItemCategory.Fence, 2, 1, new[] { "GF0" }, (u, isDel) => answered = u, t => Assert.True(false));

@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using AerosimRC;
+using Component.Comm;
+using Component.TPLinkNS;
 using HILSim.AerosimRC;
 using Xunit;
 
@@ -50,13 +53,29 @@ namespace HILSim.Tests
             }
         }
 
+        /// <summary>The link's adapter: keeps what is written.</summary>
+        private class ByteAdapter : CommAdapter
+        {
+            public readonly List<byte> Written = new List<byte>();
+            public override bool Open() => true;
+            public override void Close() { }
+            public override bool IsOpened => true;
+            public override void WriteData(string text) { }
+            public override void WriteLine(string text) { }
+            public override void WriteData(byte[] buffer, int offset, int count) => Written.AddRange(buffer.Skip(offset).Take(count));
+        }
+
         [Fact]
         public void TheZPacksCarryTheStateAndTheFaultsChangeThem()
         {
             var data = new SimData { Lat = 30.5, Lng = 120.25, Alt = 12.5f, SpeedU = 1, Hdg = 90 };
             try
             {
+                var adapter = new ByteAdapter();
+                ZPackParser.Send(new TPLink(adapter), data);
                 var packs = ZPackParser.Pack(data);
+                // Each pack goes over the link as a DATA_AP frame of its channel.
+                Assert.Equal(packs.SelectMany(p => TPLinkHeader.Pack(MESSAGE.DATA_AP, p.Key, p.Value)), adapter.Written);
                 Assert.Equal(new byte[] { ZPackParser.ChGps, ZPackParser.ChSensor, ZPackParser.ChApv }, packs.Select(p => p.Key));
                 var gps = packs[0].Value;
                 Assert.Equal(25, gps.Length);

@@ -3,23 +3,15 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using HostShare.Cloud.Common;
-using HostShare.Cloud.DataModel;
 using Xunit;
 
 namespace HostShare.Tests
 {
     public class CloudTests
     {
-        [Fact]
-        public void CloudUrlPointsAtTheConfiguredServer()
-        {
-            Assert.Equal("http://127.0.0.1:8080/Cloud", GeneralMethod.GetCloudUrl());
-        }
-
         [Fact]
         public void TokenReadAtStartOpensTheChannelAndClearTokenDropsIt()
         {
@@ -34,31 +26,30 @@ namespace HostShare.Tests
         }
 
         [Fact]
-        public void SendPostPostsJsonAndReadsTheAnswer()
+        public void GetCaptchaAsksTheCloudToTextTheCode()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            // The cloud server setting points at this machine, where a listener answers.
+            HostShare.Service.ConfigurationManager.CloudServer = "127.0.0.1";
             var listener = new HttpListener();
-            listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+            listener.Prefixes.Add("http://127.0.0.1:8080/Cloud/");
             listener.Start();
             try
             {
-                string body = null;
+                string path = null, body = null;
                 var server = Task.Run(() =>
                 {
                     var ctx = listener.GetContext();
+                    path = ctx.Request.Url.AbsolutePath;
                     body = new StreamReader(ctx.Request.InputStream).ReadToEnd();
                     var answer = Encoding.UTF8.GetBytes("{\"succeed\":true}");
                     ctx.Response.OutputStream.Write(answer, 0, answer.Length);
                     ctx.Response.Close();
                 });
 
-                var res = GeneralMethod.SendPost($"http://127.0.0.1:{port}/Cloud/user/code", new User { mobile = "13800000000", havePassword = false });
+                Assert.True(GeneralMethod.GetCaptcha("13800000000", "", "register"));
 
                 server.Wait(5000);
-                Assert.True(res.succeed);
+                Assert.Equal("/Cloud/user/code", path);
                 Assert.Contains("\"mobile\":\"13800000000\"", body);
             }
             finally

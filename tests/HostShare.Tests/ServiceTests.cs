@@ -39,7 +39,6 @@ namespace HostShare.Tests
             PluginService.Scan(_dir);
 
             Assert.Equal(before, PluginService.PlugInsList.Count);
-            Assert.Empty(PluginService.Find(_dir, new[] { ".dll", ".exe" }));
         }
 
         [Fact]

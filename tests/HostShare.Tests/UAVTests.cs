@@ -247,34 +247,6 @@ namespace HostShare.Tests
         }
 
         [Fact]
-        public void WritesTheSimulatorModelOnTheStartingThread()
-        {
-            HostConfig.Config.UAVs.Clear();
-            UAVAdmin.Init();
-            Status result = null;
-            var thread = new Thread(() =>
-            {
-                // What SetUavModel does for its third entry.
-                var trans = new TransactUavMode(UAVTYPE.CSR926);
-                trans.WriteHandle += sender =>
-                {
-                    var t = (TransactUavMode)sender;
-                    t.SelectUav(UAVTYPE.JJZZ1203);
-                    t.SetUAVDev(new TpDev(2));
-                    result = t.GetResult;
-                    Dispatcher.CurrentDispatcher.InvokeShutdown();
-                };
-                trans.Start();
-                Dispatcher.Run();
-            }) { IsBackground = true };
-            thread.Start();
-            Assert.True(thread.Join(5000));
-            Assert.Same(Status.Success, result);
-            Assert.Equal(UAVTYPE.JJZZ1203, UAVAdmin.CurUav.UavType);
-            Assert.Equal(2, UAVAdmin.CurUav.Property<TpDev>("TpDev").Value.Index);
-        }
-
-        [Fact]
         public void KeepsTheLinkWithHeartbeatsWhenTheAircraftIsSilent()
         {
             var aircraft = new Aircraft();

@@ -40,6 +40,27 @@ namespace Insight.Tests
         }
 
         [Fact]
+        public void TheWatchListHoldsTheBuiltItemsUntilReplacedOrCleared()
+        {
+            ViewCtrller.FieldHandler build = id => id == 0 ? null : new WatchedItem { FieldId = id, FieldName = "F" + id };
+            ViewCtrller.FieldAddEvent += build;
+            try
+            {
+                ViewCtrller.Add(new List<uint> { 1, 0, 2 });
+                Assert.Equal(new uint[] { 1, 2 }, ViewCtrller.WatchedIds);
+                Assert.Equal(2u, ViewCtrller.Find("F2").FieldId);
+                ViewCtrller.Add(new List<uint> { 3 });
+                Assert.Equal(new uint[] { 3 }, ViewCtrller.WatchedIds);
+                ViewCtrller.Clear();
+                Assert.Empty(ViewCtrller.WatchedItems);
+            }
+            finally
+            {
+                ViewCtrller.FieldAddEvent -= build;
+            }
+        }
+
+        [Fact]
         public void TheGridsFieldsGoUpAndAreWatchedThroughTheFacade()
         {
             var done = new List<TransactBase>();

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using Xunit;
 
@@ -40,9 +41,34 @@ namespace Launcher.Tests
         }
 
         [Fact]
-        public void WaitAppExitReturnsForNamesThatAreNotRunning()
+        public void AFailedReplaceKeepsTheOldFileAndTheList()
         {
-            UpdateHelper.WaitAppExit("NoSuchProgramA,NoSuchProgramB");
+            Directory.CreateDirectory(_update);
+            File.WriteAllText(Path.Combine(Base, "upd-a.txt"), "old");
+            File.WriteAllText(Path.Combine(_update, "upd-a.txt"), "new a");
+            File.WriteAllLines(Path.Combine(_update, "UpdateFileInfo.txt"), new[] { "upd-a.txt$" });
+
+            // The staged file held open without sharing cannot be copied.
+            using (new FileStream(Path.Combine(_update, "upd-a.txt"), FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                UpdateHelper.UpdateSystem();
+
+            Assert.Equal("old", File.ReadAllText(Path.Combine(Base, "upd-a.txt")));
+            Assert.True(File.Exists(Path.Combine(_update, "UpdateFileInfo.txt")));
+            Assert.True(File.Exists(Path.Combine(_update, "upd-a.txt")));
+        }
+
+        [Fact]
+        public void WaitAppExitBlocksUntilTheNamedProgramHasExited()
+        {
+            var name = "w" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var path = Path.Combine(Path.GetTempPath(), name);
+            File.Copy("/bin/sleep", path);
+            var process = Process.Start(path, "1");
+
+            UpdateHelper.WaitAppExit("NoSuchProgram," + name);
+
+            Assert.True(process.HasExited);
+            File.Delete(path);
         }
     }
 }

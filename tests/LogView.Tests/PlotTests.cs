@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using LogView.SubView;
 using Xunit;
 
@@ -31,6 +32,20 @@ namespace LogView.Tests
             LogPlotUtil.AlignRange(ref start, ref stop);
             Assert.Equal(new DateTime(2024, 5, 1, 9, 59, 59, 500), start);
             Assert.Equal(new DateTime(2024, 5, 1, 10, 0, 1, 500), stop);
+        }
+
+        [Fact]
+        public void AxisCountsFromTheLoadedLogsFirstTime()
+        {
+            var pos = new DataTable("Pos");
+            pos.Columns.Add("Ts", typeof(double));
+            pos.Columns.Add("Utc", typeof(DateTime));
+            var t0 = new DateTime(2024, 5, 1, 8, 0, 0);
+            pos.Rows.Add(1.0, t0.AddSeconds(1));
+            pos.Rows.Add(2.5, t0.AddSeconds(2.5));
+            LogPlotUtil.LogTimeRange(pos, out var first, out var end);
+            Assert.Equal(t0, first);
+            Assert.Equal(t0.AddSeconds(2.5), end);
         }
     }
 }

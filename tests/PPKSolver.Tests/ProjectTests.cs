@@ -2,11 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Xunit;
 
 namespace PPKSolver.Tests
 {
-    /// <summary>The project file: the GNSS file lists and the project settings come back when the project is opened again.</summary>
+    /// <summary>The solve: the rover against its base through the engine (the stand-in under stubs/ALppk).</summary>
     public class ProjectTests : IDisposable
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "PPKProject" + Guid.NewGuid().ToString("N"));
@@ -31,42 +32,25 @@ namespace PPKSolver.Tests
             "> 2024 03 15 02 30  0.0000000  0  1\n";
 
         [Fact]
-        public void AddedFile_IsReadFromItsHeader_AndTheListComesBackFromTheProject()
+        public void Solve_GivesTheRoverThePointsOfTheEnginesResult()
         {
-            var obs = Path.Combine(_dir, "rover.24o");
-            File.WriteAllText(obs, Header);
-            var prj = Path.Combine(_dir, "a.ppk");
-            Workbench.Load(prj);
-            ObjectStorage.Store("ROVER-DATA1", new List<GnssFileItem> { new GnssFileItem(obs) });
-            ObjectStorage.Store("ROVER-VER", 1L);
+            var rover = Path.Combine(_dir, "rover.24o");
+            File.WriteAllText(rover, Header);
+            Workbench.Load(Path.Combine(_dir, "a.ppk"));
+            var pub = SolverDataPubSub.Instance;
+            pub.SelectedRevFile = new GnssFileItem(rover);
+            pub.BaseFiles = new List<GnssFileItem> { new GnssFileItem(rover) };
+            var done = new ManualResetEventSlim();
+            PPKHelper.Instance.ProcDoneEvent += p => done.Set();
 
-            Workbench.Load(prj);
-            var item = ObjectStorage.Restore<List<GnssFileItem>>("ROVER-DATA" + ObjectStorage.GetInt64("ROVER-VER")).Single();
-            Assert.Equal(("TRIMBLE R10", "TRM55971.00     NONE", 1.0), (item.RecType, item.AntType, item.SampleRate));
-            Assert.Equal(new DateTime(2024, 3, 15, 3, 0, 30, 500), item.EndEp);
-            Assert.Equal(1.5, item.AntDeltaHEN[0]);
-            Assert.Equal(39.6, item.PosBLH[0] * 180 / Math.PI, 1);
-            Assert.Equal(115.9, item.PosBLH[1] * 180 / Math.PI, 1);
-            Assert.Equal("rover.24o", item.ToString());
-        }
+            PPKHelper.Instance.LoadData();
+            PPKHelper.Instance.Processing();
 
-        [Fact]
-        public void SavedSettings_ComeBackWithTheProject_AndANewProjectStartsFromTheDefaults()
-        {
-            var prj = Path.Combine(_dir, "b.ppk");
-            Workbench.Load(prj);
-            var set = Workbench.CurPrj.Set;
-            set.CoorType = 1;
-            set.BasalLa = -2148744.3969;
-            set.Constellation.ATable = "0S2";
-            set.SaveConfig();
-
-            Workbench.Load(Path.Combine(_dir, "c.ppk"));
-            Assert.Equal(("012", 0), (Workbench.CurPrj.Set.Constellation.ATable, Workbench.CurPrj.Set.CoorType));
-            Assert.Equal(5, Workbench.CurPrj.Set.StopAng * 57.2958, 3);
-
-            Workbench.Load(prj);
-            Assert.Equal((1, -2148744.3969, "0S2"), (Workbench.CurPrj.Set.CoorType, Workbench.CurPrj.Set.BasalLa, Workbench.CurPrj.Set.Constellation.ATable));
+            Assert.True(done.Wait(10000));
+            var points = pub.SelectedRevFile.RevisedPoints;
+            Assert.Equal(1831, points.Count);
+            Assert.Equal((9000.0, 5), (points[0].UtcTime, points[0].Code));
+            Assert.Equal(1831, pub.SelectedRevFile.OutputLine.Count);
         }
     }
 }

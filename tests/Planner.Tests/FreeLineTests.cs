@@ -47,9 +47,9 @@ namespace Planner.Tests
             table.Rows.Add(117.1, 40.1, "120.5");
             table.Rows.Add(117.0, 40.0, "90");
 
-            var list = FreeLineEdit.GetPosList(table);
-            Assert.Equal(new[] { 100, 120.5, 90 }, list.Select(p => p.Alt).ToArray());
-            Assert.Equal(2, new HashSet<AbsPos>(list).Count);
+            Assert.True(FreeLineEdit.HasRepeatedPositions(table));
+            table.Rows.RemoveAt(2);
+            Assert.False(FreeLineEdit.HasRepeatedPositions(table));
         }
     }
 }

@@ -70,23 +70,23 @@ namespace Planner.Tests
         }
 
         [Fact]
-        public void ThePlannersSetsAreTheSettingsUnderOtherNames()
+        public void RouteSetNamesTakeOnlyLettersDigitsAndUnderscores()
         {
-            var setting = Task().Setting;
-            setting.TaskSet.DesignedAlt = 250.8;
-            setting.OtherSet.VoyageMapPrec = 0.5f;
-            setting.TaskSet.UseResolution = true;
-            Assert.Equal(250, setting.Alt);
-            Assert.Equal(0.5f, setting.VoyageRate);
+            Assert.True(new[] { "a", "Z", "7", "_" }.All(CombineRule.IsNameChar));
+            Assert.False(new[] { "-", " ", "区" }.Any(CombineRule.IsNameChar));
+        }
 
-            // A copy keeps its own sets: changing it leaves the original as it was.
-            setting.Copy(out var copy);
-            Assert.True(PlanSetting.CompareValue(setting, copy));
-            copy.TaskSet.UseResolution = false;
-            copy.TaskSet.DesignedAlt = 120;
-            Assert.True(setting.TaskSet.UseResolution);
-            Assert.Equal(250, setting.Alt);
-            Assert.False(PlanSetting.CompareValue(setting, copy));
+        [Fact]
+        public void SelectedTasksMovedToTheTopOrBottomKeepTheirOrder()
+        {
+            var region = new PlanRegion("区域-1");
+            var t = Enumerable.Range(0, 4).Select(i => new PlanTask(i.ToString(), region, new Linelatlng[0])).ToArray();
+            var items = new System.Collections.ArrayList(t);
+
+            CombineRule.MoveTop(items, new[] { t[3], t[2] });
+            Assert.Equal(new[] { t[2], t[3], t[0], t[1] }, items.Cast<PlanTask>());
+            CombineRule.MoveBottom(items, new[] { t[3], t[2] });
+            Assert.Equal(t, items.Cast<PlanTask>());
         }
     }
 }

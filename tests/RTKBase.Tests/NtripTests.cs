@@ -24,7 +24,7 @@ namespace RTKBase.Tests
             "STR;BASE2;Base B;RTCM 3.3;1074(1);2;GPS;SNIP;CHN;39.61;115.90;1;0;sNTRIP;none;B;N;9600;\r\n" +
             "ENDSOURCETABLE\r\n";
 
-        private static readonly byte[] Request = Encoding.UTF8.GetBytes("GET / HTTP/1.1\r\nUser-Agent: NTRIP test\r\nAuthorization: Basic dTpw\r\n\r");
+        private static readonly byte[] Request = Encoding.UTF8.GetBytes("GET / HTTP/1.1\r\nUser-Agent: NTRIP test\r\nAuthorization: Basic dTpw\r\n\r\n");
 
         private readonly TcpListener _caster = new TcpListener(IPAddress.Loopback, 0);
 
@@ -49,7 +49,7 @@ namespace RTKBase.Tests
                 var stream = client.GetStream();
                 var request = new StringBuilder();
                 int b;
-                while (!request.ToString().Contains("\r\n\r") && (b = stream.ReadByte()) >= 0)
+                while (!request.ToString().Contains("\r\n\r\n") && (b = stream.ReadByte()) >= 0)
                     request.Append((char)b);
                 stream.Write(answer, 0, answer.Length);
                 if (!close)

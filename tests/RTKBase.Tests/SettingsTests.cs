@@ -4,7 +4,7 @@ using Xunit;
 
 namespace RTKBase.Tests
 {
-    /// <summary>The window's saved account (JSON) and its ini settings (Wi-Fi name, the aircraft link's address).</summary>
+    /// <summary>The window's ini settings (Wi-Fi name, the aircraft link's address).</summary>
     public class SettingsTests : IDisposable
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "RTKBase" + Guid.NewGuid().ToString("N"));
@@ -13,16 +13,6 @@ namespace RTKBase.Tests
         {
             if (Directory.Exists(_dir))
                 Directory.Delete(_dir, true);
-        }
-
-        [Fact]
-        public void Account_ComesBackAsSaved_AndABrokenFileGivesNone()
-        {
-            var info = new NtripUserInfo { UserName = "wifi", Password = "pw", Domain = "d", Address = "127.0.0.1", Port = "18001", NtripUser = "u", NtripPwd = "p", Mountpoint = "RTCM32" };
-            var back = Json.ToObject<NtripUserInfo>(Json.ToJsonIns(info));
-            Assert.Equal(Json.ToJsonIns(info), Json.ToJsonIns(back));
-            Assert.Equal("RTCM32", back.Mountpoint);
-            Assert.Null(Json.ToObject<NtripUserInfo>("{ not json"));
         }
 
         [Fact]

@@ -1,5 +1,8 @@
 using System;
 using System.Threading;
+using Component.Share;
+using Component.TPLinkNS;
+using Component.UAV;
 using Component.UObj;
 using HostShare;
 using HostShare.UAV;
@@ -11,7 +14,21 @@ namespace RTView.Tests
     public class RTViewTests
     {
         [Fact]
-        public void TheSelectedAircraftIsReadAsAUavWithItsTelemetry()
+        public void TelemetryTextShowsDegreesAWrappedHeadingAndTheLinksGpsState()
+        {
+            var text = RTViewUtil.TlmText(new Vector3D(1.0, 0, -Math.PI / 2), 30.5, 120.5,
+                new NEDVector { N = 1.23456, E = 2, D = -12.5 }, new NEDVector { N = 3, E = 4, D = -1 });
+            Assert.Equal("Roll: 57.30, Pitch: 0.00, Heading: 270.00\nLat: 30.5, Lon: 120.5\nN: 1.235, E: 2, D: -12.5\n" +
+                         "Vx: 3.000, Vy: 4.000, Vd: -1.000, V:5.000", text);
+
+            var msg = new TPLINK_SYS_STATUS { gps_state = 3, total_gnss_satnum = 12 };
+            Assert.Equal("GPS:3>SATNUM 12", RTViewUtil.GpsText(msg));
+            msg.mcu_sleep_state = 1;
+            Assert.Equal("GPS:3,Standby>SATNUM 12", RTViewUtil.GpsText(msg));
+        }
+
+        [Fact]
+        public void ATriggerButtonsTagStartsItsPatternOnTheAircraft()
         {
             using (var aircraft = new Aircraft(UAVTYPE.RESERVE, 30.5, 120.5))
             {
@@ -20,14 +37,20 @@ namespace RTView.Tests
                 UAVAdmin.Init();
                 try
                 {
-                    // The panel reads a RESERVE aircraft as a Component.UAV.UAV.
-                    var uav = UAVAdmin.CurUav as Component.UAV.UAV;
-                    Assert.NotNull(uav);
+                    var uav = UAVAdmin.CurUav;
                     uav.BeginConnect();
                     var until = DateTime.Now.AddSeconds(5);
-                    while (uav.Latitude != 30.5 && DateTime.Now < until) Thread.Sleep(10);
-                    Assert.Equal(30.5, uav.Latitude);
-                    Assert.Equal(120.5, uav.Longitude);
+                    while (uav.Property<UavOperState>("UavOperState").Value != UavOperState.Connected && DateTime.Now < until) Thread.Sleep(10);
+
+                    // The aircraft runs a pattern only in the air.
+                    UAVUtil.DoArm();
+                    while (!aircraft.Armed && DateTime.Now < until) Thread.Sleep(10);
+                    UAVUtil.DoTakeOff();
+                    while ((!aircraft.Airborne || uav.IsTransacting()) && DateTime.Now < until) Thread.Sleep(10);
+
+                    RTViewUtil.Trigger("3_4", uav);
+                    while (aircraft.Pattern != 4 && DateTime.Now < until) Thread.Sleep(10);
+                    Assert.Equal(4, aircraft.Pattern);
                 }
                 finally
                 {

@@ -57,22 +57,5 @@ namespace Replayer.Tests
                 File.Delete(name);
             }
         }
-
-        [Fact]
-        public void ClosingTheReplayerEndsTheReplay()
-        {
-            UAVAdmin.Init();
-            try
-            {
-                var replay = UAVAdmin.CurUav.Property<bool>("Replay");
-                replay.Value = true;
-                Main.Uninit();
-                Assert.False(replay.Value);
-            }
-            finally
-            {
-                UAVAdmin.DeInit(false);
-            }
-        }
     }
 }

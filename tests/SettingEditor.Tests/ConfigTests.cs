@@ -45,7 +45,7 @@ namespace SettingEditor.Tests
             Assert.Equal("Rudder, from Yaw Rate", fixedWing.GetPidLoopInfo(4).Name);
             Assert.Null(fixedWing.GetPidLoopInfo(7));
             Assert.Equal(Component.UObj.VTOL.PidType.PidNames[7], vtol.GetPidLoopInfo(7).Name);
-            Assert.Null(UObjAdmin.Create(UAVTYPE.MULTIROTOR, false).GetPidLoopInfo(0));
+            Assert.Equal("THR_FROM_ACC_Z", UObjAdmin.Create(UAVTYPE.MULTIROTOR, false).GetPidLoopInfo(3).Name);
 
             Assert.True(vtol.SetPidLoopInfo(7, new PidLoopInfo { Kp = 0.5f, Cutoff = 20, Min = -1 }));
             var info = vtol.GetPidLoopInfo(7);

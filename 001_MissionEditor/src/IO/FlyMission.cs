@@ -23,8 +23,6 @@ namespace Component.Mission.IO
 
         public List<FlyCmdItem> Frames { get; } = new List<FlyCmdItem>();
 
-        public TransactBase Transact { get; private set; }
-
         public void LoadFromJson(string json)
         {
             var msg = JsonLoader.JsonToMsg<MsgMission>(json);
@@ -67,7 +65,6 @@ namespace Component.Mission.IO
         /// </summary>
         public void SetTransact(TransactBase tact)
         {
-            Transact = tact;
             if (tact is TransactSetMission set && !KeepFile)
                 set.EvTransactDone += s => File.Delete(set.MisFile);
             if (tact is TransactGetMission get)

@@ -9,15 +9,9 @@ namespace Component.Mission.IO
     {
         public UAVMisFile(int misId, bool keepFile, uint chainCode)
         {
-            MisId = misId;
             KeepFile = keepFile;
-            ChainCode = chainCode;
         }
 
-        public int MisId { get; }
-
         public override bool KeepFile { get; }
-
-        public uint ChainCode { get; }
     }
 }

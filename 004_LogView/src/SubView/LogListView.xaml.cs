@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 
 using HelperForWin32;
+using LogView.Entity;
 
 namespace LogView.SubView
 {
@@ -21,6 +22,13 @@ namespace LogView.SubView
         }
 
         bool _mIsRending;
+
+        /// <summary>
+        /// A field "table#column" of the bound log is picked or dropped, the fields of a table
+        /// are cleared, a position row is picked.
+        /// </summary>
+        internal event Action<object, string> FieldAdd, FieldDel, FieldClear;
+        internal event Action<object> LogRowSelected;
 
         /// <summary>
         /// Names of the log viewer's settings, read through N.Setting. (Nested here: a class
@@ -40,6 +48,11 @@ namespace LogView.SubView
 
         private void OnLogFileSelectedChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
+            if (this.ListLogFiles.SelectedItem is DataRowView row)
+            {
+                LogRowSelected?.Invoke(new LogDocument.LogRow { Ts = row["Ts"] as double? });
+                return;
+            }
             FileInfo file = this.ListLogFiles.SelectedItem as FileInfo;
             // A cleared selection, as after ScanFiles swaps ItemsSource, gives a null item, so
             // nothing is opened then.
@@ -67,13 +80,32 @@ namespace LogView.SubView
         /// </summary>
         internal void BindView(string dirNm, DataTable posDt)
         {
+            ClearData();
+            // The numeric columns of the log's timed tables are the fields to plot.
+            _mIsRending = true;
+            this.ListFields.ItemsSource = posDt?.DataSet.Tables.Cast<DataTable>().Where(t => t.Columns.Contains("Ts"))
+                .SelectMany(t => t.Columns.Cast<DataColumn>().Where(c => c.DataType == typeof(double) && c.ColumnName != "Ts")
+                    .Select(c => t.TableName + "#" + c.Ordinal)).ToArray();
+            _mIsRending = false;
             this.ToolTip = dirNm;
             this.ListLogFiles.DisplayMemberPath = "Utc";
             this.ListLogFiles.ItemsSource = posDt?.DefaultView;
         }
 
+        private void OnFieldSelectedChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (_mIsRending) return;
+            foreach (string field in e.AddedItems) FieldAdd?.Invoke(this, field);
+            foreach (string field in e.RemovedItems) FieldDel?.Invoke(this, LogPlotUtil.GetSeriesName(field, out _));
+        }
+
         internal void ClearData()
         {
+            _mIsRending = true;
+            foreach (var name in ((this.ListFields.ItemsSource as string[]) ?? new string[0]).Select(f => LogPlotUtil.GetSeriesName(f, out _)).Distinct())
+                FieldClear?.Invoke(this, name);
+            this.ListFields.ItemsSource = null;
+            _mIsRending = false;
             this.ToolTip = null;
             this.ListLogFiles.DisplayMemberPath = null;
             this.ListLogFiles.ItemsSource = null;

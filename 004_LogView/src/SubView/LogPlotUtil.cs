@@ -1,4 +1,6 @@
 using System;
+using System.Data;
+using System.Linq;
 
 namespace LogView.SubView
 {
@@ -18,6 +20,16 @@ namespace LogView.SubView
                 int.TryParse(s[1], out colIndex);
             }
             return s[0];
+        }
+
+        /// <summary>
+        /// The time a log's Ts counts from (the Utc of Ts 0) and the Utc of its last record.
+        /// </summary>
+        public static void LogTimeRange(DataTable dt, out DateTime first, out DateTime end)
+        {
+            var rows = dt.Rows.Cast<DataRow>().ToArray();
+            first = rows.Min(r => ((DateTime)r["Utc"]).AddSeconds(-(double)r["Ts"]));
+            end = rows.Max(r => (DateTime)r["Utc"]);
         }
 
         public static void AlignRange(ref DateTime start, ref DateTime stop)

@@ -40,7 +40,17 @@ namespace LogView.SubView
             InitializeComponent();
         }
 
-        void OnLogRowSelected(object sender)
+        /// <summary>
+        /// Takes the time span of a loaded log (its positions) for the DateTime axis.
+        /// </summary>
+        internal void BindLog(System.Data.DataTable posDt)
+        {
+            if (posDt == null || posDt.Rows.Count == 0) return;
+            LogTimeRange(posDt, out _mFirstTime, out _mEndTime);
+            XAxis.VisibleRange = new DateRange(_mFirstTime, _mEndTime);
+        }
+
+        internal void OnLogRowSelected(object sender)
         {
             var row = sender as LogDocument.LogRow;
             if (row == null) return;
@@ -48,7 +58,7 @@ namespace LogView.SubView
             if (row.Ts != null) mChart.ScrollToXPosition((double)row.Ts);
         }
 
-        void OnFieldClear(object sender, string name)
+        internal void OnFieldClear(object sender, string name)
         {
             var i = 0;
             // The index only advances when nothing is removed, because RemoveAt shifts the next
@@ -70,7 +80,7 @@ namespace LogView.SubView
             }
         }
 
-        void OnFieldDel(object sender, string name)
+        internal void OnFieldDel(object sender, string name)
         {
             // Unlike OnFieldClear, this removes only the first series whose base name matches.
             var i = 0;
@@ -89,7 +99,7 @@ namespace LogView.SubView
             }
         }
 
-        void OnFieldAdd(object sender, string name)
+        internal void OnFieldAdd(object sender, string name)
         {
             var series = CreateFieldLine(name);
             if (series != null) mChart.RenderableSeries.Add(series);

@@ -177,6 +177,7 @@ public partial class WinAbout : MetroWindow
     /// </summary>
     private void BtnFirmware_OnClick(object sender, RoutedEventArgs e)
     {
+        new HostShare.Cloud.WinFirmware { Owner = this, DtFirmware = _mDtFirmware }.ShowDialog();
     }
     /// <summary>
     /// 设置飞机类型

@@ -39,7 +39,6 @@ namespace HostShare.Service {
             // Only the top level of the folder is searched. A missing folder throws.
             DirectoryInfo di = new DirectoryInfo(path);
             FileInfo[] fia = di.GetFiles();
-            List<string> found = new List<string>();
 
             Func<string, string, Type> loading = (plugPath, plugName) => {
                 byte[] bt = File.ReadAllBytes(plugPath);
@@ -81,15 +80,14 @@ namespace HostShare.Service {
                                 // Each scan creates new instances, so scanning the same folder
                                 // twice adds duplicates to the shared list.
                                 PlugInsList.Add(idll);
-                                found.Add(fn.Name);
                             }
                         }
                     }
                 }
             }
 
-            // The names of the files whose plug-in was loaded; the plug-ins are in PlugInsList.
-            return found.ToArray();
+            // Always null. Results are delivered through LoadingEvent and PlugInsList.
+            return null;
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-// Stand-in for the SilkMapCore library (not served here): the zone point type of NoFlyZone.
 namespace SilkMapCore
 {
     /// <summary>A zone corner or centre: X is the longitude, Y the latitude, in degrees.</summary>

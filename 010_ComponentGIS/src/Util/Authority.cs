@@ -2,7 +2,7 @@ namespace Component.Util
 {
     public static class Authority
     {
-        /// <summary>Set by the authorisation of the running program; "valid" once it is granted.</summary>
-        public static string USERNAME { get; set; }
+        /// <summary>"valid" once the authorisation of the running program grants it; nothing here grants it.</summary>
+        public static string USERNAME { get; }
     }
 }

@@ -5,6 +5,6 @@ namespace Component.Util
         /// <summary>
         /// True only inside the real, licensed application; false until that program says so.
         /// </summary>
-        public static bool IsRealApp { get; set; }
+        public static bool IsRealApp { get; }
     }
 }

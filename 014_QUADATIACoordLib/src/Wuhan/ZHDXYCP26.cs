@@ -1,5 +1,3 @@
-using QUADATIA.CoordLib;
-
 namespace QUADATIA.Wuhan
 {
     /// <summary>
@@ -12,23 +10,16 @@ namespace QUADATIA.Wuhan
         public int nPolyFitObjectID;
         public int nPolyBicubicFitObjectID;
 
-        public ParaPolyRegression PolyRegression;
-        public ParaPolyFit PolyFit;
-        public ParaPolyFit PolyBicubicFit;
-
         public void CreatePolyRegression()
         {
-            PolyRegression = new ParaPolyRegression();
         }
 
         public void CreatePolyFit()
         {
-            PolyFit = new ParaPolyFit();
         }
 
         public void CreatePolyBicubicFit()
         {
-            PolyBicubicFit = new ParaPolyFit();
         }
     }
 }

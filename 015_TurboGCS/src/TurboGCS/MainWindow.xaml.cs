@@ -69,7 +69,7 @@ namespace TurboGCS
             {
                 Dispatcher?.Invoke(() =>
                 {
-                    UAVUtil.TransMonitor.Close();
+                    UAVUtil.TransMonitor.Hide();
                     InfoBox.Error(info);
                 });
             };
@@ -690,6 +690,8 @@ namespace TurboGCS
                 _mNotifier.Dispose();
 
                 UAVAdmin.DeInit(true);
+                // The shared transfer monitor is only ever hidden; closing it lets the app end.
+                UAVUtil.TransMonitor.Close();
 
                 // Closing a plugin window runs its Closed handler, which removes it from
                 // _mExFormPlugIn, so the list is walked from the end.

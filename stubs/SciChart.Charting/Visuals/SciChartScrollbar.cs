@@ -30,7 +30,7 @@ namespace SciChart.Charting.Visuals
 
         private void OnVisibleRangeChanged(object sender, EventArgs e)
         {
-            SelectedRangeChanged?.Invoke(this, new SelectedRangeChangedEventArgs(((AxisBase)sender).VisibleRange));
+            SelectedRangeChanged?.Invoke(this, new SelectedRangeChangedEventArgs());
         }
     }
 }

@@ -15,7 +15,6 @@ using System.Runtime.CompilerServices;
 using System.Diagnostics;
 using Microsoft.Win32;
 using PointLatLng = GMap.NET.PointLatLng;
-using MapType = GMap.NET.MapType;
 using MessageBoxResult = MahApps.Metro.Controls.Dialogs.MessageDialogResult;
 
 namespace HostShare.GMap.MapTools

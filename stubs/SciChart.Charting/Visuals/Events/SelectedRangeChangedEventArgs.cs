@@ -1,17 +1,10 @@
-// Stand-in for SciChart (SciChart.Charting.Visuals.Events.SelectedRangeChangedEventArgs): the range
-// a scrollbar now selects.
+// Stand-in for SciChart (SciChart.Charting.Visuals.Events.SelectedRangeChangedEventArgs): a scrollbar's
+// range changed.
 using System;
-using SciChart.Data.Model;
 
 namespace SciChart.Charting.Visuals.Events
 {
     public class SelectedRangeChangedEventArgs : EventArgs
     {
-        public SelectedRangeChangedEventArgs(IRange selectedRange)
-        {
-            SelectedRange = selectedRange;
-        }
-
-        public IRange SelectedRange { get; }
     }
 }

@@ -1,3 +1,5 @@
+// Stand-in for the Cowboy.Sockets TCP client (not served here), compiled into CameraControl beside
+// its own TcpServerDisconnected/ExceptionOccurred event args.
 using System;
 
 namespace CameraControl
