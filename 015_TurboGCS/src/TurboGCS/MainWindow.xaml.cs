@@ -624,6 +624,11 @@ namespace TurboGCS
         /// <summary>
         /// 打开无人机管理对话框
         /// </summary>
+        private void OnMenuPrjClick(object sender, RoutedEventArgs e)
+        {
+            new HostShare.Survey.PrjBrowser { Owner = this }.ShowDialog();
+        }
+
         private void OnBtnSettingClick(object sender, RoutedEventArgs e)
         {
             Window win = new WinUAVManager() { Owner = this };
