@@ -10,8 +10,6 @@ using Component.Survey;
 using HostShare.GUI;
 using System.Windows;
 using System.Windows.Controls;
-using HostShare.UAV;
-using Newtonsoft.Json;
 
 namespace GISView
 {
@@ -65,22 +63,33 @@ namespace GISView
 
         internal void ScanPosFileOnBoard()
         {
-            var uav = UAVAdmin.CurUav;
+            var trans = new TransactGetLogMeta("ScanPosData", null, true);
+            trans.State = true;
+            trans.Enable = true;
+            trans.SaveStatus = 0;
+            trans.IsAppend = false;
+
+            _mCurList = HostDataCenter.BoardPath;
             // ItemsSource is cleared before Items.Clear, because Items cannot be modified while
             // ItemsSource is set.
             ListPosOnBoard.ItemsSource = null;
             ListPosOnBoard.Items.Clear();
 
-            // Both lists are already emptied here, so without a connected aircraft the drone list
-            // stays empty and no request is sent.
-            if (uav == null || !uav.IsConnected) return;
+            // Both lists are already emptied here, so without Properties the drone list stays
+            // empty and no request is sent.
+            if (HostComponent.Properties == null) return;
 
-            var trans = new TransactGetPosList(uav);
-            trans.EvTransactDone += s => OnTransGetLogMetaMsg(trans);
+            lock (HostComponent.Properties)
+            {
+                // Removing before adding keeps one registration when a scan is started again
+                // before the previous one finished.
+                HostComponent.Properties.RemoveHandler(Status.Keys.MetaTag, OnTransGetLogMetaMsg);
+                HostComponent.Properties.AddHandler(Status.Keys.MetaTag, OnTransGetLogMetaMsg);
+            }
 
             SetProgress(true, "正在扫描无人机端数据。。。", 30);
 
-            uav.BeginTransact(trans);
+            HostComponent.Send(trans);
         }
 
         internal void ScanPosFileOnDisk(string path = null)
@@ -149,33 +158,75 @@ namespace GISView
 
         private void OnTransGetLogMetaMsg(TransactBase sender)
         {
-            var trans = (TransactGetPosList)sender;
-            if (!trans.TransactSucc)
-            {
-                SetProgress(false, "Failed: 无人机数据扫描失败。", 0);
-                return;
-            }
+            // Every transaction posted under MetaTag reaches this handler, so it acts only on
+            // enabled scan transactions.
+            if (sender == null || !sender.Enable) return;
+            if (sender.Action != MetaKey.Transact.ScanPosFile) return;
 
-            var metas = trans.Items;
-            Dispatcher.Invoke(() =>
+            var trans = (TransactGetLogMeta)sender;
+            switch (trans.Step)
             {
-                // Only the last 50 entries are shown. With 120 metas, indices 70 to 119 are
-                // added.
-                var start = metas.Length < 50 ? 0 : metas.Length - 50;
-                for (var i = start; i < metas.Length; i++)
-                {
-                    var meta = metas[i];
-                    var list = new ListBoxItem()
+                case TransactGetLogMeta.StepCode.OrderList:
                     {
-                        Content = new UAVItemRender(meta),
-                        Foreground = UAVItemRender.Foreground,
-                        FontFamily = UAVItemRender.FontDigital,
-                        ToolTip = meta.Name,
-                    };
-                    ListPosOnBoard.Items.Add(list);
-                }
-            });
-            SetProgress(false);
+                        if (trans.State)
+                        {
+                            // If the start time does not parse, TryParse sets _mStartTime to
+                            // DateTime.MinValue.
+                            DateTime.TryParse(trans.SyncStartTime, out _mStartTime);
+                            trans.GetMetasPull(_mStartTime, 100, "4",
+                                TransactGetLogMeta.StepCode.DumpList);
+                        }
+                        else
+                        {
+                            SetProgress(false, "Failed: 无人机数据扫描失败。", 0);
+                        }
+                    }
+                    break;
+
+                case TransactGetLogMeta.StepCode.DumpList:
+                    {
+                        if (trans.State)
+                        {
+                            var metas = trans.GetLogMetaList();
+                            // When no list arrives, it pulls again asking for a single entry and
+                            // keeps waiting at DumpList.
+                            if (metas == null)
+                            {
+                                trans.GetMetasPull(_mStartTime, 1, "4",
+                                    TransactGetLogMeta.StepCode.DumpList);
+                                break;
+                            }
+                            lock (HostComponent.Properties)
+                            {
+                                // Only the last 50 entries are shown. With 120 metas, indices 70
+                                // to 119 are added.
+                                var start = metas.Count < 50 ? 0 : metas.Count - 50;
+                                for (var i = start; i < metas.Count; i++)
+                                {
+                                    var meta = metas[i];
+                                    var list = new ListBoxItem()
+                                    {
+                                        Content = new UAVItemRender(meta),
+                                        Foreground = UAVItemRender.Foreground,
+                                        FontFamily = UAVItemRender.FontDigital,
+                                        ToolTip = meta.Name,
+                                    };
+                                    ListPosOnBoard.Items.Add(list);
+                                }
+                            }
+                            SetProgress(false);
+
+                            // The handler is removed only after a successful dump. On failure it
+                            // stays registered.
+                            HostComponent.Properties.RemoveHandler(Status.Keys.MetaTag, OnTransGetLogMetaMsg);
+                        }
+                        else
+                        {
+                            SetProgress(false, "Failed: 日志扫描失败。", 0);
+                        }
+                    }
+                    break;
+            }
         }
 
         private void BtnDownload_OnClick(object sender, RoutedEventArgs e)
@@ -191,39 +242,78 @@ namespace GISView
             var item = (ListBoxItem) ListPosOnBoard.SelectedItem;
             _mCurList = ((UAVItemRender) item.Content).SaveName;
 
-            var uav = UAVAdmin.CurUav;
-            if (uav == null || !uav.IsConnected) return;
-            var trans = uav.NewTransactReadLogData("ScanPosData", ((UAVItemRender)item.Content).Meta);
-            _mStartTime = DateTime.Now;
-            trans.EvTransactMsg += OnTransGetPosDataMsg;
+            var trans = new TransactGetLogMeta("ScanPosData", false);
+            // _mStartTime also serves as the base for the three-minute timeout in
+            // OnTransGetPosDataMsg.
+            DateTime.TryParse(_mCurList, out _mStartTime);
+            trans.SyncStartOrder = _mCurList;
+            trans.State = true;
+            trans.Enable = true;
+            lock (HostComponent.Properties)
+            {
+                HostComponent.Properties.AddHandler(Status.Keys.MetaTag, OnTransGetPosDataMsg);
+            }
 
             SetProgress(true, "正在下载日志。。。", 10);
-            uav.BeginTransact(trans);
+            HostComponent.Send(trans);
         }
 
         private void OnTransGetPosDataMsg(TransactBase sender)
         {
-            var trans = (TransactGetLogData)sender;
-            if (trans.State.Event != TransEvent.END)
-            {
-                // The progress value runs from 10 to 99 with the transaction's percent.
-                SetProgress(true, "继续下载日志。。。", 10 + trans.Percent * 89 / 100);
-                return;
-            }
-            if (!trans.TransactSucc)
-            {
-                SetProgress(false, "Failed: " + trans.RspError, 0);
-                return;
-            }
+            if (sender == null || !sender.Enable) return;
+            if (sender.Action != MetaKey.Transact.ScanPosFile) return;
 
-            // The link gives the log's descriptor; its positions are the track the station
-            // received, one JSON line each, under the log's name in the board data folder.
-            var fn = BoardDataCtrl.BoardDataPath + Str.GetFilePosPath() + _mCurList + "." + Str.GNssData;
-            Directory.CreateDirectory(Path.GetDirectoryName(fn));
-            File.WriteAllLines(fn, trans.GetPosDat().Select(p => JsonConvert.SerializeObject(new JsObj { LLA0 = new[] { p.Lat, p.Lng, p.Alt } })));
-            HostComponent.LogMessageFormat("位置数据下载完成，用时{0}秒，文件存储于: {1}", (int)(DateTime.Now - _mStartTime).TotalSeconds, fn);
-            SetProgress(false, "完成 日志下载。", 100);
-            Dispatcher.Invoke(() => ScanPosFileOnDisk());
+            var trans = (TransactGetLogMeta)sender;
+            switch (trans.Step)
+            {
+                case TransactGetLogMeta.StepCode.OrderList:
+                    {
+                        if (trans.State)
+                        {
+                            trans.GetMetasPull(_mStartTime, 1, "4",
+                                TransactGetLogMeta.StepCode.PullPosData);
+                        }
+                        else
+                        {
+                            SetProgress(false, "Failed: 日志扫描失败。", 0);
+                        }
+                    }
+                    break;
+
+                case TransactGetLogMeta.StepCode.PullPosData:
+                    {
+                        if (trans.State)
+                        {
+                            SetProgress(false, "完成 日志下载。", 100);
+                            ScanPosFileOnDisk();
+                            HostComponent.Properties.RemoveHandler(Status.Keys.MetaTag,
+                                OnTransGetPosDataMsg);
+                        }
+                        else
+                        {
+                            _mStepTime = DateTime.Now;
+                            var span = _mStepTime - _mStartTime;
+                            // After more than three minutes since _mStartTime, polling stops
+                            // without another request.
+                            if (span.TotalMinutes > 3)
+                            {
+                                _mStartTime = _mStepTime;
+                                SetProgress(false, "Timeout: 日志下载结束。", 100);
+                                break;
+                            }
+
+                            // The progress value runs from 10 to 99. At 45 s it is 10 + 45 * 90 /
+                            // 180 = 32, using integer division.
+                            var val = 10 + ((int)span.TotalSeconds % 180) * 90 / 180;
+                            SetProgress(true, "继续下载日志。。。", val);
+
+                            // While State is false, the same transaction is polled again. Each
+                            // reply comes back through this handler.
+                            HostComponent.Send(trans.PullNewMsg());
+                        }
+                    }
+                    break;
+            }
         }
 
         private void BtnExport_OnClick(object sender, RoutedEventArgs e)
@@ -325,10 +415,29 @@ namespace GISView
             // The branch depends on the button text, which must match the Content set in the XAML.
             if ((string)btn.Content == "清空无人机列表")
             {
-                // The aircraft's whole POS list is cleared, whatever is selected.
-                _mStartTime = DateTime.Now;
+                // With no selection, SyncStartOrder is null and _mStartTime falls to
+                // DateTime.MinValue.
+                _mCurList = null;
+                numbers = ListPosOnBoard.SelectedItems.Count;
+                if (numbers > 0)
+                {
+                    var item = (ListBoxItem)ListPosOnBoard.SelectedItems[0];
+                    _mCurList = ((UAVItemRender)item.Content).SaveName;
+                }
+
+                var trans = new TransactGetLogMeta("ClearPosFileOnBoard", true);
+                DateTime.TryParse(_mCurList, out _mStartTime);
+                trans.SyncStartOrder = _mCurList;
+                trans.State = true;
+                trans.Enable = true;
+
+                lock (HostComponent.Properties)
+                {
+                    HostComponent.Properties.AddHandler(Status.Keys.MetaTag, OnTransactClearLogMsg);
+                }
+
                 SetProgress(true, "正在清理无人机数据。。。", 10);
-                UAVUtil.ClearPosData(OnTransactClearLogMsg);
+                HostComponent.Send(trans);
             }
             else
             {
@@ -409,23 +518,46 @@ namespace GISView
 
         private void OnTransactClearLogMsg(TransactBase sender)
         {
-            if (sender == null || sender.State.Event != TransEvent.END) return;
+            if (sender == null || !sender.Enable) return;
+            if (sender.Action != MetaKey.Transact.ClearPosFile) return;
 
-            // The whole branch runs on the UI thread. The nested Dispatcher.Invoke in SetProgress
+            var trans = (TransactGetLogMeta)sender;
+            // The whole switch runs on the UI thread. The nested Dispatcher.Invoke in SetProgress
             // then runs inline.
             Dispatcher.Invoke(() =>
             {
-                if (sender.TransactSucc)
+                switch (trans.Step)
                 {
-                    SetProgress(false, "完成 无人机数据列表清理。", 100);
-                    ScanPosFileOnBoard();
-                }
-                else
-                {
-                    _mStepTime = DateTime.Now;
-                    SetProgress(false, "Timeout: 无人机数据列表清理结束", 100);
-                    // On failure the disk list is rescanned from the root path.
-                    ScanPosFileOnDisk();
+                    case TransactGetLogMeta.StepCode.OrderList:
+                        {
+                            if (trans.State)
+                            {
+                                SetProgress(false, "完成 无人机数据列表清理。", 100);
+                                HostComponent.Properties.RemoveHandler(Status.Keys.MetaTag, OnTransactClearLogMsg);
+                            }
+                            else
+                            {
+                                _mStepTime = DateTime.Now;
+                                var span = _mStepTime - _mStartTime;
+                                if (span.TotalMinutes > 3)
+                                {
+                                    _mStartTime = DateTime.Now;
+                                    SetProgress(false, "Timeout: 无人机数据列表清理结束", 100);
+                                    // On timeout the disk list is rescanned from the root path.
+                                    ScanPosFileOnDisk();
+                                    break;
+                                }
+
+                                // The progress value runs from 10 to 99. At 150 s it is 10 + 150 *
+                                // 90 / 200 = 77.
+                                var val = 10 + (int)(span.TotalSeconds % 200) * 90 / 200;
+                                SetProgress(true, "继续清理。。。", val);
+
+                                HostComponent.Send(trans.PullNewMsg());
+                            }
+
+                        }
+                        break;
                 }
             });
         }

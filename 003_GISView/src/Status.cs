@@ -11,6 +11,14 @@ namespace GISView
 
         public static Status Instance() => _mInstance;
 
+        public static class Keys
+        {
+            /// <summary>
+            /// Tag of the handlers that get the messages of the log transactions.
+            /// </summary>
+            public const string MetaTag = "MetaTag";
+        }
+
         /// <summary>
         /// Gives the transaction the selected aircraft; false when none is selected or it is not
         /// connected.

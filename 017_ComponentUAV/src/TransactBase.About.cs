@@ -12,5 +12,15 @@ namespace Component.UAV
         public double Lat { get; set; }
 
         public double Lng { get; set; }
+
+        /// <summary>
+        /// False: the pages that get this transaction's messages leave it alone.
+        /// </summary>
+        public bool Enable { get; set; }
+
+        /// <summary>
+        /// What the transaction does, as the pages that get its messages tell it apart.
+        /// </summary>
+        public string Action { get; set; }
     }
 }

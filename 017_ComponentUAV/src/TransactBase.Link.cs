@@ -87,7 +87,7 @@ namespace Component.UAV
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected void OnPropertyChanged(string name, object value)
         {
-            _mAttachUav.SetProperty(name, value);
+            _mAttachUav?.SetProperty(name, value);
             if (name != UAVItem.PropNameTransactStepInfo) return;
             _mStepMsg?.Invoke(this);
             _mEvTransactMsg?.Invoke(this);

@@ -18,7 +18,7 @@ namespace Component.UAV
         private bool _mIsDone;
         private string _mDescription;
 
-        private readonly UAVItem _mAttachUav;
+        private UAVItem _mAttachUav;
         private Status _mCurStatus;
         private object _mTag;
         private int _mTimeout;
@@ -72,6 +72,32 @@ namespace Component.UAV
 
             if (lnk != null)
                 lnk.Rsp += OnRspReceived;
+        }
+
+        /// <summary>
+        /// A transaction made without an aircraft: it runs on the one AttachTo gives it when it is
+        /// sent (the selected one).
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected TransactBase()
+        {
+            _mTransTmr = new Timer();
+            _mTransTmr.Elapsed += TransactTmrElapsed;
+            _mStepSem = new Semaphore(0, 1);
+        }
+
+        /// <summary>
+        /// Gives a transaction made without an aircraft the aircraft and link it runs on; one that
+        /// has an aircraft keeps it.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void AttachTo(UAVItem aItem)
+        {
+            if (_mAttachUav != null || aItem == null) return;
+            _mAttachUav = aItem;
+            CurLink = aItem.DataLink;
+            if (CurLink != null)
+                CurLink.Rsp += OnRspReceived;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

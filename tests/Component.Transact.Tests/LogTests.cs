@@ -54,5 +54,32 @@ namespace Component.Transact.Tests
                 Assert.Equal("240502_093000_2", pos.Items[1].Name);
             }
         }
+
+        [Fact]
+        public void ThePosPageStepsListThePosFilesThenPullOne()
+        {
+            using (var aircraft = new Aircraft())
+            {
+                var item = Connect(aircraft);
+                aircraft.Logs.Add(Tuple.Create(new DateTime(2024, 5, 1, 9, 30, 0), 100u));
+                aircraft.Logs.Add(Tuple.Create(new DateTime(2024, 5, 2, 9, 30, 0), 200u));
+
+                // As the POS page drives them: the list from its start time, then the file it names.
+                var scan = new TransactGetLogMeta("ScanPosData", null, true);
+                scan.StepMsg += t => { if (scan.Step == TransactGetLogMeta.StepCode.OrderList && scan.State)
+                    scan.GetMetasPull(DateTime.Parse(scan.SyncStartTime), 100, "4", TransactGetLogMeta.StepCode.DumpList); };
+                scan.AttachTo(item);
+                Assert.Same(Status.Success, Run(item, scan));
+                Assert.Equal("2024-05-01 09:30:00", scan.SyncStartTime);
+                Assert.Equal(new[] { "240501_093000_1", "240502_093000_2" }, scan.GetLogMetaList().Select(m => m.Name));
+
+                var pull = new TransactGetLogMeta("ScanPosData", false) { SyncStartOrder = "240502_093000_2" };
+                pull.StepMsg += t => { if (pull.Step == TransactGetLogMeta.StepCode.OrderList)
+                    pull.GetMetasPull(DateTime.MinValue, 1, "4", TransactGetLogMeta.StepCode.PullPosData); };
+                pull.AttachTo(item);
+                Assert.Same(Status.Success, Run(item, pull));
+                Assert.Equal(1u << 16, pull.Pulled.Meta.Addr);
+            }
+        }
     }
 }
