@@ -50,13 +50,11 @@ namespace GISView
             Delegate handlers;
             lock (Properties) handlers = Properties[Status.Keys.MetaTag];
             if (handlers == null) return;
-            if (System.Windows.Application.Current == null) handlers.DynamicInvoke(trans);
-            else RaiseOnUi(handlers, trans);
+            // The pages' handlers fill their lists, so they run on the UI thread.
+            var app = System.Windows.Application.Current;
+            if (app == null) handlers.DynamicInvoke(trans);
+            else app.Dispatcher.Invoke(() => handlers.DynamicInvoke(trans));
         }
-
-        // The pages' handlers fill their lists, so they run on the UI thread.
-        private static void RaiseOnUi(Delegate handlers, TransactBase trans) =>
-            System.Windows.Application.Current.Dispatcher.Invoke(() => handlers.DynamicInvoke(trans));
 
         /// <summary>
         /// The positions of a pulled POS file, the track the station received, one JSON line each,
