@@ -284,11 +284,11 @@ namespace Component.GIS
             DTEDData ddata = null;
             var st = System.AppDomain.CurrentDomain.BaseDirectory + "DTED";
             {
-                // E.g. lat 39.6, lng 116.4 gives "40N116E", because the format strings round.
+                // A tile is named by its south-west corner: e.g. lat 39.6, lng 116.4 gives "39N116E".
                 string strHgtFilename = string.Format(@"{0}{5}{1}{2}{3}{4}",
-                st, Math.Abs(lat) >= 1 ? Math.Abs(lat).ToString("#0") : "0",
+                st, Math.Abs(Math.Floor(lat)) >= 1 ? Math.Abs(Math.Floor(lat)).ToString("#0") : "0",
                 (lat < 0) ? "S" : "N",
-                 Math.Abs(lng) >= 1 ? Math.Abs(lng).ToString("#00") : "0",
+                 Math.Abs(Math.Floor(lng)) >= 1 ? Math.Abs(Math.Floor(lng)).ToString("#00") : "0",
                  (lng < 0) ? "W" : "E", Path.DirectorySeparatorChar);
 
                 var fis = Directory.GetFiles(st, "*.dt*", SearchOption.AllDirectories);

@@ -505,8 +505,11 @@ namespace Component.UObj
         {
             var uobj = GetUObj(TypeId(fieldId), InstId(fieldId));
 
+            // A typed object unboxes to its member's own type, so the value comes in that type;
+            // one that doesn't fit stays a double, which the object's check refuses.
             return uobj != null &&
-                   uobj.SetValue(MemId(fieldId), val);
+                   uobj.SetValue(MemId(fieldId), uobj.MemberMetaData.TryGetValue(MemId(fieldId), out var meta) && meta.IsValidValue(val)
+                       ? Convert.ChangeType(val, meta.ElemType, CultureInfo.InvariantCulture) : val);
         }
 
         public int GetValue(uint fieldId, byte[] pData, int startIndex)

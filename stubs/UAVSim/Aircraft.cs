@@ -129,9 +129,12 @@ namespace UAVSim
         /// </summary>
         public void Dispose()
         {
-            _mStopped = true;
+            lock (_mLock)
+            {
+                _mStopped = true;
+                _mSocket.Close();
+            }
             _mTlmTimer.Dispose();
-            _mSocket.Close();
         }
 
         private void RxLoop()

@@ -49,6 +49,8 @@ namespace Component.GIS.Tests
                 var rsp = DTED.GetAlt(40 + 180.5 / 600, 116 + 120.5 / 600);
                 Assert.Equal(ResultState.Success, rsp.ResultState);
                 Assert.Equal(1481.5, rsp.Alt, 9);
+                // The north-east half of the tile is found under the same name.
+                Assert.Equal(2201.5, DTED.GetAlt(40 + 420.5 / 600, 116 + 360.5 / 600).Alt, 9);
                 Assert.Equal(ResultState.NotFound, DTED.GetAlt(-20, -60).ResultState);
             }
             finally

@@ -38,6 +38,21 @@ namespace Component.Mission.Tests
         }
 
         [Fact]
+        public void ShortFramesDownloadedInPartsKeepTheirLastField()
+        {
+            // Two 24-byte frames as the aircraft streams them: head, then item head and frame each.
+            var lines = new[] { "Flyto 100 39.9,116.4 8", "Flyto 80 39.8,116.3 6" };
+            var stream = new byte[Plan.PlanParser.HeadLenth].Concat(lines.SelectMany(l => new byte[Plan.PlanParser.ItemHeadLenth]
+                .Concat(MissionParser.Compile(l, null)[0].GetBytes().Take(24)))).ToArray();
+            stream[0] = 2;
+            Plan.Waypoint[] items = null;
+            for (var offset = 0; offset < stream.Length; offset += 30)
+                items = Plan.PlanParser.OverloadMissionItem(items, BitConverter.GetBytes((ushort)offset).Concat(stream.Skip(offset).Take(30)).ToArray());
+            Assert.False(Plan.PlanParser.IsGeocoded(items[0]));
+            Assert.Equal(string.Join("", lines.Select(l => l + NL)), MissionParser.Reverse(items));
+        }
+
+        [Fact]
         public void FrameHoldsTheFieldsAndFollowsAnEditedParameter()
         {
             var cmd = MissionParser.Compile("Delay 1 7 5 100 -3", null)[0];

@@ -71,6 +71,11 @@ namespace Component.UObj.Tests
             Assert.Same(adm.GetUObj<UObjCamState>(), adm.MemberVar.CamState);
             Assert.NotNull(adm.GetUObj<VTOL.UObjAvoidSetting>());
             Assert.Null(adm.GetUObj<COPTER.UObjAvoidSetting>());
+            // A grid edit comes as a double; the typed object takes it in its member's type.
+            var angle = UObjAdmin.FieldId(adm.GetUObj<VTOL.UObjAvoidSetting>(), 4);
+            Assert.True(adm.SetValue(angle, -12.0));
+            Assert.Equal((short)-12, adm.GetValue(angle));
+            Assert.False(adm.SetValue(angle, 40000.0));
             Assert.IsType<FIXEDWING.UObjAdminEx>(UObjAdmin.Create(UAVTYPE.FIXEDWING, false));
             Assert.All(UObjAdmin.Create(UAVTYPE.MULTIROTOR, true).Objs,
                 u => Assert.Equal(UAttri.CfgType.READ_WRITE, u.Attri.Cfg));

@@ -620,15 +620,15 @@ namespace TurboGCS
         }
         #endregion
 
-        #region ============== UAV 快捷功能 ==============
-        /// <summary>
-        /// 打开无人机管理对话框
-        /// </summary>
         private void OnMenuPrjClick(object sender, RoutedEventArgs e)
         {
             new HostShare.Survey.PrjBrowser { Owner = this }.ShowDialog();
         }
 
+        #region ============== UAV 快捷功能 ==============
+        /// <summary>
+        /// 打开无人机管理对话框
+        /// </summary>
         private void OnBtnSettingClick(object sender, RoutedEventArgs e)
         {
             Window win = new WinUAVManager() { Owner = this };

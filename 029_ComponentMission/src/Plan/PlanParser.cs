@@ -16,10 +16,10 @@ namespace Component.Mission.Plan
         public const int ItemHeadLenth = 19 + 1;
 
         /// <summary>
-        /// Whether the waypoint is a whole frame with its position block (Extra), 36 bytes, not the
-        /// 24-byte one.
+        /// Whether the waypoint is a whole frame with its position block, 36 bytes, not the 24-byte
+        /// one, whose frame ends after byte 23.
         /// </summary>
-        public static bool IsGeocoded(Waypoint wp) => wp.Extra != null;
+        public static bool IsGeocoded(Waypoint wp) => wp.Geocoded;
 
         /// <summary>
         /// Puts one part of the stream into the waypoints: a part with the head makes them anew
@@ -31,7 +31,7 @@ namespace Component.Mission.Plan
             int offset = BitConverter.ToUInt16(part, 0);
             var bytes = part.Skip(2).ToArray();
             if (offset == 0 && bytes.Length >= 3 && (items == null || items.Length != BitConverter.ToUInt16(bytes, 0)))
-                items = Enumerable.Range(0, BitConverter.ToUInt16(bytes, 0)).Select(i => new Waypoint { Extra = bytes[2] != 0 ? new AnyValue() : null }).ToArray();
+                items = Enumerable.Range(0, BitConverter.ToUInt16(bytes, 0)).Select(i => new Waypoint { Geocoded = bytes[2] != 0 }).ToArray();
             if (items == null || items.Length == 0) return items ?? new Waypoint[0];
 
             var geocoded = IsGeocoded(items[0]);
@@ -44,7 +44,6 @@ namespace Component.Mission.Plan
                 for (var p = Math.Max(start, offset); p < Math.Min(start + size, offset + bytes.Length); p++)
                     frame[p - start] = bytes[p - offset];
                 items[k].SetBytes(frame);
-                if (!geocoded) items[k].Extra = null;
             }
             return items;
         }

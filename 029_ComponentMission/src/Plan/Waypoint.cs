@@ -5,5 +5,7 @@ namespace Component.Mission.Plan
     /// </summary>
     public class Waypoint : FlyCmdItem
     {
+        /// <summary>Whether it comes as a whole 36-byte frame, not the 24-byte one.</summary>
+        public bool Geocoded { get; set; }
     }
 }
