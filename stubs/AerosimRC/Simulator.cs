@@ -1,7 +1,7 @@
 // Stand-in for the AeroSIM-RC simulator with its plug-in, which cannot be had here. It listens on a
 // loopback UDP port; each Step moves the aircraft along its velocity and sends a DataFromPlugIn
-// packet (Pack 4, 204 bytes) to the station last heard, and it keeps the outputs of the last
-// DataToPlugIn packet (38 bytes) it received.
+// packet (Pack 4, 204 bytes) to the station configured in the plug-in, or else to the one last
+// heard, and it keeps the outputs of the last DataToPlugIn packet (38 bytes) it received.
 using System;
 using System.IO;
 using System.Linq;
@@ -17,9 +17,13 @@ namespace AerosimRC
         private readonly UdpClient _mSocket = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
         private IPEndPoint _mStation;
 
-        public Simulator(uint magicNum)
+        /// <summary>
+        /// The plug-in sends to station from the start; without one, to the station last heard.
+        /// </summary>
+        public Simulator(uint magicNum, IPEndPoint station = null)
         {
             MagicNum = magicNum;
+            _mStation = station;
             Port = ((IPEndPoint)_mSocket.Client.LocalEndPoint).Port;
             new Thread(RxLoop) { IsBackground = true }.Start();
         }

@@ -4,7 +4,9 @@
 // operator's server), parameters, a guide target, a mission and a flight log list, answers
 // heartbeat, field, parameter, object, command, user telemetry, mission, log, position list,
 // flight controller message and setting board requests from what it holds and receives, and
-// pushes telemetry records of its state to the last station heard.
+// pushes telemetry records of its state (position, motion, state) to the last station heard. In
+// a hardware-in-the-loop run it takes the simulator's GPS, sensor, attitude and battery packs into
+// its state and answers each attitude pack with its outputs.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -35,6 +37,9 @@ namespace UAVSim
         private const int StreamHead = 42, ItemHead = 20, Frame = 36;
         // Field ids of the guide target (type 0xE1): latitude, longitude, altitude.
         private const uint GuideLat = 0xE1000000, GuideLng = 0xE1010000, GuideAlt = 0xE1020000;
+        // Pass-through channels of a hardware-in-the-loop run: the simulator's packs in, outputs out.
+        private const byte ChGps = 0x10, ChApv = 0x12, ChBat = 0x13, ChOutput = 0x14;
+        private const double MetersPerDegree = 111319.49;
 
         private readonly UdpClient _mSocket;
         private readonly Thread _mRxThread;
@@ -60,6 +65,11 @@ namespace UAVSim
             Drone.Member.State = 1;
             Drone.Member.OpStatus = Drone.Finished;
             Objects.UpdateUObj(Drone);
+            // The setting instances the parameter pages address beyond those of its type: battery
+            // 2, servos 2 to 4 and the type's PID loops.
+            Objects.Instance(typeof(UObjBatSetting), 1);
+            for (var i = 1; i < 4; i++) Objects.Instance(typeof(UObjServoSetting), i);
+            for (var i = 0; Objects.GetPidLoopInfo(i) != null; i++) { }
             SettingBoard = new SettingBoard(Objects);
             Home = new[] { lat, lng, alt };
             Position = (double[])Home.Clone();
@@ -107,6 +117,25 @@ namespace UAVSim
         public double[] LandPoint { get; private set; }
 
         public bool Armed { get; private set; }
+
+        /// <summary>Roll, pitch, yaw (rad).</summary>
+        public double[] Attitude { get; private set; } = new double[3];
+
+        /// <summary>Speed north, east, down (m/s).</summary>
+        public double[] Velocity { get; private set; } = new double[3];
+
+        /// <summary>Battery left (%), and the voltage of a simulated battery fault.</summary>
+        public double Battery { get; } = 100;
+
+        public float FaultVolt { get; private set; }
+
+        public int Satellites { get; private set; } = 12;
+
+        /// <summary>Servo outputs (PWM, us); the third, the throttle, follows the flight state.</summary>
+        public ushort[] Outputs { get; } = { 1500, 1500, 1000, 1500, 1500, 1500, 1500, 1500 };
+
+        /// <summary>Throttle (%): off while disarmed, idle on the ground, half in the air.</summary>
+        public double Throttle => !Armed ? 0 : Airborne ? 50 : 10;
 
         public bool Airborne { get; private set; }
 
@@ -192,6 +221,9 @@ namespace UAVSim
                     return;
                 case DataAp when code == SettingBoard.Channel && data.Length > 0:
                     foreach (var answer in SettingBoard.Answer(data)) Send(DataAp, code, answer);
+                    return;
+                case DataAp when code >= ChGps && code <= ChBat:
+                    Hil(code, data);
                     return;
                 case DataAp when code == MsgChannel && data.Length >= 4:
                     Send(DataAp, code, new byte[] { 1, data[1], data[2], data[3], Message(data[2], data[3], Tlv(data.Skip(4).ToArray())) ? Ok : Fail });
@@ -478,6 +510,40 @@ namespace UAVSim
             }
         }
 
+        /// <summary>
+        /// A simulator pack: GPS (lng, lat, alt, speed north/east/down, heading, satellites),
+        /// sensors (nothing kept), attitude (roll, pitch, yaw in degrees), which the outputs
+        /// answer, and the fault voltage of the battery.
+        /// </summary>
+        private void Hil(byte ch, byte[] data)
+        {
+            switch (ch)
+            {
+                case ChGps when data.Length >= 24:
+                    Position = new[] { BitConverter.ToInt32(data, 4) * 1e-7, BitConverter.ToInt32(data, 0) * 1e-7, BitConverter.ToInt32(data, 8) * 1e-3 };
+                    Velocity = Enumerable.Range(0, 3).Select(i => BitConverter.ToInt16(data, 12 + 2 * i) * 0.01).ToArray();
+                    Satellites = BitConverter.ToInt32(data, 20);
+                    return;
+                case ChApv when data.Length >= 12:
+                    Attitude = new[] { BitConverter.ToSingle(data, 0), BitConverter.ToSingle(data, 4), BitConverter.ToSingle(data, 8) * Math.PI / 180 };
+                    var pwm = Outputs.Select((o, i) => i == 2 ? (ushort)(1000 + Throttle * 10) : o);
+                    Send(DataAp, ChOutput, pwm.SelectMany(BitConverter.GetBytes).Concat(new[] { (byte)(Armed ? 1 : 0), Stage }).ToArray());
+                    return;
+                case ChBat when data.Length >= 4:
+                    FaultVolt = BitConverter.ToSingle(data, 0);
+                    return;
+            }
+        }
+
+        /// <summary>The flight stage: 2 in the air, else 0.</summary>
+        private byte Stage => (byte)(Airborne ? 2 : 0);
+
+        /// <summary>A position as north, east, down (m) from home.</summary>
+        private double[] Ned(double[] p) => new[]
+        {
+            (p[0] - Home[0]) * MetersPerDegree, (p[1] - Home[1]) * MetersPerDegree * Math.Cos(Home[0] * Math.PI / 180), Home[2] - p[2]
+        };
+
         private byte[] LogMeta(int index, Tuple<DateTime, uint> log)
         {
             var t = log.Item1;
@@ -491,8 +557,8 @@ namespace UAVSim
         }
 
         /// <summary>
-        /// Moves a fifth of the way to the target, then sends the position (EStd1), the state
-        /// (EStd3) and the registered user telemetry when due.
+        /// Moves a fifth of the way to the target, heading where it goes, then sends the position
+        /// (EStd1), the motion (EStd2), the state (EStd3) and the registered user telemetry when due.
         /// </summary>
         private void OnTlmTimer(object state)
         {
@@ -500,9 +566,16 @@ namespace UAVSim
             {
                 if (_mStation == null || _mStopped) return;
                 if (Target != null)
-                    Position = Position.Select((p, i) => Math.Abs(Target[i] - p) < 1e-7 ? Target[i] : p + (Target[i] - p) / 5).ToArray();
+                {
+                    var next = Position.Select((p, i) => Math.Abs(Target[i] - p) < 1e-7 ? Target[i] : p + (Target[i] - p) / 5).ToArray();
+                    Velocity = Ned(next).Zip(Ned(Position), (a, b) => (a - b) * 1000 / TelemetryMs).ToArray();
+                    if (Velocity[0] != 0 || Velocity[1] != 0) Attitude = new[] { 0, 0, Math.Atan2(Velocity[1], Velocity[0]) };
+                    Position = next;
+                }
+                var motion = Attitude.Concat(Ned(Position)).Concat(Velocity).Concat(new[] { Home[2], Throttle, Battery, Stage, Satellites });
                 var sent = SendTlm(1, string.Join(",", Position.Select(p => p.ToString("R", CultureInfo.InvariantCulture))))
-                           + SendTlm(3, $"0,1,{(Airborne ? 2 : 0)},0,{Pattern},{MissionVersion}");
+                           + SendTlm(2, string.Join(",", motion.Select(v => v.ToString("0.######", CultureInfo.InvariantCulture))))
+                           + SendTlm(3, $"0,1,{Stage},0,{Pattern},{MissionVersion}");
                 if (Armed) Logs[Logs.Count - 1] = Tuple.Create(Logs[Logs.Count - 1].Item1, Logs[Logs.Count - 1].Item2 + (uint)sent);
 
                 if (_mUsrTlmHz <= 0 || (DateTime.Now - _mUsrTlmLast).TotalMilliseconds < 1000.0 / _mUsrTlmHz) return;

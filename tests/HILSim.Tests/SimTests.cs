@@ -2,11 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using AerosimRC;
 using Component.Comm;
 using Component.TPLinkNS;
+using Component.UAV;
+using Component.UObj;
 using HILSim.AerosimRC;
+using HostShare;
+using HostShare.UAV;
+using UAVSim;
 using Xunit;
 
 namespace HILSim.Tests
@@ -49,6 +56,62 @@ namespace HILSim.Tests
                 finally
                 {
                     sim.Dispose();
+                }
+            }
+        }
+
+        [Fact]
+        public void AStepCarriesTheSimulatorsStateToTheAircraftAndItsOutputsBack()
+        {
+            // The station the HIL window listens on, where the plug-in sends from the start.
+            var probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+            var hilPort = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
+            probe.Close();
+            using (var aircraft = new Aircraft(UAVTYPE.RESERVE, 30.5, 120.25))
+            using (var simulator = new Simulator(AerosimRCSim.MagicNum, new IPEndPoint(IPAddress.Loopback, hilPort)) { Lat = 30.6, Lng = 120.3, Alt = 80, VelN = 2 })
+            {
+                HostConfig.Config.UAVs.Clear();
+                HostConfig.Config.UAVs.Add(new UAVConfig { Name = "U1", Type = UAVTYPE.RESERVE, ConnName = $"13;127.0.0.1;{aircraft.Port};127.0.0.1;0;" });
+                UAVAdmin.Init();
+                var sim = new AerosimRCSim();
+                try
+                {
+                    var uav = UAVAdmin.CurUav;
+                    uav.BeginConnect();
+                    SpinWait.SpinUntil(() => uav.IsConnected, 5000);
+                    UAVUtil.DoArm();
+                    SpinWait.SpinUntil(() => aircraft.Armed, 5000);
+
+                    // Joined as the HIL window joins them.
+                    var data = new SimData { OutputCh = new int[8] };
+                    var outputs = 0;
+                    sim.RcvSimPacketEvent += (s, dt) =>
+                    {
+                        if (!sim.GetDataFromSim(ref data)) return;
+                        ZPackParser.Send(uav.DataLink, data);
+                        sim.SetDataToSim(data);
+                    };
+                    uav.DataLink.PacketReceived += (lnk, packet, len) => { if (ZPackParser.Parse(packet, len, data)) outputs++; };
+                    Assert.True(sim.Setup($"13;127.0.0.1;{simulator.Port};127.0.0.1;{hilPort};"));
+
+                    Assert.True(simulator.Step(0.5));
+                    SpinWait.SpinUntil(() => outputs == 1, 3000);
+                    Assert.Equal(30.6 + 1 / 111319.49, aircraft.Position[0], 7);
+                    Assert.Equal(120.3, aircraft.Position[1], 7);
+                    Assert.Equal(80, aircraft.Position[2], 3);
+                    Assert.Equal(new[] { 1500, 1500, 1100, 1500, 1500, 1500, 1500, 1500 }, data.OutputCh);
+                    Assert.Equal(0, data.ActLocked);
+
+                    // The next step brings the outputs to the simulator.
+                    Assert.True(simulator.Step(0.5));
+                    SpinWait.SpinUntil(() => simulator.Received == 2, 3000);
+                    Assert.Equal(new[] { 0f, 0f, -0.8f }, simulator.Channels.Take(3));
+                    Assert.True(simulator.Armed);
+                }
+                finally
+                {
+                    sim.Dispose();
+                    UAVAdmin.DeInit(false);
                 }
             }
         }

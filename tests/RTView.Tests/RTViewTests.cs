@@ -28,7 +28,7 @@ namespace RTView.Tests
         }
 
         [Fact]
-        public void ATriggerButtonsTagStartsItsPatternOnTheAircraft()
+        public void TheFlyingAircraftsPanelShowsHeightAndClimbAndATriggerButtonStartsItsPattern()
         {
             using (var aircraft = new Aircraft(UAVTYPE.RESERVE, 30.5, 120.5))
             {
@@ -47,6 +47,20 @@ namespace RTView.Tests
                     while (!aircraft.Armed && DateTime.Now < until) Thread.Sleep(10);
                     UAVUtil.DoTakeOff();
                     while ((!aircraft.Airborne || uav.IsTransacting()) && DateTime.Now < until) Thread.Sleep(10);
+
+                    // Climbing to the takeoff altitude, as the panel reads the aircraft.
+                    var flying = (Component.UAV.UAV)uav;
+                    while (flying.Position.D > -10 && DateTime.Now < until) Thread.Sleep(10);
+                    var posi = flying.Position;
+                    var vel = flying.Velocity;
+                    Assert.InRange(-posi.D, 10, aircraft.TakeoffAlt);
+                    Assert.True(vel.D < 0);
+                    Assert.Equal(aircraft.Home[2], flying.HomeAlt);
+                    Assert.Equal(50, flying.Throttle);
+                    Assert.Equal(12, flying.NSV);
+                    var text = RTViewUtil.TlmText(flying.Attitude, flying.Latitude, flying.Longitude, posi, vel);
+                    Assert.Contains($"D: {Math.Round(posi.D, 3)}", text);
+                    Assert.Contains($"Vd: {vel.D:F3}", text);
 
                     RTViewUtil.Trigger("3_4", uav);
                     while (aircraft.Pattern != 4 && DateTime.Now < until) Thread.Sleep(10);
