@@ -8,6 +8,7 @@ using Component.UObj;
 using System.Windows;
 using SciChart.Charting.Visuals.Axes;
 using Component.Transact;
+using Component.UAV;
 using SciChart.Charting;
 using SciChart.Charting.Common.Extensions;
 using SciChart.Charting.Visuals;
@@ -37,6 +38,8 @@ namespace Insight
             };
             ViewCtrller.FieldClearEvent += Reset;
             ViewCtrller.ChartClearEvent += Reset;
+            // Each field download, as the watch runs every second, adds the watched values.
+            Facade.TransactMsg += t => { if (t is TransactReadField && t.TransactSucc) UpdateUObj(); };
         }
 
         void OnFieldAdd(WatchedItem item)
@@ -53,6 +56,7 @@ namespace Insight
 
         internal void UpdateUObj()
         {
+            ViewCtrller.UpdateUObj(Facade.UObjAdmin, System.DateTime.Now);
         }
         internal void Reset()
         {

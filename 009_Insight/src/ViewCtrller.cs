@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Component.UAV;
+using Component.UObj;
 
 namespace Insight
 {
@@ -79,6 +80,16 @@ namespace Insight
         public static WatchedItem Find(uint fieldId)
         {
             return Items.Find(t => { return t.FieldId.Equals(fieldId); });
+        }
+
+        /// <summary>
+        /// Appends to each watched item's series the time and its value from the admin, with the
+        /// item's Scale and Offset.
+        /// </summary>
+        public static void UpdateUObj(UObjAdmin admin, DateTime time)
+        {
+            foreach (var item in WatchedItems)
+                item.Data?.Append(time, Convert.ToDouble(admin.GetValue(item.FieldId)) * item.Scale + item.Offset);
         }
 
         public static void MsgOut(object msg)

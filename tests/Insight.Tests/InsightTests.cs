@@ -61,10 +61,11 @@ namespace Insight.Tests
         }
 
         [Fact]
-        public void TheGridsFieldsGoUpAndAreWatchedThroughTheFacade()
+        public void TheGridsFieldsGoUpAndAreWatchedIntoTheirSeriesThroughTheFacade()
         {
             var done = new List<TransactBase>();
             TransactBase.TransactMsgHandler handler = trans => { lock (done) done.Add(trans); };
+            TransactBase.TransactMsgHandler chart = t => { if (t is TransactReadField && t.TransactSucc) ViewCtrller.UpdateUObj(Facade.UObjAdmin, DateTime.Now); };
             using (var aircraft = new Aircraft())
             {
                 HostConfig.Config.UAVs.Clear();
@@ -86,7 +87,17 @@ namespace Insight.Tests
                     Assert.True(done[0].TransactSucc);
                     Assert.Equal(123, aircraft.Objects.GetValue(lat));
 
-                    // Watching downloads again and again until it stops.
+                    // Watching downloads again and again until it stops; as the chart joins them,
+                    // each download adds a point to the watched field's series.
+                    ViewCtrller.FieldHandler build = id => new WatchedItem
+                    {
+                        FieldId = id, Scale = 2, Offset = 1,
+                        Data = new SciChart.Charting.Model.DataSeries.XyDataSeries<DateTime, double>()
+                    };
+                    ViewCtrller.FieldAddEvent += build;
+                    var series = ViewCtrller.Add(lat).Data;
+                    ViewCtrller.FieldAddEvent -= build;
+                    Facade.TransactMsg += chart;
                     aircraft.Objects.SetValue(lat, 456.0);
                     Assert.Same(Status.Success, Facade.RunWatch());
                     WaitFor(() => done.Count >= 3 && 456.Equals(admin.GetValue(lat)));
@@ -95,11 +106,15 @@ namespace Insight.Tests
                     var count = done.Count;
                     Thread.Sleep(1500);
                     Assert.Equal(count, done.Count);
+                    Assert.InRange(series.YValues.Count, 2, count - 1);
+                    Assert.All(series.YValues, v => Assert.Equal(913, v));
                 }
                 finally
                 {
                     Facade.TransactMsg -= handler;
+                    Facade.TransactMsg -= chart;
                     Facade.StopWatch();
+                    ViewCtrller.Clear();
                     UAVAdmin.DeInit(false);
                 }
             }

@@ -32,7 +32,8 @@ namespace LogView.Tests
                 Record(0, "UAV出舱时间=2024-05-01 08:00:00,无人机型=SS820", 0),
                 Record(1, "30.5,120.25,10.5", 1000),
                 Record(2, "0.1,0.2,0.3", 1500),
-                Record(1, "30.6,120.5,11", 2000)
+                Record(1, "30.6,120.5,11", 2000),
+                Record(2, "0.4,0.5,0.6", 2500)
             };
             var file = Path.Combine(_dir, name);
             using (var writer = new BinaryWriter(File.Create(file)))
@@ -83,6 +84,19 @@ namespace LogView.Tests
             db.ReadXml(Path.Combine(_dir, "run", MyCVT.DbFile), XmlReadMode.ReadSchema);
             Assert.Equal(new[] { "Ts", "Utc", "Roll", "Pitch", "V2" }, db.Tables["EStd2"].Columns.Cast<DataColumn>().Select(c => c.ColumnName));
             Assert.Equal(2, db.Tables["BinLog"].Rows.Count);
+        }
+
+        [Fact]
+        public void AnAddedFieldsSeriesHoldsTheLoadedLogsPoints()
+        {
+            LogShare.ExecLogConvert(new[] { WriteTLog("a.TLog") }, null, null, _dir, false, "run");
+            var pos = MyCVT.LoadFromLogDb("run");
+            SubView.LogPlotUtil.LogTimeRange(pos, out var first, out _);
+
+            var series = new SciChart.Charting.Model.DataSeries.XyDataSeries<double, double> { SeriesName = "EStd2#3" };
+            SubView.LogPlotUtil.FillSeries(series, pos.DataSet, first);
+            Assert.Equal(new[] { 1.5, 2.5 }, series.XValues);
+            Assert.Equal(new[] { 0.2, 0.5 }, series.YValues);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Linq;
+using SciChart.Charting.Model.DataSeries;
 
 namespace LogView.SubView
 {
@@ -30,6 +31,19 @@ namespace LogView.SubView
             var rows = dt.Rows.Cast<DataRow>().ToArray();
             first = rows.Min(r => ((DateTime)r["Utc"]).AddSeconds(-(double)r["Ts"]));
             end = rows.Max(r => (DateTime)r["Utc"]);
+        }
+
+        /// <summary>
+        /// Fills a field's series ("table#column") from the loaded log: X each record's time in
+        /// seconds from first, as the view's time axis counts, Y that column's value.
+        /// </summary>
+        public static void FillSeries(XyDataSeries<double, double> series, DataSet log, DateTime first)
+        {
+            var name = GetSeriesName(series.SeriesName, out var colIndex);
+            var table = log?.Tables[name];
+            if (table == null) return;
+            foreach (DataRow row in table.Rows)
+                if (row[colIndex] is double y) series.Append(((DateTime)row["Utc"] - first).TotalSeconds, y);
         }
 
         public static void AlignRange(ref DateTime start, ref DateTime stop)

@@ -26,6 +26,7 @@ namespace LogView.SubView
     {
         static DateTime _mFirstTime;
         static DateTime _mEndTime;
+        static System.Data.DataSet _mLog;
 
         static double _mCurStart;
 
@@ -47,6 +48,7 @@ namespace LogView.SubView
         {
             if (posDt == null || posDt.Rows.Count == 0) return;
             LogTimeRange(posDt, out _mFirstTime, out _mEndTime);
+            _mLog = posDt.DataSet;
             XAxis.VisibleRange = new DateRange(_mFirstTime, _mEndTime);
         }
 
@@ -119,7 +121,9 @@ namespace LogView.SubView
             }
             var series = new FastLineRenderableSeries();
             series.YAxisId = "Primary";
-            series.DataSeries = new XyDataSeries<double, double> { SeriesName = seriesName };
+            var data = new XyDataSeries<double, double> { SeriesName = seriesName };
+            FillSeries(data, _mLog, _mFirstTime);
+            series.DataSeries = data;
             series.Stroke = GetRandomColor();
             series.PointMarker = new EllipsePointMarker { Width = 1, Height = 1, Fill = series.Stroke, Stroke = series.Stroke };
             series.StrokeThickness = 2;
