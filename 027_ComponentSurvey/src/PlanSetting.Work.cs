@@ -76,10 +76,11 @@ namespace Component.Survey
     }
 
     /// <summary>
-    /// How a plan holds its aircraft: Fixed, only its own; unset (0), any of its airframe.
+    /// How a plan holds its aircraft: Fixed, only its own; Unset (0), any of its airframe.
     /// </summary>
     public enum UAVBootType
     {
+        Unset = 0,
         Fixed = 1
     }
 }

@@ -568,7 +568,7 @@ namespace Component.Survey
 
         /// <summary>
         /// Airframe, drone number (when uavId is one), height (m), speed (m/s), turn distance (m)
-        /// and the share of speed kept in turns; overlaps 80 % along and 70 % across.
+        /// and the share of speed kept in turns; overlaps 70 % forward (Px) and 80 % to the side (Qy).
         /// </summary>
         private void SetDefault(UAVTYPE type, string uavId, int alt, int spd, double turnDist, float ratioTurn)
         {
@@ -583,8 +583,17 @@ namespace Component.Survey
             this.Cmds.Value = new TaskCmd[] { new CmdSpeed(spd, ratioTurn, 1) };
         }
 
+        /// <summary>
+        /// Spaces the shots and the lines for a camera: its sensor size in pixels (Lx along the
+        /// track, Ly across), pixel size (µm) and focal length (mm). A picture covers Alt × size ×
+        /// cellSize / focal on the ground; shots lie that far apart along the track less the
+        /// forward overlap Px, lines that far across less the side overlap Qy.
+        /// </summary>
         public void Update(float Lx, float Ly, double cellSize, float focal)
         {
+            var ground = Alt * cellSize / 1000 / focal;
+            this.SnapSpan = (float)(Lx * ground * (100 - Px) / 100);
+            this.LineSpan = (float)(Ly * ground * (100 - Qy) / 100);
         }
 
         /// <summary>

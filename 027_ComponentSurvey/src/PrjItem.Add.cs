@@ -9,7 +9,8 @@ namespace Component.Survey
         /// <summary>
         /// Adds regions drawn or cut on the map: each takes its outline from its points, settings
         /// in the UTM zone of its first node when it has none, and, when it has no name, the next
-        /// free "区域-N".
+        /// free "区域-N". A region without tasks whose settings space the lines gets its survey
+        /// lines (Grid) and the task "任务-1" flown along them.
         /// </summary>
         public void Add(IEnumerable<PlanRegion> regions)
         {
@@ -26,6 +27,12 @@ namespace Component.Survey
                     region.Tasks = new List<PlanTask>();
                 region.Name = region.Name ?? $"区域-{RegionNumMax + 1}";
                 region.Task = this;
+                if (region.Tasks.Count == 0 && region.Setting.LineSpan > 0)
+                {
+                    var task = new PlanTask("任务-1", region, region.GenGrid());
+                    region.Tasks.Add(task);
+                    task.GenTask();
+                }
                 Add(region);
             }
         }

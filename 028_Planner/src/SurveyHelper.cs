@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Component.Survey;
@@ -5,10 +6,24 @@ using Component.Survey;
 namespace Planner
 {
     /// <summary>
-    /// Checks on the open project (PrjAdmin.CurItem) before a route is rebuilt.
+    /// Checks on the open project (PrjAdmin.CurItem) before a route is rebuilt, and the settings
+    /// a new area starts with.
     /// </summary>
     public static class SurveyHelper
     {
+        /// <summary>
+        /// The settings an area drawn on the map starts with: the defaults of the planner's first
+        /// aircraft, a multirotor, spaced for its first camera (its short side along the track).
+        /// </summary>
+        public static PlanSetting NewSetting()
+        {
+            var setting = new PlanSetting();
+            setting.SetDefault4Mc();
+            var camera = Sql.GetCameras(setting.Uav).Rows[setting.Camera];
+            setting.Update(Convert.ToSingle(camera["Height"]), Convert.ToSingle(camera["Width"]), Convert.ToDouble(camera["Px"]), Convert.ToSingle(camera["Focal"]));
+            return setting;
+        }
+
         /// <summary>
         /// Every area and every task of an area has a name, and no name is used twice among the
         /// areas or among one area's tasks. msg lists what is wrong.

@@ -37,6 +37,43 @@ namespace Planner.Tests
         }
 
         [Fact]
+        public void ADrawnAreaGetsLinesAtItsSpacingCutAtTheOutlineAndATaskFlownAlongThem()
+        {
+            // A rectangle 1000 m east by 300 m north and a triangle, in zone 50 near 40°N 117°E.
+            foreach (var shape in new[] { new[] { (0, 0), (1000, 0), (1000, 300), (0, 300) }, new[] { (0, 0), (600, 0), (200, 400) } })
+            {
+                var corners = shape.Select(c => new UTMPos(500000 + c.Item1, 4430000 + c.Item2, 50)).ToList();
+                var setting = SurveyHelper.NewSetting();
+                setting.Angle = 90;
+                var region = new PlanRegion(null) { Nodes = corners.Select(c => c.ToLLA()).ToList(), Setting = setting };
+                PrjAdmin.CurItem.Add(new[] { region });
+
+                // The first camera at 100 m: 7952 px of 4.5 µm at 35 mm across less 80 % side
+                // overlap, 5304 px along less 70 % forward overlap.
+                Assert.Equal(7952 * 100 * 4.5e-3 / 35 * 0.2, setting.LineSpan, 3);
+                Assert.Equal(5304 * 100 * 4.5e-3 / 35 * 0.3, setting.SnapSpan, 3);
+                // East-west lines LineSpan apart over the whole height, flown back and forth,
+                // each ending on the outline.
+                var lines = region.Grid;
+                Assert.Equal((int)Math.Ceiling(shape.Max(c => c.Item2) / setting.LineSpan), lines.Count);
+                for (var i = 0; i < lines.Count; i++)
+                {
+                    Assert.Equal(i % 2 == 0 ? Math.PI / 2 : -Math.PI / 2, lines[i].Bearing, 6);
+                    if (i > 0) Assert.Equal(setting.LineSpan, Math.Abs(lines[i].P1.Y - lines[i - 1].P1.Y), 3);
+                    foreach (var end in new[] { lines[i].P1, lines[i].P2 })
+                        Assert.Contains(FenceGen.Mesh(corners), side => side.DistTo(end) < 1e-3);
+                }
+
+                var task = Assert.Single(region.Tasks);
+                Assert.Equal(lines.Select(l => (l.P1, l.P2)), task.Lines.Select(l => (l.P1, l.P2)));
+                var cmds = task.GetTaskCmds();
+                Assert.IsType<CmdClimb>(cmds.First());
+                Assert.IsType<CmdLand>(cmds.Last());
+                Assert.True(cmds.Count(c => c.Action == CmdAction.WayPoint) >= 2 * lines.Count);
+            }
+        }
+
+        [Fact]
         public void CutPiecesJoinTheProjectUnderTheNextFreeNamesWithTheirOutlineAndZone()
         {
             PrjAdmin.CurItem.Regions.Add(Square());

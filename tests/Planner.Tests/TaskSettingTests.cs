@@ -87,6 +87,22 @@ namespace Planner.Tests
         }
 
         [Fact]
+        public void AProjectWhoseTaskFormWasUsedSavesAndLoadsBack()
+        {
+            var task = Task();
+            var view = new TaskSettingView(task);
+            view.Scale = 1000;
+            view.Angle = 10;
+            task.Setting.Save();
+
+            var back = new Component.Survey.PrjItem(new DirectoryInfo("tmp/工程"), true).Regions[0];
+            Assert.Equal(777, back.Setting.Alt);
+            Assert.Equal(10, back.Setting.Angle);
+            Assert.Equal(Component.Survey.UAVBootType.Unset, back.Setting.TaskSet.BootType);
+            Assert.Equal(task.Lines, back.Tasks[0].Lines);
+        }
+
+        [Fact]
         public void AJoinedAreaIsRecordedWithItsOutline()
         {
             var task = Task("区域'2");

@@ -71,7 +71,7 @@ namespace Planner.MapTools
 
         private (PlanRegion Region, MapRoute Outline) AddRegion(string label, IEnumerable<AbsPos> nodes, Color color)
         {
-            var region = new PlanRegion(null) { Nodes = nodes.ToList() };
+            var region = new PlanRegion(null) { Nodes = nodes.ToList(), Setting = SurveyHelper.NewSetting() };
             if (!Add(() => PrjAdmin.CurItem.Add(new[] { region })))
                 return (null, null);
             return (region, Draw(region.Nodes, color, $"{region.Name} {label}"));
