@@ -57,11 +57,12 @@ namespace Component.Survey
             // Unit vectors (east, north) along the lines and across them.
             double ax = Math.Sin(angle), ay = Math.Cos(angle), cx = Math.Cos(angle), cy = -Math.Sin(angle);
             var across = pts.Select(p => p.X * cx + p.Y * cy).ToList();
-            var count = Math.Max(1, (int)Math.Ceiling((across.Max() - across.Min()) / Setting.LineSpan));
+            double lo = across.Min(), hi = across.Max();
+            var count = Math.Max(1, (int)Math.Ceiling((hi - lo) / Setting.LineSpan));
             Grid = new List<Linelatlng>();
             for (var k = 0; k < count; k++)
             {
-                var s = (across.Max() + across.Min()) / 2 + (k - (count - 1) / 2.0) * Setting.LineSpan;
+                var s = (lo + hi) / 2 + (k - (count - 1) / 2.0) * Setting.LineSpan;
                 // Where the line crosses the sides, as distances along it; inside lies between
                 // the first and the second, the third and the fourth, ...
                 var cuts = new List<double>();
