@@ -29,7 +29,7 @@ namespace GISView
                 OnUiTmrTick,
                 Application.Current.Dispatcher);
             // The callback constructor of DispatcherTimer starts the timer at once, so it is
-            // stopped here and ticks run only after something starts it again.
+            // stopped here and ticks run only once AutoUpdate turns it on.
             _mUiTmr.Stop();
             // Reads the current link state before subscribing, because the handler below fires
             // only on later changes.
@@ -56,6 +56,7 @@ namespace GISView
         {
             set
             {
+                Instrument.Speed = value;
             }
         }
         [System.ComponentModel.Browsable(true)]
@@ -63,6 +64,7 @@ namespace GISView
         {
             set
             {
+                Instrument.GPSSpd = value;
             }
         }
         [System.ComponentModel.Browsable(true)]
@@ -70,6 +72,7 @@ namespace GISView
         {
             set
             {
+                LabLeftUpValue.Content = value.ToString("F1");
             }
         }
         [System.ComponentModel.Browsable(true)]
@@ -77,6 +80,7 @@ namespace GISView
         {
             set
             {
+                Instrument.Alt = value;
             }
         }
         [System.ComponentModel.Browsable(true)]
@@ -84,6 +88,7 @@ namespace GISView
         {
             set
             {
+                LabRightUpValue.Content = value.ToString("F0");
             }
         }
 
@@ -92,6 +97,8 @@ namespace GISView
         {
             set
             {
+                _mBat1Volt = value;
+                LabLeftDownValue.Content = value.ToString("F1");
             }
         }
 
@@ -100,6 +107,8 @@ namespace GISView
         {
             set
             {
+                _mAgl = value;
+                LabRightDownValue.Content = value.ToString("F1");
             }
         }
 
@@ -108,11 +117,23 @@ namespace GISView
             get { return true; }
             set
             {
+                _mUiTmr.IsEnabled = value;
             }
         }
 
         private void OnUiTmrTick(object sender, EventArgs e)
         {
+            var r = DashboardReading.Of(UAVAdmin.CurUav);
+            if (r == null) return;
+            Speed = GpsSpd = r.Speed;
+            ClimbRate = r.ClimbRate;
+            Alt = r.Alt;
+            Agl = r.Agl;
+            Throttle = r.Throttle;
+            Bat1Volt = r.Battery;
+            Instrument.Roll = r.Roll;
+            Instrument.Pitch = r.Pitch;
+            Instrument.Yaw = r.Yaw;
         }
     }
 }

@@ -30,6 +30,7 @@ namespace GISView
             PlanTaskUtil.MapCtrl = Map;
             GisView.MyGisView = this;
             PlanTaskUtil.MissionStartEvent += SwithOperationStauts;
+            Dashboard.AutoUpdate = true;
         }
 
         /// <summary>

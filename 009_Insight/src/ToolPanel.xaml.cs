@@ -21,10 +21,13 @@ namespace Insight
             this.DataContext = this;
             InitializeComponent();
             ViewCtrller.FieldClearEvent += OnFieldClearEvent;
+            ViewCtrller.FieldAddedEvent += OnFieldAddEvent;
         }
 
         private void OnFieldAddEvent(WatchedItem item)
         {
+            WatchList?.Add(item);
+            CbxWatchItem.Items.Add(item.FieldName);
         }
 
         private void OnFieldClearEvent()
@@ -35,6 +38,7 @@ namespace Insight
 
         private void BtnSet_Click(object sender, RoutedEventArgs e)
         {
+            ViewCtrller.Set(CbxWatchItem.SelectedItem, EdtScale.Value ?? 1, EdtOffset.Value ?? 0);
         }
 
         private void BtnReSet_Click(object sender, RoutedEventArgs e)
@@ -44,11 +48,24 @@ namespace Insight
 
         private void BtnSave_Click(object sender, RoutedEventArgs e)
         {
-
+            var dlg = new SaveFileDialog { Filter = "Xml|*.xml" };
+            if (dlg.ShowDialog() == true)
+                ViewCtrller.SaveSetting(dlg.FileName);
         }
 
         private void BtnLoad_Click(object sender, RoutedEventArgs e)
         {
+            var dlg = new OpenFileDialog { Filter = "Xml|*.xml" };
+            if (dlg.ShowDialog() != true) return;
+            try
+            {
+                ViewCtrller.LoadSetting(dlg.FileName);
+                CbxWatchItem_SelectionChanged(sender, null);
+            }
+            catch (System.Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Load");
+            }
         }
 
         private void TextFilter_OnTextChanged(object sender, TextChangedEventArgs e)
@@ -63,6 +80,10 @@ namespace Insight
 
         private void CbxWatchItem_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            var item = ViewCtrller.Find(CbxWatchItem.SelectedItem);
+            if (item == null) return;
+            EdtScale.Value = item.Scale;
+            EdtOffset.Value = item.Offset;
         }
     }
 }

@@ -217,6 +217,10 @@ namespace Insight
 
         private void OnSave_Click(object sender, RoutedEventArgs e)  //保存
         {
+            // The upload already writes the aircraft's flash; this keeps its settings in a file.
+            var dlg = new Microsoft.Win32.SaveFileDialog { Filter = "Xml|*.xml" };
+            if (dlg.ShowDialog() == true)
+                Facade.UObjAdmin.SaveSetting(dlg.FileName);
         }
 
         /// <summary>

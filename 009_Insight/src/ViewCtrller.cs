@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
+using System.Xml;
 using Component.UAV;
 using Component.UObj;
 
@@ -39,6 +41,11 @@ namespace Insight
         public static event FilterHandler FilterEvent;
         public static event ChartHandle ChartClearEvent;
 
+        /// <summary>
+        /// Raised after Add(uint) has added the item the chart built.
+        /// </summary>
+        public static event Action<WatchedItem> FieldAddedEvent;
+
         public static void Add(Object item)
         {
         }
@@ -55,7 +62,11 @@ namespace Insight
             // The handler builds the item, and a null result leaves Items unchanged. An id already
             // watched is not checked.
             var item = FieldAddEvent?.Invoke(id);
-            if (item != null) Items.Add(item);
+            if (item != null)
+            {
+                Items.Add(item);
+                FieldAddedEvent?.Invoke(item);
+            }
             return item;
         }
 
@@ -80,6 +91,51 @@ namespace Insight
         public static WatchedItem Find(uint fieldId)
         {
             return Items.Find(t => { return t.FieldId.Equals(fieldId); });
+        }
+
+        /// <summary>
+        /// The watched item of that name takes the scale and offset; null when none is watched.
+        /// </summary>
+        public static WatchedItem Set(object name, double scale, double offset)
+        {
+            var item = Find(name);
+            if (item != null)
+            {
+                item.Scale = scale;
+                item.Offset = offset;
+            }
+            return item;
+        }
+
+        /// <summary>
+        /// Writes each watched item's field name, Scale and Offset as the attributes of an Item node.
+        /// </summary>
+        public static void SaveSetting(string fileName)
+        {
+            var doc = new XmlDocument();
+            var root = doc.AppendChild(doc.CreateElement("WatchedItems"));
+            foreach (var item in WatchedItems)
+            {
+                var node = doc.CreateElement("Item");
+                node.SetAttribute("FieldName", item.FieldName);
+                node.SetAttribute("Scale", item.Scale.ToString("R", CultureInfo.InvariantCulture));
+                node.SetAttribute("Offset", item.Offset.ToString("R", CultureInfo.InvariantCulture));
+                root.AppendChild(node);
+            }
+            doc.Save(fileName);
+        }
+
+        /// <summary>
+        /// Gives the watched items of the fields named in the file their Scale and Offset; fields
+        /// not watched are passed over.
+        /// </summary>
+        public static void LoadSetting(string fileName)
+        {
+            var doc = new XmlDocument();
+            doc.Load(fileName);
+            foreach (XmlElement node in doc.DocumentElement.GetElementsByTagName("Item"))
+                Set(node.GetAttribute("FieldName"), double.Parse(node.GetAttribute("Scale"), CultureInfo.InvariantCulture),
+                    double.Parse(node.GetAttribute("Offset"), CultureInfo.InvariantCulture));
         }
 
         /// <summary>

@@ -75,10 +75,7 @@ namespace Replayer
 
             // The trace collections are emptied before loading, so marks from the previous flight
             // are not drawn with the new one.
-            foreach (var name in Spt.DataName.UavReal)
-            {
-                _mTlmTrace.MarkAdmin.Collection(name).Clear();
-            }
+            ClearWhenStop();
 
             LoadFile(fileName);
 
@@ -87,12 +84,15 @@ namespace Replayer
 
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
+            // The trace shows on the host's maps while the window is open.
+            GISAdmin.Adapters.ForEach(_mTlmTrace.Reg);
         }
 
         private void OnClosing(object sender, CancelEventArgs e)
         {
             // The timer is stopped before Main.Uninit, so no further ticks run during shutdown.
             _mPlayTmr?.Stop();
+            GISAdmin.Adapters.ForEach(_mTlmTrace.UnReg);
             Main.Uninit();
         }
 
@@ -408,8 +408,9 @@ namespace Replayer
             }
         }
 
-        private static void ClearWhenStop()
+        private void ClearWhenStop()
         {
+            _mTlmTrace.Clear();
         }
 
         private static void InitUavValue()
@@ -462,7 +463,11 @@ namespace Replayer
 
         private void Slider_OnValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            
+            // A click on the track or a key moves the slider without a drag; the replay jumps as
+            // a drag would. The value of the current step asks for no jump.
+            if (null == _mTlmAdmin || (int) Slider.Value == _mCurStep) return;
+            Slider_OnDragStarted(sender, null);
+            Slider_OnDragCompleted(sender, null);
         }
 
         #endregion

@@ -118,6 +118,26 @@ namespace CCIndex
         {
             Objects.Add(parameter);
         }
+
+        /// <summary>
+        /// One cut per area of the area file (片区索引): the area's photos, copied from the original
+        /// photos under filePath into its XA folder under 切分数据, with their attitudes beside them.
+        /// </summary>
+        public static void AddAreas(string filePath, Dictionary<string, List<PhotoOpk>> areaPok)
+        {
+            foreach (var area in areaPok)
+            {
+                var xaXa = new XA(Path.Combine(filePath, "原影像"))
+                {
+                    TempInfo = 0,
+                    WorkFile = Path.Combine(filePath, "切分数据", $"片区_{area.Key}")
+                };
+                var photos = xaXa.CreateDir(area.Value.Select(p => Path.GetFileName(p.ImgPath)).ToList());
+                xaXa.WriteXmlOpk(area.Value, photos);
+                AddObject(new PageParameter(new OpkCut(area.Value, photos, xaXa,
+                    new Posindex { Id = $"日期_{System.DateTime.Now:yyyyMMdd}_ | pq_{area.Key}" })));
+            }
+        }
     }
 
     /// <summary>

@@ -84,6 +84,9 @@ namespace CCIndex
 
         private void PageLoaded(object sender, RoutedEventArgs e)
         {
+            // Loaded comes with every showing of the page, so the editor is built anew each time.
+            GBoxPosHeight.Children.Clear();
+            if (_mDirPhotoList != null && _mDirPhotoList.Count > 0) GoClearPosHeightSet();
         }
 
         public void NoDataShow()
@@ -884,6 +887,14 @@ namespace CCIndex
 
         private void BtnIndexAreaOnClick(object sender, RoutedEventArgs e)
         {
+            if (_mAreaPok == null)
+            {
+                MessageBox.Show("请选择完整的参数文件");
+                return;
+            }
+
+            FileOpkToPageModel.AddAreas(_mCameraSetting.App.FilePath, _mAreaPok);
+            MessageBox1.Show(Application.Current.MainWindow, Msg.CreateOk);
         }
 
         private void BtnZhengXmlOnClick(object sender, RoutedEventArgs e)

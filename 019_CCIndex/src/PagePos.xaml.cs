@@ -242,6 +242,16 @@ namespace CCIndex
 
         private void BtnToKmlOnClick(object sender, RoutedEventArgs e)
         {
+            var pos = GetPosInfos();
+            if (pos == null || pos.Count == 0)
+            {
+                InfoBox.Info("没有选中任何POS文件！", "特别警告：");
+                return;
+            }
+
+            var sfd = new SaveFileDialog { Filter = "Kml文件|*.kml" };
+            if (sfd.ShowDialog() != DialogResult.OK) return;
+            IndexFileDeal.SavePosKml(sfd.FileName, pos);
         }
 
         private void ComboBoxLngSelectionChanged(object sender, SelectionChangedEventArgs e)

@@ -1,16 +1,25 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Threading;
+using Component.Share;
 
 namespace Firmware
 {
     /// <summary>
     /// The firmware image file: its 512-byte header is stripped, and the payload goes to the
-    /// bootloader.
+    /// bootloader. Also the controller's settings as read back.
     /// </summary>
     public static class FirmwareImage
     {
+        /// <summary>
+        /// A read-back of the settings (8-byte records, then their CRC16) is intact when the CRC16
+        /// over all of it is 0; then its records, less the CRC, are what a .lbin file holds, else null.
+        /// </summary>
+        public static byte[] SettingRecords(byte[] readBack) =>
+            readBack.Length >= 2 && CRC16.Calc(readBack, 0, readBack.Length) == 0 ? readBack.Take(readBack.Length - 2).ToArray() : null;
+
         public static string FileMd5(Stream stream)
         {
             var md5Str = "";

@@ -12,6 +12,7 @@ using MahApps.Metro.Controls;
 using Component.Comm;
 using Component.TPLinkNS;
 using Component.Transact;
+using Component.UAV;
 using Microsoft.Win32;
 using HostShare;
 using HostShare.Service;
@@ -115,6 +116,27 @@ namespace Firmware
         /* 回读参数配置 */
         private void BtnOpenOnClick(object sender, RoutedEventArgs e)
         {
+            if (CreateLink() == false) return;
+            LabInfo.Text = "正在回读...";
+            _mLink.FC.GetSett(WinTransact.Create("RS", _mLink).SetMsg(OnReadBackMsg).Silent());
+        }
+
+        /* 回读参数存为.lbin文件 */
+        private void OnReadBackMsg(TransactBase sender)
+        {
+            var t = (WinTransact) sender;
+            if (t.IsReentry) return;
+            var records = Equals(Status.Success, t.CurStatus) ? SettingRecords(t.ByteRet) : null;
+            if (records == null)
+            {
+                LabInfo.Text = "回读失败！";
+                return;
+            }
+
+            var sfd = new System.Windows.Forms.SaveFileDialog { Filter = "Binary Files|*.lbin" };
+            if (sfd.ShowDialog() != System.Windows.Forms.DialogResult.OK) return;
+            File.WriteAllBytes(sfd.FileName, records);
+            LabInfo.Text = $"回读{records.Length / 8}个参数";
         }
 
         /* 在线升级 */

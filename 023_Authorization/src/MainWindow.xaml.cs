@@ -76,6 +76,17 @@ namespace Authorization
 
         private void OnDevChangedEvent(string devName, bool isRemove)
         {
+            if (!isRemove)
+            {
+                this.GetUObj();
+                return;
+            }
+
+            // The aircraft is gone: its chip id with it, and the link starts anew.
+            this._mUid = null;
+            this.TextChipId.Text = null;
+            this.LabInfo.Text = "未连接飞机";
+            UcLink.Singleton.InitProc();
         }
 
         private void BtnReadChipIdOnClick(object sender, RoutedEventArgs e) => this.GetUObj();

@@ -1,6 +1,7 @@
 using System.Windows.Threading;
 using Component.Share;
 using System.Windows;
+using HostShare.UAV;
 
 namespace RTView
 {
@@ -10,14 +11,16 @@ namespace RTView
     public partial class App : System.Windows.Application
     {
         /// <summary>
-        /// Empty startup and exit handlers; nothing is set up or torn down here.
+        /// Run on its own, the panel works on the fleet the host would load.
         /// </summary>
         private void OnAppStartup(object sender, StartupEventArgs e)
         {
+            UAVAdmin.Init();
         }
 
         private void OnAppExit(object sender, ExitEventArgs e)
         {
+            UAVAdmin.DeInit(false);
         }
     }
 }

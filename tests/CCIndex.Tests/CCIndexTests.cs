@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using CCIndex;
+using HostShare.Other;
 using TORVIRA.Model.PointCloud.CoreData;
 using TORVIRA.PointCloud.CoreData;
 using Xunit;
@@ -97,6 +98,30 @@ namespace CCIndex.Tests
             // lon,lat,alt tuples; the outline is closed with the first point.
             Assert.Equal(new[] { 100.5, 100.75, 100.5 }, points.Select(p => p.Lng));
             Assert.Equal(new[] { 30.25, 30.5, 30.25 }, points.Select(p => p.Lat));
+        }
+
+        [Fact]
+        public void EachAreaOfTheAreaFileGetsItsPhotosAndTheirAttitudes()
+        {
+            foreach (var name in new[] { "001.jpg", "002.jpg", "003.jpg" }) Write("原影像/z/" + name, name);
+            var areas = new Dictionary<string, List<PhotoOpk>>
+            {
+                ["A"] = new List<PhotoOpk> { new PhotoOpk { ImgPath = "A:/z/001.jpg", Omega = 1 }, new PhotoOpk { ImgPath = "A:/z/002.jpg", Omega = 2 } },
+                ["B"] = new List<PhotoOpk> { new PhotoOpk { ImgPath = "B:/z/003.jpg", Omega = 3 } },
+            };
+            var before = FileOpkToPageModel.Objects.Count;
+
+            FileOpkToPageModel.AddAreas(_mDir, areas);
+
+            Assert.Equal(2, FileOpkToPageModel.Objects.Count - before);
+            foreach (var area in areas)
+            {
+                var folder = Path.Combine(_mDir, "切分数据", "片区_" + area.Key);
+                Assert.Equal(area.Value.Select(p => Path.GetFileName(p.ImgPath)).Concat(new[] { "XmlOpk.xml" }),
+                    Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(n => n));
+                Assert.Equal(area.Value.Select(p => p.Omega),
+                    Path.Combine(folder, "XmlOpk.xml").ReadXml<List<PhotoOpk>>().Select(p => p.Omega));
+            }
         }
 
         [Fact]

@@ -131,6 +131,32 @@ namespace Firmware.Tests
         }
 
         [Fact]
+        public void TheSettingsReadBackLoadFromALbinFileWithTheBoardsValues()
+        {
+            using (var aircraft = new Aircraft())
+            {
+                var kp = UObjAdmin.FieldId(aircraft.Objects.GetUObj<UObjPIDSetting>(), "Kp");
+                aircraft.Objects.SetValue(kp, 0.5);
+                var link = new TPLink("0", aircraft.Port.ToString());
+                Assert.True(link.Open());
+                var back = Run(WinTransact.Create("RS", link), t => { });
+                link.Close();
+
+                // 打开 saves the records less their CRC; the settings window's loader reads them.
+                var file = Path.Combine(_mDir, "back.lbin");
+                File.WriteAllBytes(file, FirmwareImage.SettingRecords(back));
+                var admin = UObjAdmin.Create();
+                admin.GetUObjList(file);
+                Assert.Equal((back.Length - 2) / 8, admin.Objs.Count);
+                var setting = admin.Objs.Cast<UObjSetting>().Single(o => o.UObjID == kp);
+                Assert.Equal(0.5f, BitConverter.ToSingle(BitConverter.GetBytes(setting.Value), 0));
+
+                back[0] ^= 1;
+                Assert.Null(FirmwareImage.SettingRecords(back));
+            }
+        }
+
+        [Fact]
         public void ABoardThatDoesNotAnswerEndsTheTransactionAtStep77()
         {
             var aircraft = new Aircraft();

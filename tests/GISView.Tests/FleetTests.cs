@@ -62,6 +62,25 @@ namespace GISView.Tests
         }
 
         [Fact]
+        public void TheDashboardReadsTheClimbingAircraftsHeightClimbAndThrottle()
+        {
+            using (var aircraft = new Aircraft())
+            {
+                var uav = ConnectFleet(aircraft);
+                UAVUtil.DoArm();
+                WaitFor(() => aircraft.Armed);
+                UAVUtil.DoTakeOff();
+                WaitFor(() => ((Component.UAV.UAV)uav).Position.D < -5);
+
+                var r = DashboardReading.Of(UAVAdmin.CurUav);
+                Assert.True(r.ClimbRate > 0);
+                Assert.InRange(r.Agl, 5, aircraft.TakeoffAlt);
+                Assert.Equal(aircraft.Home[2] + r.Agl, r.Alt, 3);
+                Assert.Equal(50, r.Throttle);
+            }
+        }
+
+        [Fact]
         public void WithoutAConnectedAircraftNothingIsSent()
         {
             UAVAdmin.Select(new UAVItem("X"));

@@ -48,6 +48,17 @@ namespace HostShare.Tests
                 Assert.True(File.Exists(External.GetPrjPath("工程B") + "工程B.prj"));
                 Assert.False(File.Exists(External.GetPrjPath("工程B") + "工程A.prj"));
                 Assert.NotEqual(PrjAdmin.Find("工程A").Guid, PrjAdmin.Find("工程B").Guid);
+
+                // The card's rename: a refused name leaves the folder, a free one moves it.
+                var refused = new System.Collections.Generic.List<string>();
+                Assert.Equal("工程B", External.SetPrjName("工程B", "工程?C", "*><\"?/|", refused.Add));
+                Assert.Equal("工程B", External.SetPrjName("工程B", "工程A", "*><\"?/|", refused.Add));
+                Assert.Equal("工程B", External.SetPrjName("工程B", " ", "*><\"?/|", refused.Add));
+                Assert.Equal(2, refused.Count);
+                Assert.True(Directory.Exists(External.GetPrjPath("工程B")));
+                Assert.Equal("工程C", External.SetPrjName("工程B", " 工程C ", "*><\"?/|", refused.Add));
+                Assert.False(Directory.Exists(External.GetPrjPath("工程B")));
+                Assert.True(File.Exists(External.GetPrjPath("工程C") + "工程C.prj"));
             }
             finally
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using Component.UAV;
@@ -61,6 +62,36 @@ namespace Insight.Tests
         }
 
         [Fact]
+        public void WatchedScalesAndOffsetsAreSavedAndLoadedByFieldName()
+        {
+            ViewCtrller.FieldHandler build = id => new WatchedItem { FieldId = id, FieldName = "F" + id };
+            ViewCtrller.FieldAddEvent += build;
+            var file = Path.GetTempFileName();
+            try
+            {
+                ViewCtrller.Add(new List<uint> { 1, 2 });
+                ViewCtrller.Set("F1", 2.5, -1);
+                ViewCtrller.SaveSetting(file);
+
+                // A fresh watch list: the fields watched again take what the file holds for them.
+                ViewCtrller.Add(new List<uint> { 1, 3 });
+                ViewCtrller.LoadSetting(file);
+                Assert.Equal(new[] { 2.5, 1 }, ViewCtrller.WatchedItems.Select(i => i.Scale));
+                Assert.Equal(new[] { -1.0, 0 }, ViewCtrller.WatchedItems.Select(i => i.Offset));
+                Assert.Null(ViewCtrller.Set("F2", 3, 3));
+
+                File.WriteAllText(file, "not xml");
+                Assert.ThrowsAny<System.Xml.XmlException>(() => ViewCtrller.LoadSetting(file));
+            }
+            finally
+            {
+                ViewCtrller.FieldAddEvent -= build;
+                ViewCtrller.Clear();
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void TheGridsFieldsGoUpAndAreWatchedIntoTheirSeriesThroughTheFacade()
         {
             var done = new List<TransactBase>();
@@ -79,7 +110,8 @@ namespace Insight.Tests
                     WaitFor(() => item.Property<UavOperState>("UavOperState").Value == UavOperState.Connected);
                     var admin = Facade.UObjAdmin;
                     var lat = UObjAdmin.FieldId(admin.GetUObj<UObjCamState>(), "Lat");
-                    admin.LimitFieldId(new[] { lat }, null);
+                    var kp = UObjAdmin.FieldId(admin.GetUObj<UObjPIDSetting>(), "Kp");
+                    admin.LimitFieldId(new[] { lat, kp }, null);
 
                     admin.SetValue(lat, 123.0);
                     Facade.Upload();
@@ -87,18 +119,27 @@ namespace Insight.Tests
                     Assert.True(done[0].TransactSucc);
                     Assert.Equal(123, aircraft.Objects.GetValue(lat));
 
-                    // Watching downloads again and again until it stops; as the chart joins them,
-                    // each download adds a point to the watched field's series.
+                    // The chart builds the item and the panel hears of it; the panel's Set gives
+                    // it the scale and offset the chart's next points use.
                     ViewCtrller.FieldHandler build = id => new WatchedItem
                     {
-                        FieldId = id, Scale = 2, Offset = 1,
+                        FieldId = id, FieldName = admin.FieldId2Str(id),
                         Data = new SciChart.Charting.Model.DataSeries.XyDataSeries<DateTime, double>()
                     };
+                    var listed = new List<WatchedItem>();
                     ViewCtrller.FieldAddEvent += build;
+                    ViewCtrller.FieldAddedEvent += listed.Add;
                     var series = ViewCtrller.Add(lat).Data;
                     ViewCtrller.FieldAddEvent -= build;
+                    ViewCtrller.FieldAddedEvent -= listed.Add;
+                    Assert.Equal(new[] { admin.FieldId2Str(lat) }, listed.Select(i => i.FieldName));
+                    Assert.Equal(2, ViewCtrller.Set(admin.FieldId2Str(lat), 2, 1).Scale);
+
+                    // Watching downloads again and again until it stops; as the chart joins them,
+                    // each download adds a point to the watched field's series.
                     Facade.TransactMsg += chart;
                     aircraft.Objects.SetValue(lat, 456.0);
+                    aircraft.Objects.SetValue(kp, 0.25);
                     Assert.Same(Status.Success, Facade.RunWatch());
                     WaitFor(() => done.Count >= 3 && 456.Equals(admin.GetValue(lat)));
                     Assert.Same(Status.Success, Facade.StopWatch());
@@ -108,6 +149,12 @@ namespace Insight.Tests
                     Assert.Equal(count, done.Count);
                     Assert.InRange(series.YValues.Count, 2, count - 1);
                     Assert.All(series.YValues, v => Assert.Equal(913, v));
+
+                    // 保存 keeps the downloaded settings in a file that loads back.
+                    var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+                    admin.SaveSetting(file);
+                    Assert.Equal(0.25f, UObjAdmin.LoadSetting(file).GetValue(kp));
+                    File.Delete(file);
                 }
                 finally
                 {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -12,6 +13,15 @@ namespace Replayer.Tests
 {
     public class ReplayerTests
     {
+        private class Map : IGISAdapter
+        {
+            public readonly List<MarkAdmin> Admins = new List<MarkAdmin>();
+            public void AddMarkAdmin(MarkAdmin admin) => Admins.Add(admin);
+            public void AddMarkAdmin(MarkItem item) { }
+            public void DelMarkAdmin(MarkAdmin admin) => Admins.Remove(admin);
+            public void DelMarkAdmin(MarkItem item) { }
+        }
+
         private static TlmRcrd Record(LinkDef.TlmType type, string text, DateTime utc) =>
             TlmMod.Record(new byte[] { 0x20, (byte)type, 0x00 }.Concat(Encoding.UTF8.GetBytes(text)).ToArray(), utc, 0);
 
@@ -40,17 +50,28 @@ namespace Replayer.Tests
             {
                 var proc = new TlmProc();
                 var trace = new TlmTrace { TlmAdmin = proc.TlmAdmin };
+                var map = new Map();
+                trace.Reg(map);
                 proc.TlmAdmin.LoadFile(name);
-                var collection = trace.MarkAdmin.Collection("MULTIROTOR");
+                var collection = map.Admins.Single(a => a.Name == "MULTIROTOR");
+                var style = collection.Etc["Style"] as Component.GIS.RenderProperty.Style;
 
-                // Seeking to the last record paints both positions; stepping back to the first leaves one.
+                // Seeking to the last record paints both positions, each mark in the map's style;
+                // stepping back to the first leaves one.
                 var last = proc.TlmAdmin.TlmTlm(StdTlmDef.UavDataDef, 3);
-                trace.PaintTlmTrace(DateTime.MinValue, last.Utc, null);
+                trace.PaintTlmTrace(DateTime.MinValue, last.Utc, style);
                 Assert.Equal(new[] { 30.5, 30.6 }, collection.MarkList.Select(m => m.Pos.Lat));
+                Assert.All(collection.MarkList, m => Assert.Equal("#FF1E90FF", m.Style.Fill));
 
                 var first = proc.TlmAdmin.TlmTlm(StdTlmDef.UavDataDef, -2);
-                trace.PaintTlmTrace(DateTime.MinValue, first.Utc, null);
+                trace.PaintTlmTrace(DateTime.MinValue, first.Utc, style);
                 Assert.Equal(new[] { 30.5 }, collection.MarkList.Select(m => m.Pos.Lat));
+
+                // Stop empties the trace; a closed window takes it off the map.
+                trace.Clear();
+                Assert.Empty(collection.MarkList);
+                trace.UnReg(map);
+                Assert.Empty(map.Admins);
             }
             finally
             {

@@ -116,6 +116,28 @@ namespace HostShare.Mission
         }
 
         /// <summary>
+        /// The project card's rename: an empty or unchanged name keeps the old one; a name with one
+        /// of specChars, or one a project has already, is refused with refuse's message and keeps
+        /// the old one. Returns the project's name after it.
+        /// </summary>
+        public static string SetPrjName(string oldName, string newName, string specChars, Action<string> refuse)
+        {
+            newName = newName.Trim();
+            if (newName == "" || newName == oldName)
+                return oldName;
+            if (newName.IndexOfAny(specChars.ToCharArray()) >= 0)
+                refuse("工程名称包含非法字符: " + specChars);
+            else if (PrjAdmin.Find(newName) != null || Directory.Exists(GetPrjPath(newName)))
+                refuse("工程已存在: " + newName);
+            else
+            {
+                SetPrjName(oldName, newName);
+                return newName;
+            }
+            return oldName;
+        }
+
+        /// <summary>
         /// The project is no longer the opened one.
         /// </summary>
         public static void DelConfig(string name)

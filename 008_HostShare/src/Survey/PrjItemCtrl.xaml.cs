@@ -51,6 +51,8 @@ namespace HostShare.Survey
 
         private void OnPrjNameDoubleClick(object sender, RoutedEventArgs e)
         {
+            LabPrjName.IsReadOnly = false;
+            LabPrjName.SelectAll();
         }
 
         public PrjItemCtrl(Component.Survey.PrjItem item)
@@ -68,6 +70,14 @@ namespace HostShare.Survey
 
         private void OnPreviewKeyDown(object sender, KeyEventArgs e)
         {
+            if (LabPrjName.IsReadOnly) return;
+            if (e.Key == Key.Enter)
+                CommitPrjName();
+            else if (e.Key == Key.Escape)
+            {
+                LabPrjName.Text = _mItemName;
+                LabPrjName.IsReadOnly = true;
+            }
         }
 
         private void OnPrjNameGotFocus(object sender, RoutedEventArgs e)
@@ -76,6 +86,18 @@ namespace HostShare.Survey
 
         private void OnPrjNameLostFocus(object sender, RoutedEventArgs e)
         {
+            if (!LabPrjName.IsReadOnly) CommitPrjName();
+        }
+
+        /// <summary>
+        /// Read-only first, so the message box taking the focus commits nothing twice.
+        /// </summary>
+        private void CommitPrjName()
+        {
+            LabPrjName.IsReadOnly = true;
+            _mItemName = Mission.External.SetPrjName(_mItemName, LabPrjName.Text, mSpecChars,
+                msg => MessageBox.Show(msg, "系统提示信息"));
+            LabPrjName.Text = _mItemName;
         }
 
         private void OnUpload_Click(object sender, RoutedEventArgs e)
@@ -106,7 +128,7 @@ namespace HostShare.Survey
         public string Description { get; set; }
         public string PrjImage { get; set; }
 
-        private readonly string mSpecChars;
+        private readonly string mSpecChars = "*><\"?/|";
         private string _mItemName;
         private readonly Component.Survey.PrjItem _mPrjItem;
         private bool _mIsCheck;
