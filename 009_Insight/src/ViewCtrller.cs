@@ -108,7 +108,7 @@ namespace Insight
         }
 
         /// <summary>
-        /// Writes each watched item's field name, Scale and Offset as the attributes of an Item node.
+        /// Writes each watched item's field id, Scale and Offset as the attributes of an Item node.
         /// </summary>
         public static void SaveSetting(string fileName)
         {
@@ -117,7 +117,7 @@ namespace Insight
             foreach (var item in WatchedItems)
             {
                 var node = doc.CreateElement("Item");
-                node.SetAttribute("FieldName", item.FieldName);
+                node.SetAttribute("FieldId", item.FieldId.ToString(CultureInfo.InvariantCulture));
                 node.SetAttribute("Scale", item.Scale.ToString("R", CultureInfo.InvariantCulture));
                 node.SetAttribute("Offset", item.Offset.ToString("R", CultureInfo.InvariantCulture));
                 root.AppendChild(node);
@@ -126,7 +126,7 @@ namespace Insight
         }
 
         /// <summary>
-        /// Gives the watched items of the fields named in the file their Scale and Offset; fields
+        /// Gives the watched items of the field ids in the file their Scale and Offset; fields
         /// not watched are passed over.
         /// </summary>
         public static void LoadSetting(string fileName)
@@ -134,8 +134,12 @@ namespace Insight
             var doc = new XmlDocument();
             doc.Load(fileName);
             foreach (XmlElement node in doc.DocumentElement.GetElementsByTagName("Item"))
-                Set(node.GetAttribute("FieldName"), double.Parse(node.GetAttribute("Scale"), CultureInfo.InvariantCulture),
-                    double.Parse(node.GetAttribute("Offset"), CultureInfo.InvariantCulture));
+            {
+                var item = Find(uint.Parse(node.GetAttribute("FieldId"), CultureInfo.InvariantCulture));
+                if (item == null) continue;
+                item.Scale = double.Parse(node.GetAttribute("Scale"), CultureInfo.InvariantCulture);
+                item.Offset = double.Parse(node.GetAttribute("Offset"), CultureInfo.InvariantCulture);
+            }
         }
 
         /// <summary>

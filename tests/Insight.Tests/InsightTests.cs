@@ -62,23 +62,30 @@ namespace Insight.Tests
         }
 
         [Fact]
-        public void WatchedScalesAndOffsetsAreSavedAndLoadedByFieldName()
+        public void WatchedScalesAndOffsetsAreSavedAndLoadedByFieldId()
         {
-            ViewCtrller.FieldHandler build = id => new WatchedItem { FieldId = id, FieldName = "F" + id };
+            // The chart names an item by its field and that field's value at the time it is watched.
+            var admin = UObjAdmin.Create(UAVTYPE.RESERVE, false);
+            var lng = admin.GetFieldId("Lng");
+            var lat = admin.GetFieldId("Lat");
+            ViewCtrller.FieldHandler build = id => new WatchedItem { FieldId = id, FieldName = admin.FieldId2Str(id) };
             ViewCtrller.FieldAddEvent += build;
             var file = Path.GetTempFileName();
             try
             {
-                ViewCtrller.Add(new List<uint> { 1, 2 });
-                ViewCtrller.Set("F1", 2.5, -1);
+                admin.SetValue(lng, 1201111111);
+                ViewCtrller.Add(new List<uint> { lng, lat });
+                ViewCtrller.Set(admin.FieldId2Str(lng), 0.5, -3);
                 ViewCtrller.SaveSetting(file);
+                ViewCtrller.Clear();
 
-                // A fresh watch list: the fields watched again take what the file holds for them.
-                ViewCtrller.Add(new List<uint> { 1, 3 });
+                // A later run: the value has changed, so the field watched again has another name.
+                admin.SetValue(lng, 1209999999);
+                ViewCtrller.Add(new List<uint> { lng });
                 ViewCtrller.LoadSetting(file);
-                Assert.Equal(new[] { 2.5, 1 }, ViewCtrller.WatchedItems.Select(i => i.Scale));
-                Assert.Equal(new[] { -1.0, 0 }, ViewCtrller.WatchedItems.Select(i => i.Offset));
-                Assert.Null(ViewCtrller.Set("F2", 3, 3));
+                Assert.Equal(0.5, ViewCtrller.Find(lng).Scale);
+                Assert.Equal(-3, ViewCtrller.Find(lng).Offset);
+                Assert.Single(ViewCtrller.WatchedItems);
 
                 File.WriteAllText(file, "not xml");
                 Assert.ThrowsAny<System.Xml.XmlException>(() => ViewCtrller.LoadSetting(file));
