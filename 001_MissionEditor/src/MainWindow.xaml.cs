@@ -69,9 +69,6 @@ namespace MissionEditor
             var buf = File.ReadAllBytes(dlg.FileName);
             var json = Encoding.UTF8.GetString(buf);
 
-            // The name is taken before parsing, so a file that fails to parse still becomes the
-            // Save and Compile target.
-            CurFileName = dlg.FileName;
             MsgMission msg = null;
 
 
@@ -84,6 +81,10 @@ namespace MissionEditor
                 Print(string.Format("json to MsgMission failed! {0}", ex.ToString()));
                 return;
             }
+
+            // The name is taken only after parsing succeeds, so a file that fails to parse does not
+            // become the Save and Compile target.
+            CurFileName = dlg.FileName;
 
 
             /////////////////////    显示源文件
