@@ -248,9 +248,10 @@ namespace Component.Transact
                         }
                     }
 
+                    LogMeta[] sortedOrder = TDatas.ToArray();
                     TDatas.Sort(delegate (LogMeta a, LogMeta b)
                     {
-                        return 0;
+                        return Array.IndexOf(sortedOrder, a).CompareTo(Array.IndexOf(sortedOrder, b));
                     }); // 거리에 따른 정렬은 2.0 버전에서는 사용하지 않음.
 
                     Debug.WriteLine(TDatas.Count);
