@@ -205,6 +205,17 @@ namespace GISView
                     return;
                 }
 
+                if (!IsCornerValid(TextP1Lat.Text, TextP1Lng.Text, true) ||
+                    !IsCornerValid(TextP2Lat.Text, TextP2Lng.Text, false) ||
+                    !IsCornerValid(TextP3Lat.Text, TextP3Lng.Text, false) ||
+                    !IsCornerValid(TextP4Lat.Text, TextP4Lng.Text, false) ||
+                    !IsCornerValid(TextP5Lat.Text, TextP5Lng.Text, false) ||
+                    !IsCornerValid(TextP6Lat.Text, TextP6Lng.Text, false))
+                {
+                    InfoBox.Show("请设置正确的经纬度");
+                    return;
+                }
+
                 if (UAVAdmin.FindById(gfId) == null)
                 {
                     var complete = new TransactCompleteDelegate(OnComplete);
@@ -283,6 +294,18 @@ namespace GISView
             {
                 HostShare.Host.ActiveForm.DisplayWarnLog(this, "已经有相同编号的地理围栏存在,不应再上传");
             }
+        }
+
+        /// <summary>
+        /// Mirrors the parsing in OnWriteUObj: the latitude must be a number, and the longitude
+        /// too when the corner is always sent or its latitude is below 360.
+        /// </summary>
+        private static bool IsCornerValid(string latText, string lngText, bool always)
+        {
+            double lat, lng;
+            if (!double.TryParse(latText, out lat)) return false;
+            if (!always && lat >= 360) return true;
+            return double.TryParse(lngText, out lng);
         }
 
         /// <summary>
