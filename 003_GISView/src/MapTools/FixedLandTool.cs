@@ -61,7 +61,7 @@ namespace GISView.MapTools
                 mGMapCtrl.UpdateMarkerLocalPosition(item.Marker);
                 // Both branches end with exactly one freshly calculated line in Lines. The else
                 // branch reads Lines.Count, so Lines must be non-null there.
-                if (item.UAVAlt == 0)
+                if (item.Lines == null)
                 {
                     Line line = new Line(item.UAVAlt, GlobalData.FixedLine.Length);
                     LineItem lineItem = new LineItem(line, item.Location, GlobalData.Instance.CurUAVConfig.StartWPAlt);
