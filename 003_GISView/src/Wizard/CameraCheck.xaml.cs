@@ -113,6 +113,10 @@ namespace GISView.Wizard
                 GL.UAV.GimbalCam.RestSnapCount();
                 GL.UAV.GimbalCam.Snap(GimbalCamStatus.Start);
                 TbSnap.Text = "开始拍照";
+                if (RefreshTmr != null)
+                {
+                    RefreshTmr.Start();
+                }
                 // The interval is truncated to whole seconds, so 2.9 s shows as 2.
                 GL.WizardWindow.UcSetSnapInterval.TbInterval.Text = ((int)GL.UAV.GimbalCam.SnapInterval.TotalSeconds).ToString();
                 GL.WizardWindow.UcSetSnapInterval.TbDistance.Text = StaticFuncs.Text(GL.WizardWindow.UcSetSnapInterval.TbDistance.Name);
