@@ -180,7 +180,7 @@ namespace GISView.Wizard
             // All three entries are 120, so each listed model gets a 120 m limit.
             List<float> list = new List<float>{ 120, 120, 120 };
             UAVTYPE utype = UAV.SelectedItem.UavType;
-            // For any other type neither the limit nor the control maximums change.
+            // For any other type the control maximums do not change and the limit follows them.
             switch (utype)
             {
                 case UAVTYPE.MAV5_1:
@@ -197,6 +197,9 @@ namespace GISView.Wizard
                     _mMaxAlt = list[2];
                     NumHomewardAlt.Maximum = _mMaxAlt;
                     NumTakeOffAlt.Maximum = _mMaxAlt;
+                    break;
+                default:
+                    _mMaxAlt = (float)Math.Min(NumTakeOffAlt.Maximum, NumHomewardAlt.Maximum);
                     break;
             }
             NumTakeOffAlt.Value = 10;
