@@ -281,6 +281,9 @@ namespace PPKSolver
             }
             catch (Exception ex)
             {
+                Logger.Error(nameof(BtnSave_Click), ex.Message);
+                MessageBox.Show("Save failed .. " + Environment.NewLine + ex.Message, "ERROR",
+                                MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
