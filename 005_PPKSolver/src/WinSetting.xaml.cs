@@ -156,7 +156,7 @@ namespace PPKSolver
             // selection.
             _mPrjItem.Set.MeasHigh = (float)NumMearH.Value;
             _mPrjItem.Set.UavType = _uavType;
-            _mPrjItem.Set.RealHeight = _realHeight;
+            _mPrjItem.Set.RealHeight = NumRealH.Value != null ? NumRealH.Value.ToString() : _realHeight;
             // Casting to int truncates the fraction, so 15.7 is stored as 15.
             _mPrjItem.Set.StopAng = (int)NumStopAng.Value;
             _mPrjItem.Set.IntervalTime = (int)NumMaxSnr.Value;
@@ -442,7 +442,9 @@ namespace PPKSolver
 
         private void BtnCoordSetting_Click(object sender, RoutedEventArgs e)
         {
-            // First() throws InvalidOperationException when the project has no rover vectors.
+            // The button does nothing when the project has no rover vectors.
+            if (!_mPrjItem.CurPosRoveVec.Any())
+                return;
             var winDecTran = new WinCoordConver(_mPrjItem.CurPosRoveVec.First().BasePos);
             winDecTran.ShowDialog();
         }
