@@ -40,6 +40,7 @@ namespace Updater
             BtnYes.Click += (e, s) =>
             {
                 _diaResult = InfoBoxResult.Yes;
+                _isConfirm = true;
                 LogHelper.WriteLog(LogHelper.LogType.Info, "是");
                 Close();
             };
@@ -121,6 +122,7 @@ namespace Updater
             };
 
             LogHelper.WriteLog(LogHelper.LogType.Info, q + "：" + text);
+            infoBox.BtnYes.Visibility = Visibility.Visible;
             infoBox.ShowDialog();
             return infoBox._isConfirm;
         }
