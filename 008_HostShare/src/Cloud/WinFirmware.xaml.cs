@@ -74,15 +74,18 @@ namespace HostShare.Cloud
                             using (var stm = response.Content.ReadAsStreamAsync().Result)
                             {
                                 downCode = (int)response.StatusCode;
-                                var sr = File.Create(filPath);
-                                stm.CopyTo(sr);
-                                sr.Close();
+                                if (downCode == 200)
+                                {
+                                    var sr = File.Create(filPath);
+                                    stm.CopyTo(sr);
+                                    sr.Close();
+                                }
                             }
 
                             Thread.Sleep(5000);
                         }
 
-                        if (File.Exists(filPath)) dr["Is_Downloaded"] = "已下载"; 
+                        if (File.Exists(filPath) && FileMd5(filPath) == srvMd5) dr["Is_Downloaded"] = "已下载"; 
                         if (mod != rst.Mode) dr["宿主机故障主机型号"] = rst.Mode;
                     }
                 }
