@@ -472,8 +472,8 @@ namespace HostShare.Cloud
                                                {"cmd_title",_mNoFlyZone.Name},
                                                {"louse_desc",_mNoFlyZone.LiftCode},
                                                {"type",_mNoFlyZone.LiftType.ToString()},
-                                               {"longitude",Math.Round(_mNoFlyZone.Center.X,6).ToString(CultureInfo.InstalledUICulture)},
-                                               {"latitude",Math.Round(_mNoFlyZone.Center.Y,6).ToString(CultureInfo.InstalledUICulture)}
+                                               {"longitude",Math.Round(_mNoFlyZone.Center.X,6).ToString(CultureInfo.InvariantCulture)},
+                                               {"latitude",Math.Round(_mNoFlyZone.Center.Y,6).ToString(CultureInfo.InvariantCulture)}
                                            }, 3);
                                 if (!string.IsNullOrEmpty(webRep?.Result))
                                 {
@@ -483,7 +483,7 @@ namespace HostShare.Cloud
                                         {
                                             Task.Run(async () =>
                                             {
-                                                File.Copy(_mNoFlyZone.CusPath, Path.Combine(_mCusZonePath, _mNoFlyZone.Id));
+                                                File.Copy(_mNoFlyZone.CusPath, Path.Combine(_mCusZonePath, _mNoFlyZone.Id), true);
                                                 if (Global.CommData.IsLinked)
                                                 {
                                                     await Task.Delay(1000);
@@ -585,14 +585,14 @@ namespace HostShare.Cloud
                                         {"cmd_title",_mNoFlyZone.Name},
                                         {"louse_desc",_mNoFlyZone.LiftCode},
                                         {"type",_mNoFlyZone.LiftType.ToString()},
-                                        {"longitude",Math.Round(_mNoFlyZone.Center.X,6).ToString(CultureInfo.InstalledUICulture)},
-                                        {"latitude",Math.Round(_mNoFlyZone.Center.Y,6).ToString(CultureInfo.InstalledUICulture)}
+                                        {"longitude",Math.Round(_mNoFlyZone.Center.X,6).ToString(CultureInfo.InvariantCulture)},
+                                        {"latitude",Math.Round(_mNoFlyZone.Center.Y,6).ToString(CultureInfo.InvariantCulture)}
                                     }, 3);
                                 if (!string.IsNullOrEmpty(webRep?.Result))
                                 {
                                     if (webRep.ErrCode == 0)
                                     {
-                                        File.Copy(_mNoFlyZone.CusPath, Path.Combine(_mCusZonePath, _mNoFlyZone.Id));
+                                        File.Copy(_mNoFlyZone.CusPath, Path.Combine(_mCusZonePath, _mNoFlyZone.Id), true);
                                         var lifeFiles =
                                             Directory.GetFiles(Environment.CurrentDirectory + "\\LiftFile\\");
                                         lifeFiles.ToList().ForEach(l =>
@@ -714,7 +714,7 @@ namespace HostShare.Cloud
                                     Dispatcher.Invoke(() => { _mNoFlyZone.LiftState = true; });
                                     if (!string.IsNullOrEmpty(res.Items[res.Count - 1].FiList) && (new string[] { ".geojson", ".json", ".shp" }).Contains(Path.GetExtension(_mNoFlyZone.CusPath)))
                                     {
-                                        File.Copy(_mNoFlyZone.CusPath, Path.Combine(_mCusZonePath, _mNoFlyZone.Id));
+                                        File.Copy(_mNoFlyZone.CusPath, Path.Combine(_mCusZonePath, _mNoFlyZone.Id), true);
 
                                         try
                                         {
