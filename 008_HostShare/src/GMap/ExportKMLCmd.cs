@@ -37,7 +37,7 @@ namespace HostShare.GMap
 
         public void Execute(object parameter)
         {
-            if (_toCanExecute != null)
+            if (CanExecute(parameter))
             {
                 SaveFileDialog save=new SaveFileDialog();
                 save.Filter = "KML Files|*.kml";
