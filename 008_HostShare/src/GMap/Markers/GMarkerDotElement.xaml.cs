@@ -55,7 +55,7 @@ namespace HostShare.GMap.Markers
 
         internal void SetForeground (Brush f)
         {
-            Ell.Fill = f;
+            Lab.Foreground = f;
         }
 
         internal void SetBackground (Brush b)
@@ -96,8 +96,11 @@ namespace HostShare.GMap.Markers
         private void OnMouseLeave (object sender, MouseEventArgs e)
         {
             var a = (IAppearance)Owner;
-            SetForeground (a.Background ?? a.Foreground);
-            Lab.ClearValue (TextBlock.ForegroundProperty);
+            SetBackground (a.Background);
+            if (a.Foreground != null)
+                SetForeground (a.Foreground);
+            else
+                Lab.ClearValue (TextBlock.ForegroundProperty);
         }
 
         private void OnMouseEnter (object sender, MouseEventArgs e)
