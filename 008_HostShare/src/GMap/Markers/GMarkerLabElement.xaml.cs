@@ -42,7 +42,7 @@ namespace HostShare.GMap.Markers
 
         internal void SetForeground (Brush b)
         {
-            Rec.Fill = b;
+            Lab.Foreground = b;
         }
 
         internal void SetBackground (Brush b)
