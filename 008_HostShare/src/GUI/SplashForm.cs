@@ -9,6 +9,7 @@ namespace HostShare.GUI
   public partial class SplashForm : Window
   {
     private static SplashForm _instance = (SplashForm) null;
+    private static readonly AutoResetEvent _created = new AutoResetEvent(false);
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public SplashForm() => this.InitializeComponent();
@@ -23,12 +24,14 @@ namespace HostShare.GUI
       Thread thread = new Thread(new ThreadStart(SplashForm.DoThreadWork));
       thread.SetApartmentState(ApartmentState.STA);
       thread.Start();
+      SplashForm._created.WaitOne();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static void DoThreadWork()
     {
       SplashForm._instance = new SplashForm();
+      SplashForm._created.Set();
       // Blocks until the window closes; _instance is cleared only after that.
       SplashForm._instance.ShowDialog();
       SplashForm._instance = (SplashForm) null;
