@@ -219,7 +219,7 @@ namespace HostShare.GUI
                 IsLargeArc = Math.Abs(sweepDegrees) >= 180
             };
 
-            if (sweepDegrees < 0)
+            if (sweepDegrees > 0)
             {
                 arSegment.SweepDirection = SweepDirection.Clockwise;
             }
