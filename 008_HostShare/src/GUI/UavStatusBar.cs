@@ -233,7 +233,7 @@ namespace HostShare.GUI
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void ShowCnntState()
     {
-      string info = "离开地面";
+      string info = "连接状态:未连接";
       AppDef table = AppDef.Table;
       var mConnection = table.mConnection;
       if (mConnection.IsChannelOpen((byte) 17))
