@@ -109,7 +109,7 @@ public partial class WinAbout : MetroWindow
             return;
         }
 
-        var versionInfo = data[0];
+        var versionInfo = data.FirstOrDefault();
         if (versionInfo is null)
         {
             return;
@@ -153,6 +153,11 @@ public partial class WinAbout : MetroWindow
         TextAptBuildTime.Text = CsTime.FromUtcMilliseconds(buildTime[0].TagLong("buildTime"))
             .ToString(CultureInfo.CurrentCulture);
 
+        if (!HostCfg.Data.UavDict.Any(x => x.Key == _mUavSn))
+        {
+            return;
+        }
+
         var lastBuildVer =
             HostCfg.Data.UavDict.First(x => x.Key == _mUavSn).Value.TagInt("buildVerUpdate");
         // Firmware counts as updated when this SN's recorded buildVerUpdate is at least the newest
@@ -163,6 +168,7 @@ public partial class WinAbout : MetroWindow
     private void InitDataTable()
     {
         _mDtFirmware = HostCfg.Instance.GetFirmware();
+        CheckIsLast();
         // Shown as eight hex digits, so 26 becomes "0000001a". A negative value hides it.
         TextAptBuildVer.Text = _mBuildVer >= 0 ? $"{_mBuildVer:x8}" : null;
     }
