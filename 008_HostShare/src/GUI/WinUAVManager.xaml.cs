@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
 using Component.UObj;
@@ -82,6 +83,7 @@ namespace HostShare.GUI
 
         private void SaveConfig()
         {
+            List<UAVConfig> previousUavs = new List<UAVConfig>(HostConfig.Config.UAVs);
             HostConfig.Config.UAVs.Clear();
             foreach (UavInfoItem ui in _mUavInfoList)
             {
@@ -96,7 +98,7 @@ namespace HostShare.GUI
                     (uavType == "3" || uavType == "4")
                     &&
                     (!HostConfig.ComConfigExists(ui.Comm))
-                    && !ui.Comm.Contains("控车器")
+                    && (ui.Comm == null || !ui.Comm.Contains("控车器"))
                     )
                 {
                     isCommOk = false;
@@ -122,6 +124,8 @@ namespace HostShare.GUI
                 {
                     // The first rejected row stops the loop, so later rows are not added and the
                     // reload below does not run.
+                    HostConfig.Config.UAVs.Clear();
+                    HostConfig.Config.UAVs.AddRange(previousUavs);
                     MessageBox.Show("无响应名称或通讯方式");
                     return;
                 }
