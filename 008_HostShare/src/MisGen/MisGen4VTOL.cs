@@ -696,11 +696,15 @@ namespace HostShare.MisGen
                     {
                         // Starts at the last command of the matching group and key that carries
                         // 目标点数量.
-                        taskLine.LineStart = task.FetchCommand(cmd.GroupKey).Where(t => t.Key == cmd.Key && t.Value.Params != null && t.Value.Params.Where(p => p.Key == ExtraProperty.目标点数量).Count()>0)?.Last().Value.Pos;
+                        var finePointCmds = task.FetchCommand(cmd.GroupKey).Where(t => t.Key == cmd.Key && t.Value.Params != null && t.Value.Params.Where(p => p.Key == ExtraProperty.目标点数量).Count()>0);
+                        if (finePointCmds.Any())
+                            taskLine.LineStart = finePointCmds.Last().Value.Pos;
                         var FirstPointWatchAlt   = task.Params[TaskParam.精细点距地飞行高度].Float(50);
-                        // cmd.Params must not be null here. Each Insert(0) goes in front of the
+                        // cmd.Params is created when missing. Each Insert(0) goes in front of the
                         // previous one, so the final order is 倍率, 关闭挂载长度, 单精细点定高, then the
                         // existing entries.
+                        if (cmd.Params == null)
+                            cmd.Params = new List<Dictionary<ExtraProperty, object>>();
                         cmd.Params.Insert(0, new Dictionary<ExtraProperty, object>()
                         {
                             { ExtraProperty.单精细点定高, (float)FirstPointWatchAlt }
