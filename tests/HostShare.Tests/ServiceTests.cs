@@ -30,9 +30,10 @@ namespace HostShare.Tests
         public void ScanPassesOverExeFilesAndAssembliesWithoutAPlugIn()
         {
             // A plug-in itself can't be loaded here: IPlugIn's members are WPF types, which Mono
-            // lacks. A managed .dll with no IDllPlugin type and a .exe that is no assembly at
-            // all (loading it would throw) are both passed over.
+            // lacks. A managed .dll with no IDllPlugin type, a .dll and a .exe that are no
+            // assembly at all (loading them would throw) are all passed over.
             File.Copy(typeof(Newtonsoft.Json.JsonConvert).Assembly.Location, Path.Combine(_dir, "Lib.dll"));
+            File.WriteAllText(Path.Combine(_dir, "Native.dll"), "not an assembly");
             File.WriteAllText(Path.Combine(_dir, "Other.exe"), "not an assembly");
             int before = PluginService.PlugInsList.Count;
 

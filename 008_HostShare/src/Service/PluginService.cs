@@ -44,8 +44,13 @@ namespace HostShare.Service {
                 byte[] bt = File.ReadAllBytes(plugPath);
 
                 // Loading from bytes leaves the file on disk unlocked. A file that is not a .NET
-                // assembly throws here and ends the whole scan.
-                Assembly assembly = Assembly.Load(bt);
+                // assembly is skipped.
+                Assembly assembly;
+                try {
+                    assembly = Assembly.Load(bt);
+                } catch (BadImageFormatException) {
+                    return null;
+                }
                 // Interfaces are matched by name only. A file qualifies only if exactly one of its
                 // types implements IDllPlugin; zero or several matches skip the file.
                 IEnumerable<Type> get = from s in assembly.GetTypes() where s.GetInterface(plugName) != null select s;
