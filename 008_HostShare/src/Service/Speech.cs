@@ -12,6 +12,7 @@ namespace HostShare.Service
     public class Speech : IDisposable
     {
         private SpeechSynthesizer _mSpeechWin = null;
+        private readonly object _mLock = new object();
         private static Speech _mInstance = null;
         private static int _mErrCount = 0;
 
@@ -85,7 +86,7 @@ namespace HostShare.Service
             if (!IsReady)
                 return;
 
-            lock (_mInstance._mSpeechWin)
+            lock (_mInstance._mLock)
             {
                 // Text arriving while speaking is dropped, not queued; null text is ignored.
                 if (_mInstance._mSpeechWin.State == SynthesizerState.Speaking || text == null)
@@ -139,7 +140,7 @@ namespace HostShare.Service
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Dispose()
         {
-            lock (_mSpeechWin)
+            lock (_mLock)
             {
                 _mSpeechWin.Dispose();
             }
