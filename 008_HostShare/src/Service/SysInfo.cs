@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Management;
 
@@ -44,15 +45,15 @@ namespace HostShare.Service {
         public string ServicePack { get => _servicePack; }
 
         /// <summary>
-        /// Each query reads only the first object WMI returns: the first processor, the first
-        /// memory module and the first video controller.
+        /// The processor and video queries read only the first object WMI returns; the memory
+        /// capacity is the sum over all memory modules.
         /// </summary>
         public SysInfo() {
             using (var cpuSearcher = new ManagementObjectSearcher("SELECT * FROM Win32_Processor"))
                 _cpuName = (string)GetValue(cpuSearcher, "Name");
 
             using (var memorySearcher = new ManagementObjectSearcher("SELECT * FROM Win32_PhysicalMemory"))
-                _memory = (Convert.ToInt64(GetValue(memorySearcher, "Capacity")) / 1024 / 1024 / 1024).ToString();
+                _memory = Math.Round(memorySearcher.Get().Cast<ManagementObject>().Sum(m => Convert.ToInt64(m["Capacity"])) / 1024.0 / 1024 / 1024, 2).ToString(CultureInfo.InvariantCulture);
 
             using (var videoSearcher = new ManagementObjectSearcher("SELECT * FROM Win32_VideoController"))
                 _videoName = (string)GetValue(videoSearcher, "Name");
