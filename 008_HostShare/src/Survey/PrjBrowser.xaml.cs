@@ -174,10 +174,16 @@ namespace HostShare.Survey
 
                     var width = viewer.ActualWidth;
 
-                    // Before layout ActualWidth is 0. The method then returns after placing the
-                    // first card, and the total label is not updated.
+                    // Before layout ActualWidth is 0. The card is then placed with its handlers
+                    // but without a computed margin.
                     if (width == 0)
-                        return;
+                    {
+                        var card = (PrjItemCtrl)WrapPanelPrjList.Children[total];
+                        card.PrjItemDoubleClickEvent += OnPrjItemDoubleClick;
+                        card.PrjItemClickEvent += OnPrjItemClick;
+                        total++;
+                        continue;
+                    }
 
                     var count = WrapPanelPrjList.Children.Count;
 
