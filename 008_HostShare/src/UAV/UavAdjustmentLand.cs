@@ -12,6 +12,7 @@ namespace HostShare.UAV
     public partial class UavAdjustmentLand
     {
         private Component.UAV.UAVItem _mAttachUav;
+        private readonly Dictionary<Component.UAV.UAVItem, System.ComponentModel.PropertyChangedEventHandler> _mUavHandlers = new Dictionary<Component.UAV.UAVItem, System.ComponentModel.PropertyChangedEventHandler>();
         public event DisChangeHandle DisChange;
         public event PauseLandChageHandle PauseLandChage;
         public float DisNorth { get; private set; }
@@ -45,11 +46,14 @@ namespace HostShare.UAV
             {
                 // Iterates over a copy so the link's list can change while handlers are being
                 // attached.
+                foreach (var old in _mUavHandlers)
+                    old.Key.PropertyChanged -= old.Value;
+                _mUavHandlers.Clear();
                 var items = new List<Component.UAV.UAVItem>(_mTpLink.Uavtems);
                 foreach (var it in items)
                 {
                     var attachUav = it;
-                    attachUav.PropertyChanged += (sender, e) =>
+                    System.ComponentModel.PropertyChangedEventHandler handler = (sender, e) =>
                     {
                         // Tests the captured item, not sender, so each handler only reacts to its
                         // own UAV.
@@ -67,6 +71,8 @@ namespace HostShare.UAV
                             OnPropertyChanged("DisUp");
                         }
                     };
+                    attachUav.PropertyChanged += handler;
+                    _mUavHandlers[attachUav] = handler;
                 }
             };
         }
