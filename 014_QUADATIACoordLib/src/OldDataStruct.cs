@@ -451,10 +451,26 @@ namespace QUADATIA.CoordLib
                  sw.WriteLine(this.GetString());
                  return;
              }
-             // When reading, only the encryption line is consumed, and only for version 5 and
-             // later. The four parameters are not read from the stream here.
+             // When reading, the parameter line and then the encryption line are consumed, and
+             // only for version 5 and later.
              if ( nVersion >= 5 )
              {
+                 str1 = rw.ReadLine();
+                 if ( str1.Length <= 1 )
+                 {
+                     this.shiftX = 0;
+                     this.shiftY = 0;
+                     this.rotation = 0;
+                     this.scaleFactor = 0;
+                 }
+                 else
+                 {
+                     int nIndex = 0;
+                     this.shiftX = System.Convert.ToDouble(QUADATIABasic.ConvertorString.GetWord( ref str1 , ref nIndex ));
+                     this.shiftY = System.Convert.ToDouble(QUADATIABasic.ConvertorString.GetWord( ref str1 , ref nIndex ));
+                     this.rotation = System.Convert.ToDouble(QUADATIABasic.ConvertorString.GetWord( ref str1 , ref nIndex ));
+                     this.scaleFactor = System.Convert.ToDouble(QUADATIABasic.ConvertorString.GetWord( ref str1 , ref nIndex ));
+                 }
                  str1 = rw.ReadLine();
                  // An empty or one-character line clears the encryption state, and a missing line
                  // makes Length throw.

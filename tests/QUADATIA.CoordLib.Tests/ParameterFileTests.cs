@@ -169,8 +169,10 @@ namespace QUADATIA.CoordLib.Tests
             Assert.Equal("15; 27; 40; 104; ", e.GetString());
             e.Decrypt(10);
             Assert.True(f == e);
-            e.DataTextOut(null, Reader("1; 9; \n"), 5, false);
-            Assert.Equal(9, e.EncryptionPWD);
+            var r = new QUADATIAFourPar();
+            r.DataTextOut(null, Reader(Save(sw => { f.DataTextOut(sw, null, 5, true); sw.WriteLine("1; 9; "); })), 5, false);
+            Assert.True(f == r);
+            Assert.Equal(9, r.EncryptionPWD);
 
             // A rotation given as text wins over the number
             var t = new ZHDTGOFourPar { ShiftX = 1, ScaleFactorValue = 1, TransformName = "90:00:00" };
