@@ -1305,6 +1305,7 @@ namespace QUADATIA.CoordLib
 
                 //绑定高程计算参数文件等
 
+                pXYZGrid2 = DBVisitor.GetBHGridByName(XYZGridFile2);
                 if ((pXYZGrid2 == null) || (pXYZGrid2.BINGRIDFILENAME == "H2007.bin"))
 
                 { pXYZGrid2 = DBVisitor.GetBHGridByName(DBVisitor.BINGRIDNULL); }
@@ -1369,7 +1370,7 @@ namespace QUADATIA.CoordLib
 
                 FreeHFixParams.pXYCP26LOCALFix = DBVisitor.GetXYCP26ByName(m_HGridFile);
 
-                FreeHFixParams.pXYCP26NORMALFix = DBVisitor.GetXYCP26ByName(FreeHFixParams.pXYCP26LOCALFix.ReferenceFileName);
+                FreeHFixParams.pXYCP26NORMALFix = (FreeHFixParams.pXYCP26LOCALFix == null) ? null : DBVisitor.GetXYCP26ByName(FreeHFixParams.pXYCP26LOCALFix.ReferenceFileName);
 
                 FreeHFixParams.pHFixGrid = pHFixGrid;
 
@@ -1397,6 +1398,7 @@ namespace QUADATIA.CoordLib
 
         {
 
+            if (ReferenceEquals(par1, null) || ReferenceEquals(par2, null)) return ReferenceEquals(par1, par2);
             if (par1.IsEncrypted != par2.IsEncrypted) return false;
 
             if (par1.EncryptionPWD != par2.EncryptionPWD) return false;
@@ -1495,6 +1497,7 @@ namespace QUADATIA.CoordLib
 
         {
 
+            if (ReferenceEquals(par1, null) || ReferenceEquals(par2, null)) return !ReferenceEquals(par1, par2);
             if (par1.IsEncrypted != par2.IsEncrypted) return true;
 
             if (par1.EncryptionPWD != par2.EncryptionPWD) return true;

@@ -35,7 +35,8 @@ namespace QUADATIA.CoordLib.Tests
             {
                 nVersion = 1, UserType = 1, LimitedDeviceID = "PC-1",
                 SourceEllipsoid = DBVisitor.WGSID, LocalEllipsoid = "Krasovsky;1942",   // unknown id: falls back to the Krasovsky entry
-                pXYGrid2 = DBVisitor.GetBHXYGridByName(DBVisitor.XYGRIDNULL), ConvertModel = 1, HeightModel = 1
+                pXYGrid2 = DBVisitor.GetBHXYGridByName(DBVisitor.XYGRIDNULL), ConvertModel = 1, HeightModel = 1,
+                XYZGridFile2 = DBVisitor.OHAGRIDNULL
             };
             a.ProjParams.ZoneNumber = 39; a.ProjParams.ShiftDistance = 500000; a.ProjParams.StandardFactor = 1; a.ProjParams.FirstParallel = 25;
             a.SevenParams.RowDeltaArea = 2.5;
@@ -55,6 +56,7 @@ namespace QUADATIA.CoordLib.Tests
             Assert.Equal(3, b.PolyFit.NorthFit.P_res);
             Assert.Equal("PC-1", b.LimitedDeviceID);
             Assert.Equal(DBVisitor.OHAGRIDNULL, b.BGridFile);
+            Assert.Equal(DBVisitor.OHAGRIDNULL, b.XYZGridFile2);
 
             var c = Load(text, out result);
             Assert.True(b == c);
