@@ -170,7 +170,7 @@ namespace CameraControl
 
             // Shorter payloads are zero-padded to 38 bytes, so trailing fields missing from the
             // input read as zero.
-            if (buffer.Length - offset < GetMaxByteSize())
+            if (payloadSize < GetMaxByteSize() || buffer.Length - offset < GetMaxByteSize())
             {
                 byte[] newBuffer = new byte[GetMaxByteSize()];
                 System.Array.Copy(buffer, offset, newBuffer, 0, payloadSize);
