@@ -56,7 +56,7 @@ namespace CameraControl
             // A payload shorter than 6 bytes is copied into a zeroed 6-byte buffer, so fields past
             // payloadSize read as zero. payloadSize must fit both the bytes left after offset and
             // the 6-byte copy, or Array.Copy throws.
-            if (buffer.Length - offset < GetMaxByteSize())
+            if (payloadSize < GetMaxByteSize())
             {
                 byte[] newBuffer = new byte[GetMaxByteSize()];
                 System.Array.Copy(buffer, offset, newBuffer, 0, payloadSize);
