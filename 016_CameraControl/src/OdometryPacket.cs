@@ -98,8 +98,7 @@ namespace CameraControl
         /// </summary>
         public void Deserialize(byte[] buffer, int offset, int payloadSize)
         {
-            // The offsets jump from 16 to 36 because Q occupies bytes 20-35. Q is read only after
-            // the size check below.
+            // The offsets jump from 16 to 36 because Q occupies bytes 20-35.
             TimeUsec = BitConverter.ToUInt64(buffer, offset + 0);
             X = BitConverter.ToSingle(buffer, offset + 8);
             Y = BitConverter.ToSingle(buffer, offset + 12);
@@ -114,10 +113,6 @@ namespace CameraControl
             // pass through unchanged.
             FrameId = (Mav2CommonEnum.MavFrame)buffer[offset + 228];
             ChildFrameId = (Mav2CommonEnum.MavFrame)buffer[offset + 229];
-            // A 218-byte payload returns here, so Q and PoseCovariance keep the values they
-            // already held.
-            if(payloadSize == 218)
-                return;
             for (var i = 0; i < 4; i ++)
                 Q[i] = BitConverter.ToSingle(buffer, offset + 20 + (i * 4));
 
