@@ -21,6 +21,8 @@ namespace CameraControl
             _x = BitConverter.ToSingle(buffer, offset + 8);
             _y = BitConverter.ToSingle(buffer, offset + 12);
             _z = BitConverter.ToSingle(buffer, offset + 16);
+            for (int i = 0; i < _covariance.Length; i++)
+                _covariance[i] = 20 + i * 4 + 4 <= payloadSize ? BitConverter.ToSingle(buffer, offset + 20 + i * 4) : 0f;
         }
 
         public int Serialize(byte[] buffer, int index)
