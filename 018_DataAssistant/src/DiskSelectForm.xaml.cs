@@ -206,6 +206,12 @@ namespace DataAssistant
                 MessageBox.Show("请选择需要保存的磁盘", "提示", MessageBoxButton.OK);
                 return;
             }
+            // Dimmed rows (grey text) are drives that do not qualify and cannot be chosen.
+            if (DgViewDirList.CurrentRow.DefaultCellStyle.ForeColor == Color.Gray)
+            {
+                MessageBox.Show("请选择需要保存的磁盘", "提示", MessageBoxButton.OK);
+                return;
+            }
             // The folder path is built from the path column, for example "E:" + "\Data" =
             // "E:\Data".
             string dir = DgViewDirList.CurrentRow.Cells[1].Value.ToString() + @"\Data";
