@@ -121,7 +121,7 @@ namespace CCIndex
                 var textRange = new System.Windows.Documents.TextRange(TBc.Document.ContentStart, TBc.Document.ContentEnd);
 
                 // A missing setting key yields null, which concatenation treats as empty.
-                textRange.Text = System.IO.File.ReadAllText(@TbSelected.Text + "\\APP\\CF.bat") +
+                textRange.Text = System.IO.File.ReadAllText(System.Environment.CurrentDirectory + "\\Data\\CF.bat") +
                 ConfigurationSettings.AppSettings["TextBox01_Info1"] + ConfigurationSettings.AppSettings["TextBox01_Info2"] + ConfigurationSettings.AppSettings["TextBox01_Info3"]
           ;
 
