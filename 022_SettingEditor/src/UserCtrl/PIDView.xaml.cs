@@ -60,7 +60,10 @@ namespace SettingEditor.UserCtrl
             // Store the admin first, because selecting index 0 raises SelectionChanged, and its
             // ShowData reads _mAdmin.
             _mAdmin = admin;
-            CbxPidLoop.SelectedIndex = 0;
+            if (CbxPidLoop.SelectedIndex == 0)
+                ShowData();
+            else
+                CbxPidLoop.SelectedIndex = 0;
         }
 
         private void OnSelectionChanged(object sender, SelectionChangedEventArgs e)
