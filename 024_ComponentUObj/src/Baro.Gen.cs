@@ -37,12 +37,12 @@ public class UObjBaro : UObjBase
         DataLen = (ushort)Marshal.SizeOf(typeof(MemberVar));
     
 		MetaData.Add(new MetaData(0, 0, typeof(Int16 ), "Temp" ,( 2), (752912100^918280827), 0, null));
-		MetaData.Add(new MetaData(1, 4, typeof(float), "Oft"  ,( 4), (752912100^918280769), 0, null));
-		MetaData.Add(new MetaData(2, 8, typeof(float), "Alt"  ,( 4), (752912100^918280764), 0, null));
-		MetaData.Add(new MetaData(3,12, typeof(float), "AltDot",( 4), (752912100^918280821), 0, null));
-		MetaData.Add(new MetaData(4,16, typeof(float), "Base" ,( 4), (752912100^918280767), 0, null));
-		MetaData.Add(new MetaData(5,20, typeof(float), "Press",( 4), (752912100^918280823), 0, null));
-		MetaData.Add(new MetaData(6,24, typeof(UInt32), "TS"   ,( 4), (752912100^918280814), 0, null));
+		MetaData.Add(new MetaData(1, 2, typeof(float), "Oft"  ,( 4), (752912100^918280769), 0, null));
+		MetaData.Add(new MetaData(2, 6, typeof(float), "Alt"  ,( 4), (752912100^918280764), 0, null));
+		MetaData.Add(new MetaData(3,10, typeof(float), "AltDot",( 4), (752912100^918280821), 0, null));
+		MetaData.Add(new MetaData(4,14, typeof(float), "Base" ,( 4), (752912100^918280767), 0, null));
+		MetaData.Add(new MetaData(5,18, typeof(float), "Press",( 4), (752912100^918280823), 0, null));
+		MetaData.Add(new MetaData(6,22, typeof(UInt32), "TS"   ,( 4), (752912100^918280814), 0, null));
 
 		InitMetaData();
     }
