@@ -144,7 +144,7 @@ namespace Component.UObj
         public static bool IsValueType(object valObj)
         {
             Type valType = valObj.GetType();
-            return valType != (typeof(UObjBase));
+            return !typeof(UObjBase).IsAssignableFrom(valType);
         }
         /////////////////////////////////////////////////////////////////////
         // Member-id codec over the Member struct of the derived class. Every
