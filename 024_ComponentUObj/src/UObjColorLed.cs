@@ -42,7 +42,7 @@ namespace Component.UObj
         private void InitMetaData()
         {
             ObjID   = (ushort)INFO.ID.OBJID_EMITTER;
-            ObjSize = (ushort)INFO.Size.USR_TLM_OBJ;
+            ObjSize = (ushort)INFO.Size.COLOR_LED_OBJ;
             Revision= 1;
         }
 
