@@ -29,13 +29,13 @@ namespace Component.UObj.VTOL
 
 
         /// <summary>
-        /// The pointer differences give 0, 1 and 2. Pitch and TkfAlt are registered with size 1 and
-        /// TkfVelZMax with size 2.
+        /// The pointer differences give 0, 1, 2, 4 and 6. Pitch, TkfAlt and WVEn are registered with
+        /// size 1 and TkfVelZMax and TkfAccZMax with size 2.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         void InitMetaData()
         {
-            uint offset0, offset1, offset2;
+            uint offset0, offset1, offset2, offset3, offset4;
 
             unsafe
             {
@@ -44,11 +44,15 @@ namespace Component.UObj.VTOL
                     offset0 = (uint)((byte*)&(p->Pitch) - (byte*)p);
                     offset1 = (uint)((byte*)&(p->TkfAlt) - (byte*)p);
                     offset2 = (uint)((byte*)&(p->TkfVelZMax) - (byte*)p);
+                    offset3 = (uint)((byte*)&(p->TkfAccZMax) - (byte*)p);
+                    offset4 = (uint)((byte*)&(p->WVEn) - (byte*)p);
                 }
             }
             InitMetaMember(0, offset0, 1);/*MemberVar.Pitch*/
             InitMetaMember(1, offset1, 1);/*MemberVar.TkfAlt*/
             InitMetaMember(2, offset2, 2);/*MemberVar.TkfVelZMax*/
+            InitMetaMember(3, offset3, 2);/*MemberVar.TkfAccZMax*/
+            InitMetaMember(4, offset4, 1);/*MemberVar.WVEn*/
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
