@@ -32,13 +32,14 @@ namespace Component.UObj.VTOL
 
 
         /// <summary>
-        /// Offsets come out as 0, 2 and 4 for Radius, Speed and SpdUp, and each is registered with
-        /// size 2. Member must be pinned by fixed to take its address.
+        /// Offsets come out as 0, 2, 4, 6, 8, 10, 12 and 13. The six ushorts are registered with
+        /// size 2 and NavAltMin and YawMode with size 1. Member must be pinned by fixed to take its
+        /// address.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         void InitMetaData()
         {
-            uint offset0, offset1, offset2;
+            uint offset0, offset1, offset2, offset3, offset4, offset5, offset6, offset7;
 
             unsafe
             {
@@ -47,11 +48,21 @@ namespace Component.UObj.VTOL
                     offset0 = (uint)((byte*)&(p->Radius) - (byte*)p);
                     offset1 = (uint)((byte*)&(p->Speed) - (byte*)p);
                     offset2 = (uint)((byte*)&(p->SpdUp) - (byte*)p);
+                    offset3 = (uint)((byte*)&(p->SpdDw) - (byte*)p);
+                    offset4 = (uint)((byte*)&(p->AccXY) - (byte*)p);
+                    offset5 = (uint)((byte*)&(p->AccZ) - (byte*)p);
+                    offset6 = (uint)((byte*)&(p->NavAltMin) - (byte*)p);
+                    offset7 = (uint)((byte*)&(p->YawMode) - (byte*)p);
                 }
             }
             InitMetaMember(0, offset0, 2);/*MemberVar.Radius*/
             InitMetaMember(1, offset1, 2);/*MemberVar.Speed*/
             InitMetaMember(2, offset2, 2);/*MemberVar.SpdUp*/
+            InitMetaMember(3, offset3, 2);/*MemberVar.SpdDw*/
+            InitMetaMember(4, offset4, 2);/*MemberVar.AccXY*/
+            InitMetaMember(5, offset5, 2);/*MemberVar.AccZ*/
+            InitMetaMember(6, offset6, 1);/*MemberVar.NavAltMin*/
+            InitMetaMember(7, offset7, 1);/*MemberVar.YawMode*/
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
