@@ -136,12 +136,12 @@ namespace Calibrator
                                                 // give 5000 / 10^4 = 0.5.
                                                 ConfigPath.Config[(ushort)EChannel.Vol0].RateCoef1 =
                                                     _mScale / Math.Pow(10, (int)NumScaleN.Value);
-                                                // LowerCoef0 is the real voltage minus raw over
-                                                // scale. Example: real 1234, raw 2468 and scale 5000
-                                                // give 1234 - 0.4936 = 1233.5064. The int cast drops
+                                                // LowerCoef0 is the real voltage minus raw times
+                                                // RateCoef1. Example: real 1234, raw 2468 and rate 0.5
+                                                // give 1234 - 1234 = 0. The int cast drops
                                                 // any fraction of NumRealVolt.
                                                 ConfigPath.Config[(ushort)EChannel.Vol0].LowerCoef0 =
-                                                    (float)((int)NumRealVolt.Value - (double)_mVolt / _mScale);
+                                                    (float)((int)NumRealVolt.Value - _mVolt * ConfigPath.Config[(ushort)EChannel.Vol0].RateCoef1);
                                             }
 
                                             break;
@@ -151,7 +151,7 @@ namespace Calibrator
                                                 ConfigPath.Config[(ushort)EChannel.Vol1].RateCoef1 =
                                                     _mScale / Math.Pow(10, (int)NumScaleN.Value);
                                                 ConfigPath.Config[(ushort)EChannel.Vol1].LowerCoef0 =
-                                                    (float)((int)NumRealVolt.Value - (double)_mVolt / _mScale);
+                                                    (float)((int)NumRealVolt.Value - _mVolt * ConfigPath.Config[(ushort)EChannel.Vol1].RateCoef1);
                                             }
 
                                             break;
@@ -161,7 +161,7 @@ namespace Calibrator
                                                 ConfigPath.Config[(ushort)EChannel.Vol2].RateCoef1 =
                                                     _mScale / Math.Pow(10, (int)NumScaleN.Value);
                                                 ConfigPath.Config[(ushort)EChannel.Vol2].LowerCoef0 =
-                                                    (float)((int)NumRealVolt.Value - (double)_mVolt / _mScale);
+                                                    (float)((int)NumRealVolt.Value - _mVolt * ConfigPath.Config[(ushort)EChannel.Vol2].RateCoef1);
                                             }
 
                                             break;
@@ -171,7 +171,7 @@ namespace Calibrator
                                                 ConfigPath.Config[(ushort)EChannel.Vol3].RateCoef1 =
                                                     _mScale / Math.Pow(10, (int)NumScaleN.Value);
                                                 ConfigPath.Config[(ushort)EChannel.Vol3].LowerCoef0 =
-                                                    (float)((int)NumRealVolt.Value - (double)_mVolt / _mScale);
+                                                    (float)((int)NumRealVolt.Value - _mVolt * ConfigPath.Config[(ushort)EChannel.Vol3].RateCoef1);
                                             }
 
                                             break;
@@ -181,7 +181,7 @@ namespace Calibrator
                                                 ConfigPath.Config[(ushort)EChannel.Vol4].RateCoef1 =
                                                     _mScale / Math.Pow(10, (int)NumScaleN.Value);
                                                 ConfigPath.Config[(ushort)EChannel.Vol4].LowerCoef0 =
-                                                    (float)((int)NumRealVolt.Value - (double)_mVolt / _mScale);
+                                                    (float)((int)NumRealVolt.Value - _mVolt * ConfigPath.Config[(ushort)EChannel.Vol4].RateCoef1);
                                             }
 
                                             break;
@@ -191,7 +191,7 @@ namespace Calibrator
                                                 ConfigPath.Config[(ushort)EChannel.Vol5].RateCoef1 =
                                                     _mScale / Math.Pow(10, (int)NumScaleN.Value);
                                                 ConfigPath.Config[(ushort)EChannel.Vol5].LowerCoef0 =
-                                                    (float)((int)NumRealVolt.Value - (double)_mVolt / _mScale);
+                                                    (float)((int)NumRealVolt.Value - _mVolt * ConfigPath.Config[(ushort)EChannel.Vol5].RateCoef1);
                                             }
 
                                             break;
@@ -201,7 +201,7 @@ namespace Calibrator
                                                 ConfigPath.Config[(ushort)EChannel.Vol6].RateCoef1 =
                                                     _mScale / Math.Pow(10, (int)NumScaleN.Value);
                                                 ConfigPath.Config[(ushort)EChannel.Vol6].LowerCoef0 =
-                                                    (float)((int)NumRealVolt.Value - (double)_mVolt / _mScale);
+                                                    (float)((int)NumRealVolt.Value - _mVolt * ConfigPath.Config[(ushort)EChannel.Vol6].RateCoef1);
                                             }
 
                                             break;
@@ -211,7 +211,7 @@ namespace Calibrator
                                                 ConfigPath.Config[(ushort)EChannel.Vol7].RateCoef1 =
                                                     _mScale / Math.Pow(10, (int)NumScaleN.Value);
                                                 ConfigPath.Config[(ushort)EChannel.Vol7].LowerCoef0 =
-                                                    (float)((int)NumRealVolt.Value - (double)_mVolt / _mScale);
+                                                    (float)((int)NumRealVolt.Value - _mVolt * ConfigPath.Config[(ushort)EChannel.Vol7].RateCoef1);
                                             }
 
                                             break;
@@ -221,7 +221,7 @@ namespace Calibrator
                                                 ConfigPath.Config[(ushort)EChannel.Vol8].RateCoef1 =
                                                     _mScale / Math.Pow(10, (int)NumScaleN.Value);
                                                 ConfigPath.Config[(ushort)EChannel.Vol8].LowerCoef0 =
-                                                    (float)((int)NumRealVolt.Value - (double)_mVolt / _mScale);
+                                                    (float)((int)NumRealVolt.Value - _mVolt * ConfigPath.Config[(ushort)EChannel.Vol8].RateCoef1);
                                             }
 
                                             break;
@@ -231,7 +231,7 @@ namespace Calibrator
                                                 ConfigPath.Config[(ushort)EChannel.Vol9].RateCoef1 =
                                                     _mScale / Math.Pow(10, (int)NumScaleN.Value);
                                                 ConfigPath.Config[(ushort)EChannel.Vol9].LowerCoef0 =
-                                                    (float)((int)NumRealVolt.Value - (double)_mVolt / _mScale);
+                                                    (float)((int)NumRealVolt.Value - _mVolt * ConfigPath.Config[(ushort)EChannel.Vol9].RateCoef1);
                                             }
 
                                             break;
@@ -241,7 +241,7 @@ namespace Calibrator
                                                 ConfigPath.Config[(ushort)EChannel.Vol10].RateCoef1 =
                                                     _mScale / Math.Pow(10, (int)NumScaleN.Value);
                                                 ConfigPath.Config[(ushort)EChannel.Vol10].LowerCoef0 =
-                                                    (float)((int)NumRealVolt.Value - (double)_mVolt / _mScale);
+                                                    (float)((int)NumRealVolt.Value - _mVolt * ConfigPath.Config[(ushort)EChannel.Vol10].RateCoef1);
                                             }
 
                                             break;
@@ -251,7 +251,7 @@ namespace Calibrator
                                                 ConfigPath.Config[(ushort)EChannel.Vol11].RateCoef1 =
                                                     _mScale / Math.Pow(10, (int)NumScaleN.Value);
                                                 ConfigPath.Config[(ushort)EChannel.Vol11].LowerCoef0 =
-                                                    (float)((int)NumRealVolt.Value - (double)_mVolt / _mScale);
+                                                    (float)((int)NumRealVolt.Value - _mVolt * ConfigPath.Config[(ushort)EChannel.Vol11].RateCoef1);
                                             }
 
                                             break;
