@@ -302,10 +302,11 @@ namespace Component.Survey
             lock (Instance.locker)
             {
                 // TMP is joined to the name without a separator, so TMP "tmp/" and name "A" give
-                // "tmp/A/". Delete(true) removes the folder with its contents, and the item leaves
-                // the list only after that succeeds.
+                // "tmp/A/". Delete(true) removes the folder, if present, with its contents, and the
+                // item leaves the list only after that succeeds.
                 DirectoryInfo NewFile = new DirectoryInfo(string.Format(@"{0}{1}/", ExchangeConstant.TMP, item.Name));
-                NewFile.Delete(true);
+                if (NewFile.Exists)
+                    NewFile.Delete(true);
                 Instance._prjItems.Remove(item);
                 DelEvent?.Invoke(item);
             }
@@ -360,7 +361,8 @@ namespace Component.Survey
             {
                 //删除老文件夹
                 DirectoryInfo NewFile = new DirectoryInfo(string.Format(@"{0}{1}/", ExchangeConstant.TMP, item.Name));
-                NewFile.Delete(true);
+                if (NewFile.Exists)
+                    NewFile.Delete(true);
                 //写入新文件夹
                 PrjItem.UpdateFile(item);
                 return item;

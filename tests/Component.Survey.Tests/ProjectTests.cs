@@ -71,6 +71,10 @@ namespace Component.Survey.Tests
             PrjAdmin.PrjItemReload(a);
             PrjAdmin.SelectSurvey("测区1");
             Assert.Equal(2, PrjAdmin.Items.Length);
+
+            // A project that was created but never written leaves the list all the same.
+            PrjAdmin.Delete(created);
+            Assert.Null(PrjAdmin.Find("新工程"));
         }
 
         [Fact]
