@@ -285,7 +285,7 @@ namespace Component.Survey
                 if (task == null) return;
                 // A region or stripe match adds the combine's regions and stripes but not its free
                 // lines. A free-line match adds only its free lines.
-                foreach (var region in item.Regions)
+                foreach (var region in item.Regions ?? new List<PlanRegion>())
                 {
                     if (region.Name != task.Name) continue;
 
@@ -294,7 +294,7 @@ namespace Component.Survey
                     break;
                 }
 
-                foreach (var stripe in item.Stripes)
+                foreach (var stripe in item.Stripes ?? new List<PlanStripe>())
                 {
                     if (stripe.Name != task.Name) continue;
 
@@ -303,7 +303,7 @@ namespace Component.Survey
                     break;
                 }
 
-                foreach (var freeLine in item.FreeLines)
+                foreach (var freeLine in item.FreeLines ?? new List<PlanFreeLine>())
                 {
                     if (freeLine.Name != task.Name) continue;
 
