@@ -173,6 +173,7 @@ namespace Planner.MapTools
                        select o;
 
             var spArr = boxs.ToArray();
+            if (spArr.Length < 2) return;
 
             // The corners go NW, NE, spArr[1], spArr[0], so the four edges form one closed outline
             // without crossing.
