@@ -109,10 +109,10 @@ namespace Planner.MapTools
                                 if (SelectTarget.IsCircle)
                                 {
                                     // The new centre-to-rim offset is the old offset scaled by
-                                    // this rate and by the map zoom.
+                                    // this rate.
                                     RateLatLng rate = _model.UasParam.SafeDistance / CommonUtil.CalcLength(path.Points[0], path.Points[1]);
-                                    double deltaRadiusLat = (path.Points[1].Lat - path.Points[0].Lat) * rate.latRate * MapCtrl.Zoom;
-                                    double deltaRadiusLng = (path.Points[1].Lng - path.Points[0].Lng) * rate.lngRate * MapCtrl.Zoom;
+                                    double deltaRadiusLat = (path.Points[1].Lat - path.Points[0].Lat) * rate.latRate;
+                                    double deltaRadiusLng = (path.Points[1].Lng - path.Points[0].Lng) * rate.lngRate;
 
                                     // UpdateTargetShape below writes every point again, with the
                                     // same rim value at index 1.
@@ -126,17 +126,18 @@ namespace Planner.MapTools
                                     // outline share the new centre.
                                     SelectTarget.Position = newPointLatLng;
                                 }
-                                // The rectangle is rebuilt from its first two points as opposite
-                                // corners in either order. The corners go north-west, north-east,
+                                // The rectangle is rebuilt from two opposite corners, shifted by
+                                // the drag offset, in either order. The corners go north-west, north-east,
                                 // south-east, south-west. Points (2,5) and (1,7) give (2,5),
                                 // (2,7), (1,7), (1,5).
                                 if (SelectTarget.IsRect)
                                 {
                                     //首尾生成矩形
-                                    double lat1 = path.Points[0].Lat;
-                                    double lng1 = path.Points[0].Lng;
-                                    double lat2 = path.Points[1].Lat;
-                                    double lng2 = path.Points[1].Lng;
+                                    int opposite = path.Points.Count > 2 ? 2 : 1;
+                                    double lat1 = path.Points[0].Lat + deltalat;
+                                    double lng1 = path.Points[0].Lng + deltalng;
+                                    double lat2 = path.Points[opposite].Lat + deltalat;
+                                    double lng2 = path.Points[opposite].Lng + deltalng;
                                     double latMax = Math.Max(lat1, lat2);
                                     double latMin = Math.Min(lat1, lat2);
                                     double lngMax = Math.Max(lng1, lng2);
@@ -148,6 +149,7 @@ namespace Planner.MapTools
                                         new PointLatLng(latMin,lngMax),
                                         new PointLatLng(latMin,lngMin)
                                     } ;
+                                    MouseDragPointLatLng = newPointLatLng;
                                 }
                             }
 
