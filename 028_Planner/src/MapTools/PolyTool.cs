@@ -154,13 +154,14 @@ namespace Planner.MapTools
                 // One corner altitude per route point, all set to the same constant.
                 var cornerAltitudes = (from p in route.Points select 119.94).ToList();
                 var innerLines = new List<List<PointLatLng>> { new List<PointLatLng>() };
-                // objCollect receives the points as clicked, before the last one is overwritten
-                // below. AddRange copies the PointLatLng values, so that overwrite does not reach
+                // objCollect receives the points as clicked, before the first one is appended
+                // below. AddRange copies the PointLatLng values, so that append does not reach
                 // the stored entry.
                 objCollect[objKey].AddRange(route.Points);
-                // The last point is replaced by the first to close the outline. With clicks A, B,
-                // C, D the line becomes A, B, C, A, so the final click only closes the ring.
-                route.Points[route.Points.Count - 1] = route.Points[0];
+                // The first point is appended to close the outline. With clicks A, B,
+                // C, D the line becomes A, B, C, D, A, so every click is kept.
+                route.Points.Add(route.Points[0]);
+                cornerAltitudes.Add(119.94);
                 mapItemCollect.AddTeamLine(new AirLineInfo(false, name, isClosed, isCurved, isLocked, width, color, route.Points, cornerAltitudes, innerLines, 0, 1, altitude), 0, ctrl);
                 Clear();
             }
