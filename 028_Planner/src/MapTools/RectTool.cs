@@ -122,7 +122,10 @@ namespace Planner.MapTools
         public override void Complete()
         {
             if (route.Points != null && route.Points.Count == 2)
+            {
                 Render(route.Points[0], route.Points[1]);
+                route.Points.Clear();
+            }
         }
 
         /// <summary>
@@ -407,9 +410,12 @@ namespace Planner.MapTools
                         }
                     }
                 }
+                if (objKey == null)
+                    return;
+                objCollect[objKey] = new List<PointLatLng>();
                 for (int i = 0; i < n; ++i)
                 {
-                    // Points are appended to whatever the entry already holds, converted back to
+                    // Points are added to a fresh entry, converted back to
                     // (lat, lng).
                     objCollect[objKey].Add(new PointLatLng(pn.ElementAt(i).Y, pn.ElementAt(i).X));
                 }
