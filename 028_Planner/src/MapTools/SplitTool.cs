@@ -52,8 +52,10 @@ namespace Planner.MapTools
         private void Init()
         {
 
+            _mapLayer.Children.Clear();
             _start = new PictureMarker(Properties.Resources.Rectify);
             _start.MouseLeftButtonDown += OnMouseLeftButtonDown;
+            _start.MouseLeftButtonDown += (s, e) => _pointDrag = e.GetPosition(mapCtrl);
             // Mouse moves are ignored unless the pointer is over the handle; leaving it sets the
             // mode back to 0.
             _start.MouseEnter += delegate
