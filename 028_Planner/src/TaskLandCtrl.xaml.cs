@@ -168,6 +168,7 @@ namespace Planner
                 else
                 {
                     BtnSetLandPos.Content = T._("设置起飞点");
+                    GridLand.IsEnabled = true;
                     NumLng.IsEnabled = NumLat.IsEnabled = false;
 
                     TaskPlanControl.GridMapCtrl.FinishSelectionLand();
@@ -248,9 +249,9 @@ namespace Planner
                     }
                     break;
             }
-            // Set in both branches. While it is true, OnChangeNumLandPosEvent writes nothing until
+            // Set only for presets. While it is true, OnChangeNumLandPosEvent writes nothing until
             // the next task selection clears it.
-            _mIsChanged = true;
+            _mIsChanged = curPos != StartPos.Edit;
         }
         #endregion
 
