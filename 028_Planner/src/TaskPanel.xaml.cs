@@ -74,6 +74,7 @@ namespace Planner
                         break;
                     case 2: //降落
                         TaskLandCtrl.TaskChanged(t);
+                        TabItemLand.IsEnabled = true;
                         TaskSettingCtrl.Visibility = Visibility.Collapsed;
                         break;
                     // Other task types leave the panel as it is.
