@@ -170,9 +170,7 @@ namespace Planner
                     try
                     {
                         form.Show();
-                        // When OwnerWorkId is empty, the commit has no catch of its own, so a
-                        // failure there reaches the outer handler and is written only to the
-                        // console.
+                        // When OwnerWorkId is empty, the method returns right after the commit.
                         var addRefWork = _mSetting.OwnerWorkId == Guid.Empty;
                         NormalThings.TransactManager.BeginTransaction();
                         try
@@ -193,11 +191,21 @@ namespace Planner
                         }
 
                         // The form loads while the transaction is still open, before the commit.
-                        form.LoadData(myRowIndex, NormalThings.ClientId, NormalThings.HostId, NormalThings.RequireId,
-                            false);
-                        if (addRefWork)
+                        try
                         {
-                            NormalThings.TransactManager.CommitTransaction();
+                            form.LoadData(myRowIndex, NormalThings.ClientId, NormalThings.HostId, NormalThings.RequireId,
+                                false);
+                            if (addRefWork)
+                            {
+                                NormalThings.TransactManager.CommitTransaction();
+                                return;
+                            }
+                        }
+                        catch (System.Exception exception)
+                        {
+                            Component.Share.NormalThings.Toast.ShowMessage(new ErrorMessage(exception.Message),
+                                m => NormalThings.GwLog.ShowLog(null));
+                            NormalThings.TransactManager.RollbackTransaction();
                             return;
                         }
 
@@ -209,6 +217,7 @@ namespace Planner
                         {
                             Component.Share.NormalThings.Toast.ShowMessage(new ErrorMessage(exception.Message),
                                 m => NormalThings.GwLog.ShowLog(null));
+                            NormalThings.TransactManager.RollbackTransaction();
                         }
                     }
                     catch (Exception exception)
