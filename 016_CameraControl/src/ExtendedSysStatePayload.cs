@@ -48,9 +48,9 @@ namespace CameraControl
             var byteObj = new ByteData(buffer);
             var len = 0;
 
-            // With fewer than 2 bytes after offset, the input is zero-padded, so a 1-byte payload
-            // leaves the landed state at zero.
-            if (buffer.Length - offset < GetMaxByteSize())
+            // A payload shorter than 2 bytes is zero-padded, so a 1-byte payload leaves the landed
+            // state at zero.
+            if (payloadSize < GetMaxByteSize())
             {
                 byte[] newBuffer = new byte[GetMaxByteSize()];
                 System.Array.Copy(buffer, offset, newBuffer, 0, payloadSize);
