@@ -96,9 +96,6 @@ namespace CameraControl
             // The cast accepts any byte, including values with no named MavDistanceSensor member.
             SensorType = (Mav2CommonEnum.MavDistanceSensor)buffer[offset + 12];
             Increment = (byte)buffer[offset + 13];
-            // A 13-byte payload returns here, and Distances keeps whatever values it already held.
-            if(payloadSize == 13)
-                return;
 
             // Element i starts at offset 14 + 2*i, so the last of 72 entries sits at bytes
             // 156-157.
