@@ -165,7 +165,7 @@ namespace Replayer
             else if (sender == BtnPrev)
             {
                 if (null == _mTlmAdmin) return;
-                var rcd = _mTlmAdmin.TlmTlm(StdTlmDef.UavDataDef, -1);
+                var rcd = _mTlmAdmin.StepTlm(StdTlmDef.UavDataDef, -1);
                 if (null != rcd)
                 {
                     Render(rcd);
@@ -181,7 +181,7 @@ namespace Replayer
             else if (sender == BtnNext)
             {
                 if (null == _mTlmAdmin) return;
-                var rcd = _mTlmAdmin.TlmTlm(StdTlmDef.UavDataDef, 1);
+                var rcd = _mTlmAdmin.StepTlm(StdTlmDef.UavDataDef, 1);
                 if (null != rcd)
                 {
                     Render(rcd);
@@ -200,7 +200,7 @@ namespace Replayer
         private void OnUavChanged(string name)
         {
             if (null == _mTlmAdmin) return;
-            var rcd = _mTlmAdmin.TlmTlm(StdTlmDef.UavDataDef, 1);
+            var rcd = _mTlmAdmin.StepTlm(StdTlmDef.UavDataDef, 1);
             if (null != rcd)
             {
                 Render(rcd);
@@ -438,7 +438,7 @@ namespace Replayer
         {
             // The offset is relative to the current step; a slider value of 40 at step 25 moves 15
             // records forward.
-            var rcd = _mTlmAdmin.TlmTlm(StdTlmDef.UavDataDef, (int) Slider.Value - _mCurStep);
+            var rcd = _mTlmAdmin.StepTlm(StdTlmDef.UavDataDef, (int) Slider.Value - _mCurStep);
             if (null != rcd)
             {
                 Render(rcd);

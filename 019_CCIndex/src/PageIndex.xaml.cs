@@ -634,7 +634,7 @@ namespace CCIndex
             }
             else
             {
-                MessageBox1.Show(Application.Current.MainWindow, Msg.CreateCutIndex(CheckBoxKmlPos.IsChecked), "提醒",
+                OwnedMessageBox.Show(Application.Current.MainWindow, Msg.CreateCutIndex(CheckBoxKmlPos.IsChecked), "提醒",
                     "确定", null, "取消",
                     p =>
                     {
@@ -803,7 +803,7 @@ namespace CCIndex
                                     posIndexBt)));
                     }
                 }
-            MessageBox1.Show(Application.Current.MainWindow, Msg.CreateCutOk);
+            OwnedMessageBox.Show(Application.Current.MainWindow, Msg.CreateCutOk);
         }
 
         private void BtnZhengIndexOnClick(object sender, RoutedEventArgs e)
@@ -882,7 +882,7 @@ namespace CCIndex
                     }
                 }
 
-            MessageBox1.Show(Application.Current.MainWindow, Msg.CreateOk);
+            OwnedMessageBox.Show(Application.Current.MainWindow, Msg.CreateOk);
         }
 
         private void BtnIndexAreaOnClick(object sender, RoutedEventArgs e)
@@ -894,7 +894,7 @@ namespace CCIndex
             }
 
             FileOpkToPageModel.AddAreas(_mCameraSetting.App.FilePath, _mAreaPok);
-            MessageBox1.Show(Application.Current.MainWindow, Msg.CreateOk);
+            OwnedMessageBox.Show(Application.Current.MainWindow, Msg.CreateOk);
         }
 
         private void BtnZhengXmlOnClick(object sender, RoutedEventArgs e)

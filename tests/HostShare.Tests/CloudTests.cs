@@ -16,13 +16,13 @@ namespace HostShare.Tests
         public void TokenReadAtStartOpensTheChannelAndClearTokenDropsIt()
         {
             string token = Guid.NewGuid().ToString("N");
-            BusinessInfo.Instance.SaveRegistryEvteFen("tokenID", token, true);
+            BusinessInfo.Instance.SaveRegistryValue("tokenID", token, true);
 
             GeneralMethod.ReadToken();
 
             Assert.True(KernelsIO.Cryptography.CryptographyClient.unitecpy.contains(token, true));
             Assert.True(GeneralMethod.ClearToken());
-            Assert.Equal("", BusinessInfo.Instance.LoadRegistryEvteFen("tokenID", "none", true));
+            Assert.Equal("", BusinessInfo.Instance.LoadRegistryValue("tokenID", "none", true));
         }
 
         [Fact]

@@ -322,11 +322,11 @@ namespace HostShare.Tests
                 Assert.Equal("2024-05-01 08:00:00", ((Tlm0SLWorkStatus)tlm.QueryTlm(StdTlmDef.UavCmdDef, 0).Value)["UAV出舱时间"]);
 
                 Assert.Null(tlm.CurrentTlm);
-                Assert.Null(tlm.TlmTlm(StdTlmDef.UavDataDef, -1));
-                Assert.Equal(30.5, ((AbsPos)tlm.TlmTlm(StdTlmDef.UavDataDef, 1).Value).Lat);
+                Assert.Null(tlm.StepTlm(StdTlmDef.UavDataDef, -1));
+                Assert.Equal(30.5, ((AbsPos)tlm.StepTlm(StdTlmDef.UavDataDef, 1).Value).Lat);
                 Assert.Equal(30.6, ((AbsPos)tlm.NextTlm(StdTlmDef.UavDataDef, 5).Value).Lat);
                 Assert.Null(tlm.NextTlm(StdTlmDef.UavDataDef, 1));
-                Assert.Equal(LinkDef.TlmType.EStd3, tlm.TlmTlm(StdTlmDef.UavDataDef, -1).TlmType);
+                Assert.Equal(LinkDef.TlmType.EStd3, tlm.StepTlm(StdTlmDef.UavDataDef, -1).TlmType);
                 Assert.Same(tlm.Data[2], tlm.CurrentTlm);
             }
             finally

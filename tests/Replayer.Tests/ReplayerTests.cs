@@ -58,12 +58,12 @@ namespace Replayer.Tests
 
                 // Seeking to the last record paints both positions, each mark in the map's style;
                 // stepping back to the first leaves one.
-                var last = proc.TlmAdmin.TlmTlm(StdTlmDef.UavDataDef, 3);
+                var last = proc.TlmAdmin.StepTlm(StdTlmDef.UavDataDef, 3);
                 trace.PaintTlmTrace(DateTime.MinValue, last.Utc, style);
                 Assert.Equal(new[] { 30.5, 30.6 }, collection.MarkList.Select(m => m.Pos.Lat));
                 Assert.All(collection.MarkList, m => Assert.Equal("#FF1E90FF", m.Style.Fill));
 
-                var first = proc.TlmAdmin.TlmTlm(StdTlmDef.UavDataDef, -2);
+                var first = proc.TlmAdmin.StepTlm(StdTlmDef.UavDataDef, -2);
                 trace.PaintTlmTrace(DateTime.MinValue, first.Utc, style);
                 Assert.Equal(new[] { 30.5 }, collection.MarkList.Select(m => m.Pos.Lat));
 

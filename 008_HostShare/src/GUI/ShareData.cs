@@ -36,7 +36,7 @@ namespace HostShare.GUI
             /// <summary>
             /// 设备插入或移除
             /// </summary>
-            public event DevMonitor.DevHandler ExitMngDial
+            public event DevMonitor.DevHandler DevChanged
             {
                 add => DevMonitor.gDevChangedEvent += value;
                 remove => DevMonitor.gDevChangedEvent -= value;

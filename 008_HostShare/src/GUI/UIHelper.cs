@@ -54,13 +54,13 @@ namespace HostShare.GUI
         }
 
         /// <summary>
-        /// 查找父级对象
+        /// 查找逻辑子对象
         /// </summary>
         /// <typeparam name="T"></typeparam>
         /// <param name="obj"></param>
         /// <param name="name"></param>
         /// <returns></returns>
-        public static T GetParentObject<T>(DependencyObject obj, string name)
+        public static T GetLogicalChildObject<T>(DependencyObject obj, string name)
                 where T : FrameworkElement
         {
             if (obj == null) return null;
@@ -75,13 +75,13 @@ namespace HostShare.GUI
             {
                 // Searches logical descendants depth-first and never tests obj itself. A null or
                 // empty name matches the first T found.
-                if (child is T && (((T)child).Name == name || string.IsNullOrEmpty((name))))
+                if (child is T t && (t.Name == name || string.IsNullOrEmpty(name)))
                 {
-                    return (T)child; // 找到目标 TabItem
+                    return t; // 找到目标 TabItem
                 }
 
                 // 递归查找子元素
-                T result = GetParentObject<T>(child as DependencyObject, name);
+                T result = GetLogicalChildObject<T>(child as DependencyObject, name);
                 if (result != null) return result;
             }
 

@@ -21,7 +21,7 @@ namespace HostShare.GUI
 
             // Subscribed before the connection check, so a loss after construction still closes
             // the window.
-            ShareData.MngLogDownLoadInterface.ExitMngDial += OnDevChangedEvent;
+            ShareData.MngLogDownLoadInterface.DevChanged += OnDevChangedEvent;
             // Owner must be set for CenterOwner placement to apply.
             Owner = ShareData.PobjVehModel.MainWin;
 

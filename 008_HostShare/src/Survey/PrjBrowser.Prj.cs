@@ -39,7 +39,7 @@ namespace HostShare.Survey
         /// <summary>
         /// The file dialogs open in the projects folder.
         /// </summary>
-        private static void IsInAxisInit(Microsoft.Win32.FileDialog dlg)
+        private static void SetProjectsFolder(Microsoft.Win32.FileDialog dlg)
         {
             dlg.InitialDirectory = Path.GetFullPath(ExchangeConstant.TMP);
         }

@@ -443,7 +443,7 @@ namespace HostShare.Survey
             var openFileDlg = new Microsoft.Win32.OpenFileDialog();
 
             openFileDlg.Filter = @"fenlaZa 压缩包(*.zip)|*.zip|fenlaZa  工程包(*.cprj)|*.cprj||";
-            IsInAxisInit(openFileDlg);
+            SetProjectsFolder(openFileDlg);
 
             //打开时设置默认打开路径
             FileData I_Newfile = new FileData();
@@ -511,7 +511,7 @@ namespace HostShare.Survey
             saveFileDlg.Filter = @"fenlaZa 压缩包(*.zip)|*.zip|fenlaZa  工程包(*.cprj)|*.cprj||";
             // The default file name is the project name with .zip.
             saveFileDlg.FileName = $"{item.Name}.zip";
-            IsInAxisInit(saveFileDlg);
+            SetProjectsFolder(saveFileDlg);
             if (!(bool)saveFileDlg.ShowDialog())
                 return;
 

@@ -583,7 +583,7 @@ namespace HostShare.UAV
         private string SetUavPosInfo()
         {
             string spos = _mAItem.UAVSts.LocPos.Lat.ToString("F6") + "," + _mAItem.UAVSts.LocPos.Lng.ToString("F6");
-            string sAlt = MissionCfgItem.CfgAutoHgtStr[(byte)_mAItem.Mission.CfgAutoHgt];
+            string sAlt = MissionCfgItem.CfgAutoHgtStr[_mAItem.Mission.CfgAutoHgt];
             return spos + "\r\n" + sAlt;
         }
         private void OnUavCnntChanged()
@@ -635,7 +635,7 @@ namespace HostShare.UAV
         /// While the position is unknown, or no flown track exists yet, nothing counts as a pattern
         /// command.
         /// </summary>
-        private bool IsPtnCmd(int cmdStep)//圆周 网格 故障返航（对应4个页面） 循迹
+        private bool IsPtnCmd(int cmdId)//圆周 网格 故障返航（对应4个页面） 循迹
         {
             if (_mAItem.UAVSts.LocPos.Lat == 999 || _mAItem.UAVSts.LocPos.Lng == 999
                 || _mAItem.UAVSts.OriPos.Count == 0)
@@ -643,15 +643,15 @@ namespace HostShare.UAV
                 return false;
             }
             // In the return stage every command counts as a pattern command.
-            if ((byte)_mAItem.UAVSts.StageStatus == (byte)FlightStage.REBACK)
+            if (_mAItem.UAVSts.StageStatus == (byte)FlightStage.REBACK)
             {
                 return true;
             }
             // Only the command types listed here count as pattern commands.
-            if (cmdStep == 0x6513 || cmdStep == 0x6514 || cmdStep == 0x6516 || cmdStep == 0x6515 || cmdStep == 0x650A
-                || cmdStep == 0x6512 || cmdStep == 0x8710 || cmdStep == 0x8711 || cmdStep == 0x8712 || cmdStep == 0x8713
-                || cmdStep == 0x8714 || cmdStep == 0x8715 || cmdStep == 0x8716 || cmdStep == 0x8717 || cmdStep == 0x8718
-                || cmdStep == 0x8719 || cmdStep == 0x86FE || cmdStep == 0x8AFF || cmdStep == 0x8BFF || cmdStep == 0x8CFF)
+            if (cmdId == 0x6513 || cmdId == 0x6514 || cmdId == 0x6516 || cmdId == 0x6515 || cmdId == 0x650A
+                || cmdId == 0x6512 || cmdId == 0x8710 || cmdId == 0x8711 || cmdId == 0x8712 || cmdId == 0x8713
+                || cmdId == 0x8714 || cmdId == 0x8715 || cmdId == 0x8716 || cmdId == 0x8717 || cmdId == 0x8718
+                || cmdId == 0x8719 || cmdId == 0x86FE || cmdId == 0x8AFF || cmdId == 0x8BFF || cmdId == 0x8CFF)
             {
                 return true;
             }

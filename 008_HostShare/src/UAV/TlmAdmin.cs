@@ -56,45 +56,45 @@ namespace HostShare.UAV
 		{
 			// The file name before its first dot must start with a yyyyMMddHHmmss token followed
 			// by '_' parts; a name without a dot or with another first token throws.
-			string[] array = path.Split('\\');
-			string text = array[array.Length - 1];
-			string[] array2 = text.Substring(0, text.IndexOf("."[0])).Split('_');
+			string[] pathParts = path.Split('\\');
+			string fileName = pathParts[pathParts.Length - 1];
+			string[] nameTokens = fileName.Substring(0, fileName.IndexOf('.')).Split('_');
 			// Each Load replaces the lists, dropping earlier records.
 			Data = new List<TlmRcrd>();
 			TraceData = new List<RcrdData>();
 			SnapData = new List<RcrdData>();
-			StartTime = DateTime.ParseExact(array2[0], "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+			StartTime = DateTime.ParseExact(nameTokens[0], "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
 			foreach (Component.TPLinkNS.TlmRcrd tlmRcrd in TlmMod.Load(path))
 			{
 				// Skips two leading bytes and drops four from TlmLen, so TlmLen 20 yields 16 bytes
 				// read from offset 2.
-				string strMsg = Encoding.UTF8.GetString(tlmRcrd.Tlm, 2, (int)(tlmRcrd.TlmLen - 4));
-				string[] array3;
+				string strMsg = Encoding.UTF8.GetString(tlmRcrd.Tlm, 2, tlmRcrd.TlmLen - 4);
+				string[] fields;
 				// Camera messages stay whole as one parameter; others split on commas with empty
 				// fields dropped, which shifts later indexes.
 				if (tlmRcrd.TlmType != Component.TPLinkNS.LinkDef.TlmType.TRC_CAMERA_MSG)
 				{
-					array3 = strMsg.Split(new char[]
+					fields = strMsg.Split(new char[]
 					{
 						','
 					}, StringSplitOptions.RemoveEmptyEntries);
 				}
 				else
 				{
-					array3 = new []{ strMsg };
+					fields = new []{ strMsg };
 				}
-				TlmRcrd tlmRcrd2 = new TlmRcrd();
-				tlmRcrd2.Params = new string[array3.Length];
-				tlmRcrd2.TlmType = tlmRcrd.TlmType;
-				tlmRcrd2.Value = StdTlmDef.Parse(tlmRcrd);
-				tlmRcrd2.Utc = tlmRcrd.Utc;
+				TlmRcrd rcrd = new TlmRcrd();
+				rcrd.Params = new string[fields.Length];
+				rcrd.TlmType = tlmRcrd.TlmType;
+				rcrd.Value = StdTlmDef.Parse(tlmRcrd);
+				rcrd.Utc = tlmRcrd.Utc;
 				// Scales by 0.001, so 1500 becomes 1.5.
-				tlmRcrd2.RealTime = 0.001 * (double)tlmRcrd.Time;
-				for (int j = 0; j < array3.Length; j++)
+				rcrd.RealTime = 0.001 * tlmRcrd.Time;
+				for (int j = 0; j < fields.Length; j++)
 				{
-					tlmRcrd2.Params[j] = array3[j].Trim();
+					rcrd.Params[j] = fields[j].Trim();
 				}
-				Data.Add(tlmRcrd2);
+				Data.Add(rcrd);
 			}
 		}
 
@@ -124,7 +124,7 @@ namespace HostShare.UAV
 		/// Moves the cursor step records (back when negative) among the records of these types and
 		/// returns the record it lands on. A step past either end moves nothing and returns null.
 		/// </summary>
-		public TlmRcrd TlmTlm(LinkDef.TlmType[] def, int step)
+		public TlmRcrd StepTlm(LinkDef.TlmType[] def, int step)
 		{
 			var list = Of(def);
 			var index = _mCursor + step;
@@ -143,7 +143,7 @@ namespace HostShare.UAV
 			var list = Of(def);
 			if (_mCursor >= list.Count - 1)
 				return null;
-			return TlmTlm(def, Math.Min(n, list.Count - 1 - _mCursor));
+			return StepTlm(def, Math.Min(n, list.Count - 1 - _mCursor));
 		}
 
 		/// <summary>

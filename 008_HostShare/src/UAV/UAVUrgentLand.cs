@@ -10,22 +10,22 @@ namespace HostShare.UAV
     /// </summary>
     public class UAVUrgentLand
     {
-        private static bool __FixedLandPos;
+        private static bool _mUseFixedLandPos;
 
-        private static bool __IsEnabled;
+        private static bool _mIsEnabled;
 
-        private static AbsPos __LandPos;
+        private static AbsPos _mFixedLandPos;
 
         public static AbsPos FixedLandPos
         {
-            get { return __LandPos; }
-            set { __LandPos = value; }
+            get { return _mFixedLandPos; }
+            set { _mFixedLandPos = value; }
         }
 
         public static bool IsEnabled
         {
-            get { return __IsEnabled;  }
-            set { __IsEnabled = value; }
+            get { return _mIsEnabled;  }
+            set { _mIsEnabled = value; }
         }
 
         /// <summary>
@@ -33,8 +33,8 @@ namespace HostShare.UAV
         /// </summary>
         public static bool IsLandHome
         {
-            get { return !__FixedLandPos; }
-            set { __FixedLandPos = !value; }
+            get { return !_mUseFixedLandPos; }
+            set { _mUseFixedLandPos = !value; }
         }
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace HostShare.UAV
         public static void FixedLand(AbsPos pos)
         {
             FixedLandPos = pos;
-            __FixedLandPos = true;
+            _mUseFixedLandPos = true;
             UAVUtil.SetLandPos(pos);
         }
 
@@ -63,8 +63,8 @@ namespace HostShare.UAV
         /// </summary>
         static UAVUrgentLand()
         {
-            __FixedLandPos = false;
-            __IsEnabled = true;
+            _mUseFixedLandPos = false;
+            _mIsEnabled = true;
         }
 
 

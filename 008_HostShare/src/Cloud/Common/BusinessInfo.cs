@@ -21,13 +21,13 @@ namespace HostShare.Cloud.Common
         /// </summary>
         public string Style { get; private set; }
 
-        public void SaveRegistryEvteFen(string name, string value, bool isCurrentUser)
+        public void SaveRegistryValue(string name, string value, bool isCurrentUser)
         {
             using (var key = (isCurrentUser ? Registry.CurrentUser : Registry.LocalMachine).CreateSubKey(KeyPath))
                 key.SetValue(name, value);
         }
 
-        public string LoadRegistryEvteFen(string name, string defValue, bool isCurrentUser)
+        public string LoadRegistryValue(string name, string defValue, bool isCurrentUser)
         {
             using (var key = (isCurrentUser ? Registry.CurrentUser : Registry.LocalMachine).OpenSubKey(KeyPath))
                 return key?.GetValue(name) as string ?? defValue;
@@ -35,7 +35,7 @@ namespace HostShare.Cloud.Common
 
         public void LoadSytle()
         {
-            Style = LoadRegistryEvteFen("Style", "", true);
+            Style = LoadRegistryValue("Style", "", true);
         }
 
         public bool VerificationModule(string moduleName)

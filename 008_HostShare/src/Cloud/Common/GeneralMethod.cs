@@ -64,8 +64,8 @@ namespace HostShare.Cloud.Common
         /// </summary>
         public static void WriteUserInfo()
         {
-            BusinessInfo.Instance.SaveRegistryEvteFen("MobileLogin", user.mobile, true);
-            BusinessInfo.Instance.SaveRegistryEvteFen("tokenID", user.token, true);
+            BusinessInfo.Instance.SaveRegistryValue("MobileLogin", user.mobile, true);
+            BusinessInfo.Instance.SaveRegistryValue("tokenID", user.token, true);
         }
        
         /// <summary>
@@ -74,7 +74,7 @@ namespace HostShare.Cloud.Common
         /// </summary>
         public static void ReadToken()
         {
-            token = BusinessInfo.Instance.LoadRegistryEvteFen("tokenID", "", true);
+            token = BusinessInfo.Instance.LoadRegistryValue("tokenID", "", true);
             if (!KernelsIO.Cryptography.CryptographyClient.unitecpy.contains(token,  true))
             {
                 KernelsIO.Cryptography.CryptographyClient.unitecpy.discerns(token,  true);
@@ -86,10 +86,10 @@ namespace HostShare.Cloud.Common
         /// </summary>
         public static bool ClearToken()
         {
-                BusinessInfo.Instance.SaveRegistryEvteFen("MobileLogin", "", true);
-                BusinessInfo.Instance.SaveRegistryEvteFen("tokenID", "", true);
-                BusinessInfo.Instance.SaveRegistryEvteFen("PwdLogin", "1", true);
-                BusinessInfo.Instance.SaveRegistryEvteFen("MobilePassword", "", true);
+                BusinessInfo.Instance.SaveRegistryValue("MobileLogin", "", true);
+                BusinessInfo.Instance.SaveRegistryValue("tokenID", "", true);
+                BusinessInfo.Instance.SaveRegistryValue("PwdLogin", "1", true);
+                BusinessInfo.Instance.SaveRegistryValue("MobilePassword", "", true);
 
 
 
@@ -122,7 +122,7 @@ namespace HostShare.Cloud.Common
                 //更新样式参数
                 BusinessInfo.Instance.LoadSytle();
                 //解绑超图账户
-                BusinessInfo.Instance.SaveRegistryEvteFen("SXIdServerToken", "", true);
+                BusinessInfo.Instance.SaveRegistryValue("SXIdServerToken", "", true);
                 CommEventBus.EventBus.ORG_CHANGE(0, null);
                 ChangeLoginEvent?.Invoke();
                 BusinessInfo.Instance.VerificationModule("系统模块");

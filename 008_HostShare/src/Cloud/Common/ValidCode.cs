@@ -8,7 +8,7 @@ namespace HostShare.Cloud.Common
 {
     public class ValidCode
     {
-        private int _mWeight; //图形宽度
+        private int _mWidth; //图形宽度
         private int _mHeight; //图形高度
         #region 公有属性
         private string _mCheckCode = String.Empty;
@@ -86,11 +86,11 @@ namespace HostShare.Cloud.Common
         /// <summary>
         /// 构造函数
         /// </summary>
-        /// <param name="weight">验证图片的宽度</param>
+        /// <param name="width">验证图片的宽度</param>
         /// <param name="height">验证图片的高度</param>
-        public ValidCode(int weight, int height)
+        public ValidCode(int width, int height)
         {
-            this._mWeight = weight;
+            this._mWidth = width;
             this._mHeight = height;
         }
         #endregion
@@ -103,19 +103,19 @@ namespace HostShare.Cloud.Common
         public Stream CreateCheckCodeImage(string checkCode)
         {
             CheckCode = checkCode; //将随机的验证码赋值给验证文字
-            int FONT_WIDTH = (int)((_mWeight - 2) / 4); //根据长度求的每个随机定义的文字的宽度
+            int FONT_WIDTH = (int)((_mWidth - 2) / 4); //根据长度求的每个随机定义的文字的宽度
             int FONT_HEIGHT = (int)((_mHeight - 2) * 0.9); //定义的文字高度
             int BASE_HEIGHT = (int)(_mHeight * 0.8);  //定义的文字基于整个验证图片的高度，为了文字可以正好在验证图片中间画出
 
             // 创建图形位图(在内存中操作)
-            Bitmap baseBmp = new Bitmap(_mWeight, _mHeight);
+            Bitmap baseBmp = new Bitmap(_mWidth, _mHeight);
             Graphics graph = Graphics.FromImage(baseBmp);
 
             // 绘制背景图片及正弦波
             Random rand = new Random();
 
             Brush newBrush = new SolidBrush(GetRandColor(160, 255));
-            graph.FillRectangle(new SolidBrush(Color.White), 0, 0, _mWeight, _mHeight);  //填充白色背景，上面已经代码实现了，因为正弦屈线处理的时候将做过图片处理
+            graph.FillRectangle(new SolidBrush(Color.White), 0, 0, _mWidth, _mHeight);  //填充白色背景，上面已经代码实现了，因为正弦屈线处理的时候将做过图片处理
             graph.Dispose();
             newBrush.Dispose();
 

@@ -24,7 +24,7 @@ namespace HostShare.GMap.MapTools
         public delegate void MsgHandler(BaseTool sender, string info);
 
         protected GMapOverlay Overlay;
-        private MsgHandler to;
+        private MsgHandler _mExitHandler;
 
         /// <summary>
         /// The map the tool is applied to; TtBase is the same map when it is the tools' map.
@@ -49,9 +49,9 @@ namespace HostShare.GMap.MapTools
         public event MsgHandler ExitEvent
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            add { to += value; }
+            add { _mExitHandler += value; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            remove { to -= value; }
+            remove { _mExitHandler -= value; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -68,7 +68,7 @@ namespace HostShare.GMap.MapTools
         public void Exit()
         {
             UnApply();
-            to?.Invoke(this, null);
+            _mExitHandler?.Invoke(this, null);
         }
 
         /// <summary>

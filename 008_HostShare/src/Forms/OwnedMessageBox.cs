@@ -7,7 +7,7 @@ namespace HostShare.Forms
     /// Message boxes owned by a window; the question form names its buttons and hands the answer
     /// to a callback.
     /// </summary>
-    public static class MessageBox1
+    public static class OwnedMessageBox
     {
         public static MessageBoxResult Show(Window owner, string text)
         {
