@@ -58,8 +58,8 @@ namespace HostShare.Cloud
                     {
                         var bytes = new byte[(int)inStm.Length];
                         inStm.Read(bytes, 0, (int)inStm.Length);
-                        var hash = Encoding.UTF8.GetString(bytes);
-                        var rst = JsonConvert.DeserializeObject<Version>(hash);
+                        var json = Encoding.UTF8.GetString(bytes);
+                        var rst = JsonConvert.DeserializeObject<Version>(json);
                         var srvFil = $"{string.Format(GlobalConstant.ConstCldFil, mod)}.{rst.Ver}";
                         var md5 = dr["FILE-MD5"].ToString();
                         var srvMd5 = rst.Md5.ToLower();
@@ -135,9 +135,9 @@ namespace HostShare.Cloud
             }
         }
 
-        private static string ToHexString(object stream)
+        private static string ToHexString(byte[] bytes)
         {
-            return BitConverter.ToString((byte[])stream).ToLower().Replace("-", "");
+            return BitConverter.ToString(bytes).ToLower().Replace("-", "");
         }
         #endregion
 

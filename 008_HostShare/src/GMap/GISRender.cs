@@ -620,12 +620,12 @@ namespace HostShare.GMap
             if (anchor.Shape is FrameworkElement uiElement) uiElement.DataContext = new object[] {overlay, anchor};
         }
 
-        private static List<PointLatLng> GenPosData(object admin)
+        private static List<PointLatLng> GenPosData(MarkAdmin admin)
         {
             var plst = new List<PointLatLng>();
             if (admin == null) return plst;
             // Each item must hold its position.
-            plst.AddRange(((MarkAdmin) admin).MarkList.Select(it => ToPointLatLng(it.Pos)));
+            plst.AddRange(admin.MarkList.Select(it => ToPointLatLng(it.Pos)));
             return plst;
         }
 
@@ -644,7 +644,7 @@ namespace HostShare.GMap
                 if (item != null)
                 {
                     if (item.Tag is MarkTag mk && mk.HasRadius)
-                        ((MarkTag) item.Tag).CircleMarker.Tag = null;
+                        mk.CircleMarker.Tag = null;
 
                     // A "marker" item clears the whole overlay. Other items only lose their Tag.
                     if (item.Etc["UAV"] as string == "marker")

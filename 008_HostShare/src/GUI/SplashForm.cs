@@ -8,7 +8,7 @@ namespace HostShare.GUI
 {
   public partial class SplashForm : Window
   {
-    private static SplashForm _instance = (SplashForm) null;
+    private static SplashForm _instance;
     private static readonly AutoResetEvent _created = new AutoResetEvent(false);
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -21,7 +21,7 @@ namespace HostShare.GUI
         return;
       // WPF windows need an STA thread; a separate thread keeps the splash painting while the
       // caller is busy.
-      Thread thread = new Thread(new ThreadStart(SplashForm.DoThreadWork));
+      Thread thread = new Thread(SplashForm.DoThreadWork);
       thread.SetApartmentState(ApartmentState.STA);
       thread.Start();
       SplashForm._created.WaitOne();
@@ -34,7 +34,7 @@ namespace HostShare.GUI
       SplashForm._created.Set();
       // Blocks until the window closes; _instance is cleared only after that.
       SplashForm._instance.ShowDialog();
-      SplashForm._instance = (SplashForm) null;
+      SplashForm._instance = null;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

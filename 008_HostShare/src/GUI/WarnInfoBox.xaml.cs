@@ -73,9 +73,7 @@ namespace HostShare.GUI
             msg.ShowDialog();
             // Read only after ShowDialog returns. No and Cancel both set DialogResult to false, so
             // only this field tells them apart.
-            var rtn = msg._diaResult;
-
-            return rtn;
+            return msg._diaResult;
         }
 
         #region 事件定义

@@ -54,8 +54,7 @@ namespace HostShare.GUI
         /// </summary>
         private static void ChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            WindIndicator wind =(WindIndicator) d;
-            wind.InvalidateVisual();
+            ((WindIndicator)d).InvalidateVisual();
         }
         #endregion
 

@@ -186,10 +186,7 @@ namespace HostShare.Service
             if (RaiseEvent)
             {
                 RaiseEvent = false;
-                // Copying the delegate keeps a listener that unsubscribes after the null check
-                // from causing a null call.
-                DevHandler devHandler = ChangedEvent;
-                devHandler?.Invoke(TargetDev, IsRemoved);
+                ChangedEvent?.Invoke(TargetDev, IsRemoved);
                 gDevChangedEvent?.Invoke(TargetDev, IsRemoved);
             }
         }

@@ -75,8 +75,7 @@ namespace HostShare.Service {
                                 LoadingEvent?.Invoke(fn.FullName);
 
                                 // The plugin type needs a public parameterless constructor.
-                                object o = Activator.CreateInstance(dllType);
-                                IDllPlugin idll = (IDllPlugin)o;
+                                IDllPlugin idll = (IDllPlugin)Activator.CreateInstance(dllType);
                                 // HasLauncher is read at scan time, so it must be set before Scan
                                 // for OnStart to be called.
                                 if(HasLauncher)

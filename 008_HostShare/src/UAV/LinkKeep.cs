@@ -72,11 +72,11 @@ namespace HostShare.UAV
             if (ts.TotalSeconds > RetryCnt)//延长
             {
                 ByteArray byteArray = new ByteArray();
-                byteArray.Add((byte)0xF5);
-                byteArray.Add((byte)0xF5);
+                byteArray.Add(0xF5);
+                byteArray.Add(0xF5);
                 byteArray.Add(0x1A);
                 byteArray.Add(0xE2);
-                byteArray.Add((byte)0x02);
+                byteArray.Add(0x02);
 
                 _mAItem.DataLink.Send(byteArray.Data, 0, byteArray.WPtr);
 

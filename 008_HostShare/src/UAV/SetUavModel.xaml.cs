@@ -50,9 +50,7 @@ namespace HostShare.UAV
 		private void OnBtnClick(object sender, RoutedEventArgs e)
         {
 			int selectedIndex = CbxModel.SelectedIndex;
-			bool flag = selectedIndex == -1;
-
-			if (flag)
+			if (selectedIndex == -1)
 			{
 				MetroMessageBox.Show("请选择一个机型", "提示", MessageBoxButton.OK, MessageBoxImage.Exclamation);
 			}

@@ -123,9 +123,8 @@ namespace HostShare.UAV
         /// The named values the host watches: the operating state follows the link and the
         /// transactions, and the link keeper runs while the drone is connected.
         /// </summary>
-        private static void RegProperty(object aItem)
+        private static void RegProperty(UAVItem item)
         {
-            var item = (UAVItem)aItem;
             var operState = item.Property<UavOperState>("UavOperState");
             operState.Value = UavOperState.DisConnected;
             item.Property<bool>("LiteMode");

@@ -578,7 +578,7 @@ namespace HostShare.UAV
             }
             // There is one field slot per 4 bytes of FCUsrTlmData.LEN, so 64 bytes would allow 16
             // fields. The HashSet has already folded duplicates, so this counts distinct ids.
-            int maxCnt = (int)(FCUsrTlmData.LEN / 4);
+            int maxCnt = FCUsrTlmData.MAX_IDS;
             if (fieldIds.Count > maxCnt)
                 return false;
             return RegUsrTlm(fieldIds.ToArray(), periodHz,aItem);
@@ -592,7 +592,7 @@ namespace HostShare.UAV
         public static bool RegUsrTlm(uint[] fieldIds, int periodHz, UAVItem aItem = null)
         {
             InnerInit(ref aItem);
-            int maxCnt = (int)(FCUsrTlmData.LEN / 4);
+            int maxCnt = FCUsrTlmData.MAX_IDS;
             if (fieldIds.Length > maxCnt)
                 return false;
             if (periodHz == 0)
@@ -685,8 +685,7 @@ namespace HostShare.UAV
             // two slots of the id list.
             if (uObj.HasBitMask)
             {
-                byte cmd = cfg.cmdR;
-                cfg.uobjId.Add((byte)cmd);
+                cfg.uobjId.Add(cfg.cmdR);
             }
             return true;
         }
