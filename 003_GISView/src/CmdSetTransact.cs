@@ -25,7 +25,7 @@ namespace GISView
         private static string WriteMisFile(TransactBox box)
         {
             var path = Path.Combine(Path.GetTempPath(), $"{box.TaskName}.mis");
-            File.WriteAllBytes(path, box.bytes ?? ProtocolUtil.GetFlyWayUploadMext(box.Cmds?.ToList(), PKT_TYPE.CMD_WAY_TYPE) ?? new byte[0]);
+            File.WriteAllBytes(path, box.bytes ?? ProtocolUtil.GetFlyWayUploadBytes(box.Cmds?.ToList(), PKT_TYPE.CMD_WAY_TYPE) ?? new byte[0]);
             return path;
         }
     }

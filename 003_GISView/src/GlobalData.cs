@@ -69,7 +69,7 @@ namespace GISView
             {
                 UAVName = uavName,
                 LonLat = brk == null || brk.Member.Lat == 0 && brk.Member.Lng == 0 ? new PointLatLng() : new PointLatLng(brk.Member.Lat * 1e-7, brk.Member.Lng * 1e-7),
-                IsWeiXian = uav.IsConnected
+                IsConnected = uav.IsConnected
             };
         }
 

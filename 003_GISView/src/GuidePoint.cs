@@ -30,7 +30,7 @@ namespace GISView
         public static void Add(List<GuidePoint> guidePoints, DataRow row, bool adjustDataIsVisible)
         {
             //导引点编号
-            var gdHavelBl = int.TryParse(row[41].ToString(), out var id);
+            int.TryParse(row[41].ToString(), out var id);
 
             //_hLon 1h格式,,行列 日期 依据用户输入计算             
             var dt = row[39].ToString().Split(':');
@@ -42,11 +42,11 @@ namespace GISView
             int x, y;
             //x行 y列
 
-            var countHavel = row[31].ToString().Split('+');
+            var gridParts = row[31].ToString().Split('+');
 
             // Only rows with no '+' are skipped. The paths below read up to four '+' parts of
             // this text as decimal ints.
-            if (countHavel.Length <= 1)
+            if (gridParts.Length <= 1)
                 return;
             double t1, t2;
             // Visibility of SubInfoGrid picks the branch. When visible, the next active
@@ -61,7 +61,7 @@ namespace GISView
                 if(adjustDataIsVisible&&_point!=null)
                 t1 = PlanTaskUtil.LocalToLatLon(_point.X, _point.Y).Lon;
                 else
-                     t1 = PlanTaskUtil.LocalToLatLon(int.Parse(countHavel[0]), int.Parse(countHavel[1])).Lon;
+                     t1 = PlanTaskUtil.LocalToLatLon(int.Parse(gridParts[0]), int.Parse(gridParts[1])).Lon;
 
                 // This compares the text, not the parsed id, so text that failed to parse does
                 // not enter this branch.
@@ -83,7 +83,7 @@ namespace GISView
                             if(adjustDataIsVisible&&_point!=null)
                             t2 = PlanTaskUtil.LocalToLatLon(_point.X, _point.Y).Lon;
                             else
-                            t2 = PlanTaskUtil.LocalToLatLon(int.Parse(countHavel[2]), int.Parse(countHavel[3])).Lon;
+                            t2 = PlanTaskUtil.LocalToLatLon(int.Parse(gridParts[2]), int.Parse(gridParts[3])).Lon;
                             break;
                     }
 

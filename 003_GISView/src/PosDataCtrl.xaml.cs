@@ -63,7 +63,7 @@ namespace GISView
 
         internal void ScanPosFileOnBoard()
         {
-            var trans = new TransactGetLogMeta("ScanPosData", null, true);
+            var trans = new TransactGetLogMeta(MetaKey.Transact.ScanPosFile, null, true);
             trans.State = true;
             trans.Enable = true;
             trans.SaveStatus = 0;
@@ -242,7 +242,7 @@ namespace GISView
             var item = (ListBoxItem) ListPosOnBoard.SelectedItem;
             _mCurList = ((UAVItemRender) item.Content).SaveName;
 
-            var trans = new TransactGetLogMeta("ScanPosData", false);
+            var trans = new TransactGetLogMeta(MetaKey.Transact.ScanPosFile, false);
             // _mStartTime also serves as the base for the three-minute timeout in
             // OnTransGetPosDataMsg.
             DateTime.TryParse(_mCurList, out _mStartTime);
@@ -425,7 +425,7 @@ namespace GISView
                     _mCurList = ((UAVItemRender)item.Content).SaveName;
                 }
 
-                var trans = new TransactGetLogMeta("ClearPosFileOnBoard", true);
+                var trans = new TransactGetLogMeta(MetaKey.Transact.ClearPosFile, true);
                 DateTime.TryParse(_mCurList, out _mStartTime);
                 trans.SyncStartOrder = _mCurList;
                 trans.State = true;

@@ -199,8 +199,7 @@ namespace GISView
                 {
                     foreach (var item in _mUobjName)
                     {
-                        UavData auav = null;
-                        auav = GlobalData.GetUavData(item);
+                        var auav = GlobalData.GetUavData(item);
                         // Each successful reply queues another return-point query for each
                         // aircraft.
                         GlobalData.AddInTransactQueue(emTransType.ASK_BREAK_POS, item);
@@ -251,8 +250,7 @@ namespace GISView
                 {
                     foreach (var item in _mUobjName)
                     {
-                        UavData auav = null;
-                        auav = GlobalData.GetUavData(item);
+                        var auav = GlobalData.GetUavData(item);
                         GlobalData.AddInTransactQueue(emTransType.ASK_BREAK_POS, item);
                         if (auav != null)//界面表格初始化赋值
                         {
@@ -269,8 +267,7 @@ namespace GISView
                 {
                     foreach (var item in _mUobjName)
                     {
-                        UavData auav = null;
-                        auav = GlobalData.GetUavData(item);
+                        var auav = GlobalData.GetUavData(item);
                         GlobalData.AddInTransactQueue(emTransType.ASK_BREAK_POS, item);
                         if (auav != null)//界面表格初始化赋值
                         {
@@ -352,8 +349,7 @@ namespace GISView
                 {
                     foreach (var item in _mUobjName)
                     {
-                        UavData auav = null;
-                        auav = GlobalData.GetUavData(item);
+                        var auav = GlobalData.GetUavData(item);
                         if (auav != null)//界面表格初始化赋值
                         {
                             this.BreakSetting.SetBreakValues(auav);
@@ -534,7 +530,7 @@ namespace GISView
                 // again.
                 foreach (var task in lstplanTasks)
                 {
-                    if (Component.COptAlg.Utils.IsByeBugAlive(task.flightTrackId))
+                    if (Component.COptAlg.Utils.HasTask(task.flightTrackId))
                     {
                         Component.COptAlg.Utils.UpdateTask(task);
                     }
@@ -603,8 +599,8 @@ namespace GISView
                 foreach (var uobjModel in lstAvailableModel)
                 {
                     StringBuilder msg = new StringBuilder();
-                    // Only models with IsWeiXian set to true are checked; all others pass.
-                    if (uobjModel.IsWeiXian != true) continue;
+                    // Only models with IsConnected set to true are checked; all others pass.
+                    if (uobjModel.IsConnected != true) continue;
                     var lstplanTasks = GlobalData.GetMultiPlanTasks(uobjModel.UAVName);//获取任务
                     var lstFreeLines = GlobalData.GetMultiPlanFreeLines(uobjModel.UAVName);//获取航线
                     var lstFlyline = lstplanTasks;//任务和航线
@@ -792,7 +788,7 @@ namespace GISView
                     }
 
                     //将命令转变为字节流
-                    var bytes = Component.Global.ProtocolUtil.GetFlyWayUploadMext(command, PKT_TYPE.CMD_WAY_TYPE);
+                    var bytes = Component.Global.ProtocolUtil.GetFlyWayUploadBytes(command, PKT_TYPE.CMD_WAY_TYPE);
                     // Without bytes nothing is sent and no breakpoint handler is added.
                     if (bytes == null)
                     {

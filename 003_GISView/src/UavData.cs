@@ -6,7 +6,7 @@ namespace GISView
     /// <summary>
     /// What the wizard knows of one aircraft: where its broken-off mission resumes (LonLat, empty
     /// while it has none), the commands last uploaded to it, and whether it takes part in the
-    /// route check (IsWeiXian: it is connected).
+    /// route check (IsConnected: it is connected).
     /// </summary>
     public class UavData
     {
@@ -16,6 +16,6 @@ namespace GISView
 
         public IEnumerable<object> WayPointList { get; set; }
 
-        public bool IsWeiXian { get; set; }
+        public bool IsConnected { get; set; }
     }
 }

@@ -37,7 +37,7 @@ namespace LogView
             // posted to the dispatcher before it touches the status box or progress bar.
             CommonLogServer.Instance.LogStatus += s => Dispatcher.BeginInvoke(new UpdateLogStatus(LabStatus.AppendText), s);
             CommonLogServer.Instance.LogProg += s => Dispatcher.BeginInvoke(new UpdateLogProgress(LogShare.UpdateLogPrg), s);
-            N.Interactive += OnInteractive;
+            AppHub.Interactive += OnInteractive;
             mListView.FieldAdd += mPlotView.OnFieldAdd;
             mListView.FieldDel += mPlotView.OnFieldDel;
             mListView.FieldClear += mPlotView.OnFieldClear;
@@ -212,7 +212,7 @@ namespace LogView
 
         private void MainWindow_OnClosed(object sender, EventArgs e)
         {
-            N.Interactive -= OnInteractive;
+            AppHub.Interactive -= OnInteractive;
             LogTypeInfoSet.Inst.Save();
         }
     }

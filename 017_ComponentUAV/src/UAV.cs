@@ -23,7 +23,7 @@ namespace Component.UAV
         /// <summary>
         /// Whether there is a selected aircraft to talk to.
         /// </summary>
-        public static bool gV() => SelectedItem != null && SelectedItem.IsConnected;
+        public static bool IsSelectedConnected() => SelectedItem != null && SelectedItem.IsConnected;
 
         public Vector3D Attitude { get; private set; }
 

@@ -96,7 +96,7 @@ namespace GISView.Tests
                 TranAct.SubmitTran(new CmdSetTransact(box));
                 FleetTests.WaitFor(() => done > 0);
                 Assert.True(box.Success, box.ErrMsg);
-                Assert.Equal(ProtocolUtil.GetFlyWayUploadMext(cmds, PKT_TYPE.CMD_WAY_TYPE), aircraft.Mission);
+                Assert.Equal(ProtocolUtil.GetFlyWayUploadBytes(cmds, PKT_TYPE.CMD_WAY_TYPE), aircraft.Mission);
                 Assert.Equal(1, done);
                 Assert.Equal(aircraft.Mission.Sum(b => b).ToString("X"), GlobalData.GetVerifyInfo(uav.Name, (int)GlobalData.emPktType.CMD_WAY_TYPE));
             }

@@ -70,7 +70,7 @@ namespace GISView.Wizard
             {
                 case "BtnVol":
                     {
-                        if (!UAV.gV())
+                        if (!UAV.IsSelectedConnected())
                         {
                             return;
                         }
@@ -84,7 +84,7 @@ namespace GISView.Wizard
                     }
                 case "BtnTime":
                     {
-                        if (!UAV.gV())
+                        if (!UAV.IsSelectedConnected())
                         {
                             return;
                         }

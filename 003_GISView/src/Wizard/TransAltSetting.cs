@@ -75,7 +75,7 @@ namespace GISView.Wizard
         /// </summary>
         private void SetTakeOffAlt()
         {
-            if (!UAV.gV())
+            if (!UAV.IsSelectedConnected())
             {
                 return;
             }
@@ -85,7 +85,7 @@ namespace GISView.Wizard
                 MessageBox.Show("起飞高度超过最大高度", "提示");
                 return;
             }
-            UAV.SelectedItem.SetValue<float>(10007, (float)NumTakeOffAlt.Value);
+            UAV.SelectedItem.SetValue<float>(MissionItem.FieldIndex.ALT_TAKEOFF, (float)NumTakeOffAlt.Value);
         }
 
         /// <summary>
@@ -93,7 +93,7 @@ namespace GISView.Wizard
         /// </summary>
         private void SetRtlAlt()
         {
-            if (!UAV.gV())
+            if (!UAV.IsSelectedConnected())
             {
                 return;
             }
@@ -102,7 +102,7 @@ namespace GISView.Wizard
                 MessageBox.Show("返航高度超过最大高度", "提示");
                 return;
             }
-            UAV.SelectedItem.SetValue(14040, (float)(NumHomewardAlt.Value));
+            UAV.SelectedItem.SetValue(MissionItem.FieldIndex.SETTING_RTLALT, (float)(NumHomewardAlt.Value));
         }
 
         private void OnTransactEnd(UAVItem sender, TransactBase trans) => Dispatcher.BeginInvoke((Action)(() => OnWriteField(trans)));

@@ -1,7 +1,7 @@
 namespace HelperForWin32
 {
     /// <summary>
-    /// A notice a view sends through N.Ni: what happened (Name) and to what (Target).
+    /// A notice a view sends through AppHub.Notify: what happened (Name) and to what (Target).
     /// </summary>
     public class InteractiveEvent
     {

@@ -31,7 +31,7 @@ namespace LogView.SubView
         internal event Action<object> LogRowSelected;
 
         /// <summary>
-        /// Names of the log viewer's settings, read through N.Setting. (Nested here: a class
+        /// Names of the log viewer's settings, read through AppHub.Setting. (Nested here: a class
         /// LogView.LogView would hide the namespace LogView from the generated XAML code.)
         /// </summary>
         static class LogView
@@ -57,19 +57,19 @@ namespace LogView.SubView
             // A cleared selection, as after ScanFiles swaps ItemsSource, gives a null item, so
             // nothing is opened then.
             if (file == null) return;
-            this.Ni(this, InteractiveEvent.Opened(file.FullName));
+            this.Notify(this, InteractiveEvent.Opened(file.FullName));
         }
 
         internal void ScanFiles()
         {
-            ScanFiles(N.Setting.Get(LogView.LOG_PATH));
+            ScanFiles(AppHub.Setting.Get(LogView.LOG_PATH));
         }
 
         internal void ScanFiles(string logPath)
         {
             // Extensions match case-sensitively and whole, so a file without extension is left
             // out. ToArray scans once, so the ListBox never re-reads the folder when it enumerates.
-            this.ListLogFiles.ItemsSource = (from FileInfo file in RgxFileScanner.Scan(logPath)
+            this.ListLogFiles.ItemsSource = (from FileInfo file in FileScanner.Scan(logPath)
                                              where "|.TLog|.lDR|".Contains("|" + file.Extension + "|")
                                              orderby file.Name descending
                                              select file).ToArray();

@@ -12,7 +12,7 @@ namespace Component.COptAlg
         private static readonly Dictionary<int, PlanTask> Tasks = new Dictionary<int, PlanTask>();
         private static int _mNextId = 1;
 
-        public static bool IsByeBugAlive(int flightTrackId)
+        public static bool HasTask(int flightTrackId)
         {
             lock (Tasks) return Tasks.ContainsKey(flightTrackId);
         }

@@ -12,7 +12,7 @@ namespace Component.Global
         /// <summary>
         /// Null for a route without commands: there is nothing to send.
         /// </summary>
-        public static byte[] GetFlyWayUploadMext(List<CommandInfo> commands, PKT_TYPE type)
+        public static byte[] GetFlyWayUploadBytes(List<CommandInfo> commands, PKT_TYPE type)
         {
             if (commands == null || commands.Count == 0)
                 return null;

@@ -8,7 +8,7 @@ namespace HelperForWin32
     /// <summary>
     /// Lists the files under a folder and its sub-folders.
     /// </summary>
-    public static class RgxFileScanner
+    public static class FileScanner
     {
         /// <summary>
         /// A relative path is taken from the program's folder; an empty or missing folder gives no

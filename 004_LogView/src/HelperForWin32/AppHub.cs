@@ -4,14 +4,14 @@ using System.Configuration;
 namespace HelperForWin32
 {
     /// <summary>
-    /// The program's settings and its notice channel: Ni sends a view's notice to everyone who
+    /// The program's settings and its notice channel: Notify sends a view's notice to everyone who
     /// listens on Interactive.
     /// </summary>
-    public static class N
+    public static class AppHub
     {
         public static event EventHandler<InteractiveEvent> Interactive;
 
-        public static void Ni(this object owner, object sender, InteractiveEvent evt)
+        public static void Notify(this object owner, object sender, InteractiveEvent evt)
         {
             Interactive?.Invoke(sender, evt);
         }
@@ -24,7 +24,7 @@ namespace HelperForWin32
         {
             public static string Get(string key)
             {
-                var cfg = ConfigurationManager.OpenExeConfiguration(typeof(N).Assembly.Location);
+                var cfg = ConfigurationManager.OpenExeConfiguration(typeof(AppHub).Assembly.Location);
                 return cfg.AppSettings.Settings[key]?.Value;
             }
         }
