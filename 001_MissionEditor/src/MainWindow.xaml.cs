@@ -230,8 +230,7 @@ namespace MissionEditor
 
             try
             {
-                var ep = UProtocol.NetCode.NULL_CHAINCODE;
-                tobj = new UAVMisFile(-1, false, ep);
+                tobj = new UAVMisFile(-1, false, UProtocol.NetCode.NULL_CHAINCODE);
 
                 // 上传
                 if (mode == TransMode.Upload)
@@ -276,12 +275,8 @@ namespace MissionEditor
                             Print("下载指令集成功! ");
                         }
 
-                        var json = "";
-
                         // 显示指令列表
-                        json = JsonLoader.Indent(tobj.JsonText);
-
-                        EdtSrc.Text = json;
+                        EdtSrc.Text = JsonLoader.Indent(tobj.JsonText);
 
 
                         var msg = tobj.JsonMsg;

@@ -127,11 +127,8 @@ namespace Component.Transact
                     // receives the whole reply.
                     byte[] header = data.GetSubBytes(0, TPLinkHeader.Lenth);
 
-                    // This local shadows the Meta property, which stays unchanged; only the pool
-                    // gets the parsed value.
-                    var Meta = TransactGetLogMeta.CalcMetaHeader(header, data);
-
-                    UAV.LogPool.Pull(Meta);
+                    // Only the pool gets the parsed value; the Meta property stays unchanged.
+                    UAV.LogPool.Pull(TransactGetLogMeta.CalcMetaHeader(header, data));
                     UAV.LogPool.TryFlush();
                 }
 

@@ -239,8 +239,7 @@ namespace Component.Transact
                         // it in sorted order is skipped.
                         if (item.Length >= TLVBase.LenthOf(new DataMap_LogMeta()))
                         {
-                            LogMeta Meta = TransactGetLogMeta.CalcMeta(item);
-                            TDatas.Add(Meta);
+                            TDatas.Add(CalcMeta(item));
                         }
                         else
                         {

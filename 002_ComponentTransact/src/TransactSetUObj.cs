@@ -69,8 +69,7 @@ namespace Component.Transact
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public UObjBase[] GetUObj()
         {
-            UObjBase[] _uobjs = (UObjBase[])base.FileDirectory.Var("UObjs").AsObj;
-            return _uobjs;
+            return (UObjBase[])base.FileDirectory.Var("UObjs").AsObj;
         }
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void Step0(bool bRetry)

@@ -136,8 +136,8 @@ namespace PPKSolver
                     || PPKHelper.Instance.HasRecType(baseFile.RecType) == false
                     )
                 {
-                    string message = checked("Base File " + (i + 1).ToString()
-                                             + " The receiver is not supported / not match");
+                    string message = "Base File " + (i + 1).ToString()
+                                     + " The receiver is not supported / not match";
 
                     MessageBox.Show(message, "Platform.NET",
                                         MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -330,11 +330,11 @@ namespace PPKSolver
             var fc = Application.Current.Windows.OfType<FormProgress>().FirstOrDefault();
             if (fc is not null)
             {
-                fc.SetPB((float)100);
+                fc.SetPB(100);
                 fc.SetMessage("Done");
                 fc.Hide();
                 // The bar is reset to 0 after hiding, so the next Show starts empty.
-                fc.SetPB((float)0);
+                fc.SetPB(0);
             }
 
             Dispatcher.BeginInvoke(new Action(delegate {

@@ -73,8 +73,7 @@ namespace PPKSolver
             this._mIsOpenCoordTool = false;
             this.BtnClear_Click(null, null);
             // By the time Click fires, IsChecked already holds the new toggle state.
-            bool flag = (bool)this.BtnRuler.IsChecked;
-            if (flag)
+            if ((bool)this.BtnRuler.IsChecked)
             {
                 this._mMapTool = MapCommon.OpenTool(ENMapTool.eRuler);
             }
@@ -87,8 +86,7 @@ namespace PPKSolver
 
         private void BtnCoordConvert_Click(object sender, RoutedEventArgs e)
         {
-            bool flag = !this._mIsOpenCoordTool;
-            if (flag)
+            if (!this._mIsOpenCoordTool)
             {
                 // Clear while the flag is still false, so a ruler's measurement is cleared before
                 // the coordinate tool replaces it.
@@ -115,8 +113,7 @@ namespace PPKSolver
                 InputLanguage inputLanguage = (from ii in InputLanguage.InstalledInputLanguages.Cast<InputLanguage>()
                                                where ii.Equals(InputLanguage.CurrentInputLanguage)
                                                select ii).ToList<InputLanguage>().LastOrDefault<InputLanguage>();
-                bool flag4 = inputLanguage != null;
-                if (flag4)
+                if (inputLanguage != null)
                 {
                     string curLanguage = inputLanguage.Culture.Name;
                     cultureType = curLanguage;
@@ -132,10 +129,9 @@ namespace PPKSolver
                 // The culture name must match exactly and is case-sensitive. If nothing matches,
                 // the input language is left unchanged.
                 InputLanguage inputLanguage = (from ii in InputLanguage.InstalledInputLanguages.Cast<InputLanguage>()
-                                               where (bool)(ii.Culture.Name == (string)cultureType)
+                                               where ii.Culture.Name == (string)cultureType
                                                select ii).ToList<InputLanguage>().LastOrDefault<InputLanguage>();
-                bool flag2 = inputLanguage != null;
-                if (flag2)
+                if (inputLanguage != null)
                 {
                     InputLanguage.CurrentInputLanguage = inputLanguage;
                 }
@@ -146,11 +142,10 @@ namespace PPKSolver
         {
             // Reset the toggle and the flag so that the next click on either button opens its tool
             // again.
-            this.BtnRuler.IsChecked = new bool?(false);
+            this.BtnRuler.IsChecked = false;
             this._mIsOpenCoordTool = false;
             // The ruler layer's visibility is restored only if a memo was stored for it.
-            bool flag = MapRenderer.BackOverlayVisibleMemo.ContainsKey(HostCommonControl.OverlayControl.RulerLayer);
-            if (flag)
+            if (MapRenderer.BackOverlayVisibleMemo.ContainsKey(HostCommonControl.OverlayControl.RulerLayer))
             {
                 OverlayCommon.SetOverlayVisible(HostCommonControl.OverlayControl.RulerLayer, MapRenderer.BackOverlayVisibleMemo[HostCommonControl.OverlayControl.RulerLayer]);
             }

@@ -137,8 +137,7 @@ namespace LogView.SubView
         }
         IRenderableSeries FindSeries(string seriesName)
         {
-            var s = mChart.RenderableSeries.FirstOrDefault(c => Equals(c.DataSeries.SeriesName, seriesName));
-            return s;
+            return mChart.RenderableSeries.FirstOrDefault(c => Equals(c.DataSeries.SeriesName, seriesName));
         }
 
         static Color GetRandomColor()
