@@ -32,7 +32,7 @@ namespace Insight
             {
                 var item = new WatchedItem { FieldId = id, FieldName = Facade.UObjAdmin.FieldId2Str(id) };
                 item.Data = new XyDataSeries<System.DateTime, double> { SeriesName = item.FieldName };
-                item.Line = new FastLineRenderableSeries { DataSeries = item.Data, Stroke = GetRandomColor() };
+                item.Line = new FastLineRenderableSeries { DataSeries = item.Data, Stroke = GetLineColor() };
                 OnFieldAdd(item);
                 return item;
             };
@@ -48,7 +48,7 @@ namespace Insight
 
         }
 
-        static Color GetRandomColor()
+        static Color GetLineColor()
         {
             return Colors.White;
         }

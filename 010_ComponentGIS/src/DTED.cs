@@ -294,11 +294,11 @@ namespace Component.GIS
                 var fis = Directory.GetFiles(st, "*.dt*", SearchOption.AllDirectories);
                 // For each suffix the first matching file ends the scan. A newly loaded file is
                 // accepted at once; an indexed one only if the point falls within its area.
-                foreach (var isilname in new string[] { ".CDT", ".CD" })
+                foreach (var suffix in new string[] { ".CDT", ".CD" })
                 {
                     foreach (var f in fis)
                     {
-                        if (!f.Contains(isilname) && (strHgtFilename.Length < 5 || !f.Contains(strHgtFilename)))
+                        if (!f.Contains(suffix) && (strHgtFilename.Length < 5 || !f.Contains(strHgtFilename)))
                             continue;
                         if (Datas.Any(m => m.FileName == f))
                         {
@@ -345,8 +345,7 @@ namespace Component.GIS
                 if (g.Length == 0)
                 {
                     // Second try with an "_1" suffix.
-                    var rr = r + "_1";
-                    g=Directory.GetFiles(cust, rr + ".*", SearchOption.AllDirectories);
+                    g=Directory.GetFiles(cust, r + "_1.*", SearchOption.AllDirectories);
                 }
                 if(g.Length>0)
                 {

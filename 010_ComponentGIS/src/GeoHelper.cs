@@ -13,7 +13,7 @@ namespace Component.GIS
         }
 
         /// <summary>Centroid of the points, in the first point's zone, at their mean altitude.</summary>
-        public static UTMPos CtxtPoint3D(this UTMPos[] points)
+        public static UTMPos Centroid3D(this UTMPos[] points)
         {
             var zone = points[0].Zone;
             var list = points.Select(p => p.Zone == zone ? p : p.ToUTM(zone)).ToList();
@@ -37,13 +37,13 @@ namespace Component.GIS
         }
 
         /// <summary>Where a run of lines is entered: the start of its first line (none when empty).</summary>
-        public static List<AbsPos> ContctPoint(this IEnumerable<Linelatlng> lines)
+        public static List<AbsPos> EntryPoint(this IEnumerable<Linelatlng> lines)
         {
             return lines.Take(1).Select(l => l.Start).ToList();
         }
 
         /// <summary>Where a run of lines is left: the end of its last line (none when empty).</summary>
-        public static List<AbsPos> ContctPoint2(this IEnumerable<Linelatlng> lines)
+        public static List<AbsPos> ExitPoint(this IEnumerable<Linelatlng> lines)
         {
             return lines.Reverse().Take(1).Select(l => l.End).ToList();
         }

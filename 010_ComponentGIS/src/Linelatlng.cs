@@ -157,14 +157,14 @@ namespace Component.GIS
                 throw new ArgumentOutOfRangeException("p1Len",
                     "Error line expanded length.");
 
-            UTMPos dist = UnitVector;  // Unit vector
+            UTMPos unit = UnitVector;
 
             // P1 is shifted by minus the unit vector times p1Len, and P2 by plus it times p2Len,
             // so the two ends move in opposite senses.
-            return new Linelatlng(UTMPos.CalX(P1, -(dist.X) * p1Len),
-                                  UTMPos.CalY(P1, -(dist.Y) * p1Len),
-                                  UTMPos.CalX(P2, dist.X * p2Len),
-                                  UTMPos.CalY(P2, dist.Y * p2Len), P1.Zone);
+            return new Linelatlng(UTMPos.CalX(P1, -(unit.X) * p1Len),
+                                  UTMPos.CalY(P1, -(unit.Y) * p1Len),
+                                  UTMPos.CalX(P2, unit.X * p2Len),
+                                  UTMPos.CalY(P2, unit.Y * p2Len), P1.Zone);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

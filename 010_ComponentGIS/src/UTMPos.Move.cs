@@ -10,7 +10,7 @@ namespace Component.GIS
         public int zoneNumber => Zone;
 
         /// <summary> Squared grid distance to b. </summary>
-        public double DistanceSqrt(UTMPos b) => DeltaX(b, this) * DeltaX(b, this) + DeltaY(b, this) * DeltaY(b, this);
+        public double DistanceSquared(UTMPos b) => DeltaX(b, this) * DeltaX(b, this) + DeltaY(b, this) * DeltaY(b, this);
 
         /// <summary> The point turned about center by ang radians, counter-clockwise on the grid. </summary>
         public UTMPos Rotate(UTMPos center, double ang)

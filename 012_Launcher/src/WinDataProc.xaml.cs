@@ -93,7 +93,7 @@ namespace Launcher
 
         private void StartApp(string path, string fileName, string parameter = null, string appName = null)
         {
-            var appName1 = Path.Combine(path, fileName);
+            var filePath = Path.Combine(path, fileName);
             string prgName = "";
 
             // The display name is used in the not-installed message and the log. An unlisted file
@@ -127,7 +127,7 @@ namespace Launcher
             }
 
             // If the tool is missing, the message is shown and this window stays visible.
-            if (!File.Exists(appName1))
+            if (!File.Exists(filePath))
             {
                 HostShare.GUI.InfoBox.Error(prgName + TR.Str("Launcher.NotSetup") + "！");
                 return;
@@ -141,7 +141,7 @@ namespace Launcher
             // too. With arguments, UseShellExecute=false starts the file directly.
             if (string.IsNullOrEmpty(parameter))
             {
-                app = Process.Start(appName1);
+                app = Process.Start(filePath);
                 // Process.Start may return null; then the window is not hidden and no exit handler
                 // is attached.
                 if (app != null)
@@ -164,7 +164,7 @@ namespace Launcher
             {
                 app = Process.Start(new ProcessStartInfo
                 {
-                    FileName = appName1,
+                    FileName = filePath,
                     Arguments = parameter,
                     UseShellExecute = false
                 });

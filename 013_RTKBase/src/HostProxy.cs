@@ -27,7 +27,7 @@ namespace RTKBase
             return true;
         }
 
-        /// <summary>Keeps what the aircraft sends back, on a background thread, until FlushEm7180.</summary>
+        /// <summary>Keeps what the aircraft sends back, on a background thread, until Stop.</summary>
         public static void StartReceive()
         {
             var udp = Udp;
@@ -49,7 +49,7 @@ namespace RTKBase
         }
 
         /// <summary>Ends the relay: closes its socket and drops the aircraft's last state.</summary>
-        public static void FlushEm7180()
+        public static void Stop()
         {
             _mUdp?.Close();
             _mUdp = null;

@@ -17,7 +17,7 @@ namespace RTKBase
             }
         }
 
-        public static string ToJsonIns(object value)
+        public static string ToJsonIndented(object value)
         {
             return JsonConvert.SerializeObject(value, Formatting.Indented);
         }

@@ -69,10 +69,9 @@ namespace RTKBase
         /// </summary>
         private void OnBtnConn_Click(object sender, EventArgs e)
         {
-            // The button caption doubles as the connection state. The literal must match what
-            // ChangeStatus writes through Strings.connect; otherwise every click takes the
-            // disconnect branch.
-            if (Equals(BtnConn.Content, "连 接"))
+            // The button caption doubles as the connection state, as ChangeStatus writes it
+            // through Strings.connect.
+            if (Equals(BtnConn.Content, Strings.connect))
             {
                 if (CreateComm())
                 {
@@ -226,8 +225,8 @@ namespace RTKBase
             var finder = new Wifi();
             var accessPoints = finder.GetAccessPoints().OrderByDescending(ap => ap.SignalStrength).ToList();
             // This runs on a background thread, so the combo box is read through its dispatcher.
-            var ssid1 = CbxWifi.Dispatcher.Invoke(new Func<string>(() => (string)CbxWifi.SelectedValue));
-            var selectedAccessPoint = accessPoints.FirstOrDefault(ap => ap.Name == ssid1);
+            var ssid = CbxWifi.Dispatcher.Invoke(new Func<string>(() => (string)CbxWifi.SelectedValue));
+            var selectedAccessPoint = accessPoints.FirstOrDefault(ap => ap.Name == ssid);
             finder.ConnectionStatusChanged += OnConnStatusChanged;
             // If the chosen SSID is not in the current scan, no connection is attempted and
             // OnConnectComplete is never called.
@@ -345,9 +344,9 @@ namespace RTKBase
         /// </summary>
         private void OnBtnGetMountClick(object sender, RoutedEventArgs e)
         {
-            var nuetPort = (string)CbxSrvPort.SelectedValue;
+            var srvPort = (string)CbxSrvPort.SelectedValue;
             var address = TxtAddress.Text;
-            var tcpSocket = new TcpSocket(address, Convert.ToInt32(nuetPort));
+            var tcpSocket = new TcpSocket(address, Convert.ToInt32(srvPort));
             var connected = tcpSocket.Connect();
 
             if (!connected)
@@ -364,7 +363,7 @@ namespace RTKBase
             tcpSocket.Write(buffer);
 
             var bytes = tcpSocket.ReceiveBytes();
-            SourceTable.ParseCaster(bytes, address, Convert.ToInt32(nuetPort));
+            SourceTable.ParseCaster(bytes, address, Convert.ToInt32(srvPort));
             CbxMountpoint.ItemsSource = SourceTable.Mounts;
             {
                 tcpSocket.Close();
@@ -449,7 +448,6 @@ namespace RTKBase
         {
             var postInf = new StringBuilder();
             string authorization;
-            byte[] buffer;
             // NTRIP 1.0 casters expect the User-Agent to begin with "NTRIP".
             postInf.AppendLine($"GET /{strRequest} HTTP/1.1");
             postInf.AppendLine("User-Agent: NTRIP GPSInternetRadio/1.4.");
@@ -471,9 +469,7 @@ namespace RTKBase
             // AppendLine ends each line with Environment.NewLine. This extra CR LF adds the blank
             // line that closes the headers.
             postInf.Append("\r\n");
-            var strSend = postInf.ToString();
-            buffer = Encoding.UTF8.GetBytes(strSend);
-            return buffer;
+            return Encoding.UTF8.GetBytes(postInf.ToString());
         }
 
         /// <summary>
@@ -516,7 +512,7 @@ namespace RTKBase
         {
             // If the file is missing or cannot be parsed, the fields keep their defaults and the
             // source table is not loaded.
-            var ntripUserInfo = File.Exists("NtripUserInfo") ? Json.ToObject<NtripUserInfo>(File.ReadAllText("NtripUserInfo")) : null;
+            var ntripUserInfo = File.Exists(ConstSet.USER_INFO) ? Json.ToObject<NtripUserInfo>(File.ReadAllText(ConstSet.USER_INFO)) : null;
             if (ntripUserInfo == null)
                 return;
 
@@ -555,7 +551,7 @@ namespace RTKBase
                 NtripPwd = TxtNtripPwd.Text,
                 Mountpoint = CbxMountpoint.SelectedValue == null || CbxMountpoint.Items.Count == 0 ? CbxMountpoint.Text : (string)CbxMountpoint.SelectedValue,
             };
-            File.WriteAllText(ConstSet.USER_INFO, Json.ToJsonIns(userInfo));
+            File.WriteAllText(ConstSet.USER_INFO, Json.ToJsonIndented(userInfo));
         }
 
         /// <summary>
@@ -656,7 +652,7 @@ namespace RTKBase
 
             GlobalUtil.ObsList?.Clear();
             GlobalUtil.EphList?.Clear();
-            HostProxy.FlushEm7180();
+            HostProxy.Stop();
             switch ((string)CbxType.SelectedValue)
             {
                 case "COM":
@@ -715,7 +711,7 @@ namespace RTKBase
         /// <summary>
         /// 数据解析
         /// </summary>
-        private void HandleData(byte[] mReadBytes)
+        private void HandleData(byte[] data)
         {
             Dispatcher.Invoke(() =>
             {
@@ -723,7 +719,7 @@ namespace RTKBase
                 // receiving thread waits until it finishes.
                 HostProxy.EndPoint = _mIpEndPoint; 
 
-                if (!HostProxy.ProxyMain(mReadBytes))
+                if (!HostProxy.ProxyMain(data))
                 {
                     Logger.Instance.Log(LogCode.BinaryCheckSum, "");
                 }
@@ -887,8 +883,7 @@ namespace RTKBase
             // sequence.
             var total = Encoding.Unicode.GetBytes("$GPGGA");
             total = data.Take(5).Concat(total).Concat(data).ToArray();
-            var xor = (byte) total.Select(t => t & 0xFF).Aggregate((t1, t2) => t1 ^ t2);
-            return xor;
+            return (byte) total.Select(t => t & 0xFF).Aggregate((t1, t2) => t1 ^ t2);
         }
         #endregion
     }

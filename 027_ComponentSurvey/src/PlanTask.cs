@@ -336,7 +336,7 @@ namespace Component.Survey
         /// <summary>
         /// Centroid of all line endpoints, placed in the first line's zone at its altitude.
         /// </summary>
-        public AbsPos LabPos => CoverPoly.ToArray().CtxtPoint3D().ToUTM(TaskLines[0].Zone).ToAbsPos(TaskLines[0].Alt);
+        public AbsPos LabPos => CoverPoly.ToArray().Centroid3D().ToUTM(TaskLines[0].Zone).ToAbsPos(TaskLines[0].Alt);
         #endregion
 
         #region (re)Gen Line
@@ -418,26 +418,26 @@ namespace Component.Survey
         {
             var stripe = Parent as PlanStripe;
             // Without a PlanStripe parent every line is kept. The Ex variants below keep none, and
-            // they swap ContctPoint and ContctPoint2.
-            return Lines.Where(li => stripe?.IsInMargin(li) ?? true).ContctPoint();
+            // they swap EntryPoint and ExitPoint.
+            return Lines.Where(li => stripe?.IsInMargin(li) ?? true).EntryPoint();
         }
 
         public List<AbsPos> SnapStopPos()
         {
             var stripe = Parent as PlanStripe;
-            return Lines.Where(li => stripe?.IsInMargin(li) ?? true).ContctPoint2();
+            return Lines.Where(li => stripe?.IsInMargin(li) ?? true).ExitPoint();
         }
 
         public List<AbsPos> ExSnapStartPos()
         {
             var lines = Lines.Select(ExpendLine).ToList();
-            return lines.Where(li => Parent is PlanStripe stripe && stripe.IsInMargin(li)).ContctPoint2();
+            return lines.Where(li => Parent is PlanStripe stripe && stripe.IsInMargin(li)).ExitPoint();
         }
 
         public List<AbsPos> ExSnapStopPos()
         {
             var lines = Lines.Select(ExpendLine).ToList();
-            return lines.Where(li => Parent is PlanStripe stripe && stripe.IsInMargin(li)).ContctPoint();
+            return lines.Where(li => Parent is PlanStripe stripe && stripe.IsInMargin(li)).EntryPoint();
         }
 
         #endregion

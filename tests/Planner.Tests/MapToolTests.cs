@@ -24,7 +24,7 @@ namespace Planner.Tests
             // The box's west side runs north at 117.005°E through the square; its other sides stay outside.
             var box = new List<AbsLLPos> { new AbsLLPos(39.99, 117.005), new AbsLLPos(40.02, 117.005), new AbsLLPos(40.02, 117.02), new AbsLLPos(39.99, 117.02) };
             var crossings = (from line in box.ToLines() from l in region.ToLines() let cl = l.Intersection(line) where cl.HasValue select cl.Value).ToList();
-            region.IntersectionList = (from c in crossings from l in region.ToLines() where l.Intersect(c) orderby l.P1.DistanceSqrt(c.P1) select c).ToList();
+            region.IntersectionList = (from c in crossings from l in region.ToLines() where l.Intersect(c) orderby l.P1.DistanceSquared(c.P1) select c).ToList();
 
             var cut = Assert.Single(region.IntersectionList.BuildPair(2));
             Assert.Equal(40.00, cut.P1.X, 9);

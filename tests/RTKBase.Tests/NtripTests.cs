@@ -110,7 +110,7 @@ namespace RTKBase.Tests
                 for (int i = 0; i < 100 && GlobalUtil.RTKData == null; i++)
                     Thread.Sleep(20);
                 Assert.Equal(state, GlobalUtil.RTKData);
-                HostProxy.FlushEm7180();
+                HostProxy.Stop();
                 Assert.Null(GlobalUtil.RTKData);
                 Assert.False(HostProxy.ProxyMain(new byte[0]));
             }

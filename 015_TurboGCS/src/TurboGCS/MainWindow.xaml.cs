@@ -329,7 +329,7 @@ namespace TurboGCS
         {
             MenuTool.Items.Clear();
 
-            string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory);
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
             var plugList = PluginService.Find(dir, "*.exe");
 
             foreach (var pgName in plugList)
@@ -492,8 +492,8 @@ namespace TurboGCS
             // changed here, so the file name must match the namespace's casing.
             plugName = plugName.Substring(0, plugName.Length - 4);
 
-            string namspace = plugName + ".MainWindow";
-            var typ = assembly.GetType(namspace);
+            string typeName = plugName + ".MainWindow";
+            var typ = assembly.GetType(typeName);
             if (null == typ) return;
 
             var obj = Activator.CreateInstance(typ);
@@ -516,7 +516,7 @@ namespace TurboGCS
 
             // For example, with a main width of 1920 and a form width of 800, Left is 560 and the
             // form sits 24 px from the top.
-            if (namspace.Contains("Replayer"))
+            if (typeName.Contains("Replayer"))
             {
                 newForm.WindowStartupLocation = WindowStartupLocation.Manual;
                 newForm.Top = 24;
@@ -533,7 +533,7 @@ namespace TurboGCS
         {
             // 启动智能规划调度器
 
-            string planFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory + "Planner.exe");
+            string planFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Planner.exe");
             if (!File.Exists(planFile))
             {
                 InfoBox.Error(TR.Str("Planner.Text")+TR.Str("Launcher.NotSetup")+"！");
@@ -577,7 +577,7 @@ namespace TurboGCS
         private void StartPpk()
         {
             // 启动坐标计算器
-            string ppkFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory + "PPKSolver.exe");
+            string ppkFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PPKSolver.exe");
             if (!File.Exists(ppkFile))
             {
                 InfoBox.Error(TR.Str("PPKSolver.Text") + TR.Str("Launcher.NotSetup") + "！");
@@ -599,14 +599,14 @@ namespace TurboGCS
 
         private void StartFirmware()
         {
-            string ppkFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory + "Firmware.exe");
-            if (!File.Exists(ppkFile))
+            string firmwareFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Firmware.exe");
+            if (!File.Exists(firmwareFile))
             {
                 InfoBox.Error(TR.Str("Firmware.Text") + TR.Str("Launcher.NotSetup") + "！");
                 return;
             }
             LogHelper.WriteLog(LogHelper.LogType.Info, "启动：固件升级");
-            var process = Process.Start(ppkFile);
+            var process = Process.Start(firmwareFile);
             if (process != null)
             {
                 Hide();

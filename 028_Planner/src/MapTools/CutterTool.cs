@@ -224,7 +224,7 @@ namespace Planner.MapTools
                                          where e.Region == item
                                          from l in item.ToLines()
                                          where l.Intersect(e.CutLine)
-                                         orderby l.P1.DistanceSqrt(e.CutLine.P1)
+                                         orderby l.P1.DistanceSquared(e.CutLine.P1)
                                          select e.CutLine).ToList();
             }
 
@@ -288,15 +288,15 @@ namespace Planner.MapTools
         {
             // 进行点位遍历，找到属于分割线范围内的原始区域点位
             var oldP0 = from p in region.Points
-                        where cutLine.P1.DistanceSqrt(p) < int.MaxValue
-                        orderby cutLine.P1.DistanceSqrt(p)
+                        where cutLine.P1.DistanceSquared(p) < int.MaxValue
+                        orderby cutLine.P1.DistanceSquared(p)
                         select p;
             // If the region has no points, no parts are returned.
             if (oldP0.Count() == 0) yield break;//查不到点，结束方法
 
             var oldP1 = from p in region.Points
-                        where cutLine.P2.DistanceSqrt(p) < int.MaxValue
-                        orderby cutLine.P2.DistanceSqrt(p)
+                        where cutLine.P2.DistanceSquared(p) < int.MaxValue
+                        orderby cutLine.P2.DistanceSquared(p)
                         select p;
             if (oldP1.Count() == 0) yield break;//查不到点，结束方法
 
