@@ -269,7 +269,7 @@ namespace Replayer
 
             ClearWhenStop();
 
-            /// MOD: 设置出舱时刻
+            // 设置出舱时刻
             var out_cmd = _mTlmAdmin.QueryTlm(StdTlmDef.UavCmdDef, 0);
             // An unparsable time string makes DateTime.Parse throw a FormatException, which ends
             // the load at this point.
