@@ -97,7 +97,7 @@ namespace CameraControl
       return false;
     }
 
-    private bool Send_CodePayload(JsonPayload jsonPayload)
+    private bool Send_JsonPayload(JsonPayload jsonPayload)
     {
       try
       {

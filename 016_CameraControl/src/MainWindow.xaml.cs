@@ -311,7 +311,7 @@ namespace CameraControl
 
           SendCommandUpdate();
           var stm0 = DateTime.Now.Ticks;
-          bool okc = false;
+          bool timedOut = false;
           // Polls on the UI thread for the device to accept the "update file" command, which also
           // starts the batch thread (DealCommandAck). DateTime ticks are 100 ns, so ticks / 10000
           // is milliseconds and the limit is 300 ms.
@@ -320,11 +320,11 @@ namespace CameraControl
             Thread.Sleep(60);
             if (((DateTime.Now.Ticks - stm0) / 10000) > 300)
             {
-              okc = true;
+              timedOut = true;
               break;//超时失败。
             }
           }
-          if (!okc)
+          if (!timedOut)
           {
             // Treated as complete when the send index has reached the last payload.
             if (_mNowSendIndex >= (_mUpdateDataList.Count - 1))//传完了
@@ -821,7 +821,7 @@ namespace CameraControl
                   var senStr = "进行中...";
                   // States still in progress keep the light default colour. Finished, failed and
                   // fault states switch to black and put their text in senStrb, not senStr.
-                  var senClr = Color.FromRgb(245, 245, 245);
+                  var senClr = _mDefaultColor;
                   var senStrb = "";
                   switch (tcsPacket.ArrStateNum)
                   {
@@ -1048,7 +1048,7 @@ namespace CameraControl
           Command = Mav2CommonEnum.MavCmd.MavCmdCustomJsonData,
           RawJsonBytes = "{" + $"\"cmd\":\"{_mCmdStr}\", \"size\":{_mUpdateDataList.Count}, \"ver\":{ver}" + "}"
         };
-        Send_CodePayload(camPayload);
+        Send_JsonPayload(camPayload);
       }
     }
 
@@ -1071,7 +1071,7 @@ namespace CameraControl
         Command = Mav2CommonEnum.MavCmd.MavCmdCustomJsonData,
         RawJsonBytes = "{" + $"\"cmd\":\"{_mCmdStr}\"" + "}"
       };
-      Send_CodePayload(camPayload);
+      Send_JsonPayload(camPayload);
     }
 
     private bool Send_CommandInt(CommandIntPayload ciPayLoad)
@@ -1158,7 +1158,7 @@ namespace CameraControl
       if (buffer[CommandIntProtocol.HeaderLen] == 100)
       {
         //长度刚好
-        var tcrPayload = new TltiCameraResultPacket();
+        var tcrPayload = new TiltCameraResultPacket();
         tcrPayload.DecodePayload(buffer, CommandIntProtocol.HeaderLen, 44);
       }
     }

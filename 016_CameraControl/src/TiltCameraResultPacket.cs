@@ -4,7 +4,7 @@ namespace CameraControl
     /// A tilt-camera result: the pod sends it as a COMMAND_INT whose first payload byte is 100
     /// (MainWindow.DealCommandInt).
     /// </summary>
-    public class TltiCameraResultPacket : PacketV2<CommandIntPayload>
+    public class TiltCameraResultPacket : PacketV2<CommandIntPayload>
     {
         private CommandIntPayload payload = new CommandIntPayload();
 
