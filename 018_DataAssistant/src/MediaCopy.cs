@@ -202,11 +202,10 @@ namespace DataAssistant
             // folder's own files.
             fileList.AddRange(directoryInfo.GetDirectories().SelectMany(item => GetThisFolderFileList(item.FullName, Path.Combine(tgPath, item.Name))).ToList());
             fileList.AddRange(directoryInfo.GetFiles().ToList());
-            string nn = $@"{tgPath}";
-            string nnn = nn.Trim();
+            string nnn = tgPath.Trim();
             if (tgPath.Substring(0, 1) == " ")
             {
-                ShowMessage($"目標目錄修正 : {nn} -> {nnn}...");
+                ShowMessage($"目標目錄修正 : {tgPath} -> {nnn}...");
             }
             return fileList;
         }

@@ -273,10 +273,10 @@ namespace CCIndex
                 // Attributes are reset to Normal first because File.Delete fails on a read-only
                 // file. A missing file is silently ignored.
                 File.SetAttributes(bpFile, FileAttributes.Normal);
-                if (File.Exists($@"{bpFile}"))
+                if (File.Exists(bpFile))
                 {
-                    File.SetAttributes($@"{bpFile}", FileAttributes.Normal);
-                    File.Delete($@"{bpFile}");
+                    File.SetAttributes(bpFile, FileAttributes.Normal);
+                    File.Delete(bpFile);
                 }
             }
         }

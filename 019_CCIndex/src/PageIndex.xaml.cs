@@ -74,7 +74,7 @@ namespace CCIndex
         /// <summary>
         /// The single characters the numeric input filter accepts.
         /// </summary>
-        private readonly string[] _mThisNumber = "1,2,3,4,5,6,7,8,9,0,.,-".Split(',');
+        private readonly string[] _mNumberChars = "1,2,3,4,5,6,7,8,9,0,.,-".Split(',');
 
         public PageIndex()
         {
@@ -591,7 +591,7 @@ namespace CCIndex
         {
             // Each input chunk must match one entry exactly, so multi-character input is rejected
             // as a whole.
-            e.Handled = !_mThisNumber.Contains(e.Text);
+            e.Handled = !_mNumberChars.Contains(e.Text);
         }
 
         private void BtnKmlOnClick(object sender, RoutedEventArgs e)

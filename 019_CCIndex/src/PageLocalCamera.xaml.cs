@@ -18,18 +18,18 @@ namespace CCIndex
         private readonly MainWindow _pW;
         private List<CameraSetting> _mClist;
         private CameraSetting _selectedCs;
-        private readonly string[] _thisNumber;
+        private readonly string[] _numberChars;
         private int _mSetIndex;
         private string _mLastClickCs;
 
         public PageCamera(MainWindow mainWindow)
         {
             InitializeComponent();
-            _pW = mainWindow ?? throw new ArgumentNullException($"{nameof(mainWindow)}");
+            _pW = mainWindow ?? throw new ArgumentNullException(nameof(mainWindow));
             // Edit and delete work on the saved camera library.
             _mClist = DaFile.Instance.AllCameraSetting;
             _selectedCs = new CameraSetting();
-            _thisNumber = new[] { "0", "1", "2", "3", "4", "5", "6", "7", "8", "9", ".", "-", "+" };
+            _numberChars = new[] { "0", "1", "2", "3", "4", "5", "6", "7", "8", "9", ".", "-", "+" };
             _mSetIndex = 1;
             _mLastClickCs = string.Empty;
             // WPF raises Loaded again each time the page re-enters the visual tree, so the lists
@@ -119,7 +119,7 @@ namespace CCIndex
             if (e.Text.Length != 1) return;
             // A minus is accepted only at the start. Digits, '.' and '+' are accepted anywhere, so
             // repeated points still get through.
-            if (sender is TextBox tx) e.Handled = (tx.CaretIndex != 0 && e.Text == "-") || !_thisNumber.Contains(e.Text);
+            if (sender is TextBox tx) e.Handled = (tx.CaretIndex != 0 && e.Text == "-") || !_numberChars.Contains(e.Text);
         }
 
         private void BtnCreateClick(object sender, RoutedEventArgs e)

@@ -31,7 +31,7 @@ namespace CCIndex
             {
                 string dirName = Path.GetFileName(DirList[k]);
                 string camera = _mCameraSetting?.PhotoNames.FirstOrDefault(n => dirName.Contains(n));
-                if (string.IsNullOrEmpty(camera)) camera = ListDir.NameToType(dirName, _mThisNumber);
+                if (string.IsNullOrEmpty(camera)) camera = ListDir.NameToType(dirName, _mCameraNamePairs);
                 if (string.IsNullOrEmpty(camera)) camera = dirName;
                 List<FileInfo> files = new DirectoryInfo(DirList[k]).GetFiles().OrderBy(f => f.Name, new MyFileNameCompare()).ToList();
                 List<IndexFile> list = new List<IndexFile>();

@@ -62,7 +62,7 @@ namespace CCIndex
         /// [tab number 1 to 5, row] of the last right-click in a file grid.
         /// </summary>
         private List<int> _mDgvSelectIndex;
-        private double _mFileSizeMin;
+        private double _mRightClickX;
         /// <summary>
         /// The row the file context menu acts on.
         /// </summary>
@@ -71,7 +71,7 @@ namespace CCIndex
         private int _mDgvF3;
         private int _mDgvF4;
         private int _mDgvF5;
-        private readonly string[] _mThisNumber;
+        private readonly string[] _mCameraNamePairs;
         // 默认文字颜色
         private readonly Color _mDefaultColor;
         private readonly Color _mDefaultBgColor;
@@ -101,7 +101,7 @@ namespace CCIndex
         {
             _pW = mainWindow;
             // The pairs passed to ListDir.NameToType in CreateIndex.
-            _mThisNumber = new[] { "上前", "下后", "左左", "右右" };
+            _mCameraNamePairs = new[] { "上前", "下后", "左左", "右右" };
             _mDefaultColor = Color.FromArgb(255, 63, 63, 63);
             _mDefaultBgColor = Color.FromArgb(255, 63, 63, 63);
             _mBkColorErr = Color.FromArgb(255, 243, 71, 71);
@@ -285,15 +285,15 @@ namespace CCIndex
 
         private void DgvPosListScroll(object sender, ScrollEventArgs e)
         {
-            if ((ScrollOrientation)DgvListScrollBack.GetArg(e, "ScrollOrientation") ==
+            if (e.ScrollOrientation ==
                 ScrollOrientation.VerticalScroll)
             {
-                if ((ScrollEventType)DgvListScrollBack.GetArg(e, "Type") ==
+                if (e.Type ==
                     ScrollEventType.ThumbPosition)
                 {
                     // Thumb drops snap up to a multiple of 20: 41 becomes 60, and 40 stays 40.
-                    int setP = (((int)DgvListScrollBack.GetArg(e, "NewValue") + 19) / 20) * 20;
-                    DgvListScrollBack.SetArg(e, "NewValue", setP);
+                    int setP = ((e.NewValue + 19) / 20) * 20;
+                    e.NewValue = setP;
                 }
 
             }
@@ -301,9 +301,9 @@ namespace CCIndex
 
         private void DgvPosListCellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
         {
-            if ((MouseButtons)DgvListScrollBack.GetArg(e, "Button") == (MouseButtons.Right))
+            if (e.Button == MouseButtons.Right)
             {
-                if ((int)DgvListScrollBack.GetArg(e, "RowIndex") >= 0)
+                if (e.RowIndex >= 0)
                 {
                     ContextMenu lCms = new ContextMenu();
                     MenuItem lTsm1 = new MenuItem { Header = @"复制时间信息" };
@@ -1060,7 +1060,7 @@ namespace CCIndex
                 {
                     foreach (var t in fileinfo)
                     {
-                        string nameToType = ListDir.NameToType(t.Name, _mThisNumber);
+                        string nameToType = ListDir.NameToType(t.Name, _mCameraNamePairs);
                         IndexFile indexFile = new IndexFile();
                         indexFile.Path = t.Path;
                         indexFile.Name = t.Name;
@@ -1072,7 +1072,7 @@ namespace CCIndex
                         indexFile.SmallIndex = t.SmallIndex;
 
                         // An empty ThisType falls back to the type derived from the name with
-                        // _mThisNumber.
+                        // _mCameraNamePairs.
                         indexFile.ThisType = string.IsNullOrEmpty(t.ThisType) ? nameToType : t.ThisType;
                         indexFile.PosFileIndex = _mCameraSetting.GetPosIndex(t.Name);
                         // With createNow, NewIndex is recomputed from the type and indexes;
@@ -1260,7 +1260,6 @@ namespace CCIndex
                                    // Counted for every file, matched or not, so the bar moves even
                                    // when sets are skipped.
                                    ++nowPPcount;
-                                   string cc = nowPPcount.ToString();
                                    string cc1 = (nowPPcount / (double)range * 100).ToString("0.0");
                                    Dispatcher.Invoke(new InfoReturn(delegate
                                        {
@@ -1422,7 +1421,6 @@ namespace CCIndex
                                                  }));
                                          }
 
-                                         string cc = nowCount.ToString();
                                          string cc1 = (nowCount / range * 100).ToString("0.0");
                                          Dispatcher.Invoke(new InfoReturn(delegate
                                              {
@@ -1836,7 +1834,6 @@ namespace CCIndex
                                     }
 
                                     ++nowCount;
-                                    string cc = nowCount.ToString();
                                     string cc1 = (nowCount / range * 100).ToString("0.0");
                                     Dispatcher.Invoke(new InfoReturn(delegate
                                         {
@@ -1922,9 +1919,9 @@ namespace CCIndex
             ContextMenu lCms1 = new ContextMenu();
             if (_mSelectDgv == null) return;
             if (_mSelectDgv.Rows.Count < 1) return;
-            // _mFileSizeMin holds the X of the last right-click, set by the grid handlers. The hit
+            // _mRightClickX holds the X of the last right-click, set by the grid handlers. The hit
             // test uses that X at a y of 2, and a negative row index becomes row 0.
-            DataGridView.HitTestInfo hit = _mSelectDgv.HitTest((int)_mFileSizeMin, 2);
+            DataGridView.HitTestInfo hit = _mSelectDgv.HitTest((int)_mRightClickX, 2);
             _mDgvF1 = hit.RowIndex < 0 ? 0 : hit.RowIndex;
             MenuItem l1 = new MenuItem { Header = @"转正" };
             MenuItem l2 = new MenuItem { Header = @"左正" };
@@ -1955,13 +1952,13 @@ namespace CCIndex
         #region 列表滚动
         private void DvgFileList1Scroll(object sender, ScrollEventArgs e)
         {
-            if ((ScrollOrientation)DgvListScrollBack.GetArg(e, "ScrollOrientation") == ScrollOrientation.VerticalScroll)
+            if (e.ScrollOrientation == ScrollOrientation.VerticalScroll)
             {
-                if ((ScrollEventType)DgvListScrollBack.GetArg(e, "Type") == ScrollEventType.ThumbPosition)
+                if (e.Type == ScrollEventType.ThumbPosition)
                 {
                     // Thumb drops snap down to a multiple of 25: 63 becomes 50, and 50 stays 50.
-                    int setP = (int)DgvListScrollBack.GetArg(e, "NewValue") - ((int)DgvListScrollBack.GetArg(e, "NewValue") % 25);
-                    DgvListScrollBack.SetArg(e, "NewValue", setP);
+                    int setP = e.NewValue - (e.NewValue % 25);
+                    e.NewValue = setP;
                 }
             }
             // The pos grid follows after every scroll of a file grid.
@@ -1969,48 +1966,48 @@ namespace CCIndex
         }
         private void DvgFileList2Scroll(object sender, ScrollEventArgs e)
         {
-            if ((ScrollOrientation)DgvListScrollBack.GetArg(e, "ScrollOrientation") == ScrollOrientation.VerticalScroll)
+            if (e.ScrollOrientation == ScrollOrientation.VerticalScroll)
             {
-                if ((ScrollEventType)DgvListScrollBack.GetArg(e, "Type") == ScrollEventType.ThumbPosition)
+                if (e.Type == ScrollEventType.ThumbPosition)
                 {
-                    int setP = (int)DgvListScrollBack.GetArg(e, "NewValue") - ((int)DgvListScrollBack.GetArg(e, "NewValue") % 25);
-                    DgvListScrollBack.SetArg(e, "NewValue", setP);
+                    int setP = e.NewValue - (e.NewValue % 25);
+                    e.NewValue = setP;
                 }
             }
             DgvPosShow();
         }
         private void DvgFileList3Scroll(object sender, ScrollEventArgs e)
         {
-            if ((ScrollOrientation)DgvListScrollBack.GetArg(e, "ScrollOrientation") == ScrollOrientation.VerticalScroll)
+            if (e.ScrollOrientation == ScrollOrientation.VerticalScroll)
             {
-                if ((ScrollEventType)DgvListScrollBack.GetArg(e, "Type") == ScrollEventType.ThumbPosition)
+                if (e.Type == ScrollEventType.ThumbPosition)
                 {
-                    int setP = (int)DgvListScrollBack.GetArg(e, "NewValue") - ((int)DgvListScrollBack.GetArg(e, "NewValue") % 25);
-                    DgvListScrollBack.SetArg(e, "NewValue", setP);
+                    int setP = e.NewValue - (e.NewValue % 25);
+                    e.NewValue = setP;
                 }
             }
             DgvPosShow();
         }
         private void DvgFileList4Scroll(object sender, ScrollEventArgs e)
         {
-            if ((ScrollOrientation)DgvListScrollBack.GetArg(e, "ScrollOrientation") == ScrollOrientation.VerticalScroll)
+            if (e.ScrollOrientation == ScrollOrientation.VerticalScroll)
             {
-                if ((ScrollEventType)DgvListScrollBack.GetArg(e, "Type") == ScrollEventType.ThumbPosition)
+                if (e.Type == ScrollEventType.ThumbPosition)
                 {
-                    int setP = (int)DgvListScrollBack.GetArg(e, "NewValue") - ((int)DgvListScrollBack.GetArg(e, "NewValue") % 25);
-                    DgvListScrollBack.SetArg(e, "NewValue", setP);
+                    int setP = e.NewValue - (e.NewValue % 25);
+                    e.NewValue = setP;
                 }
             }
             DgvPosShow();
         }
         private void DvgFileList5Scroll(object sender, ScrollEventArgs e)
         {
-            if ((ScrollOrientation)DgvListScrollBack.GetArg(e, "ScrollOrientation") == ScrollOrientation.VerticalScroll)
+            if (e.ScrollOrientation == ScrollOrientation.VerticalScroll)
             {
-                if ((ScrollEventType)DgvListScrollBack.GetArg(e, "Type") == ScrollEventType.ThumbPosition)
+                if (e.Type == ScrollEventType.ThumbPosition)
                 {
-                    int setP = (int)DgvListScrollBack.GetArg(e, "NewValue") - ((int)DgvListScrollBack.GetArg(e, "NewValue") % 25);
-                    DgvListScrollBack.SetArg(e, "NewValue", setP);
+                    int setP = e.NewValue - (e.NewValue % 25);
+                    e.NewValue = setP;
                 }
             }
             DgvPosShow();
@@ -2021,15 +2018,15 @@ namespace CCIndex
 
         private void DvgFileList1CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
         {
-            if ((MouseButtons)DgvListScrollBack.GetArg(e, "Button") == (MouseButtons.Right))
+            if (e.Button == MouseButtons.Right)
             {
                 // Records the grid, the clicked row, the click X, the tab's folder and [tab
                 // number, row] before the menu opens. DirList must have an entry for this tab.
                 _mSelectDgv = (DataGridView)sender;
                 if (_mSelectDgv.Rows.Count > 0)
                 {
-                    _mDgvF2 = (int)DgvListScrollBack.GetArg(e, "RowIndex");
-                    _mFileSizeMin = Convert.ToDouble(DgvListScrollBack.GetArg(e, "X"));
+                    _mDgvF2 = e.RowIndex;
+                    _mRightClickX = e.X;
                     _mSelectDirName = DirList[0];
                     _mDgvSelectIndex = new List<int>() { 1, _mDgvF2 };
                     DgvCmsHidden();
@@ -2039,13 +2036,13 @@ namespace CCIndex
 
         private void DvgFileList2CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
         {
-            if ((MouseButtons)DgvListScrollBack.GetArg(e, "Button") == (MouseButtons.Right))
+            if (e.Button == MouseButtons.Right)
             {
                 _mSelectDgv = (DataGridView)sender;
                 if (_mSelectDgv.Rows.Count > 0)
                 {
-                    _mDgvF3 = (int)DgvListScrollBack.GetArg(e, "RowIndex");
-                    _mFileSizeMin = Convert.ToDouble(DgvListScrollBack.GetArg(e, "X"));
+                    _mDgvF3 = e.RowIndex;
+                    _mRightClickX = e.X;
                     _mSelectDirName = DirList[1];
                     _mDgvSelectIndex = new List<int>() { 2, _mDgvF3 };
                     DgvCmsHidden();
@@ -2055,13 +2052,13 @@ namespace CCIndex
 
         private void DvgFileList3CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
         {
-            if ((MouseButtons)DgvListScrollBack.GetArg(e, "Button") == (MouseButtons.Right))
+            if (e.Button == MouseButtons.Right)
             {
                 _mSelectDgv = (DataGridView)sender;
                 if (_mSelectDgv.Rows.Count > 0)
                 {
-                    _mDgvF4 = (int)DgvListScrollBack.GetArg(e, "RowIndex");
-                    _mFileSizeMin = Convert.ToDouble(DgvListScrollBack.GetArg(e, "X"));
+                    _mDgvF4 = e.RowIndex;
+                    _mRightClickX = e.X;
                     _mSelectDirName = DirList[2];
                     _mDgvSelectIndex = new List<int>() { 3, _mDgvF4 };
                     DgvCmsHidden();
@@ -2071,13 +2068,13 @@ namespace CCIndex
 
         private void DvgFileList4CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
         {
-            if ((MouseButtons)DgvListScrollBack.GetArg(e, "Button") == (MouseButtons.Right))
+            if (e.Button == MouseButtons.Right)
             {
                 _mSelectDgv = (DataGridView)sender;
                 if (_mSelectDgv.Rows.Count > 0)
                 {
-                    _mDgvF5 = (int)DgvListScrollBack.GetArg(e, "RowIndex");
-                    _mFileSizeMin = Convert.ToDouble(DgvListScrollBack.GetArg(e, "X"));
+                    _mDgvF5 = e.RowIndex;
+                    _mRightClickX = e.X;
                     _mSelectDirName = DirList[3];
                     _mDgvSelectIndex = new List<int>() { 4, _mDgvF5 };
                     DgvCmsHidden();
@@ -2087,14 +2084,14 @@ namespace CCIndex
 
         private void DvgFileList5CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
         {
-            if ((MouseButtons)DgvListScrollBack.GetArg(e, "Button") == (MouseButtons.Right))
+            if (e.Button == MouseButtons.Right)
             {
                 _mSelectDgv = (DataGridView)sender;
                 if (_mSelectDgv.Rows.Count > 0)
                 {
-                    _mFileSizeMin = Convert.ToDouble(DgvListScrollBack.GetArg(e, "X"));
+                    _mRightClickX = e.X;
                     _mSelectDirName = DirList[4];
-                    _mDgvSelectIndex = new List<int>() { 5, (int)DgvListScrollBack.GetArg(e, "RowIndex") };
+                    _mDgvSelectIndex = new List<int>() { 5, e.RowIndex };
                     DgvCmsHidden();
                 }
             }

@@ -4,20 +4,10 @@ using System.Windows.Forms;
 namespace CCIndex
 {
     /// <summary>
-    /// Reads and sets the properties of grid event arguments by name, and scrolls a grid.
+    /// Scrolls a grid.
     /// </summary>
     public static class DgvListScrollBack
     {
-        public static object GetArg(EventArgs e, string name)
-        {
-            return e.GetType().GetProperty(name).GetValue(e);
-        }
-
-        public static void SetArg(EventArgs e, string name, object value)
-        {
-            e.GetType().GetProperty(name).SetValue(e, value);
-        }
-
         /// <summary>
         /// Scrolls the grid so row is its first shown row, within its rows.
         /// </summary>
