@@ -77,16 +77,16 @@ namespace Firmware
                 { payload[i] = reader.ReadByte(); }
                 // The payload file takes the image's name without its extension, in its folder.
                 string name = Path.GetFileNameWithoutExtension(filePath);
-                string newFilePath = Path.GetDirectoryName(filePath);
+                string folder = Path.GetDirectoryName(filePath);
                 fs.Close();
-                fs = new FileStream(Path.Combine(newFilePath, name + "_encrypted.bin"), FileMode.Create);
+                fs = new FileStream(Path.Combine(folder, name + "_encrypted.bin"), FileMode.Create);
 
                 BinaryWriter writer = new BinaryWriter(fs);
                 writer.Write(payload);  //写入这些字节
                 fs.Close();
                 fs.Dispose();
                 writer.Dispose();
-                return Path.Combine(newFilePath, name + "_encrypted.bin");
+                return Path.Combine(folder, name + "_encrypted.bin");
 
             }
             catch (System.Exception)

@@ -21,7 +21,6 @@ using MahApps.Metro.Controls;
 using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 using ProgressBar = System.Windows.Controls.ProgressBar;
 using TextBox = System.Windows.Controls.TextBox;
-using UObjBase = Component.GD32.UObjSetting;
 
 namespace Firmware
 {
@@ -33,7 +32,7 @@ namespace Firmware
         private TPLink _mCurLink;
         private UObjAdmin _mAdmin;
 
-        private List<UObjBase> _mSettings;
+        private List<UObjSetting> _mSettings;
 
         private List<ExtSetting> _mExtSettings;
 
@@ -127,7 +126,7 @@ namespace Firmware
             List<bool> vIsHide = new List<bool>();
             _mAdmin.GetUObjList(fileName);
 
-            _mSettings = _mAdmin.Objs.Cast<UObjBase>().ToList();
+            _mSettings = _mAdmin.Objs.Cast<UObjSetting>().ToList();
 
             _mUObjTable.Rows.Clear();
 
@@ -203,7 +202,7 @@ namespace Firmware
                 // scaled.
                 if (_mUObjTable.Rows[i]["Value"].ToString() != _mUObjTable.Rows[i]["Default"].ToString())
                 {
-                    _mUObjTable.Rows[i]["Value"] = _mUObjTable.Rows[i]["Value"] = Convert.ToUInt32(_mUObjTable.Rows[i]["Value"]) / 100.0;
+                    _mUObjTable.Rows[i]["Value"] = Convert.ToUInt32(_mUObjTable.Rows[i]["Value"]) / 100.0;
                   }
 
                 // Accepting each row keeps the scaling from counting as a user edit in the row
@@ -434,7 +433,7 @@ namespace Firmware
                     {
                         var buffer = t.ByteRet;
                         var curSett = _mSettings;
-                        var newSett = new List<UObjBase>();
+                        var newSett = new List<UObjSetting>();
 
                         lock (curSett)
                         {
@@ -444,7 +443,7 @@ namespace Firmware
                             for (int i = 0; i < _mCount; ++i)
                             {
                                 var ms = new MemoryStream(buffer, i * 8, 8);
-                                var obj = new UObjBase(ms);
+                                var obj = new UObjSetting(ms);
                                 newSett.Add(obj);
                             }
                         }
@@ -523,14 +522,14 @@ namespace Firmware
                     if (crc == 0)
                     {
                         var curSett = _mSettings;
-                        var newSett = new List<UObjBase>();
+                        var newSett = new List<UObjSetting>();
 
                         lock (_mAdmin)
                         {
                             for (int i = 0; i < _mCount; ++i)
                             {
                                 var ms = new MemoryStream(buffer, i * 8, 8);
-                                var obj = new UObjBase(ms);
+                                var obj = new UObjSetting(ms);
 
                                 newSett.Add(obj);
                             }
@@ -572,7 +571,7 @@ namespace Firmware
             var t = (WinTransact) sender;
             byte retSt = sender.CurStatus.Code;
 
-            void A1()
+            void ShowCombStates()
             {
                 UInt32 combCount = (UInt32)t.Values[1];
                 StringBuilder combState = new StringBuilder();
@@ -638,14 +637,14 @@ namespace Firmware
                     break;
                 case 3:
                     UInt16 subPayCount = t.GetResult<UInt16>(0);
-                    // The same status and count checks guard the results that A1 reads.
+                    // The same status and count checks guard the results that ShowCombStates reads.
                     if (retSt != (int)MsgStatus.MST_SUCCESS || subPayCount <= 0 || !t.TagEquals(1, subPayCount))
                     {
                         MessageBox.Show(t.GetBrief(retSt), "Error", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                         LabInfo.Text = "串口通信出错！";
                         break;
                     }
-                    A1();
+                    ShowCombStates();
                     break;
             }
         }

@@ -33,12 +33,11 @@ public class UartAdapter : CommAdapter
 
     public UartAdapter(string strDesc)
     {
-        StreamPortSettingFile objStreamPortSettingFile = new StreamPortSettingFile();
         // SetPortName must run first because it creates the SerialPort that every later setter
         // writes into. The profile fields are read by index: 0 name, 1 baud (or "_USER_DEFINE_"),
         // 2 custom baud, 3 parity, 4 data bits, 5 stop bits, 6 flow control. Any failed setter
         // throws, so no half-set adapter is returned.
-        var strSettingStr = objStreamPortSettingFile.Read(strDesc);
+        var strSettingStr = new StreamPortSettingFile().Read(strDesc);
         /*			
                     portName: 		COM0	// 端口的标识. 在Windows系统中, 这个标识是COM0、COM1、COM2这样的串口标识符, 在Linux系统中, 这个标识是/dev/ttyS0这样的串口标识符.
                     baudRate: 		115200	// 波特率
@@ -149,10 +148,10 @@ public class UartAdapter : CommAdapter
                     _rxData.Offer(bytes);
                     LogKit.Log("Uart: count=" + count); // 打印实际读取的字节量
                 }
-                catch (Exception ignored)
+                catch (Exception ex)
                 {
                     // Read errors are handed off and the loop keeps running.
-                    HandleDataReceivedError(ignored);
+                    HandleDataReceivedError(ex);
                 }
             }
 
@@ -360,10 +359,10 @@ public class UartAdapter : CommAdapter
         return true;
     }
 
-    private bool SetPortBaudRate(string portBandRate)
+    private bool SetPortBaudRate(string portBaudRate)
     {
         // 设置波特率
-        if (portBandRate.Equals(string.Empty))
+        if (portBaudRate.Equals(string.Empty))
         {
             return false;
         }
@@ -371,9 +370,9 @@ public class UartAdapter : CommAdapter
         {
             // The SerialPort.BaudRate setter throws for values of zero or below, even when parsing
             // succeeds.
-            if (int.TryParse(portBandRate, out var bandRate))
+            if (int.TryParse(portBaudRate, out var baudRate))
             {
-                _mSerialPort.BaudRate = bandRate;
+                _mSerialPort.BaudRate = baudRate;
             }
             else
             {
@@ -386,10 +385,10 @@ public class UartAdapter : CommAdapter
     private bool SetPortParity(string portParity)
     {
         // 设置串口的检验位
-        if (Enum.TryParse(portParity, true, out Parity disity))
+        if (Enum.TryParse(portParity, true, out Parity parity))
         {
             // Ignore-case Enum.TryParse also accepts numeric text, e.g. "2" gives Parity.Even.
-            _mSerialPort.Parity = disity;
+            _mSerialPort.Parity = parity;
         }
         else
         {
@@ -431,11 +430,11 @@ public class UartAdapter : CommAdapter
     private bool SetFlowCtrl(string flowCtrl)
     {
         // 设置串口的流控制
-        if (int.TryParse(flowCtrl, out var trol))
+        if (int.TryParse(flowCtrl, out var handshake))
         {
             // The integer is cast without a range check. For example, "2" gives
             // Handshake.RequestToSend.
-            _mSerialPort.Handshake = (Handshake)trol;
+            _mSerialPort.Handshake = (Handshake)handshake;
         }
         else
         {
@@ -493,9 +492,9 @@ public class UartAdapter : CommAdapter
 
         // True when every port seen now was already known. For example, known [COM1] and now
         // [COM1, COM3] gives false.
-        bool IsNewPortOpened() => newPorts.All(x => _mPortList.Contains(x));
+        bool AllPortsKnown() => newPorts.All(x => _mPortList.Contains(x));
 
-        if (newPorts.Length == 0 || IsNewPortOpened())
+        if (newPorts.Length == 0 || AllPortsKnown())
         {
             // Stays silent on the first call, when nothing is known yet.
             if (_mPortList.Count != 0)

@@ -111,18 +111,17 @@ namespace Component.UObj
             idBin.AutoIncrement = true;
             
             // Column names capitalize the first letter, so dRoll becomes the column DRoll.
-            var this_StrMem = StrMem;
-            for (int i = 0; i < this_StrMem.Length; i++)
+            var memberNames = StrMem;
+            for (int i = 0; i < memberNames.Length; i++)
             {
-                var name = this_StrMem[i];
+                var name = memberNames[i];
                 name = char.ToUpper(name[0]) + name.Substring(1);
                 dt.Columns.Add(name, typeof(int));
             }
 
             // With no stream, the caller still gets the full column layout with zero rows.
             if (fs == null) return dt;
-            var sr = fs.Length - fs.Position;
-            var count = sr / Marshal.SizeOf(typeof(BinLogEntry));
+            var count = (fs.Length - fs.Position) / Marshal.SizeOf(typeof(BinLogEntry));
 
             for (int i = 0; i < count; i++)
             {

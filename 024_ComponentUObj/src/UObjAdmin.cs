@@ -160,8 +160,7 @@ namespace Component.UObj
 
         private bool Str2TypeId(string strType, out byte typeId)
         {
-            var bb = TypeDict.TryGetValue(strType, out typeId);
-            return bb;
+            return TypeDict.TryGetValue(strType, out typeId);
         }
 
         public string[] TypeNames
@@ -239,7 +238,7 @@ namespace Component.UObj
 
         public bool UpdateUObj(UObjBase uobj)
         {
-            var bb = false;
+            var stored = false;
             // All registry access locks on this instance, so the list and the name table change
             // together.
             lock (this)
@@ -254,7 +253,7 @@ namespace Component.UObj
                     {
                         ObjList.Add(uobj);
                         TypeDict.Add(uobj.GetType().ToString(), uobj.TypeId);
-                        bb = true;
+                        stored = true;
                     }
                     else
                     {
@@ -268,7 +267,7 @@ namespace Component.UObj
                                 TypeDict.Add(uobj.GetType().ToString(), uobj.TypeId);
                             }
 
-                            bb = true;
+                            stored = true;
                         }
                     }
                 }
@@ -278,7 +277,7 @@ namespace Component.UObj
                 _changedHandler?.Invoke(this);
             }
 
-            return bb;
+            return stored;
         }
 
         private static XmlElement GetNode(object cfgDoc, object cfgName, bool forceCreatNew)

@@ -75,13 +75,13 @@ namespace SettingEditor.UserCtrl
         {
             // The combo's value is the loop number.
             if (CbxPidLoop.SelectedValue == null) return;
-            var avType = (int) CbxPidLoop.SelectedValue;
+            var loop = (int) CbxPidLoop.SelectedValue;
 
-            var info = _mAdmin.GetPidLoopInfo(avType);
+            var info = _mAdmin.GetPidLoopInfo(loop);
             // On a null result, the boxes keep showing the previous loop's values.
             if (info == null)
             {
-                Debug.WriteLine($"Pid info is null for {avType}.");
+                Debug.WriteLine($"Pid info is null for {loop}.");
                 return;
             }
 
