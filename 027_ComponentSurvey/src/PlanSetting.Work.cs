@@ -14,7 +14,7 @@ namespace Component.Survey
         /// <summary>
         /// The airframe (UavType) by name, as the planner's UAV table holds it in its Type column.
         /// </summary>
-        public string UavMode { get => UavType.ToString(); set => dr = (int)(UAVTYPE)Enum.Parse(typeof(UAVTYPE), value); }
+        public string UavMode { get => UavType.ToString(); set => _mUavType = (int)(UAVTYPE)Enum.Parse(typeof(UAVTYPE), value); }
 
         /// <summary>
         /// The aircraft (Uav) as text, as SetDefault takes it; text that is no number leaves it.

@@ -15,19 +15,19 @@ namespace Component.Survey
     [DataContract]
     public partial class PlanSetting
     {
-        private double cz;
-        private float da;
-        private float db;
+        private double _mAngle;
+        private float _mLineSpan;
+        private float _mSnapSpan;
         [DataMember]
         public double Angle
         {
             get
             {
-                return this.cz;
+                return this._mAngle;
             }
             set
             {
-                this.cz = value;
+                this._mAngle = value;
             }
         }
 
@@ -36,11 +36,11 @@ namespace Component.Survey
         {
             get
             {
-                return this.da;
+                return this._mLineSpan;
             }
             set
             {
-                this.da = value;
+                this._mLineSpan = value;
             }
         }
 
@@ -49,26 +49,26 @@ namespace Component.Survey
         {
             get
             {
-                return this.db;
+                return this._mSnapSpan;
             }
             set
             {
-                this.db = value;
+                this._mSnapSpan = value;
             }
         }
 
-        private int dc;
-        private int dd;
+        private int _mExtSpan;
+        private int _mAlt;
         [DataMember]
         public int ExtSpan
         {
             get
             {
-                return this.dc;
+                return this._mExtSpan;
             }
             set
             {
-                this.dc = value;
+                this._mExtSpan = value;
             }
         }
 
@@ -77,252 +77,252 @@ namespace Component.Survey
         {
             get
             {
-                return this.dd;
+                return this._mAlt;
             }
             set
             {
-                this.dd = value;
+                this._mAlt = value;
             }
         }
 
-        private int de;
+        private int _mSpd;
         [DataMember]
         public int Spd
         {
             get
             {
-                return this.de;
+                return this._mSpd;
             }
             set
             {
-                this.de = value;
+                this._mSpd = value;
             }
         }
 
-        private int df;
+        private int _mMaxVoyage;
         [DataMember]
         public int MaxVoyage
         {
             get
             {
-                return this.df;
+                return this._mMaxVoyage;
             }
             set
             {
-                this.df = value;
+                this._mMaxVoyage = value;
             }
         }
 
-        private float dg;
+        private float _mVoyageRate;
         [DataMember]
         public float VoyageRate
         {
             get
             {
-                return this.dg;
+                return this._mVoyageRate;
             }
             set
             {
-                this.dg = value;
+                this._mVoyageRate = value;
             }
         }
 
         /// <summary>
         /// May be null until assigned, because nothing here sets it.
         /// </summary>
-        private StartPos dh;
+        private StartPos _mStarPos;
         [DataMember]
         public StartPos StarPos
         {
             get
             {
-                return this.dh;
+                return this._mStarPos;
             }
             set
             {
-                this.dh = value;
+                this._mStarPos = value;
             }
         }
 
-        private float di;
+        private float _mFocal;
         [DataMember]
         public float Focal
         {
             get
             {
-                return this.di;
+                return this._mFocal;
             }
             set
             {
-                this.di = value;
+                this._mFocal = value;
             }
         }
 
-        private float dj;
+        private float _mSlopeAlg;
         [DataMember]
         public float SlopeAlg
         {
             get
             {
-                return this.dj;
+                return this._mSlopeAlg;
             }
             set
             {
-                this.dj = value;
+                this._mSlopeAlg = value;
             }
         }
 
-        private int dk;
+        private int _mQy;
         [DataMember]
         public int Qy
         {
             get
             {
-                return this.dk;
+                return this._mQy;
             }
             set
             {
-                this.dk = value;
+                this._mQy = value;
             }
         }
 
-        private int dl;
+        private int _mPx;
         [DataMember]
         public int Px
         {
             get
             {
-                return this.dl;
+                return this._mPx;
             }
             set
             {
-                this.dl = value;
+                this._mPx = value;
             }
         }
 
-        private int dm;
+        private int _mScale;
         [DataMember]
         public int Scale
         {
             get
             {
-                return this.dm;
+                return this._mScale;
             }
             set
             {
-                this.dm = value;
+                this._mScale = value;
             }
         }
 
-        private float dn;
+        private float _mResolution;
         [DataMember]
         public float Resolution
         {
             get
             {
-                return this.dn;
+                return this._mResolution;
             }
             set
             {
-                this.dn = value;
+                this._mResolution = value;
             }
         }
 
-        private float dp;
+        private float _mBaseElev;
         [DataMember]
         public float BaseElev
         {
             get
             {
-                return this.dp;
+                return this._mBaseElev;
             }
             set
             {
-                this.dp = value;
+                this._mBaseElev = value;
             }
         }
 
-        private int dq;
+        private int _mUav;
         [DataMember]
         public int Uav
         {
             get
             {
-                return this.dq;
+                return this._mUav;
             }
             set
             {
-                this.dq = value;
+                this._mUav = value;
             }
         }
 
         /// <summary>
-        /// Not a data member and has no setter. It casts the field dr, the airframe that
+        /// Not a data member and has no setter. It casts the field _mUavType, the airframe that
         /// SetDefault4Fw, SetDefault4Mc or SetDefault4Vtol chose.
         /// </summary>
         public UAVTYPE UavType
         {
             get
             {
-                return (UAVTYPE)this.dr;
+                return (UAVTYPE)this._mUavType;
             }
         }
 
-        private int dr;
-        private int ds;
+        private int _mUavType;
+        private int _mCamera;
         [DataMember]
         public int Camera
         {
             get
             {
-                return this.ds;
+                return this._mCamera;
             }
             set
             {
-                this.ds = value;
+                this._mCamera = value;
             }
         }
 
-        private int dt;
+        private int _mStripeCount;
         [DataMember]
         public int StripeCount
         {
             get
             {
-                return this.dt;
+                return this._mStripeCount;
             }
             set
             {
-                this.dt = value;
+                this._mStripeCount = value;
             }
         }
 
-        private int du;
+        private int _mStripeWidth;
         [DataMember]
         public int StripeWidth
         {
             get
             {
-                return this.du;
+                return this._mStripeWidth;
             }
             set
             {
-                this.du = value;
+                this._mStripeWidth = value;
             }
         }
 
-        private double dv;
-        private int ef;
+        private double _mSlopedExtLine;
+        private int _mExtLineSpan;
         [DataMember]
         public int ExtLineSpan
         {
             get
             {
-                return this.ef;
+                return this._mExtLineSpan;
             }
             set
             {
-                this.ef = value;
+                this._mExtLineSpan = value;
             }
         }
 
@@ -331,124 +331,124 @@ namespace Component.Survey
         {
             get
             {
-                return this.dv;
+                return this._mSlopedExtLine;
             }
             set
             {
-                this.dv = value;
+                this._mSlopedExtLine = value;
             }
         }
 
         private bool dw;
-        private bool dx;
+        private bool _mKeepHeadLine;
         [DataMember]
         public bool KeepHeadLine
         {
             get
             {
-                return this.dx;
+                return this._mKeepHeadLine;
             }
             set
             {
-                this.dx = value;
+                this._mKeepHeadLine = value;
             }
         }
 
-        private bool dy;
+        private bool _mKeepTailLine;
         [DataMember]
         public bool KeepTailLine
         {
             get
             {
-                return this.dy;
+                return this._mKeepTailLine;
             }
             set
             {
-                this.dy = value;
+                this._mKeepTailLine = value;
             }
         }
 
-        private bool dz;
+        private bool _mIsTaskJointed;
         [DataMember]
         public bool IsTaskJointed
         {
             get
             {
-                return this.dz;
+                return this._mIsTaskJointed;
             }
             set
             {
-                this.dz = value;
+                this._mIsTaskJointed = value;
             }
         }
 
-        private bool ea;
+        private bool _mIsTaskSloped;
         [DataMember]
         public bool IsTaskSloped
         {
             get
             {
-                return this.ea;
+                return this._mIsTaskSloped;
             }
             set
             {
-                this.ea = value;
+                this._mIsTaskSloped = value;
             }
         }
 
-        private bool eb;
+        private bool _mIsTieLine;
         [DataMember]
         public bool IsTieLine
         {
             get
             {
-                return this.eb;
+                return this._mIsTieLine;
             }
             set
             {
-                this.eb = value;
+                this._mIsTieLine = value;
             }
         }
 
-        private bool ec;
+        private bool _mIsCornerLine;
         [DataMember]
         public bool IsCornerLine
         {
             get
             {
-                return this.ec;
+                return this._mIsCornerLine;
             }
             set
             {
-                this.ec = value;
+                this._mIsCornerLine = value;
             }
         }
 
-        private bool ed;
+        private bool _mIsTerrainFollow;
         [DataMember]
         public bool IsTerrainFollow
         {
             get
             {
-                return this.ed;
+                return this._mIsTerrainFollow;
             }
             set
             {
-                this.ed = value;
+                this._mIsTerrainFollow = value;
             }
         }
 
-        private int ee;
+        private int _mLineIncludedAngle;
         [DataMember]
         public int LineIncludedAngle
         {
             get
             {
-                return this.ee;
+                return this._mLineIncludedAngle;
             }
             set
             {
-                this.ee = value;
+                this._mLineIncludedAngle = value;
             }
         }
 
@@ -572,7 +572,7 @@ namespace Component.Survey
         /// </summary>
         private void SetDefault(UAVTYPE type, string uavId, int alt, int spd, double turnDist, float ratioTurn)
         {
-            this.dr = (int)type;
+            this._mUavType = (int)type;
             if (int.TryParse(uavId, out var id))
                 this.Uav = id;
             this.Alt = alt;
@@ -620,18 +620,16 @@ namespace Component.Survey
                 return false;
             }
             Type type = typeof(PlanSetting);
-            Type type2 = typeof(PlanSetting);
             // Every public property is compared, including the read-only UavType, IsSingleTask and
             // IsVaildData, which are not data members. The query is deferred, and Any() stops at
             // the first property whose values differ.
             IEnumerable<object> differences = from p1 in type.GetProperties()
                                               let value1 = p1.GetValue(setting1, null)
-                                              let p2 = type2.GetProperty(p1.Name)
+                                              let p2 = type.GetProperty(p1.Name)
                                               let value2 = p2.GetValue(setting2, null)
                                               where !object.Equals(value1, value2)
                                               select value1;
-            bool flag = !differences.Any();
-            return flag;
+            return !differences.Any();
         }
 
         /// <summary>

@@ -540,9 +540,9 @@ namespace Component.Survey
                     Param1 = (float)DataUtil.Rad2Deg(line.YawToEnd - Math.PI)
                 };
 
-                c.SetExtraProperty(out _, out CmdExtra cD);
-                cD.JumpTo = CmdExtra.BreakMarker;
-                cD.AppendJumpLine(new[]
+                c.SetExtraProperty(out _, out CmdExtra extra);
+                extra.JumpTo = CmdExtra.BreakMarker;
+                extra.AppendJumpLine(new[]
                 {
                     new CmdConditionYaw((float)DataUtil.Rad2Deg(line.YawToEnd), true){ Param4 = 6 },
                     new CmdSpeed(line.SpeedCmd.Speed, line.SpeedCmd.RatioTurn, line.SpeedCmd.RatioMove){ Param4 = 5 },
@@ -612,13 +612,13 @@ namespace Component.Survey
 
             cmds.Add(new CmdPause());
 
-            var tam = new TaskCmd(cmds[cmds.Count - 1].Pos)
+            var conversion = new TaskCmd(cmds[cmds.Count - 1].Pos)
             {
                 Action = CmdAction.Conversion,
                 Param1 = 0
             };
 
-            tam.AddExtraProperty(new CmdExtra
+            conversion.AddExtraProperty(new CmdExtra
             {
                 ExtraSpan = 3,
                 JumpTo = CmdExtra.BreakMarker,
@@ -628,7 +628,7 @@ namespace Component.Survey
                 }
             });
 
-            cmds.Add(tam);
+            cmds.Add(conversion);
 
             // Stable indexes are refreshed only after the final order is fixed.
             cmds.ForEach(c => c.RefreshStableIndex());
@@ -686,12 +686,12 @@ namespace Component.Survey
                 flines.Remove(f);
                 tlines.RemoveAll(t => t == f);
 
-                var nfs = FindLineThrough(f.End);
+                var nextLine = FindLineThrough(f.End);
 
                 // NextLine is set only when the next line is still pending or is a tie line; the
                 // assignment sits inside Remove.
-                if (flines.Contains(nfs) || nfs.isTieLine)
-                    flines.Remove(f.NextLine = nfs);
+                if (flines.Contains(nextLine) || nextLine.isTieLine)
+                    flines.Remove(f.NextLine = nextLine);
             }
 
             TaskLines.AddRange(tlines);
@@ -798,14 +798,14 @@ namespace Component.Survey
 
             var index = distList.ToList().IndexOf(distList.Min());
 
-            double fwrsB2T = 0;
+            double frontRearDist = 0;
             // Scans forward from the nearest line for one containing the break position within 50.
             // If none does, it returns TaskLines.Count with distance 0.
             while (index < TaskLines.Count)
             {
                 if (TaskLines[index].ContainUtm(breakPos.GetUTMPos(), 50))
                 {
-                    fwrsB2T = TaskLines[index].FrontRearDistB2T;
+                    frontRearDist = TaskLines[index].FrontRearDistB2T;
                     break;
                 }
                 else
@@ -813,7 +813,7 @@ namespace Component.Survey
             }
 
             // Capped at 100.
-            distToLine = Math.Min(fwrsB2T, 100);
+            distToLine = Math.Min(frontRearDist, 100);
 
             return index;
         }

@@ -638,8 +638,8 @@ namespace Component.Survey
                         var np = cmd.Pos;
                         // Both outcomes give the same offset. The check only throws, when a face
                         // exists but GetRadio returns null.
-                        var jQ = Fun.GetRadio(start.Pos, stop.Pos, np, face_rad);
-                        if (jQ != null)
+                        var ratio = Fun.GetRadio(start.Pos, stop.Pos, np, face_rad);
+                        if (ratio != null)
                             Dist = (Math.Abs((double)_setting.TurnAround) / 2) * 0.01;
                         else
                             throw new Exception();
@@ -780,8 +780,8 @@ namespace Component.Survey
                 {
                     TaskCmd cmd = cmds.Find(s => (CmdAction)s.Action == CmdAction.WayPoint);
                     var np = cmd.Pos;
-                    var jQ = Fun.GetRadio(start.Pos, stop.Pos, np, face_rad);
-                    if (jQ != null)
+                    var ratio = Fun.GetRadio(start.Pos, stop.Pos, np, face_rad);
+                    if (ratio != null)
                         Dist = Math.Abs((double)_setting.TurnAround / 2) * 0.01;
                     else
                         throw new Exception();
