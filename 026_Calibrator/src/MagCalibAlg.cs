@@ -16,7 +16,7 @@ namespace Calibrator
   {
     private double[] _diag = null;
     private double[] _offDiag = null;
-    private double[] _oft = null;
+    private double[] _offset = null;
     public List<float[]> Data;
 
 #region result
@@ -25,11 +25,11 @@ namespace Calibrator
     /// </summary>
     public UObjMagCalib GetResult()
     {
-      if (_oft == null) return null;
+      if (_offset == null) return null;
       var result = new UObjMagCalib(0);
-      result.Member.OffsetX = (float)_oft[0];
-      result.Member.OffsetY = (float)_oft[1];
-      result.Member.OffsetZ = (float)_oft[2];
+      result.Member.OffsetX = (float)_offset[0];
+      result.Member.OffsetY = (float)_offset[1];
+      result.Member.OffsetZ = (float)_offset[2];
       result.Member.DiagX = (float)_diag[0];
       result.Member.DiagY = (float)_diag[1];
       result.Member.DiagZ = (float)_diag[2];
@@ -47,7 +47,7 @@ namespace Calibrator
     /// </summary>
     public bool Run()
     {
-      _oft = null;
+      _offset = null;
       if (Data == null || Data.Count < 9) return false;
       var rows = Data.Select(p => new double[] { p[0] * p[0], p[1] * p[1], p[2] * p[2], 2 * p[0] * p[1], 2 * p[0] * p[2], 2 * p[1] * p[2], 2 * p[0], 2 * p[1], 2 * p[2] });
       var u = Matrix<double>.Build.DenseOfRowArrays(rows).Solve(Vector<double>.Build.Dense(Data.Count, 1.0));
@@ -60,7 +60,7 @@ namespace Calibrator
                  * evd.EigenVectors.Transpose();
       // Scaled so the sphere has the volume of the ellipsoid.
       root /= Math.Pow(root.Determinant(), 1.0 / 3);
-      _oft = center.ToArray();
+      _offset = center.ToArray();
       _diag = new[] { root[0, 0], root[1, 1], root[2, 2] };
       _offDiag = new[] { root[0, 1], root[0, 2], root[1, 2] };
       return true;

@@ -46,13 +46,13 @@ namespace Component.Mission
             {
                 // toParams must hold a boxed byte, int, byte, int, int as Process stored them. Any
                 // other type gives null, and .Value throws InvalidOperationException.
-                byte?  komNo    = cmd.toParams[0] as byte ? ;
+                byte?  pattern    = cmd.toParams[0] as byte ? ;
                 int?  dummy    = cmd.toParams[1] as int ? ;
                 byte?  value    = cmd.toParams[2] as byte ? ;
                 int?  defTrans = cmd.toParams[3] as int ? ;
                 int?  defValue = cmd.toParams[4] as int ? ;
                 Instruction.Helper.UpdateHex(cmd, sb);
-                Instruction.CmdDWordStruct.Reverse(cmd, sb, komNo.Value);
+                Instruction.CmdDWordStruct.Reverse(cmd, sb, pattern.Value);
                 Instruction.CmdDWordStruct.Reverse(cmd, sb, dummy.Value);
                 Instruction.CmdDWordStruct.Reverse(cmd, sb, value.Value);
                 Instruction.CmdDWordStruct.Reverse(cmd, sb, defTrans.Value);

@@ -67,7 +67,7 @@ namespace Planner.MapTools
         protected static LayerConfig layerConfig => LayerConfig.Instance;
 
         /// <summary> Distance in pixels between two positions on the map. </summary>
-        protected double p4p(PointLatLng a, PointLatLng b) => ctrl.FromLatLngToLocal(a).DistanceTo(ctrl.FromLatLngToLocal(b));
+        protected double PixelDistance(PointLatLng a, PointLatLng b) => ctrl.FromLatLngToLocal(a).DistanceTo(ctrl.FromLatLngToLocal(b));
 
         /// <summary> The convex hull of the points (monotone chain), closed back to its first point. </summary>
         protected static List<PointLatLng> GetConvexHull(List<PointLatLng> points)
@@ -95,10 +95,10 @@ namespace Planner.MapTools
         /// <summary> Draws the obstacle boundary anew: one outline per name. </summary>
         protected void ObstacleRenew(BoundaryPair pair)
         {
-            var old = ctrl.Markers.OfType<MapRoute>().FirstOrDefault(r => Equals(r.Tag, pair.nai));
+            var old = ctrl.Markers.OfType<MapRoute>().FirstOrDefault(r => Equals(r.Tag, pair.name));
             if (old != null)
                 ctrl.Markers.Remove(old);
-            var outline = new MapRoute(pair.poiList) { Tag = pair.nai, Fill = new SolidColorBrush(Color.FromArgb(64, 255, 0, 0)) };
+            var outline = new MapRoute(pair.poiList) { Tag = pair.name, Fill = new SolidColorBrush(Color.FromArgb(64, 255, 0, 0)) };
             outline.Stroke = new SolidColorBrush(Colors.Red);
             ctrl.Markers.Add(outline);
         }

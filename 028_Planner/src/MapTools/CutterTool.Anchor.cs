@@ -31,7 +31,7 @@ namespace Planner.MapTools
         private GMapMarker marker;
         private readonly Dictionary<GMapMarker, UavRoute> diruav = new Dictionary<GMapMarker, UavRoute>();
         private readonly UavMarkers UAVs = new UavMarkers();
-        private int tkp;
+        private int taskPointIndex;
 
         /// <summary> Place of the marker's aircraft among those on the map (its route's place too). </summary>
         private int index => GMapHelper.UAVs.IndexOf(marker);

@@ -95,8 +95,7 @@ namespace Planner.MapTools
             // time.
             if (CurAnchor != null) AnchorClear();
             CurAnchor = m;
-            var sc = new ScaleTransform(3, 3);
-            CurAnchor.Shape.RenderTransform = sc;
+            CurAnchor.Shape.RenderTransform = new ScaleTransform(3, 3);
             CurAnchor.ZIndex = 10000;
             OnAnchorChanged(CurAnchor);
         }
@@ -399,14 +398,14 @@ namespace Planner.MapTools
                 // The new task point is the stored point shifted by the drag's lat/lng change.
                 // This must be computed before marker.Position is overwritten, because the change
                 // is measured from the old position.
-                var utm = new UTMPos(diruav[marker].TaskPoints_Real[tkp].Y + (pos.Lat - marker.Position.Lat), diruav[marker].TaskPoints_Real[tkp].X + (pos.Lng - marker.Position.Lng));
+                var utm = new UTMPos(diruav[marker].TaskPoints_Real[taskPointIndex].Y + (pos.Lat - marker.Position.Lat), diruav[marker].TaskPoints_Real[taskPointIndex].X + (pos.Lng - marker.Position.Lng));
                 marker.Position = pos;
                 marker.Shape = new AngleMark()
                 {
                     Text = $"X:{Math.Round(un.X, 1)}\nY:{Math.Round(un.Y, 1)}",
 
                 };
-                diruav[marker].TaskPoints_Real[tkp] = new TaskPoint(utm);
+                diruav[marker].TaskPoints_Real[taskPointIndex] = new TaskPoint(utm);
             }
         }
         void OnMarkerRightDragMove(object c, MouseEventArgs e)
@@ -419,7 +418,7 @@ namespace Planner.MapTools
                 var un = new UTMPos(pos.Lat, pos.Lng);
                 // The change is measured from the marker's old position, so this must run before
                 // the assignment below.
-                var utm = new UTMPos(diruav[marker].TaskPoints_Real[tkp].Y + (pos.Lat - marker.Position.Lat), diruav[marker].TaskPoints_Real[tkp].X + (pos.Lng - marker.Position.Lng));
+                var utm = new UTMPos(diruav[marker].TaskPoints_Real[taskPointIndex].Y + (pos.Lat - marker.Position.Lat), diruav[marker].TaskPoints_Real[taskPointIndex].X + (pos.Lng - marker.Position.Lng));
                 marker.Position = pos;
                 marker.Shape = new AngleMark()
                 {
@@ -435,7 +434,7 @@ namespace Planner.MapTools
                 GMapHelper.Routes[index] = Route;
                 GMapHelper.Routes[index].Shape.ToolTip = Tooltip;
 
-                diruav[marker].TaskPoints_Real[tkp] = new TaskPoint(utm);
+                diruav[marker].TaskPoints_Real[taskPointIndex] = new TaskPoint(utm);
             }
         }
         void OnMarkerMouseUp(object sender, MouseButtonEventArgs args)
@@ -469,7 +468,7 @@ namespace Planner.MapTools
             marker = f;
         }
         /// <summary>
-        /// The first equal task point wins. Its index goes into tkp and marker is cleared.
+        /// The first equal task point wins. Its index goes into taskPointIndex and marker is cleared.
         /// </summary>
         bool IsTaskPointOfMarker(UTMPos node)
         {
@@ -482,7 +481,7 @@ namespace Planner.MapTools
                 if (node == uav.TaskPoints[i])
                 {
                     marker = null;
-                    tkp = i;
+                    taskPointIndex = i;
                     return true;
                 }
             }

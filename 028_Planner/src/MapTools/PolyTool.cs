@@ -98,7 +98,7 @@ namespace Planner.MapTools
                     // contains 边界. The polygon being drawn is excluded by comparing keys with
                     // objKey.
                     var nearestTrackedPois = (from d in objCollect from p in d.Value where d.Key != objKey && d.Key.Name.Contains("边界") select p).ToList(); //再从（边界）其余多边形查找
-                    var nearestTrackedPoi = nearestTrackedPois.FirstOrDefault(x => p4p(x, pos) <= 2);
+                    var nearestTrackedPoi = nearestTrackedPois.FirstOrDefault(x => PixelDistance(x, pos) <= 2);
                     if (!nearestTrackedPoi.IsEmpty)
                         pos = nearestTrackedPoi;
                 }
@@ -170,7 +170,7 @@ namespace Planner.MapTools
                 objCollect[objKey].AddRange(route.Points);
                 (objKey as ObstacleBoun).drawPoints = route.Points.ToList();
                 BoundaryPair p = new BoundaryPair();
-                p.nai = (objKey as ObstacleBoun).Name;
+                p.name = (objKey as ObstacleBoun).Name;
                 p.poiList = route.Points.ToList();
                 ObstacleRenew(p);
                 // The key leaves objCollect after ObstacleRenew. The boundary keeps its points in

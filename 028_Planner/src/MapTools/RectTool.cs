@@ -143,7 +143,7 @@ namespace Planner.MapTools
             // Corners run start, (start lat, end lng), end, (end lat, start lng), then start
             // again, giving a closed five-point ring. Example: start (10, 20) and end (12, 25)
             // give (10,20), (10,25), (12,25), (12,20), (10,20).
-            var sPs = new List<PointLatLng>
+            return new List<PointLatLng>
                     {
                         new PointLatLng(startY,startX),
                         new PointLatLng(startY,endX),
@@ -151,7 +151,6 @@ namespace Planner.MapTools
                         new PointLatLng(endY,startX),
                         new PointLatLng(startY,startX)
                     };
-            return sPs;
         }
 
         /// <summary>
@@ -456,7 +455,7 @@ namespace Planner.MapTools
                 if (objKey is ObstacleBoun)
                 {
                     // poiList is the same list object that is stored in objCollect, not a copy.
-                    var bp = new BoundaryPair { nai = (objKey as ObstacleBoun).Name, poiList = objCollect[objKey] };
+                    var bp = new BoundaryPair { name = (objKey as ObstacleBoun).Name, poiList = objCollect[objKey] };
                     ObstacleRenew(bp);
                 }
             }

@@ -146,7 +146,7 @@ namespace Planner.MapTools
 
                 // The square is rebuilt around the rotated mesh. Only each line's start (P1) is
                 // copied back, so the line count must not exceed mark.Points.
-                var linelatlngss = FenceMesh(new List<UTMPos>
+                var squareMesh = FenceMesh(new List<UTMPos>
                 {
                     new UTMPos(centerf.x - 10000,centerf.y -10000,centerf.zoneNumber),
                     new UTMPos(centerf.x -10000,centerf.y +10000,centerf.zoneNumber),
@@ -154,9 +154,9 @@ namespace Planner.MapTools
                     new UTMPos(centerf.x +10000,centerf.y +10000,centerf.zoneNumber)
                 });
 
-                for (int i = 0; i < linelatlngss.Count; i++)
+                for (int i = 0; i < squareMesh.Count; i++)
                 {
-                    mark.Points[i] = new PointLatLng(linelatlngss[i].Start.Lat, linelatlngss[i].Start.Lng);
+                    mark.Points[i] = new PointLatLng(squareMesh[i].Start.Lat, squareMesh[i].Start.Lng);
                 }
 
                 // This rotates the registration point about the canvas origin by the same angle,

@@ -59,8 +59,7 @@ namespace Planner.MapTools
                     line.X2 = point2.Lng;
                     line.Y2 = point2.Lat;
                     line.Stroke = System.Windows.Media.Brushes.LightSteelBlue;
-                    var shape = line;
-                    shape.IsHitTestVisible = false;
+                    line.IsHitTestVisible = false;
                     polygon.Points.Add(this.markers[0]);
                     polygon.Points.Add(this.markers[1]);
 
@@ -79,7 +78,7 @@ namespace Planner.MapTools
                 }
 
                 // Progress as a fraction of four points: two points give "0.50".
-                this.descArguments[3] = String.Format("{0:F}", (float)this.markers.Count / (float)(4));
+                this.descArguments[3] = String.Format("{0:F}", (float)this.markers.Count / 4);
                 // Polygon points are filled only when the second point is placed, so from then on
                 // both values are the second point (before it, none).
                 this.NowPointOnMouse = this.polygon.Points.LastOrDefault();

@@ -121,7 +121,7 @@ namespace Planner.MapTools
     /// <summary> An obstacle's name and outline. </summary>
     public class BoundaryPair
     {
-        public string nai;
+        public string name;
         public List<PointLatLng> poiList;
     }
 }
