@@ -247,11 +247,7 @@ namespace Component.Transact
                         }
                     }
 
-                    LogMeta[] sortedOrder = TDatas.ToArray();
-                    TDatas.Sort(delegate (LogMeta a, LogMeta b)
-                    {
-                        return Array.IndexOf(sortedOrder, a).CompareTo(Array.IndexOf(sortedOrder, b));
-                    }); // 거리에 따른 정렬은 2.0 버전에서는 사용하지 않음.
+                    // The records keep the date/file-number order above; 거리에 따른 정렬은 2.0 버전에서는 사용하지 않음.
 
                     Debug.WriteLine(TDatas.Count);
                 }
