@@ -72,7 +72,7 @@ namespace Launcher
         private void BtnFront_OnClick(object sender, RoutedEventArgs e)
         {
             // The relative path in the arguments is resolved by EOS.exe against its working
-            // directory. No WorkingDirectory is set, so that is the launcher's current directory.
+            // directory, which is the tool's own folder.
             StartApp(Path.Combine(_oemPath, "OEM-DOM"), "EOS.exe", "--customizationfile .\\..\\register\\EOS.ini -n");
         }
 
@@ -166,6 +166,7 @@ namespace Launcher
                 {
                     FileName = filePath,
                     Arguments = parameter,
+                    WorkingDirectory = path,
                     UseShellExecute = false
                 });
                 if (app != null)

@@ -936,15 +936,15 @@ namespace CCIndex
         private void ChangeOpKtoFileOpk(Dictionary<string, PhotoOpk> thisOpk)
         {
             thisOpk["zheng"].ImgPath = Path.Combine(_mCameraSetting.App.FilePath,
-                $"相机姿态OpkNew/{_mCameraOpk["zheng"].ImgPath}");
+                $"相机姿态OpkNew/{Path.GetFileName(_mCameraOpk["zheng"].ImgPath)}");
             thisOpk["qian"].ImgPath = Path.Combine(_mCameraSetting.App.FilePath,
-                $"相机姿态OpkNew/{_mCameraOpk["qian"].ImgPath}");
+                $"相机姿态OpkNew/{Path.GetFileName(_mCameraOpk["qian"].ImgPath)}");
             thisOpk["hou"].ImgPath = Path.Combine(_mCameraSetting.App.FilePath,
-                $"相机姿态OpkNew/{_mCameraOpk["hou"].ImgPath}");
+                $"相机姿态OpkNew/{Path.GetFileName(_mCameraOpk["hou"].ImgPath)}");
             thisOpk["zuo"].ImgPath = Path.Combine(_mCameraSetting.App.FilePath,
-                $"相机姿态OpkNew/{_mCameraOpk["zuo"].ImgPath}");
+                $"相机姿态OpkNew/{Path.GetFileName(_mCameraOpk["zuo"].ImgPath)}");
             thisOpk["you"].ImgPath = Path.Combine(_mCameraSetting.App.FilePath,
-                $"相机姿态OpkNew/{_mCameraOpk["you"].ImgPath}");
+                $"相机姿态OpkNew/{Path.GetFileName(_mCameraOpk["you"].ImgPath)}");
         }
 
         private void ShowSetp()

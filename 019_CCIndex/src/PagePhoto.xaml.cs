@@ -1727,7 +1727,7 @@ namespace CCIndex
                                                 System.IO.File.Delete(existFile);
                                             }
 
-                                            if (re != "")
+                                            if (s == "" && re != "")
                                             {
                                                 dest.Save(re, myImageCodecInfo, myEncoderParameters);
                                                 dest.Dispose();
@@ -1790,7 +1790,7 @@ namespace CCIndex
                                             }
                                         }
 
-                                        if (re != "")
+                                        if (s == "" && re != "")
                                         {
                                             dest.Save(re, myImageCodecInfo, myEncoderParameters);
                                             string kk2 = my.CreateCheckVal(re);

@@ -55,7 +55,7 @@ namespace Planner
         private void OnNameChanged(object sender, TextChangedEventArgs e)
         {
             // In edit mode any name edit sets the flag, so Confirm then runs the name-clash check
-            // and stores the set under a fresh Id with Add and Save.
+            // against the other sets and stores the set again under its Id with Save.
             _mIsChanged = !_mCreateMode;
             if (TextName.Text.Length == 0)
                 Confirm();
@@ -104,7 +104,7 @@ namespace Planner
 
             if (_mCreateMode || _mIsChanged)
             {
-                var combine = Welkin.PlanDb.PlanCombine.Where(e => e.Value.Name == TextName.Text).Select(e => e.Key).ToList();
+                var combine = Welkin.PlanDb.PlanCombine.Where(e => e.Value.Name == TextName.Text && e.Value != PlanCombine).Select(e => e.Key).ToList();
                 if (combine.Count > 0)
                 {
                     ToolTips.Helper.ShowTips($"名称为《{TextName.Text}》的航线集已存在，请修改名称！", TextName);
@@ -129,10 +129,11 @@ namespace Planner
                 PlanCombine.Name = TextName.Text;
                 PlanCombine.GroupIds = names.ToArray();
 
-                // Next Id is the largest key plus one, or 0 for an empty store; keys {0, 3, 7}
-                // give 8.
-                PlanCombine.Id = Welkin.PlanDb.PlanCombine.Count > 0 ? Welkin.PlanDb.PlanCombine.Keys.Max(e => e) + 1 : 0;
-                Welkin.PlanDb.PlanCombine.Add(PlanCombine.Id, PlanCombine);
+                // A new set takes the largest key plus one, or 0 for an empty store; keys {0, 3, 7}
+                // give 8. A renamed set keeps its Id and replaces its entry.
+                if (_mCreateMode)
+                    PlanCombine.Id = Welkin.PlanDb.PlanCombine.Count > 0 ? Welkin.PlanDb.PlanCombine.Keys.Max(e => e) + 1 : 0;
+                Welkin.PlanDb.PlanCombine[PlanCombine.Id] = PlanCombine;
                 Welkin.PlanDb.Save();
             }
             else

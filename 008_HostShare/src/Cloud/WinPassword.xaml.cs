@@ -170,7 +170,8 @@ namespace HostShare.Cloud
                 var parms = new
                 {
                     Method = "RegLogin",
-                    Mobile_x = TextPhone.Text
+                    Mobile_x = TextPhone.Text,
+                    Password_x = TextPwd.Password
                 };
                 var url = WebReqJson.Mzb + "/API/Cloud.ashx";
 

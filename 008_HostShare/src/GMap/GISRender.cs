@@ -163,7 +163,12 @@ namespace HostShare.GMap
 
         public void RenderDel(MarkAdmin admin, MarkItem item)
         {
-            RenderItem(admin, item);
+            if (admin.Name == "~route")
+                RenderRouteItem(admin, item, RenderAction.Delete);
+            else if (admin.Name == "~region")
+                RenderRegionItem(admin, item, RenderAction.Delete);
+            else
+                RenderNodeItem(admin, item, RenderAction.Delete);
         }
 
         /// <summary>
