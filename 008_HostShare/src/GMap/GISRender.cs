@@ -163,12 +163,7 @@ namespace HostShare.GMap
 
         public void RenderDel(MarkAdmin admin, MarkItem item)
         {
-            if (admin.Name == "~route")
-                RenderRouteItem(admin, item, RenderAction.Delete);
-            else if (admin.Name == "~region")
-                RenderRegionItem(admin, item, RenderAction.Delete);
-            else
-                RenderNodeItem(admin, item, RenderAction.Delete);
+            RenderItem(admin, item, RenderAction.Delete);
         }
 
         /// <summary>
@@ -176,12 +171,17 @@ namespace HostShare.GMap
         /// </summary>
         public void RenderItem(MarkAdmin admin, MarkItem item)
         {
+            RenderItem(admin, item, RenderAction.Modify);
+        }
+
+        private void RenderItem(MarkAdmin admin, MarkItem item, RenderAction act)
+        {
             if (admin.Name == "~route")
-                RenderRouteItem(admin, item, RenderAction.Modify);
+                RenderRouteItem(admin, item, act);
             else if (admin.Name == "~region")
-                RenderRegionItem(admin, item, RenderAction.Modify);
+                RenderRegionItem(admin, item, act);
             else
-                RenderNodeItem(admin, item, RenderAction.Modify);
+                RenderNodeItem(admin, item, act);
         }
 
         #endregion
