@@ -287,8 +287,8 @@ namespace Component.Transact
                     var temp = TransactRsp.Responses;
 
                     // On success, the newest response is stored with its status byte as the part
-                    // index.
-                    Parts.Add(temp[temp.Length - 1].Item2, (byte[])TransactRsp.Responses.First(t => t.Item2 == temp[temp.Length - 1].Item2).Item3);
+                    // index, over the copy the receive check may already have stored.
+                    Parts[temp[temp.Length - 1].Item2] = (byte[])TransactRsp.Responses.First(t => t.Item2 == temp[temp.Length - 1].Item2).Item3;
 
                     Debug.WriteLine("Parts.Count:" + Parts.Count);
                     Debug.WriteLine("count:" + count);

@@ -19,14 +19,13 @@ namespace Component.Transact
 
         public void SetPara(double lat, double lng, double relAlt, bool isQuit, uint radius = 0)
         {
-            // The default radius of 0 is used only by SendFieldSet. The step methods read just the
-            // first four inputs.
+            // Step4 sends the start/stop flag and the radius with the altitude.
             this.InvokeMethod(Step0, lat, lng, relAlt, isQuit, radius);
         }
         /// <summary>
-        /// Latitude, longitude and altitude are written as three separate TransactSetField calls.
-        /// Each call starts only after the previous one reports success, and the first failure
-        /// stops the chain.
+        /// Latitude, longitude and then altitude with the start/stop flag and the radius are
+        /// written as three separate TransactSetField calls. Each call starts only after the
+        /// previous one reports success, and the first failure stops the chain.
         /// </summary>
         void Step0(bool bRetry)
         {
@@ -34,7 +33,8 @@ namespace Component.Transact
             this.PushStack(Step1);
             this.GetInputParam(out double lat, out double lng, out double relAlt, out bool isQuit);
 
-            // Each chained write sends one field, while SendFieldSet sends all five in one packet.
+            // The chained writes send one, one and three fields, while SendFieldSet sends all five
+            // in one packet.
             TransactSetField tsf = new Transact.TransactSetField()
             {
                 DestNodeId = this.DestNodeType,
@@ -135,19 +135,20 @@ namespace Component.Transact
             // This pushes Step3 like Step2 does, so longitude and altitude share the same
             // follow-up step.
             this.PushStack(Step3);
-            this.GetInputParam(out double lat, out double lng, out double relAlt,out bool isQuit);
+            this.GetInputParam(out double lat, out double lng, out double relAlt,out bool isQuit, out uint radius);
 
             TransactSetField tsf = new Transact.TransactSetField()
             {
-                DestNodeId = this.DestNodeType,
-                Field = (uint)GsGuideInfo.commandAlt,
-                Value = relAlt
+                DestNodeId = this.DestNodeType
             };
+            // 1 starts guiding, 0 stops it, as in SendFieldSet.
+            tsf.SetField(new[] { (uint)GsGuideInfo.commandAlt, (uint)GsGuideInfo.doGuide, (uint)GsGuideInfo.guideRadius },
+                new object[] { relAlt, isQuit ? 0 : 1, radius });
 
             tsf.Result += (code, para0, para1, para2) =>
             {
-                // Altitude is the last write in the chain, so its success completes the whole
-                // transaction.
+                // The altitude write, with the flag and the radius, is the last in the chain, so its
+                // success completes the whole transaction.
                 if (code)
                 {
                     this.PopStack();
@@ -170,8 +171,7 @@ namespace Component.Transact
         {
             List<FieldSet> ps = new List<FieldSet>();
 
-            // This step reads five inputs, including the radius that the step methods leave
-            // unread.
+            // This step reads all five inputs, as Step4 does.
             this.GetInputParam(out double lat, out double lng, out double relAlt, out bool isQuit,out uint radius);
 
             try

@@ -35,8 +35,8 @@ namespace Component.UAV
             new TransactSetSetting(aItem, settingFile);
 
         /// <summary>
-        /// Guides the aircraft in flight to LatC/LngC (1e-7 degree) and AltC (cm above home): the
-        /// three fields of the guide target are written in turn.
+        /// Guides the aircraft in flight to LatC/LngC (1e-7 degree) and AltC (cm above home), within
+        /// RadiusC; AsType 0 stops guiding. The fields of the guide target are written in turn.
         /// </summary>
         public static TransactSetGuide NewTransactGUIDE(this UAVItem aItem, UsrCmd usrCmd)
         {

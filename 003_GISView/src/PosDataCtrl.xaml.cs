@@ -196,6 +196,9 @@ namespace GISView
                                     TransactGetLogMeta.StepCode.DumpList);
                                 break;
                             }
+                            // The list's items are made and added on the UI thread.
+                            Dispatcher.Invoke(() =>
+                            {
                             lock (HostComponent.Properties)
                             {
                                 // Only the last 50 entries are shown. With 120 metas, indices 70
@@ -214,6 +217,7 @@ namespace GISView
                                     ListPosOnBoard.Items.Add(list);
                                 }
                             }
+                            });
                             SetProgress(false);
 
                             // The handler is removed only after a successful dump. On failure it
@@ -285,7 +289,7 @@ namespace GISView
                         if (trans.State)
                         {
                             SetProgress(false, "完成 日志下载。", 100);
-                            ScanPosFileOnDisk();
+                            Dispatcher.Invoke(() => ScanPosFileOnDisk());
                             HostComponent.Properties.RemoveHandler(Status.Keys.MetaTag,
                                 OnTransGetPosDataMsg);
                         }

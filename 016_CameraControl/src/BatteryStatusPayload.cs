@@ -40,12 +40,11 @@ namespace CameraControl
                 Voltages = BitConverter.ToUInt16(buffer, currentConsumed);
                 currentConsumed += 2;
             }
-            // Stops at the first cell that does not fit. Cells from there on keep whatever they
-            // held before, because the array is reused and never cleared.
+            // Cells from the first that does not fit on are set to zero, like the other fields.
             for(var i = 0; i < 10; i++)
             {
                 if (currentConsumed + 2 > payloadSize)
-                    break;
+                    cellVot[i] = 0; //default:0
                 else
                 {
                     cellVot[i] = BitConverter.ToUInt16(buffer, currentConsumed);
@@ -94,12 +93,11 @@ namespace CameraControl
                 DischargeCount = BitConverter.ToUInt16(buffer, currentConsumed);
                 currentConsumed += 2;
             }
-            // Works like the cell loop: id bytes past the end of a short payload keep their
-            // earlier values.
+            // Works like the cell loop: id bytes past the end of a short payload are zero.
             for (var i = 0; i < 10; i++)
             {
                 if (currentConsumed + 1 > payloadSize)
-                    break;
+                    id[i] = 0; //default:0
                 else
                 {
                     id[i] = buffer[currentConsumed];

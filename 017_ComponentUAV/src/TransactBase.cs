@@ -162,12 +162,12 @@ namespace Component.UAV
         private void TransactTmrElapsed(object sender, ElapsedEventArgs e)
         {
             // When the client is neither working nor receiving, a retry cannot succeed. This
-            // records the error and returns without stopping the timer or finishing the
-            // transaction.
+            // records the error and finishes the transaction.
             if (CurLink != null && CurLink.Client != null && (!CurLink.Client.InWork && !CurLink.Client.RxThrdRunning))
             {
                 RspError = $"超时({_mStopwatch.ElapsedMilliseconds}ms).收发线程已经不工作了.";
                 CurStatus = Status.RspErr;
+                TransactDone();
                 return;
             }
 

@@ -299,7 +299,7 @@ namespace CCIndex
 
                             // 写POS XD0数据库
                             var x0xfun =
-                                db.Pos.AsNoTracking().Where(p => p.TileId == hd.Id && p.FileName == indexFile.FileNo)
+                                db.Pos.Where(p => p.TileId == hd.Id && p.FileName == indexFile.FileNo)
                                     .ToList();
                             // Only photos that already have POS rows in this tile get a Post row.
                             // Others are skipped without notice.

@@ -1751,6 +1751,9 @@ namespace CCIndex
                                                 InfoAuto.ProcessErrorDisp("PageImport", 1, @"相机照片转码过程出现异常", ((Thumbnail.TbDecoder)tableDecoders[thisFn])._Exception);
                                                 tableDecoders.Remove(thisFn);
                                             }
+                                            // A photo moved aside gets its own name back, so no
+                                            // later cleanup of the temporary name deletes it.
+                                            if (renameOut) File.Move(thisFn, refactorPath);
                                             continue;
                                         }
                                         System.Drawing.Bitmap dest = new System.Drawing.Bitmap(src.Width, src.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
@@ -1772,6 +1775,7 @@ namespace CCIndex
                                                     InfoAuto.ProcessErrorDisp("PageImport", 1, @"相机照片转码过程出现异常", ((Thumbnail.TbDecoder)tableDecoders[thisFn])._Exception);
                                                     tableDecoders.Remove(thisFn);
                                                 }
+                                                if (renameOut) File.Move(thisFn, refactorPath);
                                                 continue;
                                             }
                                             System.Drawing.Bitmap dest2 = new System.Drawing.Bitmap(src2.Width, src2.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);

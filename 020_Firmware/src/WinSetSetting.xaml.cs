@@ -178,20 +178,22 @@ namespace Firmware
                 _mUObjTable.Rows.Add(row);
             }
 
+            // The extra rows added first come before the file's own.
+            int extRows = _mUObjTable.Rows.Count - _mSettings.Count;
             for (int i = 0; i < _mUObjTable.Rows.Count; ++i)
             {
-                // These row positions count the extra rows added first, so a change in how many
-                // ExtSettings are missing from the file shifts which settings they hit. Rows in
-                // these ranges keep their raw value.
-                if (i >= 651 && i <= 662 ||
-                    i >= 766 && i <= 781 ||
-                    i >= 950 && i <= 951 ||
-                    i == 829 ||
-                    i >= 975 && i <= 981 ||
-                    i >= 1022 && i <= 1205 || 
-                    i >= 1301 && i <= 1307 ||
-                    i >= 1321 && i <= 1338 ||
-                    i == 1399)
+                // These positions count the file's rows only, after the extra rows added first.
+                // Rows in these ranges keep their raw value.
+                int k = i - extRows;
+                if (k >= 651 && k <= 662 ||
+                    k >= 766 && k <= 781 ||
+                    k >= 950 && k <= 951 ||
+                    k == 829 ||
+                    k >= 975 && k <= 981 ||
+                    k >= 1022 && k <= 1205 || 
+                    k >= 1301 && k <= 1307 ||
+                    k >= 1321 && k <= 1338 ||
+                    k == 1399)
                 {
                     _mUObjTable.Rows[i].AcceptChanges();
                     continue;

@@ -643,8 +643,8 @@ namespace Component.Survey
         {
             GenLineOrder();
 
-            // Sorties must be non-null here, unlike in AdjustLine and DoTaskCmds.
-            if (Parent.Settings.Sorties.Value.Length > 0)
+            // No sorties, null or empty, as in AdjustLine and DoTaskCmds.
+            if (Parent.Settings.Sorties?.Value.Length > 0)
                 ModifyConvertDist();
 
             var flines = FrontLineS.ToList();

@@ -470,7 +470,8 @@ namespace Planner
         private void ReGenTask(string para)
         {
             // The checks and the history entry run inside VoyageBaseOperate. A return inside the
-            // delegate skips only the history entry.
+            // delegate skips the history entry; a failed check also skips the rebuild.
+            var refused = false;
             HistoryHelper.VoyageBaseOperate(delegate
             {
                 if (!_mIsUserChange || !_mIsValidData)
@@ -504,6 +505,7 @@ namespace Planner
                 {
                     LogHelper.WriteLog(LogHelper.LogType.Warning, catchMessage);
                     UiHelper.ShowWarning(catchMessage);
+                    refused = true;
                     return;
                 }
 
@@ -525,10 +527,11 @@ namespace Planner
                 }
             },
              "Planner.0033", "规划.参数.设置");
-            // This runs after VoyageBaseOperate returns, whatever the checks decided. Clearing the
-            // flag means the next regeneration needs another setting change.
+            // This runs after VoyageBaseOperate returns. Clearing the flag means the next
+            // regeneration needs another setting change.
             _mIsUserChange = false;
-            _mPlanTask.GenTask();
+            if (!refused)
+                _mPlanTask.GenTask();
         }
 
         /// <summary>

@@ -249,7 +249,7 @@ namespace Planner
                     if (index != FreeLine.FreeRims.Count)
                     {
                         var vertex = FreeLine.FreeRims[index].ToList();
-                        foreach (var data in FreeLine.Overlaps.Where(data => data.Vertex == vertex))
+                        foreach (var data in FreeLine.Overlaps.Where(data => data.Vertex.SequenceEqual(vertex)))
                         {
                             data.Rim[index] = false;
                         }

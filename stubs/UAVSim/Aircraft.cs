@@ -35,8 +35,9 @@ namespace UAVSim
         private const byte SetParam = 3, FieldSet = 4, StartMission = 12, MsgChannel = 0x01, More = 0x01;
         // The mission stream of a download: its head, and the head of each 36-byte waypoint frame.
         private const int StreamHead = 42, ItemHead = 20, Frame = 36;
-        // Field ids of the guide target (type 0xE1): latitude, longitude, altitude.
-        private const uint GuideLat = 0xE1000000, GuideLng = 0xE1010000, GuideAlt = 0xE1020000;
+        // Field ids of the guide target (type 0xE1): latitude, longitude, altitude, start (1) or
+        // stop (0), radius.
+        private const uint GuideLat = 0xE1000000, GuideLng = 0xE1010000, GuideAlt = 0xE1020000, GuideOn = 0xE1030000, GuideRadius = 0xE1040000;
         // Pass-through channels of a hardware-in-the-loop run: the simulator's packs in, outputs out.
         private const byte ChGps = 0x10, ChApv = 0x12, ChBat = 0x13, ChOutput = 0x14;
         private const double MetersPerDegree = 111319.49;
@@ -431,7 +432,8 @@ namespace UAVSim
 
         /// <summary>
         /// Field writes: id, value (double), extra (0x1000 saves to the flash). Writing the guide
-        /// altitude sends the aircraft in flight to the guide target.
+        /// altitude sends the aircraft in flight to the guide target; stopping the guide holds it
+        /// where it is.
         /// </summary>
         private bool SetFields(byte[] data)
         {
@@ -441,8 +443,10 @@ namespace UAVSim
                 var id = BitConverter.ToUInt32(data, i);
                 var value = BitConverter.ToDouble(data, i + 4);
                 save |= (BitConverter.ToUInt16(data, i + 12) & 0x1000) != 0;
-                if (id == GuideLat || id == GuideLng)
+                if (id == GuideLat || id == GuideLng || id == GuideRadius)
                     _mGuide[id] = value;
+                else if (id == GuideOn)
+                    Target = value == 0 ? Position : Target;
                 else if (id == GuideAlt && Airborne && _mGuide.ContainsKey(GuideLat) && _mGuide.ContainsKey(GuideLng))
                     Target = new[] { _mGuide[GuideLat], _mGuide[GuideLng], Home[2] + value };
                 else if (!Objects.IsValidFieldId(id) || !Objects.SetValue(id, value))

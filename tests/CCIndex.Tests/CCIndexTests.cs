@@ -231,6 +231,8 @@ namespace CCIndex.Tests
             {
                 db.Hd.Add(new Tile { Id = "1", TileId = "1", TileName = "航带设计" });
                 db.Post.Add(new Post { Id = "p1", TileId = "1", MeterCenterZ = 12.5, CaptureOrder = 3 });
+                db.Pos.Add(new Pos { TileId = "1", FileName = "a" });
+                db.Pos.Add(new Pos { TileId = "1", FileName = "b" });
                 db.SaveChanges();
             }
             using (var db = new POS())
@@ -240,7 +242,12 @@ namespace CCIndex.Tests
                 Assert.Equal(12.5, db.Post.AsNoTracking().Single(p => p.Id == "p1").MeterCenterZ);
                 // The coordinate systems offered are there from the first use.
                 Assert.Equal(300000, config.Epsgs.Single(e => e.EpsgNo == 2490).FirstEasting);
+                // The index run gives a photo's POS rows their group as it adds the photo.
+                db.Pos.Where(p => p.FileName == "b").Single().GroupId = 15;
+                db.SaveChanges();
             }
+            using (var db = new POS())
+                Assert.Equal(new uint[] { 0, 15 }, db.Pos.AsNoTracking().OrderBy(p => p.FileName).Select(p => p.GroupId));
         }
     }
 }

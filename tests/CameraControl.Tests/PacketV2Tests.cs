@@ -59,6 +59,20 @@ namespace CameraControl.Tests
         }
 
         [Fact]
+        public void AReusedPayloadCutShortKeepsNoOldBytes()
+        {
+            var battery = new BatteryStatusPayload();
+            var full = Enumerable.Range(1, battery.GetMaxByteSize()).Select(i => (byte)i).ToArray();
+            battery.Deserialize(full, 0, full.Length);
+            // Zero bytes at the end are not sent: cut inside the cells, then inside the id.
+            battery.Deserialize(new byte[full.Length], 0, 20);
+            Assert.All(battery.CellVot, v => Assert.Equal(0, v));
+            battery.Deserialize(full, 0, full.Length);
+            battery.Deserialize(new byte[full.Length], 0, 45);
+            Assert.All(battery.Id, b => Assert.Equal(0, b));
+        }
+
+        [Fact]
         public void EncoderDropsTrailingZerosAndSignsFrame()
         {
             var frame = new CommandLongPacket().EncoderPayload(new CommandLongPayload

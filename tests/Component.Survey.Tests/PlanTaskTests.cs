@@ -35,6 +35,8 @@ namespace Component.Survey.Tests
             var task = Rectangle(4);
             Assert.Equal(4, task.TaskLines.Count);
             Assert.Equal(1, task.Sorties);
+            // Settings that hold no sorties at all plan the same lines.
+            Assert.Equal(4, Rectangle(4, s => s.Sorties = null).TaskLines.Count);
             for (var i = 1; i < 4; i++)
                 Assert.Equal(100, task.TaskLines[i].Start.GetUTMPos().Y - task.TaskLines[i - 1].Start.GetUTMPos().Y, 3);
 

@@ -61,6 +61,11 @@ namespace Component.Transact.Tests
                 Airborne(item);
                 Assert.Same(Status.Success, Run(item, item.NewTransactGUIDE(item.UsrCmd)));
                 Assert.Equal(new[] { 30.1234567, 120.1234567, aircraft.Home[2] + 35.5 }, aircraft.Target, new Near());
+
+                // AsType 0 stops guiding: the aircraft holds where it is.
+                item.UsrCmd.AsType = 0;
+                Assert.Same(Status.Success, Run(item, item.NewTransactGUIDE(item.UsrCmd)));
+                Assert.Equal(aircraft.Position, aircraft.Target);
             }
         }
 

@@ -85,14 +85,12 @@ namespace Component.UAV.Tests
             Assert.Equal(TransactModeEvt.Timeout, read.TransactMode);
             WaitFor(() => !item.IsTransacting());
 
-            // With the link closed under it, the timer reports how long the step waited.
+            // With the link closed under it, the timer reports how long the step waited and ends
+            // the transaction.
             var stuck = item.NewTransactReadField(1u);
             stuck.Timeout = 200;
-            item.BeginTransact(stuck);
-            item.DataLink.Close();
-            WaitFor(() => stuck.RspError != null);
+            Assert.Same(Status.RspErr, Run(item, stuck, t => item.DataLink.Close()));
             Assert.Matches(@"^超时\(([2-9]\d\d|\d{4,})ms\)", stuck.RspError);
-            stuck.Dispose();
             item.BeginDisConnect();
         }
 

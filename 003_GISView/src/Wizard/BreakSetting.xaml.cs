@@ -42,6 +42,7 @@ namespace GISView.Wizard
             CkIgnore.IsChecked = false;
             CkLineStart.IsChecked = false;
             CkCustom.IsChecked = false;
+            _mBreakType = String.Empty;
         }
         private int _mCustomLineIndex = 0;
         public int CustomLineIndex
@@ -166,6 +167,9 @@ namespace GISView.Wizard
                     // Ignore logs nothing but still closes through the event below.
                     case "忽略":
                         break;
+                    // With nothing chosen the page stays open.
+                    default:
+                        return;
 
                 }
                 // Raised with false for every choice except a custom line that fails to parse.

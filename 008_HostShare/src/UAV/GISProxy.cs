@@ -601,7 +601,7 @@ namespace HostShare.UAV
                 // Icons are layered. wp3 is set first, then wp2 for non-pattern commands, then wp1
                 // for the current step, so the later rules override the earlier ones. Items
                 // without a command stay at wp3.
-                item.Style.Icon = "wp3";
+                item.Style.Icon = Style.Dict["wp3"];
                 if (item.Tag == null)
                 {
                     continue;
@@ -609,12 +609,12 @@ namespace HostShare.UAV
                 FlyCmdItem data = (FlyCmdItem)item.Tag;
                 if (!IsPtnCmd(data.Id))
                 {
-                    item.Style.Icon = "wp2";
+                    item.Style.Icon = Style.Dict["wp2"];
                 }
                 // A Category of 255 matches the current step in any slot.
                 if (data.Sequence == cmdStep && (data.Category == cIdx || data.Category == 255))
                 {
-                    item.Style.Icon = "wp1";
+                    item.Style.Icon = Style.Dict["wp1"];
                 }
             }
         }      

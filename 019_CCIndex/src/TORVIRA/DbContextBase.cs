@@ -11,7 +11,8 @@ namespace TORVIRA.PointCloud.CoreData
     /// <summary>
     /// A unit of work on the index database (SQLite, file DataSource): each set is a table named
     /// after its row class, with a column per public property of a simple type, made when missing.
-    /// A set reads its table on first use; rows added to it are written by SaveChanges.
+    /// A set reads its table on first use; SaveChanges writes back the rows it read and adds
+    /// those added to it.
     /// </summary>
     public abstract class DbContextBase : IDisposable
     {
@@ -39,7 +40,7 @@ namespace TORVIRA.PointCloud.CoreData
         }
 
         /// <summary>
-        /// Writes the rows added since the last call, all or none.
+        /// Writes the rows read and those added since the last call, all or none.
         /// </summary>
         public int SaveChanges()
         {
@@ -53,16 +54,20 @@ namespace TORVIRA.PointCloud.CoreData
 
         public void Dispose() => _mConnection.Dispose();
 
-        internal List<T> Load<T>() where T : new()
+        /// <summary>
+        /// The table's rows; their row ids go to rowIds when given.
+        /// </summary>
+        internal List<T> Load<T>(List<long> rowIds = null) where T : new()
         {
             var rows = new List<T>();
             var columns = Columns<T>().ToDictionary(p => p.Name);
-            using (var command = new SQLiteCommand($"SELECT * FROM {typeof(T).Name}", _mConnection))
+            using (var command = new SQLiteCommand($"SELECT rowid, * FROM {typeof(T).Name}", _mConnection))
             using (var reader = command.ExecuteReader())
                 while (reader.Read())
                 {
                     var row = new T();
-                    for (int i = 0; i < reader.FieldCount; i++)
+                    rowIds?.Add(reader.GetInt64(0));
+                    for (int i = 1; i < reader.FieldCount; i++)
                         if (columns.TryGetValue(reader.GetName(i), out PropertyInfo property) && !reader.IsDBNull(i))
                             property.SetValue(row, Convert.ChangeType(reader.GetValue(i), property.PropertyType, CultureInfo.InvariantCulture));
                     rows.Add(row);
@@ -73,12 +78,25 @@ namespace TORVIRA.PointCloud.CoreData
         internal void Insert<T>(T row)
         {
             var columns = Columns<T>().ToList();
-            using (var command = new SQLiteCommand(
-                       $"INSERT INTO {typeof(T).Name} ({string.Join(", ", columns.Select(p => p.Name))}) VALUES ({string.Join(", ", columns.Select(p => "@" + p.Name))})",
-                       _mConnection))
+            Write(row, $"INSERT INTO {typeof(T).Name} ({string.Join(", ", columns.Select(p => p.Name))}) VALUES ({string.Join(", ", columns.Select(p => "@" + p.Name))})");
+        }
+
+        internal void Update<T>(T row, long rowId)
+        {
+            Write(row, $"UPDATE {typeof(T).Name} SET {string.Join(", ", Columns<T>().Select(p => p.Name + " = @" + p.Name))} WHERE rowid = @rowid", rowId);
+        }
+
+        /// <summary>
+        /// Runs sql with the row's columns as parameters, and rowId as @rowid when given.
+        /// </summary>
+        private void Write<T>(T row, string sql, long? rowId = null)
+        {
+            using (var command = new SQLiteCommand(sql, _mConnection))
             {
-                foreach (PropertyInfo property in columns)
+                foreach (PropertyInfo property in Columns<T>())
                     command.Parameters.AddWithValue("@" + property.Name, property.GetValue(row) ?? DBNull.Value);
+                if (rowId != null)
+                    command.Parameters.AddWithValue("@rowid", rowId);
                 command.ExecuteNonQuery();
             }
         }
