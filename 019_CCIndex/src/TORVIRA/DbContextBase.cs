@@ -11,8 +11,8 @@ namespace TORVIRA.PointCloud.CoreData
     /// <summary>
     /// A unit of work on the index database (SQLite, file DataSource): each set is a table named
     /// after its row class, with a column per public property of a simple type, made when missing.
-    /// A set reads its table on first use; SaveChanges writes back the rows it read and adds
-    /// those added to it.
+    /// A set reads its table on first use; SaveChanges writes back the rows it read that have
+    /// changed and adds those added to it.
     /// </summary>
     public abstract class DbContextBase : IDisposable
     {
@@ -40,7 +40,7 @@ namespace TORVIRA.PointCloud.CoreData
         }
 
         /// <summary>
-        /// Writes the rows read and those added since the last call, all or none.
+        /// Writes the rows changed and those added since the last call, all or none.
         /// </summary>
         public int SaveChanges()
         {
@@ -85,6 +85,11 @@ namespace TORVIRA.PointCloud.CoreData
         {
             Write(row, $"UPDATE {typeof(T).Name} SET {string.Join(", ", Columns<T>().Select(p => p.Name + " = @" + p.Name))} WHERE rowid = @rowid", rowId);
         }
+
+        /// <summary>
+        /// The row's column values, in column order.
+        /// </summary>
+        internal object[] Values<T>(T row) => Columns<T>().Select(p => p.GetValue(row)).ToArray();
 
         /// <summary>
         /// Runs sql with the row's columns as parameters, and rowId as @rowid when given.
