@@ -1595,8 +1595,8 @@ namespace CCIndex
                                             // Other files are moved to the temporary name before
                                             // decoding. If that name is taken, the first free
                                             // "(n)" suffix is used, for example
-                                            // 前影像文件转正重命名中间文件(1).jpg. thisFn then points at the
-                                            // moved file.
+                                            // 前影像文件转正重命名中间文件(1).jpg. thisFn and renameFilename
+                                            // then point at the moved file.
                                             if (!File.Exists(renamePath))
                                                 File.Move(thisFn, renamePath);
                                             else
@@ -1612,6 +1612,7 @@ namespace CCIndex
                                             }
                                             renameOut = true;
                                             thisFn = renamePath;
+                                            renameFilename = renamePath;
                                         }
                                     }
 

@@ -338,9 +338,10 @@ namespace CCIndex
         {
             var rGncor = -1;
             // SelectionChanged fires while LoadFilesData clears and refills the combos; this guard
-            // stops the reload until longitude, latitude, height and Z all show a selection.
+            // stops the reload until longitude, latitude and height show a selection and X, Y and
+            // Z each name a column.
             if (ComboBoxLng.Text.Length <= 0 || ComboBoxLat.Text.Length <= 0 || ComboBoxHeight.Text.Length <= 0 ||
-                ComboBoxZ.Text.Length <= 0) return;
+                ComboBoxX.SelectedIndex < 1 || ComboBoxY.SelectedIndex < 1 || ComboBoxZ.SelectedIndex < 1) return;
             _mLastLng = ComboBoxLng.SelectedIndex;
             _mLastLat = ComboBoxLat.SelectedIndex;
             _mLastHeight = ComboBoxHeight.SelectedIndex;
@@ -357,25 +358,26 @@ namespace CCIndex
                 rGncor = -1;
                 for (var j = 0; j < col.Rows.Count; j++)
                 {
-                    // Rows with an empty or DBNull X, Y or Z are left out.
-                    if (col.Rows[j][ComboBoxX.SelectedIndex] == DBNull.Value ||
-                        col.Rows[j][ComboBoxX.SelectedIndex].ToString() == "" ||
-                        col.Rows[j][ComboBoxY.SelectedIndex] == DBNull.Value ||
-                        col.Rows[j][ComboBoxY.SelectedIndex].ToString() == "" ||
-                        col.Rows[j][ComboBoxZ.SelectedIndex] == DBNull.Value ||
-                        col.Rows[j][ComboBoxZ.SelectedIndex].ToString() == "") continue;
+                    // Rows with an empty or DBNull X, Y or Z are left out. Item 0 of each combo is
+                    // "无", so SelectedIndex - 1 is the column, as in GetPosInfos.
+                    if (col.Rows[j][ComboBoxX.SelectedIndex - 1] == DBNull.Value ||
+                        col.Rows[j][ComboBoxX.SelectedIndex - 1].ToString() == "" ||
+                        col.Rows[j][ComboBoxY.SelectedIndex - 1] == DBNull.Value ||
+                        col.Rows[j][ComboBoxY.SelectedIndex - 1].ToString() == "" ||
+                        col.Rows[j][ComboBoxZ.SelectedIndex - 1] == DBNull.Value ||
+                        col.Rows[j][ComboBoxZ.SelectedIndex - 1].ToString() == "") continue;
                     if (rGncor == -1)
                         rGncor = j;
                     if (rGncor != j)
                     {
                         // A row whose trimmed X, Y and Z all equal those of the row at rGncor is
                         // skipped.
-                        if (col.Rows[j][ComboBoxX.SelectedIndex].ToString().Trim() ==
-                            col.Rows[rGncor][ComboBoxX.SelectedIndex].ToString().Trim()
-                            && col.Rows[j][ComboBoxY.SelectedIndex].ToString().Trim() ==
-                            col.Rows[rGncor][ComboBoxY.SelectedIndex].ToString().Trim()
-                            && col.Rows[j][ComboBoxZ.SelectedIndex].ToString().Trim() ==
-                            col.Rows[rGncor][ComboBoxZ.SelectedIndex].ToString().Trim())
+                        if (col.Rows[j][ComboBoxX.SelectedIndex - 1].ToString().Trim() ==
+                            col.Rows[rGncor][ComboBoxX.SelectedIndex - 1].ToString().Trim()
+                            && col.Rows[j][ComboBoxY.SelectedIndex - 1].ToString().Trim() ==
+                            col.Rows[rGncor][ComboBoxY.SelectedIndex - 1].ToString().Trim()
+                            && col.Rows[j][ComboBoxZ.SelectedIndex - 1].ToString().Trim() ==
+                            col.Rows[rGncor][ComboBoxZ.SelectedIndex - 1].ToString().Trim())
                             continue;
                     }
 

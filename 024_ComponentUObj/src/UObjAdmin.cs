@@ -432,7 +432,8 @@ namespace Component.UObj
 
         public List<T> GetUObjs<T>() where T : UObjBase
         {
-            return new List<T>(from uobj in GetUObjs(typeof(T).ToString())
+            // A type not registered yet gives an empty list.
+            return new List<T>(from uobj in GetUObjs(typeof(T).ToString()) ?? new List<UObjBase>()
                 where uobj is T
                 orderby uobj.InstId
                 select (T) uobj);

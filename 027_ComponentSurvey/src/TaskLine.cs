@@ -463,9 +463,8 @@ namespace Component.Survey
 
                     if (IsFrontE == false)
                     {
-                        var utm = taskline.cmds[taskline.cmds.Count - 1].Pos.GetUTMPos();
-                        // Measured from the previous line's last command, 470 along v.
-                        var p2 = Fun.GetPolarUTM(utm, lineLength + 270, v); //添加点
+                        // Measured from this line's last command before the move, 470 along v.
+                        var p2 = Fun.GetPolarUTM(utm1, lineLength + 270, v); //添加点
 
                         _mSn = cmds[cmds.Count - 1].Sn + 1;
                         TaskCmd newCmd_1 = new TaskCmd(0, CmdAction.WayPoint, p2.GetLatLngPos());

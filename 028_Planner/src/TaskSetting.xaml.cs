@@ -421,10 +421,17 @@ namespace Planner
             // ReGenTask does nothing unless this flag is set, so a regeneration always needs a
             // setting change through this method first.
             _mIsUserChange = true;
+            var setting = _mPlanTask.Setting;
+            // A resolution taken from the scale is set first, so the altitude below follows it.
+            if (!setting.TaskSet.UseResolution)
+            {
+                setting.TaskSet.Resolution =
+                    (float)GeoHelper.GetResolution(setting.TaskSet.Scale);
+            }
+
             double gsd = GetGsd();
             int alt = GetAlt();
 
-            var setting = _mPlanTask.Setting;
             // Designed, maximum and minimum altitude are all set to the same computed value. As a
             // result, the UseMaxAlt choice in ExportKml yields this altitude either way.
             setting.TaskSet.DesignedAlt = alt;
@@ -434,12 +441,6 @@ namespace Planner
             // AngleC is computed after DesignedAlt is assigned, so it uses the new altitude.
             setting.TaskSet.AngleC = MathHelper.CalAngleC(setting.TaskSet.DesignedAlt,
                     setting.TaskSet.Focus, setting.TaskSet.PlanOverlapX, setting.TaskSet.Px);
-
-            if (!setting.TaskSet.UseResolution)
-            {
-                setting.TaskSet.Resolution =
-                    (float)GeoHelper.GetResolution(setting.TaskSet.Scale);
-            }
 
             if (!setting.TaskSet.UseVoyageStripe)
             {

@@ -1027,9 +1027,6 @@ namespace Planner
 
                                     FreeLine.NavPoints[0].Prev = FreeLine.FirstNode;
                                     FreeLine.NavPoints[0].End = FreeLine.EndNode;
-                                    FreeLine.FreePoints.Insert(1, ConvertUtil.CreateTaskCmd(
-                                        ++maxSeq, addPos.GetUTMPos(), FreeLine.CollectorType,
-                                        FreeLine.WorkType, "0", "0"));
                                     FreeLine.NavPoints.Insert(1, ConvertUtil.ConvertPos(new List<AbsPos>
                                     {
                                         FreeLine.FreeNodes[0],
@@ -1730,9 +1727,6 @@ namespace Planner
 
                                     FreeLine.NavPoints[0].Prev = FreeLine.FirstNode;
                                     FreeLine.NavPoints[0].End = FreeLine.EndNode;
-                                    FreeLine.FreePoints.Insert(1, ConvertUtil.CreateTaskCmd(
-                                        ++maxSeq, addPos.GetUTMPos(), FreeLine.CollectorType,
-                                        FreeLine.WorkType, "0", "0"));
                                     FreeLine.NavPoints.Insert(1, ConvertUtil.ConvertPos(new List<AbsPos>
                                     {
                                         FreeLine.FreeNodes[0],

@@ -10,14 +10,14 @@ namespace Component.Survey.Tests
     public class TaskLineTests
     {
         /// <summary>
-        /// A 1000 m line running east at 40.2°N 116.4°E, holding Start, a waypoint every snapSpan
+        /// A 1000 m line running east at lat (40.2°N) 116.4°E, holding Start, a waypoint every snapSpan
         /// metres and Stop, at 100 m.
         /// </summary>
-        static TaskLine Line(PlanContainer parent = null, float snapSpan = 200)
+        static TaskLine Line(PlanContainer parent = null, float snapSpan = 200, double lat = 40.2)
         {
             var setting = new PlanSetting { SnapSpan = snapSpan };
             setting.SetDefault4Mc();
-            var start = new AbsPos(116.4, 40.2).GetUTMPos();
+            var start = new AbsPos(116.4, lat).GetUTMPos();
             var tl = new TaskLine(new Linelatlng(start, new UTMPos(start, 1000, 0)), setting, parent);
             tl.AddCmds(tl.GenCmds(setting, false));
             return tl;
@@ -44,6 +44,18 @@ namespace Component.Survey.Tests
             Assert.True(tl2.IsFrontE);
             Assert.Equal(east, tl2.Line.P1);
             Assert.Equal(1414, Dist(tl2.Cmds[5], tl2.Cmds[7]), 3);
+        }
+
+        [Fact]
+        public void ASlopedLineEndsTwentyMetresPastItsMovedEnd()
+        {
+            // The line before lies about 110 m to the north.
+            var prev = Line(lat: 40.201);
+            var tl = Line();
+            tl.IsFrontE = false;
+            tl.DoTaskSloped(prev, 25);
+            Assert.True(tl.IsFrontE);
+            Assert.Equal(20, Dist(tl.Cmds[tl.Cmds.Count - 2], tl.Cmds.Last()), 3);
         }
 
         [Fact]

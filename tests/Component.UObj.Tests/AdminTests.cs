@@ -44,6 +44,7 @@ namespace Component.UObj.Tests
             Assert.Same(cam, Assert.Single(adm.GetUObjs<UObjCamState>()));
             Assert.Same(cam, adm.GetUObj(typeof(UObjCamState).ToString(), 0));
             Assert.Null(adm.GetUObjs("CamState"));
+            Assert.Empty(adm.GetUObjs<UObjPIDSetting>());
             Assert.Same(mag, Assert.Single(adm.GetSettings()));
 
             var lat = UObjAdmin.FieldId(cam, "Lat");

@@ -33,11 +33,10 @@ namespace Planner.Tests
             Assert.Equal(17.45, set.AngleC, 2);
 
             // Otherwise the resolution comes from the scale (1:1000 asks for 0.1 m), and the
-            // height follows at the next change.
+            // height follows it at once.
             set.UseResolution = false;
             view.Scale = 1000;
             Assert.Equal(0.1f, view.Resolution);
-            view.Angle = 10;
             Assert.Equal(777, view.Alt);
 
             // Map precision 0.001 holds the camera's 1.2857e-4 eight times: 8 stripes of voyage,
