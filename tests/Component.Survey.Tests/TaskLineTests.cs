@@ -10,8 +10,8 @@ namespace Component.Survey.Tests
     public class TaskLineTests
     {
         /// <summary>
-        /// A 1000 m line running east at lat (40.2°N) 116.4°E, holding Start, a waypoint every snapSpan
-        /// metres and Stop, at 100 m.
+        /// A 1000 m line running east from latitude lat (40.2°N unless given), 116.4°E, holding
+        /// Start, a waypoint every snapSpan metres and Stop, at 100 m.
         /// </summary>
         static TaskLine Line(PlanContainer parent = null, float snapSpan = 200, double lat = 40.2)
         {
